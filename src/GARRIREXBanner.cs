@@ -1,0 +1,11 @@
+using PrilaLio.GameConnect;
+using PrilaLio.GameConnectProt;
+
+/// <summary>
+/// Holds a single private id.
+/// </summary>
+public class GARRIREXBanner
+{
+	private int id;
+
+}

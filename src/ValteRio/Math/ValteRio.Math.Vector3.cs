@@ -31,6 +31,11 @@ namespace ValteRio.Math {
 			y = fy;
 			z = fz;
 		}
+		//zはそのまま
+		public void set(float fx, float fy){
+			x = fx;
+			y = fy;
+		}
 		public void copy(float fx, float fy, float fz){
 			x = fx;
 			y = fy;

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using ValteRio.Math;
-using ValteRio.Utility;
 
 /// <summary>
 /// 能動スキルの組み合わせ

@@ -1,6 +1,5 @@
 using UnityEngine;
 using ValteRio.Math;
-using ValteRio.Utility;
 
 /// <summary>
 /// 部隊追加システムをエフェクトで再生する

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using ValteRio.Math;
-using ValteRio.Utility;
 
 /// <summary>
 /// Shows an added time as digits that slide in from the right, hold, then fade. m_mode: 0 hidden, 1

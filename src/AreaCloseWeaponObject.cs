@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using ValteRio.Math;
-using ValteRio.Utility;
 using Vector3 = ValteRio.Math.Vector3;
 
 /// <summary>

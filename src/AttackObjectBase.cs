@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using ValteRio.Math;
 using System.Collections.Generic;
-using ValteRio.Utility;
 using Vector2 = ValteRio.Math.Vector2;
 using Vector3 = ValteRio.Math.Vector3;
 

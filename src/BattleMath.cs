@@ -591,19 +591,19 @@ public class BattleMath
         {
             // A fixed rate still rolls. The jammer's second roll is only used when the rate is
             // under 100, so a 100 rate always lands.
-            bool rt = fh > GameParameter.getRandum(100);
+            bool frt = fh > GameParameter.getRandum(100);
 
-            if (rt == true && fh < 100)
+            if (frt == true && fh < 100)
             {
                 if (isJammer(defence))
                 {
                     if (fh <= GameParameter.getRandum(100))
                     {
-                        rt = false;
+                        frt = false;
                     }
                 }
             }
-            return rt;
+            return frt;
         }
 
         // Pressure forces a hit, but only after the fixed-rate checks, which can still decide the

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using SampleClassLibrary;
 
 public class BattleUnit2 : BattleUnit {
 

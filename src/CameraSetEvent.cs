@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Modes: 0 fades the overlay in, 1 moves the camera, 2 fades out, 3 waits for a tap, 4 ended.

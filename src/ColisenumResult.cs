@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using ValteRio;
 using ValteRio.Math;
 using System.Linq;
+using Vector3 = ValteRio.Math.Vector3;
 
 /// <summary>
 /// Results screen. It sends the match result, then shows points, levels, win streak, bonus,

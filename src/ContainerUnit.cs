@@ -4,6 +4,7 @@ using System;
 using ValteRio;
 using ValteRio.Math;
 using Vector2 = ValteRio.Math.Vector2;
+using BattleContents;
 
 ///<summary>
 ///コンテナ

@@ -1,4 +1,3 @@
-using Master;
 
 static class EventParmater
 {

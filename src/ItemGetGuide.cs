@@ -1,4 +1,3 @@
-using ValteRio2DGame;
 /// <summary>
 /// 宝箱を見つけた時の専用ガイド
 /// </summary>

@@ -1,8 +1,6 @@
 using ValteRio;
 using ValteRio.Math;
-using BattleUnit;
-using BattleProperty;
-using ValteRio2D;
+using static BattleUnit;
 using UnityEngine; 
 
 class	RaidBossUnit : BattleUnit2

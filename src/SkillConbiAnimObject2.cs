@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using arath;
 using ValteRio;
 using ValteRio.Math;
 using Vector3 = ValteRio.Math.Vector3;

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using ValteRio;
-using IFacebook;
 
 /// <summary>
 /// Scripted tutorial battle: the player's side is a fixed roster and the enemy side is built from

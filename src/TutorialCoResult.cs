@@ -1,6 +1,5 @@
 using UnityEngine;
 using ValteRio;
-using IFacebook;
 
 /// <summary>
 /// Result screen tutorial; only the top button leads anywhere, back to the tutorial top window.

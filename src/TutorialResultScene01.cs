@@ -1,5 +1,4 @@
 using UnityEngine;
-using ValteRio.Graphics;
 
 /// <summary>
 /// First battle result with fixed contents: a win, the tutorial reward items and the stage info.

@@ -192,7 +192,8 @@ public class UnitManager
             unit.m_army = arrmyID;
             if (arrmyID == ARMY_TYPE_PLAYER && unit.m_weapon != null)
             {
-                if (unit.m_weapon.getParam().param.type == (short)GameParameter.WEAPON_TYPE.ROCKET_LAUNCHER || unit.m_weapon.getParam().param.type == (short)GameParameter.WEAPON_TYPE.MISSILE_LAUNCHER)
+                // Types 16 and 17 (feather dash) are the only attacks aimed at the touched point m_temp.
+                if (unit.m_weapon.getParam().param.type == 16 || unit.m_weapon.getParam().param.type == 17)
                 {
                     unit.m_fAnimType = true;
                 }
@@ -248,7 +249,7 @@ public class UnitManager
             // any overlap with the new one.
             addSeting(unit);
 
-            if (unit.m_aiNumber == (int)GameParameter.ENEMY_AI.ENEMY_RAID_BOSS)
+            if (unit.m_aiNumber == 90)
             {
                 BattleScene.addExRaidBoss(unit);
             }
@@ -273,19 +274,19 @@ public class UnitManager
 		int option_part_id = p.option_part_id;
         // A unit is a raid boss only when the server flag is nonzero and stage_type is not 0. On
         // stage type 0 the flag is ignored.
-        GameParameter.UNIT_TYPE raid_boss = p.raid_boss_flag!=0 && stage_type != 0 ? GameParameter.UNIT_TYPE.RAID_BOSS : GameParameter.UNIT_TYPE.NORMAL;
+        GameParameter.UNIT_TYPE raid_boss = p.raid_boss_flag!=0 && stage_type != 0 ? GameParameter.UNIT_TYPE.RAID_BOSS : GameParameter.UNIT_TYPE.NORMAL_UNIT;
 
         MachineParameter machine = MachineParameter.createObjectNormal(
-            unit_id: unit_id,
-            unitLevel: unit_level,
-            unitStandard: unit_standard,
-            characterID: character_id,
-            characterLevel: character_level,
-            characterNameplateFlag: character_nameplate_flag,
-            characterReincarnationBaseID: character_reincarnation_base_id,
-            characterReincarnationUnitID: character_reincarnation_unit_id,
-            optionPartID: option_part_id,
-            raidboss: raid_boss
+            unit_id,
+            unit_level,
+            unit_standard,
+            character_id,
+            character_level,
+            character_nameplate_flag,
+            character_reincarnation_base_id,
+            character_reincarnation_unit_id,
+            option_part_id,
+            raid_boss
             );
         if (stateRaidBoss)
         {

@@ -16,14 +16,14 @@ class AllRangeWeapon : WeaponInterface
     {
         AllRangeWeapon allRangeWeapon = new AllRangeWeapon();
         allRangeWeapon.init(unit, data, p);
-        ValteRio.ValteRioDebugLogSystem.debugLog("-------------ALLRANGE");
+        ValteRioDebugLogSystem.debugLog("-------------ALLRANGE");
         return allRangeWeapon;
     }
 
     public override int attackAdd(ObjectManager manager, BattleUnit temp)
     {
         List<BattleObject> list = new List<BattleObject>();
-        ValteRio.ValteRioDebugLogSystem.debugLog("-------------ALLRANGE attack");
+        ValteRioDebugLogSystem.debugLog("-------------ALLRANGE attack");
         // Unlike the other weapons, objects here are linked but never passed to addObjects; they
         // are only driven through the fire animation callbacks.
         for (int i = 0; i < this.m_data.attackNum(); i++)

@@ -114,6 +114,10 @@ public class BattleScene : MenuScene.MenuSubScene {
 	
 	protected const byte	GAME_MODE_CONTINUE = 6;
 	
+	// 画面の状態（MenuSubScene の bvy。派生の対戦画面は bvy と eMode で書いている）
+	protected int m_pageIndex { get { return bvy; } set { bvy = value; } }
+	protected enum eMode { MAIN = GAME_MODE_NORMAL, CLEAR = GAME_MODE_END_WIN, R_CLEAR = GAME_MODE_END_LOSE, STAKE = GAME_MODE_NO_ACTIVE }
+	
 	protected const short	CATION_DRAW_TIME = 60;
 	protected static bool m_clearFlag = false;
 

@@ -251,17 +251,17 @@ public class ColisenumResult : MenuScene.MenuSubScene {
 					if(result.item_array[i].card_id >= 40000000 && result.item_array[i].card_id < 50000000)
 					{
 						//chara
-						o5 = new ResultObject.ResultCharaObject(result.item_array[i].card_id,false);
+						o5 = new ResultObject.ResultCharaObject(result.item_array[i].card_id,false,false,false);
 						
 					}else if(result.item_array[i].card_id >= 30000000 && result.item_array[i].card_id < 40000000)
 					{
 						//unit
-						o5 = new ResultObject.ResultUnitObject(result.item_array[i].card_id,false);
+						o5 = new ResultObject.ResultUnitObject(result.item_array[i].card_id,false,false,false);
 						
 					}else if(result.item_array[i].card_id >= 20000000 && result.item_array[i].card_id < 30000000)
 					{
 						//ship
-						o5 = new ResultObject.ResultShipObject(result.item_array[i].card_id,false);
+						o5 = new ResultObject.ResultShipObject(result.item_array[i].card_id,false,false,false);
 						
 					}else
 					{

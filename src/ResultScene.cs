@@ -1121,7 +1121,7 @@ public class ResultScene : MenuScene.MenuSubScene
 
 		public void updateAnim (ValteRioAnimetionObject obj)
 		{
-			m_pos = obj.getValteRioVector3 ();
+			m_pos = obj.getValteRioVector3 (0);
 		}	
 	}
 

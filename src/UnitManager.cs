@@ -1048,7 +1048,7 @@ public class UnitManager
                 if (m_allUnit[j].noHitCheck) continue;
                 if (m_allUnit[j].m_nowHP <= 0 || m_allUnit[j].m_state == BattleUnit.BattleParameterUtil.UNIT_STATE_REPAIR) continue;
 
-                Vector2 n = Geometry2D.isHitEllipse(m_allUnit[j].m_pos, m_allUnit[i].m_move, m_allUnit[j].getSize(), m_allUnit[i].getSize(), _overrapP: 1f, _overrapDirP: BattleUnit.BattleParameterUtil.UNIT_ELLIPSE_PARAM);
+                Vector2 n = Geometry2D.isHitEllipse(m_allUnit[j].m_pos, m_allUnit[i].m_move, m_allUnit[j].getSize(), m_allUnit[i].getSize(), 1f, BattleUnit.BattleParameterUtil.UNIT_ELLIPSE_PARAM);
 
                 if (n != null)
                 {
@@ -1765,7 +1765,7 @@ public class UnitManager
 
                     for (int j = 0; j < m_containerUnits.Count; ++j)
                     {
-                        Vector2 n = Geometry2D.isHitEllipse(m_containerUnits[j].m_pos, s, m_containerUnits[j].getSize(), unit.getSize(), _overrapP: 1f, _overrapDirP: BattleUnit.BattleParameterUtil.UNIT_ELLIPSE_PARAM);
+                        Vector2 n = Geometry2D.isHitEllipse(m_containerUnits[j].m_pos, s, m_containerUnits[j].getSize(), unit.getSize(), 1f, BattleUnit.BattleParameterUtil.UNIT_ELLIPSE_PARAM);
 
                         if (n != null)
                         {

@@ -423,7 +423,7 @@ class AndroidStoreManager
 					return sgq;
 				},
 				m_manager.createSuccessCall(
-					delegate( PelderixProtocolBase r )
+					delegate( GssProtocolBase r )
 					{
 						PointWindow.foxSendPriceFunc( PointWindow.getFoxSendParam() );
 

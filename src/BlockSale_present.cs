@@ -667,7 +667,7 @@ public class BlockSale_present : MenuScene.MenuSubScene
 				capital = capital
 			};
 			return result;
-		}, this.m_manager.createSuccessCall(delegate(PrilaLio.GameConnect.PelderixProtocolBase r)
+		}, this.m_manager.createSuccessCall(delegate(PrilaLio.GameConnect.GssProtocolBase r)
 		{
 			// A null reply or success other than 1 leaves subseq at 99 and keeps the ticket.
 			if (r == null)

@@ -574,7 +574,7 @@ internal class CommentList2 : MenuScene.MenuSubScene
 				return null;
             },
             m_manager.createSuccessCall(
-				delegate (PelderixProtocolBase r) {
+				delegate (GssProtocolBase r) {
 					if (r == null) {
 						return;
 					}
@@ -619,7 +619,7 @@ internal class CommentList2 : MenuScene.MenuSubScene
 				return req;
 			},
 			m_manager.createSuccessCall(
-				delegate (PelderixProtocolBase r) {
+				delegate (GssProtocolBase r) {
 					if (r == null) {
 						return;
 					}
@@ -683,7 +683,7 @@ internal class CommentList2 : MenuScene.MenuSubScene
 				return req;
 			},
 			m_manager.createSuccessCall(
-				delegate (PelderixProtocolBase r) {
+				delegate (GssProtocolBase r) {
 					if (r == null) {
 						return;
 					}
@@ -750,7 +750,7 @@ internal class CommentList2 : MenuScene.MenuSubScene
                 return req;
             },
             m_manager.createSuccessCall(
-                delegate (PelderixProtocolBase r) {
+                delegate (GssProtocolBase r) {
                     if (r == null) {
 						return;
 					}
@@ -826,7 +826,7 @@ internal class CommentList2 : MenuScene.MenuSubScene
                 return null;
             },
             m_manager.createSuccessCall(
-                delegate (PelderixProtocolBase r) {
+                delegate (GssProtocolBase r) {
                     if (r == null) {
 						return;
 					}
@@ -874,7 +874,7 @@ internal class CommentList2 : MenuScene.MenuSubScene
                 return null;
             },
             m_manager.createSuccessCall(
-                delegate (PelderixProtocolBase r) {
+                delegate (GssProtocolBase r) {
                     if (r == null) {
                         return;
                     }
@@ -906,7 +906,7 @@ internal class CommentList2 : MenuScene.MenuSubScene
                 return req;
             },
 			m_manager.createSuccessCall(
-                delegate (PelderixProtocolBase r) {
+                delegate (GssProtocolBase r) {
                     if (r == null) {
 						return;
 					}

@@ -1183,7 +1183,7 @@ public class DevelopListTop : MenuScene.MenuSubScene
 		{
 			GameConnectProt.get_all_master_develop_Q result = new GameConnectProt.get_all_master_develop_Q();
 			return result;
-		}), this.m_manager.createSuccessCall(new NetworkThreadObject.connectSuccess(delegate(GameConnect.PelderixProtocolBase r)
+		}), this.m_manager.createSuccessCall(new NetworkThreadObject.connectSuccess(delegate(GameConnect.GssProtocolBase r)
 		{
 			// A null response returns early, leaving the develop tables as they were.
 			if (r == null)

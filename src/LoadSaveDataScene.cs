@@ -206,7 +206,7 @@ class LoadSaveDataScene : MenuScene.MenuSubScene
             },
 
             //成功処理、失敗処理を
-            m_manager.createSuccessCall( delegate( PrilaLio.GameConnect.PelderixProtocolBase _r )
+            m_manager.createSuccessCall( delegate( PrilaLio.GameConnect.GssProtocolBase _r )
             {
                 try
                 {

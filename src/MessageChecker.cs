@@ -881,7 +881,7 @@ class MessageChecker
             connect_obj.friend_id_array = new int[] { LocalSaveData.getUserID() };
             connect_obj.num = 1;
             return connect_obj;
-        }, manager.createSuccessCall((PrilaLio.GameConnect.PelderixProtocolBase r) =>
+        }, manager.createSuccessCall((PrilaLio.GameConnect.GssProtocolBase r) =>
         {
             try
             {

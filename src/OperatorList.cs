@@ -675,7 +675,7 @@ public class OperatorList : MenuScene.MenuSubScene
 				,appli_item_id_array	= appliids.ToArray()
 				,flag_array				= lock_flags.ToArray()
 			};
-		} , m_manager.createSuccessCall( (PrilaLio.GameConnect.PelderixProtocolBase r) =>
+		} , m_manager.createSuccessCall( (PrilaLio.GameConnect.GssProtocolBase r) =>
 		{
 
 
@@ -739,7 +739,7 @@ public class OperatorList : MenuScene.MenuSubScene
 				,operator_id		= operator_id
 				,operator_item_id	= operator_item_id
 			};
-		} , m_manager.createSuccessCall( (PrilaLio.GameConnect.PelderixProtocolBase r) =>
+		} , m_manager.createSuccessCall( (PrilaLio.GameConnect.GssProtocolBase r) =>
 		{
 			if( r == null )
 			{

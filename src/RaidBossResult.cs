@@ -1681,7 +1681,7 @@ public class RaidBossResult : MenuScene.MenuSubScene
 			raid_boss_end_Q.user_id = LocalSaveData.getUserID();
 			raid_boss_end_Q.ticket_id = LocalSaveData.getTicketID();
 			return raid_boss_end_Q;
-		}, m_manager.createSuccessCall(delegate(PrilaLio.GameConnect.PelderixProtocolBase r)
+		}, m_manager.createSuccessCall(delegate(PrilaLio.GameConnect.GssProtocolBase r)
 		{
 			if (r == null)
 			{
@@ -1737,7 +1737,7 @@ public class RaidBossResult : MenuScene.MenuSubScene
 			user_id = LocalSaveData.getUserID(),
 			ticket_id = LocalSaveData.getTicketID(),
 			raid_boss_id = m_param.m_requestRaidBoss.raid_boss_id
-		}, m_manager.createSuccessCall(delegate(PrilaLio.GameConnect.PelderixProtocolBase r)
+		}, m_manager.createSuccessCall(delegate(PrilaLio.GameConnect.GssProtocolBase r)
 		{
 			// The ticket is deleted before the response is checked, so it is gone even when r is
 			// null.
@@ -1784,7 +1784,7 @@ public class RaidBossResult : MenuScene.MenuSubScene
 		{
 			user_id = LocalSaveData.getUserID(),
 			raid_boss_id = m_param.m_requestRaidBoss.raid_boss_id
-		}, m_manager.createSuccessCall(delegate(PrilaLio.GameConnect.PelderixProtocolBase r)
+		}, m_manager.createSuccessCall(delegate(PrilaLio.GameConnect.GssProtocolBase r)
 		{
 			if (r == null)
 			{
@@ -1821,7 +1821,7 @@ public class RaidBossResult : MenuScene.MenuSubScene
 		{
 			user_id = LocalSaveData.getUserID(),
 			raid_boss_id = m_param.m_requestRaidBoss.raid_boss_id
-		}, m_manager.createSuccessCall(delegate(PrilaLio.GameConnect.PelderixProtocolBase r)
+		}, m_manager.createSuccessCall(delegate(PrilaLio.GameConnect.GssProtocolBase r)
 		{
 			if (r == null)
 			{
@@ -1846,7 +1846,7 @@ public class RaidBossResult : MenuScene.MenuSubScene
 		return new NetworkThreadObject(() => new PrilaLio.GameConnectProt.load_save_data_Q
 		{
 			user_id = LocalSaveData.getUserID()
-		}, m_manager.createSuccessCall(delegate(PrilaLio.GameConnect.PelderixProtocolBase r)
+		}, m_manager.createSuccessCall(delegate(PrilaLio.GameConnect.GssProtocolBase r)
 		{
 			try
 			{
@@ -1874,7 +1874,7 @@ public class RaidBossResult : MenuScene.MenuSubScene
 				LocalSaveData.getUserID()
 			},
 			num = 1
-		}, m_manager.createSuccessCall(delegate(PrilaLio.GameConnect.PelderixProtocolBase r)
+		}, m_manager.createSuccessCall(delegate(PrilaLio.GameConnect.GssProtocolBase r)
 		{
 			try
 			{
@@ -1904,7 +1904,7 @@ public class RaidBossResult : MenuScene.MenuSubScene
 	{
 		// The null request marks the final step of a queue. It deletes the ticket and saves, and
 		// any save exception is swallowed.
-		return new NetworkThreadObject(() => null, m_manager.createSuccessCall(delegate(PrilaLio.GameConnect.PelderixProtocolBase r)
+		return new NetworkThreadObject(() => null, m_manager.createSuccessCall(delegate(PrilaLio.GameConnect.GssProtocolBase r)
 		{
 			LocalSaveData.deleteTicketID();
 			try
@@ -1947,7 +1947,7 @@ public class RaidBossResult : MenuScene.MenuSubScene
 		return new NetworkThreadObject(() => new PrilaLio.GameConnectProt.get_friend_list_Q
 		{
 			user_id = (int)GlobalDatas.m_userdata.m_userID
-		}, m_manager.createSuccessCall(delegate(PrilaLio.GameConnect.PelderixProtocolBase r)
+		}, m_manager.createSuccessCall(delegate(PrilaLio.GameConnect.GssProtocolBase r)
 		{
 			if (r == null)
 			{
@@ -1996,7 +1996,7 @@ public class RaidBossResult : MenuScene.MenuSubScene
 			user_id = LocalSaveData.getUserID(),
 			ticket_id = LocalSaveData.getTicketID(),
 			raid_boss_id = m_param.m_requestRaidBoss.raid_boss_id
-		}, m_manager.createSuccessCall(delegate(PrilaLio.GameConnect.PelderixProtocolBase r)
+		}, m_manager.createSuccessCall(delegate(PrilaLio.GameConnect.GssProtocolBase r)
 		{
 			try
 			{
@@ -2028,7 +2028,7 @@ public class RaidBossResult : MenuScene.MenuSubScene
 
 	private NetworkThreadObject createEndCall2()
 	{
-		return new NetworkThreadObject(() => null, m_manager.createSuccessCall(delegate(PrilaLio.GameConnect.PelderixProtocolBase r)
+		return new NetworkThreadObject(() => null, m_manager.createSuccessCall(delegate(PrilaLio.GameConnect.GssProtocolBase r)
 		{
 			LocalSaveData.deleteTicketID();
 			try
@@ -2064,7 +2064,7 @@ public class RaidBossResult : MenuScene.MenuSubScene
 		{
 			user_id = LocalSaveData.getUserID(),
 			flag = 0
-		}, m_manager.createSuccessCall(delegate(PrilaLio.GameConnect.PelderixProtocolBase r)
+		}, m_manager.createSuccessCall(delegate(PrilaLio.GameConnect.GssProtocolBase r)
 		{
 			if (r == null)
 			{

@@ -1081,7 +1081,7 @@ internal class SearchList : MenuScene.MenuSubScene
         {
             user_id = (int)GlobalDatas.m_userdata.m_userID,
             name = this.m_name_input.Text
-        }, this.m_manager.createSuccessCall(delegate (PelderixProtocolBase r)
+        }, this.m_manager.createSuccessCall(delegate (GssProtocolBase r)
         {
             // A null or unsuccessful response leaves the previous results and stops the chain at
             // this point.
@@ -1156,7 +1156,7 @@ internal class SearchList : MenuScene.MenuSubScene
         {
             num = (short)ids.Count,
             friend_id_array = ids.ToArray()
-        }, this.m_manager.createSuccessCall(delegate (PelderixProtocolBase r)
+        }, this.m_manager.createSuccessCall(delegate (GssProtocolBase r)
         {
             if (r == null)
             {
@@ -1226,7 +1226,7 @@ internal class SearchList : MenuScene.MenuSubScene
         return new NetworkThreadObject(() => new search_friend_level_Q
         {
             user_id = (int)GlobalDatas.m_userdata.m_userID
-        }, this.m_manager.createSuccessCall(delegate (PelderixProtocolBase r)
+        }, this.m_manager.createSuccessCall(delegate (GssProtocolBase r)
         {
             if (r == null)
             {
@@ -1282,7 +1282,7 @@ internal class SearchList : MenuScene.MenuSubScene
             user_id = (int)GlobalDatas.m_userdata.m_userID,
             ticket_id = LocalSaveData.getTicketID(),
             friend_id = this.m_list[this.m_listSelectNoNow % 20].m_friendData.user_id
-        }, this.m_manager.createSuccessCall(delegate (PelderixProtocolBase r)
+        }, this.m_manager.createSuccessCall(delegate (GssProtocolBase r)
         {
             if (r == null)
             {
@@ -1302,7 +1302,7 @@ internal class SearchList : MenuScene.MenuSubScene
     }
     private NetworkThreadObject createEndCall()
     {
-        return new NetworkThreadObject(() => null, this.m_manager.createSuccessCall(delegate (PelderixProtocolBase r)
+        return new NetworkThreadObject(() => null, this.m_manager.createSuccessCall(delegate (GssProtocolBase r)
         {
             LocalSaveData.deleteTicketID();
             // An exception from the save is ignored, so the count below is still updated.
@@ -1332,7 +1332,7 @@ internal class SearchList : MenuScene.MenuSubScene
         return new NetworkThreadObject(() => new get_friend_list_Q
         {
             user_id = (int)GlobalDatas.m_userdata.m_userID
-        }, this.m_manager.createSuccessCall(delegate (PelderixProtocolBase r)
+        }, this.m_manager.createSuccessCall(delegate (GssProtocolBase r)
         {
             if (r == null)
             {
@@ -1366,7 +1366,7 @@ internal class SearchList : MenuScene.MenuSubScene
             user_id = (int)GlobalDatas.m_userdata.m_userID,
             num = (short)idx.Count,
             friend_id_array = idx.ToArray()
-        }, this.m_manager.createSuccessCall(delegate (PelderixProtocolBase r)
+        }, this.m_manager.createSuccessCall(delegate (GssProtocolBase r)
         {
             if (r == null)
             {
@@ -1398,7 +1398,7 @@ internal class SearchList : MenuScene.MenuSubScene
         return new NetworkThreadObject(() => new get_friend_application_list_Q
         {
             user_id = (int)GlobalDatas.m_userdata.m_userID
-        }, this.m_manager.createSuccessCall(delegate (PelderixProtocolBase r)
+        }, this.m_manager.createSuccessCall(delegate (GssProtocolBase r)
         {
             if (r == null)
             {
@@ -1428,7 +1428,7 @@ internal class SearchList : MenuScene.MenuSubScene
     }
     private NetworkThreadObject createEndCall2()
     {
-        return new NetworkThreadObject(() => null, this.m_manager.createSuccessCall(delegate (PelderixProtocolBase r)
+        return new NetworkThreadObject(() => null, this.m_manager.createSuccessCall(delegate (GssProtocolBase r)
         {
             LocalSaveData.deleteTicketID();
             try
@@ -1476,7 +1476,7 @@ internal class SearchList : MenuScene.MenuSubScene
         return new NetworkThreadObject(() => new get_friend_list_Q
         {
             user_id = (int)GlobalDatas.m_userdata.m_userID
-        }, this.m_manager.createSuccessCall(delegate (PelderixProtocolBase r)
+        }, this.m_manager.createSuccessCall(delegate (GssProtocolBase r)
         {
             if (r == null)
             {
@@ -1506,7 +1506,7 @@ internal class SearchList : MenuScene.MenuSubScene
         return new NetworkThreadObject(() => new get_friend_application_list_Q
         {
             user_id = (int)GlobalDatas.m_userdata.m_userID
-        }, this.m_manager.createSuccessCall(delegate (PelderixProtocolBase r)
+        }, this.m_manager.createSuccessCall(delegate (GssProtocolBase r)
         {
             if (r == null)
             {

@@ -1106,7 +1106,7 @@ internal class TradeList : MenuScene.MenuSubScene
             { user_id = (int)GlobalDatas.m_userdata.m_userID }; },
             m_manager.createSuccessCall
             (
-            (PrilaLio.GameConnect.PelderixProtocolBase r) =>
+            (PrilaLio.GameConnect.GssProtocolBase r) =>
             {
                 // A null or unsuccessful reply ends the chain here, and no later stage is queued.
                 if (r == null)
@@ -1150,7 +1150,7 @@ internal class TradeList : MenuScene.MenuSubScene
             }; },
             m_manager.createSuccessCall
             (
-            (PrilaLio.GameConnect.PelderixProtocolBase r) =>
+            (PrilaLio.GameConnect.GssProtocolBase r) =>
             {
                 if (r == null)
                 {
@@ -1189,7 +1189,7 @@ internal class TradeList : MenuScene.MenuSubScene
             }; },
             m_manager.createSuccessCall
             (
-            (PrilaLio.GameConnect.PelderixProtocolBase r) =>
+            (PrilaLio.GameConnect.GssProtocolBase r) =>
             {
                 if (r == null)
                 {

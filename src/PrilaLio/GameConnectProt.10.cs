@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
-using NativeSocket;
-using SSLSocket;
-using GameConnect;
+using PrilaLio.GameConnect;
 
 namespace PrilaLio
 {
@@ -22,7 +20,7 @@ public partial class GameConnectProt : MonoBehaviour
 		return pDat != null && 0 <= off && off <= pDat.Length && 0 <= count && (long)count * unit <= (long)(pDat.Length - off);
 	}
 	/// 強化合成要求
-	public static int gameConnect_strengthening_character_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+	public static int gameConnect_strengthening_character_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 	{
 		GameConnectProt.strengthening_character_Q c = (GameConnectProt.strengthening_character_Q)_c;
 		// Each e_* call returns the number of bytes it wrote, which is added to off. The method
@@ -59,7 +57,7 @@ public partial class GameConnectProt : MonoBehaviour
 	}
 
 	/// 強化合成応答
-	public static GameConnect.PelderixProtocolBase gameConnect_strengthening_character_Response(byte[] pDat, int off, int size)
+	public static GameConnect.GssProtocolBase gameConnect_strengthening_character_Response(byte[] pDat, int off, int size)
 	{
 		bool success = false;
 		GameConnectProt.strengthening_character_R Res = null;
@@ -84,7 +82,7 @@ public partial class GameConnectProt : MonoBehaviour
 	}
 
 	/// 強化合成要求
-	public static int gameConnect_strengthening_ship_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+	public static int gameConnect_strengthening_ship_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 	{
 		GameConnectProt.strengthening_ship_Q c = (GameConnectProt.strengthening_ship_Q)_c;
 		off = off + GameConnectUtil.e_int2byte(pDat, off, size, c.user_id);
@@ -117,7 +115,7 @@ public partial class GameConnectProt : MonoBehaviour
 	}
 
 	/// 強化合成応答
-	public static GameConnect.PelderixProtocolBase gameConnect_strengthening_ship_Response(byte[] pDat, int off, int size)
+	public static GameConnect.GssProtocolBase gameConnect_strengthening_ship_Response(byte[] pDat, int off, int size)
 	{
 		bool success = false;
 		GameConnectProt.strengthening_ship_R Res = null;
@@ -139,7 +137,7 @@ public partial class GameConnectProt : MonoBehaviour
 	}
 
 	/// 超限界突破要求
-	public static int gameConnect_super_limit_break_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+	public static int gameConnect_super_limit_break_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 	{
 		GameConnectProt.super_limit_break_Q c = (GameConnectProt.super_limit_break_Q)_c;
 		off = off + GameConnectUtil.e_int2byte(pDat, off, size, c.user_id);
@@ -165,7 +163,7 @@ public partial class GameConnectProt : MonoBehaviour
 	}
 
 	/// 超限界突破応答
-	public static GameConnect.PelderixProtocolBase gameConnect_super_limit_break_Response(byte[] pDat, int off, int size)
+	public static GameConnect.GssProtocolBase gameConnect_super_limit_break_Response(byte[] pDat, int off, int size)
 	{
 		bool success = false;
 		GameConnectProt.super_limit_break_R Res = null;
@@ -190,7 +188,7 @@ public partial class GameConnectProt : MonoBehaviour
 	}
 
 	/// 回復要求
-	public static int gameConnect_use_item_one_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+	public static int gameConnect_use_item_one_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 	{
 		GameConnectProt.use_item_one_Q c = (GameConnectProt.use_item_one_Q)_c;
 		off = off + GameConnectUtil.e_int2byte(pDat, off, size, c.user_id);
@@ -203,7 +201,7 @@ public partial class GameConnectProt : MonoBehaviour
 	}
 
 	/// 回復応答
-	public static GameConnect.PelderixProtocolBase gameConnect_use_item_one_Response(byte[] pDat, int off, int size)
+	public static GameConnect.GssProtocolBase gameConnect_use_item_one_Response(byte[] pDat, int off, int size)
 	{
 		bool success = false;
 		GameConnectProt.use_item_one_R Res = null;
@@ -225,7 +223,7 @@ public partial class GameConnectProt : MonoBehaviour
 	}
 
 	/// 課金判定要求
-	public static int gameConnect_is_accounting_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+	public static int gameConnect_is_accounting_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 	{
 		GameConnectProt.is_accounting_Q c = (GameConnectProt.is_accounting_Q)_c;
 		off = off + GameConnectUtil.e_int2byte(pDat, off, size, c.user_id);
@@ -236,7 +234,7 @@ public partial class GameConnectProt : MonoBehaviour
 	}
 
 	/// 課金判定応答
-	public static GameConnect.PelderixProtocolBase gameConnect_is_accounting_Response(byte[] pDat, int off, int size)
+	public static GameConnect.GssProtocolBase gameConnect_is_accounting_Response(byte[] pDat, int off, int size)
 	{
 		bool success = false;
 		GameConnectProt.is_accounting_R Res = null;
@@ -259,7 +257,7 @@ public partial class GameConnectProt : MonoBehaviour
 	}
 
 	/// Set背景ID
-	public static int gameConnect_set_background_id_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+	public static int gameConnect_set_background_id_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 	{
 		GameConnectProt.set_background_id_Q c = (GameConnectProt.set_background_id_Q)_c;
 		off = off + GameConnectUtil.e_int2byte(pDat, off, size, c.user_id);
@@ -271,7 +269,7 @@ public partial class GameConnectProt : MonoBehaviour
 	}
 
 	/// Set背景ID
-	public static GameConnect.PelderixProtocolBase gameConnect_set_background_id_Response(byte[] pDat, int off, int size)
+	public static GameConnect.GssProtocolBase gameConnect_set_background_id_Response(byte[] pDat, int off, int size)
 	{
 		bool success = false;
 		GameConnectProt.set_background_id_R Res = null;
@@ -295,7 +293,7 @@ public partial class GameConnectProt : MonoBehaviour
 	}
 
 	/// オペレータ設定要求
-	public static int gameConnect_set_operator_id_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+	public static int gameConnect_set_operator_id_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 	{
 		GameConnectProt.set_operator_id_Q c = (GameConnectProt.set_operator_id_Q)_c;
 		off = off + GameConnectUtil.e_int2byte(pDat, off, size, c.user_id);
@@ -308,7 +306,7 @@ public partial class GameConnectProt : MonoBehaviour
 	}
 
 	/// オペレータ設定応答
-	public static GameConnect.PelderixProtocolBase gameConnect_set_operator_id_Response(byte[] pDat, int off, int size)
+	public static GameConnect.GssProtocolBase gameConnect_set_operator_id_Response(byte[] pDat, int off, int size)
 	{
 		bool success = false;
 		GameConnectProt.set_operator_id_R Res = null;
@@ -330,7 +328,7 @@ public partial class GameConnectProt : MonoBehaviour
 	}
 
 	/// クエスト参加人数取得要求
-	public static int gameConnect_get_quest_player_num_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+	public static int gameConnect_get_quest_player_num_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 	{
 		GameConnectProt.get_quest_player_num_Q c = (GameConnectProt.get_quest_player_num_Q)_c;
 		off = off + GameConnectUtil.e_int2byte(pDat, off, size, c.user_id);
@@ -340,7 +338,7 @@ public partial class GameConnectProt : MonoBehaviour
 	}
 
 	/// クエスト参加人数取得応答
-	public static GameConnect.PelderixProtocolBase gameConnect_get_quest_player_num_Response(byte[] pDat, int off, int size)
+	public static GameConnect.GssProtocolBase gameConnect_get_quest_player_num_Response(byte[] pDat, int off, int size)
 	{
 		bool success = false;
 		int wkval;
@@ -404,7 +402,7 @@ public partial class GameConnectProt : MonoBehaviour
 	}
 
 	/// プレイヤー情報取得要求
-	public static int gameConnect_get_player_information_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+	public static int gameConnect_get_player_information_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 	{
 		GameConnectProt.get_player_information_Q c = (GameConnectProt.get_player_information_Q)_c;
 		off = off + GameConnectUtil.e_int2byte(pDat, off, size, c.user_id);
@@ -415,7 +413,7 @@ public partial class GameConnectProt : MonoBehaviour
 	}
 
 	/// プレイヤー情報取得応答
-	public static GameConnect.PelderixProtocolBase gameConnect_get_player_information_Response(byte[] pDat, int off, int size)
+	public static GameConnect.GssProtocolBase gameConnect_get_player_information_Response(byte[] pDat, int off, int size)
 	{
 		bool success = false;
 		int wkval;
@@ -510,7 +508,7 @@ public partial class GameConnectProt : MonoBehaviour
 	}
 
 	/// お知らせ取得要求
-	public static int gameConnect_get_bulletin_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+	public static int gameConnect_get_bulletin_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 	{
 		GameConnectProt.get_bulletin_Q c = (GameConnectProt.get_bulletin_Q)_c;
 		off = off + GameConnectUtil.e_int2byte(pDat, off, size, c.user_id);
@@ -520,7 +518,7 @@ public partial class GameConnectProt : MonoBehaviour
 	}
 
 	/// お知らせ取得応答
-	public static GameConnect.PelderixProtocolBase gameConnect_get_bulletin_Response(byte[] pDat, int off, int size)
+	public static GameConnect.GssProtocolBase gameConnect_get_bulletin_Response(byte[] pDat, int off, int size)
 	{
 		bool success = false;
 		int wkval;
@@ -564,7 +562,7 @@ public partial class GameConnectProt : MonoBehaviour
 	}
 
 	/// ログインボーナス取得要求
-	public static int gameConnect_login_bonus_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+	public static int gameConnect_login_bonus_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 	{
 		GameConnectProt.login_bonus_Q c = (GameConnectProt.login_bonus_Q)_c;
 		off = off + GameConnectUtil.e_int2byte(pDat, off, size, c.user_id);
@@ -575,7 +573,7 @@ public partial class GameConnectProt : MonoBehaviour
 	}
 
 	/// ログインボーナス取得応答
-	public static GameConnect.PelderixProtocolBase gameConnect_login_bonus_Response(byte[] pDat, int off, int size)
+	public static GameConnect.GssProtocolBase gameConnect_login_bonus_Response(byte[] pDat, int off, int size)
 	{
 		bool success = false;
 		GameConnectProt.login_bonus_R Res = null;
@@ -665,7 +663,7 @@ public partial class GameConnectProt : MonoBehaviour
 	}
 
 /// プレイヤー保存情報
-public class player_save_data : GameConnect.PelderixProtocolBase
+public class player_save_data : GameConnect.GssProtocolBase
 {
 	public GameConnectProt.player_info_data[] player_data;
 	public Int16 unit_num;
@@ -760,7 +758,7 @@ public class player_save_data : GameConnect.PelderixProtocolBase
 }
 
 /// ユニット保存情報
-public class unit_save_data : GameConnect.PelderixProtocolBase
+public class unit_save_data : GameConnect.GssProtocolBase
 {
 	public string user_item_id;
 	public Int32 unit_id;
@@ -779,7 +777,7 @@ public class unit_save_data : GameConnect.PelderixProtocolBase
 }
 
 /// 戦艦保存情報
-public class battle_ship_save_data : GameConnect.PelderixProtocolBase
+public class battle_ship_save_data : GameConnect.GssProtocolBase
 {
 	public string user_item_id;
 	public Int32 battle_ship_id;
@@ -798,7 +796,7 @@ public class battle_ship_save_data : GameConnect.PelderixProtocolBase
 }
 
 /// キャラクタ保存情報
-public class character_save_data : GameConnect.PelderixProtocolBase
+public class character_save_data : GameConnect.GssProtocolBase
 {
 	public string user_item_id;
 	public Int32 character_id;
@@ -816,7 +814,7 @@ public class character_save_data : GameConnect.PelderixProtocolBase
 }
 
 /// オプションパーツ保存情報
-public class option_part_save_data : GameConnect.PelderixProtocolBase
+public class option_part_save_data : GameConnect.GssProtocolBase
 {
 	public string user_item_id;
 	public Int32 option_part_id;
@@ -830,7 +828,7 @@ public class option_part_save_data : GameConnect.PelderixProtocolBase
 }
 
 /// アイテム保存情報
-public class item_save_data : GameConnect.PelderixProtocolBase
+public class item_save_data : GameConnect.GssProtocolBase
 {
 	public Int32 num;
 	public Int32 item_id;
@@ -842,7 +840,7 @@ public class item_save_data : GameConnect.PelderixProtocolBase
 }
 
 /// 陣形保存情報
-public class force_save_data : GameConnect.PelderixProtocolBase
+public class force_save_data : GameConnect.GssProtocolBase
 {
 	public string[] unit_user_item_ids;
 	public string[] character_user_item_ids;
@@ -880,7 +878,7 @@ public class force_save_data : GameConnect.PelderixProtocolBase
 }
 
 /// ステージ情報保存情報
-public class stage_save_data : GameConnect.PelderixProtocolBase
+public class stage_save_data : GameConnect.GssProtocolBase
 {
 	public string stage_id;
 	public byte stage_free_flag;
@@ -891,7 +889,7 @@ public class stage_save_data : GameConnect.PelderixProtocolBase
 }
 
 /// プレイヤー情報
-public class player_info_data : GameConnect.PelderixProtocolBase
+public class player_info_data : GameConnect.GssProtocolBase
 {
 	public Int32 player_id;
 	public string player_name;
@@ -924,7 +922,7 @@ public class player_info_data : GameConnect.PelderixProtocolBase
 }
 
 /// プレゼント情報
-public class present_data : GameConnect.PelderixProtocolBase
+public class present_data : GameConnect.GssProtocolBase
 {
 	public string id;
 	public byte type;
@@ -942,7 +940,7 @@ public class present_data : GameConnect.PelderixProtocolBase
 }
 
 /// マッチアップ可能ユーザー情報
-public class matchup_user_info : GameConnect.PelderixProtocolBase
+public class matchup_user_info : GameConnect.GssProtocolBase
 {
 	public Int32 level;
 	public Int32 user_id;
@@ -957,7 +955,7 @@ public class matchup_user_info : GameConnect.PelderixProtocolBase
 }
 
 /// ユニットベースパラメータ
-public class unit_base_param : GameConnect.PelderixProtocolBase
+public class unit_base_param : GameConnect.GssProtocolBase
 {
 	public Int32 appli_item_id;
 	public byte series;
@@ -994,7 +992,7 @@ public class unit_base_param : GameConnect.PelderixProtocolBase
 }
 
 /// 戦艦ベースパラメータ
-public class ship_base_param : GameConnect.PelderixProtocolBase
+public class ship_base_param : GameConnect.GssProtocolBase
 {
 	public Int32 appli_item_id;
 	public byte series;
@@ -1039,7 +1037,7 @@ public class ship_base_param : GameConnect.PelderixProtocolBase
 }
 
 /// キャラクタベースパラメータ
-public class character_base_param : GameConnect.PelderixProtocolBase
+public class character_base_param : GameConnect.GssProtocolBase
 {
 	public Int32 appli_item_id;
 	public byte series;
@@ -1067,7 +1065,7 @@ public class character_base_param : GameConnect.PelderixProtocolBase
 }
 
 /// ステージ情報ベースパラメータ
-public class stage_info_base_param : GameConnect.PelderixProtocolBase
+public class stage_info_base_param : GameConnect.GssProtocolBase
 {
 	public string id;
 	public string name;
@@ -1095,7 +1093,7 @@ public class stage_info_base_param : GameConnect.PelderixProtocolBase
 }
 
 /// オプションパーツ基礎パラメータ
-public class option_part_base_param : GameConnect.PelderixProtocolBase
+public class option_part_base_param : GameConnect.GssProtocolBase
 {
 	public Int32 appli_item_id;
 	public string name;
@@ -1112,7 +1110,7 @@ public class option_part_base_param : GameConnect.PelderixProtocolBase
 }
 
 /// アイテム基礎パラメータ
-public class item_base_param : GameConnect.PelderixProtocolBase
+public class item_base_param : GameConnect.GssProtocolBase
 {
 	public Int32 appli_item_id;
 	public string name;
@@ -1126,7 +1124,7 @@ public class item_base_param : GameConnect.PelderixProtocolBase
 }
 
 /// 設計ベースパラメータ
-public class design_base_param : GameConnect.PelderixProtocolBase
+public class design_base_param : GameConnect.GssProtocolBase
 {
 	public Int32 id;
 	public Int32 unit_id_1;
@@ -1142,7 +1140,7 @@ public class design_base_param : GameConnect.PelderixProtocolBase
 }
 
 /// ボスレイド
-public class raid_boss_data : GameConnect.PelderixProtocolBase
+public class raid_boss_data : GameConnect.GssProtocolBase
 {
 	public Int32 id;
 
@@ -1152,7 +1150,7 @@ public class raid_boss_data : GameConnect.PelderixProtocolBase
 }
 
 /// フレンド時のプレイヤー情報
-public class friend_info : GameConnect.PelderixProtocolBase
+public class friend_info : GameConnect.GssProtocolBase
 {
 	public Int32 user_id;
 	public string name;
@@ -1172,7 +1170,7 @@ public class friend_info : GameConnect.PelderixProtocolBase
 }
 
 /// マッチアップ可能ユーザー編成情報
-public partial class matchup_force_info : GameConnect.PelderixProtocolBase
+public partial class matchup_force_info : GameConnect.GssProtocolBase
 {
 	public Int32 ship_id;
 	public Int32 ship_level;

@@ -1,7 +1,7 @@
 using System;
 using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
-using GameConnect;
+using PrilaLio.GameConnect;
 
 namespace PrilaLio
 {

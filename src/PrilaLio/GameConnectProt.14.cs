@@ -5,7 +5,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// 交換使用可能アイテム引数取得.
 		/// </summary>
-		public partial class get_trade_info_list_Q : GameConnect.PelderixProtocolBase
+		public partial class get_trade_info_list_Q : GameConnect.GssProtocolBase
 		{
 			protected override int connectParam_req(byte[] pDat, int off, int size)
 			{
@@ -14,7 +14,7 @@ public partial class GameConnectProt : MonoBehaviour
 				// encoder.
 				return gameConnect_get_trade_info_list_Request(pDat, off, size, this);
 			}
-			protected override GameConnect.PelderixProtocolBase connectParam_res(byte[] pDat, int off, int size)
+			protected override GameConnect.GssProtocolBase connectParam_res(byte[] pDat, int off, int size)
 			{
 				// Decoding builds and returns a new response object from the bytes. This request
 				// instance is not filled in.
@@ -24,7 +24,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// 交換使用可能アイテム情報取得.
 		/// </summary>
-		public class get_trade_info_list_R : GameConnect.PelderixProtocolBase
+		public class get_trade_info_list_R : GameConnect.GssProtocolBase
 		{
 			public byte	success ;	// value(処理結果)
 			/// <summary>
@@ -71,7 +71,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// 交換アイテムステータス別リスト取得引数取得.
 		/// </summary>
-		public class get_trade_state_list_Q : GameConnect.PelderixProtocolBase
+		public class get_trade_state_list_Q : GameConnect.GssProtocolBase
 		{
 			public int user_id ;	// int(ユーザID)
 			/// <summary>
@@ -97,7 +97,7 @@ public partial class GameConnectProt : MonoBehaviour
 			{
 				return gameConnect_get_trade_state_list_Request(pDat, off, size, this);
 			}
-			protected override GameConnect.PelderixProtocolBase connectParam_res(byte[] pDat, int off, int size)
+			protected override GameConnect.GssProtocolBase connectParam_res(byte[] pDat, int off, int size)
 			{
 				return gameConnect_get_trade_state_list_Response(pDat, off, size);
 			}
@@ -105,7 +105,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// 交換アイテムステータス別リスト取得.
 		/// </summary>
-		public class get_trade_state_list_R : GameConnect.PelderixProtocolBase
+		public class get_trade_state_list_R : GameConnect.GssProtocolBase
 		{
 			public byte	success ;	// value(処理結果)
 			/// <summary>
@@ -166,7 +166,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// 交換アイテム詳細情報取得引数取得.
 		/// </summary>
-		public class get_trade_detail_Q : GameConnect.PelderixProtocolBase
+		public class get_trade_detail_Q : GameConnect.GssProtocolBase
 		{
 			public int user_id ;	// int(ユーザID)
 			public int admin_id ;	// int(管理者ユーザID) [maxlen=50]
@@ -178,7 +178,7 @@ public partial class GameConnectProt : MonoBehaviour
 			{
 				return gameConnect_get_trade_detail_Request(pDat, off, size, this);
 			}
-			protected override GameConnect.PelderixProtocolBase connectParam_res(byte[] pDat, int off, int size)
+			protected override GameConnect.GssProtocolBase connectParam_res(byte[] pDat, int off, int size)
 			{
 				return gameConnect_get_trade_detail_Response(pDat, off, size);
 			}
@@ -186,7 +186,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// 交換アイテム詳細情報取得.
 		/// </summary>
-		public class get_trade_detail_R : GameConnect.PelderixProtocolBase
+		public class get_trade_detail_R : GameConnect.GssProtocolBase
 		{
 			public byte	success ;	// value(処理結果)
 			public present_data[] application_cord ;
@@ -223,7 +223,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// 交換回数情報取得引数取得.
 		/// </summary>
-		public class get_trade_count_Q : GameConnect.PelderixProtocolBase
+		public class get_trade_count_Q : GameConnect.GssProtocolBase
 		{
 			public int user_id ;	// int(ユーザID)
 			public get_trade_count_Q() : base(GAMECONNECT_CMDID.GAMECONNECT_GET_TRADE_COUNT_REQUEST)
@@ -234,7 +234,7 @@ public partial class GameConnectProt : MonoBehaviour
 			{
 				return gameConnect_get_trade_count_Request(pDat, off, size, this);
 			}
-			protected override GameConnect.PelderixProtocolBase connectParam_res(byte[] pDat, int off, int size)
+			protected override GameConnect.GssProtocolBase connectParam_res(byte[] pDat, int off, int size)
 			{
 				return gameConnect_get_trade_count_Response(pDat, off, size);
 			}
@@ -242,7 +242,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// 交換回数情報取得.
 		/// </summary>
-		public class get_trade_count_R : GameConnect.PelderixProtocolBase
+		public class get_trade_count_R : GameConnect.GssProtocolBase
 		{
 			public byte	success ;	// value(処理結果)
 			public byte	now ;	// value(利用回数)
@@ -256,7 +256,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// 大会情報取得引数取得.
 		/// </summary>
-		public class get_colosseum_info_Q : GameConnect.PelderixProtocolBase
+		public class get_colosseum_info_Q : GameConnect.GssProtocolBase
 		{
 			public int user_id ;	// int(ユーザID)
 			public get_colosseum_info_Q() : base(GAMECONNECT_CMDID.GAMECONNECT_GET_COLOSSEUM_INFO_REQUEST)
@@ -267,7 +267,7 @@ public partial class GameConnectProt : MonoBehaviour
 			{
 				return gameConnect_get_colosseum_info_Request(pDat, off, size, this);
 			}
-			protected override GameConnect.PelderixProtocolBase connectParam_res(byte[] pDat, int off, int size)
+			protected override GameConnect.GssProtocolBase connectParam_res(byte[] pDat, int off, int size)
 			{
 				return gameConnect_get_colosseum_info_Response(pDat, off, size);
 			}
@@ -275,7 +275,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// 大会情報取得.
 		/// </summary>
-		public class get_colosseum_info_R : GameConnect.PelderixProtocolBase
+		public class get_colosseum_info_R : GameConnect.GssProtocolBase
 		{
 			public byte	success ;	// value(処理結果)
 			public int	win ;	// value(連勝数)
@@ -302,7 +302,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// 大会マッチアップユーザ検索引数取得.
 		/// </summary>
-		public class search_matchup_user_Q : GameConnect.PelderixProtocolBase
+		public class search_matchup_user_Q : GameConnect.GssProtocolBase
 		{
 			public int user_id ;	// int(ユーザID) [maxlen=50]
 			public search_matchup_user_Q() : base(GAMECONNECT_CMDID.GAMECONNECT_SEARCH_MATCHUP_USER_REQUEST)
@@ -313,7 +313,7 @@ public partial class GameConnectProt : MonoBehaviour
 			{
 				return gameConnect_search_matchup_user_Request(pDat, off, size, this);
 			}
-			protected override GameConnect.PelderixProtocolBase connectParam_res(byte[] pDat, int off, int size)
+			protected override GameConnect.GssProtocolBase connectParam_res(byte[] pDat, int off, int size)
 			{
 				return gameConnect_search_matchup_user_Response(pDat, off, size);
 			}
@@ -321,7 +321,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// 大会マッチアップユーザ検索.
 		/// </summary>
-		public class search_matchup_user_R : GameConnect.PelderixProtocolBase
+		public class search_matchup_user_R : GameConnect.GssProtocolBase
 		{
 			public byte	success ;	// value(処理結果)
 			/// <summary>
@@ -353,7 +353,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// 大会開始引数取得.
 		/// </summary>
-		public class matchup_start_Q : GameConnect.PelderixProtocolBase
+		public class matchup_start_Q : GameConnect.GssProtocolBase
 		{
 			public int user_id ;	// int(ユーザID)
 			public int matchup_user_id ;	// int(対戦相手ユーザID)
@@ -382,7 +382,7 @@ public partial class GameConnectProt : MonoBehaviour
 			{
 				return gameConnect_matchup_start_Request(pDat, off, size, this);
 			}
-			protected override GameConnect.PelderixProtocolBase connectParam_res(byte[] pDat, int off, int size)
+			protected override GameConnect.GssProtocolBase connectParam_res(byte[] pDat, int off, int size)
 			{
 				return gameConnect_matchup_start_Response(pDat, off, size);
 			}
@@ -390,7 +390,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// 大会開始.
 		/// </summary>
-		public class matchup_start_R : GameConnect.PelderixProtocolBase
+		public class matchup_start_R : GameConnect.GssProtocolBase
 		{
 			public byte	success ;	// value(処理結果)
 			public matchup_start_R() : base(GAMECONNECT_CMDID.GAMECONNECT_MATCHUP_START_RESPONSE)
@@ -400,7 +400,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// 大会結果引数取得.
 		/// </summary>
-		public class matchup_result_Q : GameConnect.PelderixProtocolBase
+		public class matchup_result_Q : GameConnect.GssProtocolBase
 		{
 			public int user_id ;	// int(ユーザID)
 			public int matchup_user_id ;	// int(対戦相手ユーザID)
@@ -445,7 +445,7 @@ public partial class GameConnectProt : MonoBehaviour
 			{
 				return gameConnect_matchup_result_Request(pDat, off, size, this);
 			}
-			protected override GameConnect.PelderixProtocolBase connectParam_res(byte[] pDat, int off, int size)
+			protected override GameConnect.GssProtocolBase connectParam_res(byte[] pDat, int off, int size)
 			{
 				return gameConnect_matchup_result_Response(pDat, off, size);
 			}
@@ -453,7 +453,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// 大会結果.
 		/// </summary>
-		public class matchup_result_R : GameConnect.PelderixProtocolBase
+		public class matchup_result_R : GameConnect.GssProtocolBase
 		{
 			public byte	success ;	// value(処理結果)
 			public byte	gj_flag ;	// value(GJ判定)
@@ -485,7 +485,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// 挑戦者側の編成リスト取得引数取得.
 		/// </summary>
-		public class get_matchup_force_Q : GameConnect.PelderixProtocolBase
+		public class get_matchup_force_Q : GameConnect.GssProtocolBase
 		{
 			public int user_id ;	// int(ユーザID)
 			public get_matchup_force_Q() : base(GAMECONNECT_CMDID.GAMECONNECT_GET_MATCHUP_FORCE_REQUEST)
@@ -496,7 +496,7 @@ public partial class GameConnectProt : MonoBehaviour
 			{
 				return gameConnect_get_matchup_force_Request(pDat, off, size, this);
 			}
-			protected override GameConnect.PelderixProtocolBase connectParam_res(byte[] pDat, int off, int size)
+			protected override GameConnect.GssProtocolBase connectParam_res(byte[] pDat, int off, int size)
 			{
 				return gameConnect_get_matchup_force_Response(pDat, off, size);
 			}
@@ -504,7 +504,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// 挑戦者側の編成リスト取得.
 		/// </summary>
-		public class get_matchup_force_R : GameConnect.PelderixProtocolBase
+		public class get_matchup_force_R : GameConnect.GssProtocolBase
 		{
 			public byte	success ;	// value(処理結果)
 			public matchup_force_info[] force ;	// struct(編成リスト) [maxlen=50]
@@ -528,7 +528,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// 基地レベルアップチェック引数取得.
 		/// </summary>
-		public class check_base_levelup_Q : GameConnect.PelderixProtocolBase
+		public class check_base_levelup_Q : GameConnect.GssProtocolBase
 		{
 			public int user_id ;	// int(ユーザID)
 			public string ticket_id ;	// value(チケットID) [maxlen=50]
@@ -540,7 +540,7 @@ public partial class GameConnectProt : MonoBehaviour
 			{
 				return gameConnect_check_base_levelup_Request(pDat, off, size, this);
 			}
-			protected override GameConnect.PelderixProtocolBase connectParam_res(byte[] pDat, int off, int size)
+			protected override GameConnect.GssProtocolBase connectParam_res(byte[] pDat, int off, int size)
 			{
 				return gameConnect_check_base_levelup_Response(pDat, off, size);
 			}
@@ -548,7 +548,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// 基地レベルアップチェック.
 		/// </summary>
-		public class check_base_levelup_R : GameConnect.PelderixProtocolBase
+		public class check_base_levelup_R : GameConnect.GssProtocolBase
 		{
 			public byte	success ;	// value(処理結果)
 			public byte level_up ;	// value(基地レベルアップ判定,0:なし, 1:あり)
@@ -575,7 +575,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// 戦果チェック引数取得.
 		/// </summary>
-		public class check_performance_Q : GameConnect.PelderixProtocolBase
+		public class check_performance_Q : GameConnect.GssProtocolBase
 		{
 			public int user_id ;	// int(ユーザID)
 			public string ticket_id ;	// value(チケットID) [maxlen=50]
@@ -587,7 +587,7 @@ public partial class GameConnectProt : MonoBehaviour
 			{
 				return gameConnect_check_performance_Request(pDat, off, size, this);
 			}
-			protected override GameConnect.PelderixProtocolBase connectParam_res(byte[] pDat, int off, int size)
+			protected override GameConnect.GssProtocolBase connectParam_res(byte[] pDat, int off, int size)
 			{
 				return gameConnect_check_performance_Response(pDat, off, size);
 			}
@@ -595,7 +595,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// 戦果チェック.
 		/// </summary>
-		public class check_performance_R : GameConnect.PelderixProtocolBase
+		public class check_performance_R : GameConnect.GssProtocolBase
 		{
 			public byte	success ;	// value(処理結果)
 			/// <summary>
@@ -645,7 +645,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// 戦果リスト取得引数取得.
 		/// </summary>
-		public class get_performance_list_Q : GameConnect.PelderixProtocolBase
+		public class get_performance_list_Q : GameConnect.GssProtocolBase
 		{
 			public int user_id ;	// int(ユーザID)
 			public get_performance_list_Q() : base(GAMECONNECT_CMDID.GAMECONNECT_GET_PERFORMANCE_LIST_REQUEST)
@@ -656,7 +656,7 @@ public partial class GameConnectProt : MonoBehaviour
 			{
 				return gameConnect_get_performance_list_Request(pDat, off, size, this);
 			}
-			protected override GameConnect.PelderixProtocolBase connectParam_res(byte[] pDat, int off, int size)
+			protected override GameConnect.GssProtocolBase connectParam_res(byte[] pDat, int off, int size)
 			{
 				return gameConnect_get_performance_list_Response(pDat, off, size);
 			}
@@ -664,7 +664,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// 戦果リスト取得.
 		/// </summary>
-		public class get_performance_list_R : GameConnect.PelderixProtocolBase
+		public class get_performance_list_R : GameConnect.GssProtocolBase
 		{
 			public byte	success ;	// value(処理結果)
 			/// <summary>
@@ -746,7 +746,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// 基地状態情報引数取得.
 		/// </summary>
-		public class get_base_state_Q : GameConnect.PelderixProtocolBase
+		public class get_base_state_Q : GameConnect.GssProtocolBase
 		{
 			public int user_id ;	// int(ユーザID)
 			public get_base_state_Q() : base(GAMECONNECT_CMDID.GAMECONNECT_GET_BASE_STATE_REQUEST)
@@ -757,7 +757,7 @@ public partial class GameConnectProt : MonoBehaviour
 			{
 				return gameConnect_get_base_state_Request(pDat, off, size, this);
 			}
-			protected override GameConnect.PelderixProtocolBase connectParam_res(byte[] pDat, int off, int size)
+			protected override GameConnect.GssProtocolBase connectParam_res(byte[] pDat, int off, int size)
 			{
 				return gameConnect_get_base_state_Response(pDat, off, size);
 			}
@@ -765,7 +765,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// 基地状態情報.
 		/// </summary>
-		public class get_base_state_R : GameConnect.PelderixProtocolBase
+		public class get_base_state_R : GameConnect.GssProtocolBase
 		{
 			public byte	success ;	// value(処理結果)
 			public short base_level ;	// value(基地レベル)
@@ -782,7 +782,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// 傭兵出現情報取得引数取得.
 		/// </summary>
-		public class get_raid_boss_detail_Q : GameConnect.PelderixProtocolBase
+		public class get_raid_boss_detail_Q : GameConnect.GssProtocolBase
 		{
 			public int user_id ;	// int(ユーザID)
 			public string raid_boss_id ;	// int(レイド傭兵ID) [maxlen=50]
@@ -794,7 +794,7 @@ public partial class GameConnectProt : MonoBehaviour
 			{
 				return gameConnect_get_raid_boss_detail_Request(pDat, off, size, this);
 			}
-			protected override GameConnect.PelderixProtocolBase connectParam_res(byte[] pDat, int off, int size)
+			protected override GameConnect.GssProtocolBase connectParam_res(byte[] pDat, int off, int size)
 			{
 				return gameConnect_get_raid_boss_detail_Response(pDat, off, size);
 			}
@@ -802,7 +802,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// 傭兵出現情報取得.
 		/// </summary>
-		public class get_raid_boss_detail_R : GameConnect.PelderixProtocolBase
+		public class get_raid_boss_detail_R : GameConnect.GssProtocolBase
 		{
 			public byte	success ;	// value(処理結果)
 			/// <summary>
@@ -878,7 +878,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// 傭兵討伐履歴取得引数取得.
 		/// </summary>
-		public class get_raid_boss_participation_Q : GameConnect.PelderixProtocolBase
+		public class get_raid_boss_participation_Q : GameConnect.GssProtocolBase
 		{
 			public int user_id ;	// int(ユーザID)
 			public string raid_boss_id ;	// int(レイド傭兵ID) [maxlen=50]
@@ -890,7 +890,7 @@ public partial class GameConnectProt : MonoBehaviour
 			{
 				return gameConnect_get_raid_boss_participation_Request(pDat, off, size, this);
 			}
-			protected override GameConnect.PelderixProtocolBase connectParam_res(byte[] pDat, int off, int size)
+			protected override GameConnect.GssProtocolBase connectParam_res(byte[] pDat, int off, int size)
 			{
 				return gameConnect_get_raid_boss_participation_Response(pDat, off, size);
 			}
@@ -898,7 +898,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// 傭兵討伐履歴取得.
 		/// </summary>
-		public class get_raid_boss_participation_R : GameConnect.PelderixProtocolBase
+		public class get_raid_boss_participation_R : GameConnect.GssProtocolBase
 		{
 			public byte	success ;	// value(処理結果)
 			/// <summary>
@@ -961,7 +961,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// レイドボス開始引数取得.
 		/// </summary>
-		public class raid_boss_start_Q : GameConnect.PelderixProtocolBase
+		public class raid_boss_start_Q : GameConnect.GssProtocolBase
 		{
 			public int user_id ;	// int(ユーザID)
 			public string ticket_id ;	// value(チケットID) [maxlen=50]
@@ -981,7 +981,7 @@ public partial class GameConnectProt : MonoBehaviour
 			{
 				return gameConnect_raid_boss_start_Request(pDat, off, size, this);
 			}
-			protected override GameConnect.PelderixProtocolBase connectParam_res(byte[] pDat, int off, int size)
+			protected override GameConnect.GssProtocolBase connectParam_res(byte[] pDat, int off, int size)
 			{
 				return gameConnect_raid_boss_start_Response(pDat, off, size);
 			}
@@ -989,7 +989,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// レイド傭兵開始.
 		/// </summary>
-		public class raid_boss_start_R : GameConnect.PelderixProtocolBase
+		public class raid_boss_start_R : GameConnect.GssProtocolBase
 		{
 			public byte	success ;	// value(処理結果)
 			/// <summary>
@@ -1023,7 +1023,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// レイド傭兵終了引数取得.
 		/// </summary>
-		public class raid_boss_end_Q : GameConnect.PelderixProtocolBase
+		public class raid_boss_end_Q : GameConnect.GssProtocolBase
 		{
 			public int user_id ;	// int(ユーザID)
 			public string ticket_id ;	// value(チケットID) [maxlen=50]
@@ -1154,7 +1154,7 @@ public partial class GameConnectProt : MonoBehaviour
 			{
 				return gameConnect_raid_boss_end_Request(pDat, off, size, this);
 			}
-			protected override GameConnect.PelderixProtocolBase connectParam_res(byte[] pDat, int off, int size)
+			protected override GameConnect.GssProtocolBase connectParam_res(byte[] pDat, int off, int size)
 			{
 				return gameConnect_raid_boss_end_Response(pDat, off, size);
 			}
@@ -1162,7 +1162,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// レイド傭兵終了.
 		/// </summary>
-		public class raid_boss_end_R : GameConnect.PelderixProtocolBase
+		public class raid_boss_end_R : GameConnect.GssProtocolBase
 		{
 			public byte	success ;	// value(処理結果)
 			public byte	state ;	// value(傭兵の状態)
@@ -1374,7 +1374,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// レイドボスバトル開始前チェック引数取得.
 		/// </summary>
-		public class raid_boss_check_Q : GameConnect.PelderixProtocolBase
+		public class raid_boss_check_Q : GameConnect.GssProtocolBase
 		{
 			public int user_id ;	// int(ユーザID)
 			public string ticket_id ;	// value(チケットID) [maxlen=50]
@@ -1390,7 +1390,7 @@ public partial class GameConnectProt : MonoBehaviour
 			{
 				return gameConnect_raid_boss_check_Request(pDat, off, size, this);
 			}
-			protected override GameConnect.PelderixProtocolBase connectParam_res(byte[] pDat, int off, int size)
+			protected override GameConnect.GssProtocolBase connectParam_res(byte[] pDat, int off, int size)
 			{
 				return gameConnect_raid_boss_check_Response(pDat, off, size);
 			}
@@ -1398,7 +1398,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// レイドボスバトル開始前チェック.
 		/// </summary>
-		public class raid_boss_check_R : GameConnect.PelderixProtocolBase
+		public class raid_boss_check_R : GameConnect.GssProtocolBase
 		{
 			public byte	success ;	// value(処理結果)
 			/// <summary>
@@ -1424,7 +1424,7 @@ public partial class GameConnectProt : MonoBehaviour
 		/// <summary>
 		/// レイドボス状態チェック引数取得.
 		/// </summary>
-		public class raid_boss_state_check_Q : GameConnect.PelderixProtocolBase
+		public class raid_boss_state_check_Q : GameConnect.GssProtocolBase
 		{
 			public int user_id ;	// int(ユーザID)
 			public string ticket_id ;	// value(チケットID) [maxlen=50]
@@ -1441,7 +1441,7 @@ public partial class GameConnectProt : MonoBehaviour
 			{
 				return gameConnect_raid_boss_state_check_Request(pDat, off, size, this);
 			}
-			protected override GameConnect.PelderixProtocolBase connectParam_res(byte[] pDat, int off, int size)
+			protected override GameConnect.GssProtocolBase connectParam_res(byte[] pDat, int off, int size)
 			{
 				return gameConnect_raid_boss_state_check_Response(pDat, off, size);
 			}

@@ -1,4 +1,3 @@
-using GssServer;
 
 namespace PrilaLio{
 	public partial class GameConnectProt : UnityEngine.MonoBehaviour  {

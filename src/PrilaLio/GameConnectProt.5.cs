@@ -9,7 +9,7 @@ public partial class GameConnectProt : MonoBehaviour {
 //
 // フレンド申請一覧取得(レスポンスデータ解析処理)
 //
-static public GameConnect.PelderixProtocolBase gameConnect_get_friend_application_list_Response(byte[] pDat, int off, int size)
+static public GameConnect.GssProtocolBase gameConnect_get_friend_application_list_Response(byte[] pDat, int off, int size)
 {
     get_friend_application_list_R _c = new get_friend_application_list_R();
     
@@ -92,7 +92,7 @@ static public GameConnect.PelderixProtocolBase gameConnect_get_friend_applicatio
 //
 // フレンド申請キャンセル(リクエストデータ作成処理)
 //
-static public int gameConnect_friend_application_cancel_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+static public int gameConnect_friend_application_cancel_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 {
     // Fields are written in the server's order. Each e_ call returns the number of bytes it wrote,
     // and the value returned is the offset just past the last field.
@@ -110,7 +110,7 @@ static public int gameConnect_friend_application_cancel_Request(byte[] pDat, int
 //
 // フレンド申請キャンセル(レスポンスデータ解析処理)
 //
-static public GameConnect.PelderixProtocolBase gameConnect_friend_application_cancel_Response(byte[] pDat, int off, int size)
+static public GameConnect.GssProtocolBase gameConnect_friend_application_cancel_Response(byte[] pDat, int off, int size)
 {
     friend_application_cancel_R _c = new friend_application_cancel_R();
     
@@ -126,7 +126,7 @@ static public GameConnect.PelderixProtocolBase gameConnect_friend_application_ca
 //
 // フレンド一覧取得(リクエストデータ作成処理)
 //
-static public int gameConnect_get_friend_list_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+static public int gameConnect_get_friend_list_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 {
     get_friend_list_Q _t = (get_friend_list_Q)_c;
     // This read-only request sends only the 4-byte user_id, with no ticket_id.
@@ -139,7 +139,7 @@ static public int gameConnect_get_friend_list_Request(byte[] pDat, int off, int 
 //
 // フレンド一覧取得(レスポンスデータ解析処理)
 //
-static public GameConnect.PelderixProtocolBase gameConnect_get_friend_list_Response(byte[] pDat, int off, int size)
+static public GameConnect.GssProtocolBase gameConnect_get_friend_list_Response(byte[] pDat, int off, int size)
 {
     get_friend_list_R _c = new get_friend_list_R();
     
@@ -175,7 +175,7 @@ static public GameConnect.PelderixProtocolBase gameConnect_get_friend_list_Respo
 //
 // ブラックリスト登録(リクエストデータ作成処理)
 //
-static public int gameConnect_blacklist_entry_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+static public int gameConnect_blacklist_entry_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 {
     blacklist_entry_Q _t = (blacklist_entry_Q)_c;
     off = off + GameConnectUtil.e_int2byte(pDat, off, size, _t.user_id);
@@ -189,7 +189,7 @@ static public int gameConnect_blacklist_entry_Request(byte[] pDat, int off, int 
 //
 // ブラックリスト登録(レスポンスデータ解析処理)
 //
-static public GameConnect.PelderixProtocolBase gameConnect_blacklist_entry_Response(byte[] pDat, int off, int size)
+static public GameConnect.GssProtocolBase gameConnect_blacklist_entry_Response(byte[] pDat, int off, int size)
 {
     blacklist_entry_R _c = new blacklist_entry_R();
     
@@ -204,7 +204,7 @@ static public GameConnect.PelderixProtocolBase gameConnect_blacklist_entry_Respo
 //
 // トレード申請(リクエストデータ作成処理)
 //
-static public int gameConnect_trade_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+static public int gameConnect_trade_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 {
     trade_Q _t = (trade_Q)_c;
     off = off + GameConnectUtil.e_int2byte(pDat, off, size, _t.user_id);
@@ -222,7 +222,7 @@ static public int gameConnect_trade_Request(byte[] pDat, int off, int size, Game
 //
 // トレード申請(レスポンスデータ解析処理)
 //
-static public GameConnect.PelderixProtocolBase gameConnect_trade_Response(byte[] pDat, int off, int size)
+static public GameConnect.GssProtocolBase gameConnect_trade_Response(byte[] pDat, int off, int size)
 {
     trade_R _c = new trade_R();
     
@@ -237,7 +237,7 @@ static public GameConnect.PelderixProtocolBase gameConnect_trade_Response(byte[]
 //
 // トレードキャンセル(リクエストデータ作成処理)
 //
-static public int gameConnect_trade_cancel_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+static public int gameConnect_trade_cancel_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 {
     trade_cancel_Q _t = (trade_cancel_Q)_c;
     off = off + GameConnectUtil.e_int2byte(pDat, off, size, _t.user_id);
@@ -253,7 +253,7 @@ static public int gameConnect_trade_cancel_Request(byte[] pDat, int off, int siz
 //
 // トレードキャンセル(レスポンスデータ解析処理)
 //
-static public GameConnect.PelderixProtocolBase gameConnect_trade_cancel_Response(byte[] pDat, int off, int size)
+static public GameConnect.GssProtocolBase gameConnect_trade_cancel_Response(byte[] pDat, int off, int size)
 {
     trade_cancel_R _c = new trade_cancel_R();
     
@@ -268,7 +268,7 @@ static public GameConnect.PelderixProtocolBase gameConnect_trade_cancel_Response
 //
 // トレード返事(リクエストデータ作成処理)
 //
-static public int gameConnect_trade_reply_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+static public int gameConnect_trade_reply_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 {
     // Same field order as the trade request, except that admin_id takes the place of friend_id.
     trade_reply_Q _t = (trade_reply_Q)_c;
@@ -285,7 +285,7 @@ static public int gameConnect_trade_reply_Request(byte[] pDat, int off, int size
 //
 // トレード返事(レスポンスデータ解析処理)
 //
-static public GameConnect.PelderixProtocolBase gameConnect_trade_reply_Response(byte[] pDat, int off, int size)
+static public GameConnect.GssProtocolBase gameConnect_trade_reply_Response(byte[] pDat, int off, int size)
 {
     trade_reply_R _c = new trade_reply_R();
     
@@ -298,7 +298,7 @@ static public GameConnect.PelderixProtocolBase gameConnect_trade_reply_Response(
 //
 // トレード削除(リクエストデータ作成処理)
 //
-static public int gameConnect_trade_delete_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+static public int gameConnect_trade_delete_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 {
     trade_delete_Q _t = (trade_delete_Q)_c;
     off = off + GameConnectUtil.e_int2byte(pDat, off, size, _t.user_id);
@@ -312,7 +312,7 @@ static public int gameConnect_trade_delete_Request(byte[] pDat, int off, int siz
 //
 // トレード削除(レスポンスデータ解析処理)
 //
-static public GameConnect.PelderixProtocolBase gameConnect_trade_delete_Response(byte[] pDat, int off, int size)
+static public GameConnect.GssProtocolBase gameConnect_trade_delete_Response(byte[] pDat, int off, int size)
 {
     trade_delete_R _c = new trade_delete_R();
     
@@ -325,7 +325,7 @@ static public GameConnect.PelderixProtocolBase gameConnect_trade_delete_Response
 //
 // トレード完了(リクエストデータ作成処理)
 //
-static public int gameConnect_trade_complete_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+static public int gameConnect_trade_complete_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 {
     trade_complete_Q _t = (trade_complete_Q)_c;
     off = off + GameConnectUtil.e_int2byte(pDat, off, size, _t.user_id);
@@ -339,7 +339,7 @@ static public int gameConnect_trade_complete_Request(byte[] pDat, int off, int s
 //
 // トレード完了(レスポンスデータ解析処理)
 //
-static public GameConnect.PelderixProtocolBase gameConnect_trade_complete_Response(byte[] pDat, int off, int size)
+static public GameConnect.GssProtocolBase gameConnect_trade_complete_Response(byte[] pDat, int off, int size)
 {
     trade_complete_R _c = new trade_complete_R();
     
@@ -354,7 +354,7 @@ static public GameConnect.PelderixProtocolBase gameConnect_trade_complete_Respon
 //
 // トレード関連のフレンド一覧(リクエストデータ作成処理)
 //
-static public int gameConnect_get_trade_info_list_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+static public int gameConnect_get_trade_info_list_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 {
     get_trade_info_list_Q _t = (get_trade_info_list_Q)_c;
     off = off + GameConnectUtil.e_int2byte(pDat, off, size, _t.user_id);
@@ -366,7 +366,7 @@ static public int gameConnect_get_trade_info_list_Request(byte[] pDat, int off, 
 //
 // トレード関連のフレンド一覧(レスポンスデータ解析処理)
 //
-static public GameConnect.PelderixProtocolBase gameConnect_get_trade_info_list_Response(byte[] pDat, int off, int size)
+static public GameConnect.GssProtocolBase gameConnect_get_trade_info_list_Response(byte[] pDat, int off, int size)
 {
     get_trade_info_list_R _c = new get_trade_info_list_R();
     
@@ -478,7 +478,7 @@ static public GameConnect.PelderixProtocolBase gameConnect_get_trade_info_list_R
 //
 // フレンドトレード関連のタブ毎のステータス一覧(リクエストデータ作成処理)
 //
-static public int gameConnect_get_trade_state_list_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+static public int gameConnect_get_trade_state_list_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 {
     get_trade_state_list_Q _t = (get_trade_state_list_Q)_c;
     off = off + GameConnectUtil.e_int2byte(pDat, off, size, _t.user_id);
@@ -494,7 +494,7 @@ static public int gameConnect_get_trade_state_list_Request(byte[] pDat, int off,
 //
 // フレンドトレード関連のタブ毎のステータス一覧(レスポンスデータ解析処理)
 //
-static public GameConnect.PelderixProtocolBase gameConnect_get_trade_state_list_Response(byte[] pDat, int off, int size)
+static public GameConnect.GssProtocolBase gameConnect_get_trade_state_list_Response(byte[] pDat, int off, int size)
 {
     get_trade_state_list_R _c = new get_trade_state_list_R();
     
@@ -628,7 +628,7 @@ static public GameConnect.PelderixProtocolBase gameConnect_get_trade_state_list_
 //
 // フレンドトレード関連の詳細(リクエストデータ作成処理)
 //
-static public int gameConnect_get_trade_detail_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+static public int gameConnect_get_trade_detail_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 {
     // Unlike the other requests that send admin_id, this one writes no ticket_id between the two
     // ints.
@@ -643,7 +643,7 @@ static public int gameConnect_get_trade_detail_Request(byte[] pDat, int off, int
 //
 // フレンドトレード関連の詳細(レスポンスデータ解析処理)
 //
-static public GameConnect.PelderixProtocolBase gameConnect_get_trade_detail_Response(byte[] pDat, int off, int size)
+static public GameConnect.GssProtocolBase gameConnect_get_trade_detail_Response(byte[] pDat, int off, int size)
 {
     get_trade_detail_R _c = new get_trade_detail_R();
     
@@ -736,7 +736,7 @@ static public GameConnect.PelderixProtocolBase gameConnect_get_trade_detail_Resp
 //
 // フレンドトレードカウント(リクエストデータ作成処理)
 //
-static public int gameConnect_get_trade_count_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+static public int gameConnect_get_trade_count_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 {
     get_trade_count_Q _t = (get_trade_count_Q)_c;
     off = off + GameConnectUtil.e_int2byte(pDat, off, size, _t.user_id);
@@ -748,7 +748,7 @@ static public int gameConnect_get_trade_count_Request(byte[] pDat, int off, int 
 //
 // フレンドトレードカウント(レスポンスデータ解析処理)
 //
-static public GameConnect.PelderixProtocolBase gameConnect_get_trade_count_Response(byte[] pDat, int off, int size)
+static public GameConnect.GssProtocolBase gameConnect_get_trade_count_Response(byte[] pDat, int off, int size)
 {
     get_trade_count_R _c = new get_trade_count_R();
     
@@ -775,7 +775,7 @@ static public GameConnect.PelderixProtocolBase gameConnect_get_trade_count_Respo
 //
 // コロシアムの情報を取得(リクエストデータ作成処理)
 //
-static public int gameConnect_get_colosseum_info_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+static public int gameConnect_get_colosseum_info_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 {
     get_colosseum_info_Q _t = (get_colosseum_info_Q)_c;
     off = off + GameConnectUtil.e_int2byte(pDat, off, size, _t.user_id);
@@ -787,7 +787,7 @@ static public int gameConnect_get_colosseum_info_Request(byte[] pDat, int off, i
 //
 // コロシアムの情報を取得(レスポンスデータ解析処理)
 //
-static public GameConnect.PelderixProtocolBase gameConnect_get_colosseum_info_Response(byte[] pDat, int off, int size)
+static public GameConnect.GssProtocolBase gameConnect_get_colosseum_info_Response(byte[] pDat, int off, int size)
 {
     get_colosseum_info_R _c = new get_colosseum_info_R();
     
@@ -856,7 +856,7 @@ static public GameConnect.PelderixProtocolBase gameConnect_get_colosseum_info_Re
 //
 // 対戦相手検索(リクエストデータ作成処理)
 //
-static public int gameConnect_search_matchup_user_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+static public int gameConnect_search_matchup_user_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 {
     search_matchup_user_Q _t = (search_matchup_user_Q)_c;
     off = off + GameConnectUtil.e_int2byte(pDat, off, size, _t.user_id);
@@ -868,7 +868,7 @@ static public int gameConnect_search_matchup_user_Request(byte[] pDat, int off, 
 //
 // 対戦相手検索(レスポンスデータ解析処理)
 //
-static public GameConnect.PelderixProtocolBase gameConnect_search_matchup_user_Response(byte[] pDat, int off, int size)
+static public GameConnect.GssProtocolBase gameConnect_search_matchup_user_Response(byte[] pDat, int off, int size)
 {
     search_matchup_user_R _c = new search_matchup_user_R();
     

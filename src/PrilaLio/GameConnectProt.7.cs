@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Security.Cryptography;
-using LitJson;
-using mudkipz;
 using PrilaLio;
-using GameConnect;
+using PrilaLio.GameConnect;
 
 namespace PrilaLio
 {
@@ -13,7 +11,7 @@ public partial class GameConnectProt : MonoBehaviour
 			byte[] pDat,	//パケット i:
 			int off,			//オフセット i:
 			int size,			//バッファのサイズ i:
-			PelderixProtocolBase _c	//リクエスト i:
+			GssProtocolBase _c	//リクエスト i:
 	)
 	{
 		raid_boss_end_Q pP = (raid_boss_end_Q)_c;
@@ -131,7 +129,7 @@ public partial class GameConnectProt : MonoBehaviour
 		return (off);
 	}
 
-	public static PelderixProtocolBase gameConnect_raid_boss_end_Response(
+	public static GssProtocolBase gameConnect_raid_boss_end_Response(
 			byte[] pDat,			//パケット i:
 			int off,					//オフセット i:
 			int size					//バッファのサイズ i:
@@ -418,7 +416,7 @@ public partial class GameConnectProt : MonoBehaviour
 		byte[] pDat,	//パケット i:
 		int off,		//オフセット i:
 		int size,		//バッファのサイズ i:
-		PelderixProtocolBase _c	//リクエスト i:
+		GssProtocolBase _c	//リクエスト i:
 		)
 	{
 		raid_boss_check_Q pP = (raid_boss_check_Q)_c;
@@ -433,7 +431,7 @@ public partial class GameConnectProt : MonoBehaviour
 		return off;
 	}
 	
-	public static PelderixProtocolBase gameConnect_raid_boss_check_Response(
+	public static GssProtocolBase gameConnect_raid_boss_check_Response(
 		byte[] pDat,	//パケット i:
 		int off,		//オフセット i:
 		int size		//バッファのサイズ i:
@@ -505,7 +503,7 @@ public partial class GameConnectProt : MonoBehaviour
 			byte[] pDat,	//パケット i:
 			int off,		//オフセット i:
 			int size,		//バッファのサイズ i:
-		PelderixProtocolBase _c	//リクエスト i:
+		GssProtocolBase _c	//リクエスト i:
 	)
 	{
 		raid_boss_state_check_Q pP = (raid_boss_state_check_Q)_c;
@@ -520,7 +518,7 @@ public partial class GameConnectProt : MonoBehaviour
 		return off;
 	}
 
-	public static PelderixProtocolBase gameConnect_raid_boss_state_check_Response(
+	public static GssProtocolBase gameConnect_raid_boss_state_check_Response(
 			byte[] pDat,	//パケット i:
 			int off,		//オフセット i:
 			int size		//バッファのサイズ i:
@@ -547,7 +545,7 @@ public partial class GameConnectProt : MonoBehaviour
 			byte[] pDat,	//パケット i:
 			int off,		//オフセット i:
 			int size,		//バッファのサイズ i:
-			PelderixProtocolBase _c	//リクエスト i:
+			GssProtocolBase _c	//リクエスト i:
 	)
 	{
 		get_friend_leader_Q pP = (get_friend_leader_Q)_c;
@@ -560,7 +558,7 @@ public partial class GameConnectProt : MonoBehaviour
 		return off;
 	}
 	
-	public static PelderixProtocolBase gameConnect_get_friend_leader_Response(
+	public static GssProtocolBase gameConnect_get_friend_leader_Response(
 			byte[] pDat,	//パケット i:
 			int off,		//オフセット i:
 			int size		//バッファのサイズ i:
@@ -643,7 +641,7 @@ public partial class GameConnectProt : MonoBehaviour
 		byte[] pDat,	//パケット i:
 		int off,			//オフセット i:
 		int size,			//バッファのサイズ i:
-		PelderixProtocolBase _c	//リクエスト i:
+		GssProtocolBase _c	//リクエスト i:
 	)
 	{
 		quest_start_Q pP = (quest_start_Q)_c;

@@ -1,11 +1,10 @@
 namespace PrilaLio
 {
 	using UnityEngine;
-	using SLIB.IO;
 
 	public partial class GameConnectProt : MonoBehaviour {
 		// クエスト開始
-		public static GameConnect.PelderixProtocolBase gameConnect_quest_start_Response(byte[] pDat, int off, int size)
+		public static GameConnect.GssProtocolBase gameConnect_quest_start_Response(byte[] pDat, int off, int size)
 			{
 			bool result = false;
 			quest_start_R _c = null;
@@ -101,7 +100,7 @@ namespace PrilaLio
 		}
 
 		//クエスト終了 
-		public static int gameConnect_quest_end_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+		public static int gameConnect_quest_end_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 			{
 			quest_end_Q __c = (quest_end_Q)_c;
 			int i;
@@ -223,7 +222,7 @@ namespace PrilaLio
 		}
 
 		//クエスト終了 
-		public static GameConnect.PelderixProtocolBase gameConnect_quest_end_Response(byte[] pDat, int off, int size)
+		public static GameConnect.GssProtocolBase gameConnect_quest_end_Response(byte[] pDat, int off, int size)
 			{
 			bool result = false;
 			quest_end_R _c = null;
@@ -319,7 +318,7 @@ namespace PrilaLio
 		}
 
 		//レイドボス救助要請 
-		public static int gameConnect_relief_request_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+		public static int gameConnect_relief_request_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 			{
 			relief_request_Q __c = (relief_request_Q)_c;
 			off += GameConnectUtil.e_int2byte(pDat, off, size, __c.user_id);
@@ -331,7 +330,7 @@ namespace PrilaLio
 		}
 
 		//レイドボス救助要請 
-		public static GameConnect.PelderixProtocolBase gameConnect_relief_request_Response(byte[] pDat, int off, int size)
+		public static GameConnect.GssProtocolBase gameConnect_relief_request_Response(byte[] pDat, int off, int size)
 			{
 			bool result = false;
 			relief_request_R _c = null;
@@ -402,7 +401,7 @@ namespace PrilaLio
 		}
 
 		//レイドボス倒し隊接続 
-		public static int gameConnect_raid_connection_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+		public static int gameConnect_raid_connection_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 			{
 			raid_connection_Q __c = (raid_connection_Q)_c;
 			off += GameConnectUtil.e_int2byte(pDat, off, size, __c.user_id);
@@ -413,7 +412,7 @@ namespace PrilaLio
 		}
 
 		//レイドボス倒し隊接続 
-		public static GameConnect.PelderixProtocolBase gameConnect_raid_connection_Response(byte[] pDat, int off, int size)
+		public static GameConnect.GssProtocolBase gameConnect_raid_connection_Response(byte[] pDat, int off, int size)
 			{
 			bool result = false;
 			raid_connection_R _c = null;
@@ -435,7 +434,7 @@ namespace PrilaLio
 		}
 
 		//相手部隊取得 -- リクエスト電文 
-		public static int gameConnect_get_force_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+		public static int gameConnect_get_force_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 			{
 			get_force_Q __c = (get_force_Q)_c;
 			off += GameConnectUtil.e_int2byte(pDat, off, size, __c.user_id);
@@ -447,7 +446,7 @@ namespace PrilaLio
 		}
 
 		//相手部隊取得 -- リスポンス電文 
-		public static GameConnect.PelderixProtocolBase gameConnect_get_force_Response(byte[] pDat, int off, int size)
+		public static GameConnect.GssProtocolBase gameConnect_get_force_Response(byte[] pDat, int off, int size)
 			{
 			bool result = false;
 			get_force_R _c = null;
@@ -502,7 +501,7 @@ namespace PrilaLio
 		}
 
 		//怪獣の進化確認  
-		public static int gameConnect_ex_raid_boss_check_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+		public static int gameConnect_ex_raid_boss_check_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 			{
 			ex_raid_boss_check_Q __c = (ex_raid_boss_check_Q)_c;
 			off += GameConnectUtil.e_int2byte(pDat, off, size, __c.user_id);
@@ -513,7 +512,7 @@ namespace PrilaLio
 		}
 
 		//怪獣の進化確認  
-		public static GameConnect.PelderixProtocolBase gameConnect_ex_raid_boss_check_Response(byte[] pDat, int off, int size)
+		public static GameConnect.GssProtocolBase gameConnect_ex_raid_boss_check_Response(byte[] pDat, int off, int size)
 			{
 			bool result = false;
 			ex_raid_boss_check_R _c = null;
@@ -593,7 +592,7 @@ namespace PrilaLio
 		}
 
 		//コンティニュー -- リクエスト電文 
-		public static int gameConnect_continue_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+		public static int gameConnect_continue_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 			{
 			continue_Q __c = (continue_Q)_c;
 			off += GameConnectUtil.e_int2byte(pDat, off, size, __c.user_id);
@@ -606,7 +605,7 @@ namespace PrilaLio
 		}
 
 		//コンティニュー -- リスポンス電文 
-		public static GameConnect.PelderixProtocolBase gameConnect_continue_Response(byte[] pDat, int off, int size)
+		public static GameConnect.GssProtocolBase gameConnect_continue_Response(byte[] pDat, int off, int size)
 			{
 			bool result = false;
 			continue_R _c = null;
@@ -677,7 +676,7 @@ namespace PrilaLio
 		}
 
 		//拠点情報取得  
-		public static int gameConnect_get_bases_info_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+		public static int gameConnect_get_bases_info_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 			{
 			get_bases_info_Q __c = (get_bases_info_Q)_c;
 			off += GameConnectUtil.e_int2byte(pDat, off, size, __c.user_id);
@@ -687,7 +686,7 @@ namespace PrilaLio
 		}
 
 		//拠点情報取得  
-		public static GameConnect.PelderixProtocolBase gameConnect_get_bases_info_Response(byte[] pDat, int off, int size)
+		public static GameConnect.GssProtocolBase gameConnect_get_bases_info_Response(byte[] pDat, int off, int size)
 			{
 			bool result = false;
 			get_bases_info_R _c = null;
@@ -718,7 +717,7 @@ namespace PrilaLio
 		}
 
 		//サブメニュー起動  
-		public static int gameConnect_submenu_start_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+		public static int gameConnect_submenu_start_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 			{
 			submenu_start_Q __c = (submenu_start_Q)_c;
 			off += GameConnectUtil.e_int2byte(pDat, off, size, __c.user_id);
@@ -728,7 +727,7 @@ namespace PrilaLio
 		}
 
 		//サブメニュー起動  
-		public static GameConnect.PelderixProtocolBase gameConnect_submenu_start_Response(byte[] pDat, int off, int size)
+		public static GameConnect.GssProtocolBase gameConnect_submenu_start_Response(byte[] pDat, int off, int size)
 			{
 			bool result = false;
 			submenu_start_R _c = null;
@@ -752,7 +751,7 @@ namespace PrilaLio
 		}
 
 		//キャンペーン発動状態照会 
-		public static int gameConnect_get_campaign_state_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+		public static int gameConnect_get_campaign_state_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 			{
 			get_campaign_state_Q __c = (get_campaign_state_Q)_c;
 			off += GameConnectUtil.e_int2byte(pDat, off, size, __c.user_id);
@@ -763,7 +762,7 @@ namespace PrilaLio
 		}
 
 		//キャンペーン発動状態照会 
-		public static GameConnect.PelderixProtocolBase gameConnect_get_campaign_state_Response(byte[] pDat, int off, int size)
+		public static GameConnect.GssProtocolBase gameConnect_get_campaign_state_Response(byte[] pDat, int off, int size)
 			{
 			bool result = false;
 			get_campaign_state_R _c = null;

@@ -12,7 +12,7 @@ namespace PrilaLio {
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
     /// <param name="_c">シリアライズ元プロトコルクラス</param>
-    public static int gameConnect_serial_code_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c) {
+    public static int gameConnect_serial_code_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c) {
       serial_code_Q c = (serial_code_Q)_c;
 
       // The order of these writes is the wire layout, so reordering them changes the bytes sent.
@@ -38,7 +38,7 @@ namespace PrilaLio {
     /// <param name="pDat">データ格納先</param>
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
-    public static GameConnect.PelderixProtocolBase gameConnect_serial_code_Response(byte[] pDat, int off, int size) {
+    public static GameConnect.GssProtocolBase gameConnect_serial_code_Response(byte[] pDat, int off, int size) {
       // Every response decoder in this class reads fields strictly in wire order with fixed
       // widths. A d_byte2byte read is one byte, d_byte2short is two, d_byte2int is four, and a
       // string is a four-byte length followed by that many bytes. Moving, dropping or resizing any
@@ -110,7 +110,7 @@ namespace PrilaLio {
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
     /// <param name="_c">シリアライズ元プロトコルクラス</param>
-    public static int gameConnect_get_password_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c) {
+    public static int gameConnect_get_password_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c) {
       get_password_Q c = (get_password_Q)_c;
 
       // The request carries only user_id.
@@ -128,7 +128,7 @@ namespace PrilaLio {
     /// <param name="pDat">データ格納先</param>
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
-    public static GameConnect.PelderixProtocolBase gameConnect_get_password_Response(byte[] pDat, int off, int size) {
+    public static GameConnect.GssProtocolBase gameConnect_get_password_Response(byte[] pDat, int off, int size) {
       bool w_alloc = false;
       int _len;
       get_password_R c = null;
@@ -158,7 +158,7 @@ namespace PrilaLio {
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
     /// <param name="_c">シリアライズ元プロトコルクラス</param>
-    public static int gameConnect_get_app_version_fot_android_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c) {
+    public static int gameConnect_get_app_version_fot_android_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c) {
       get_app_version_fot_android_Q c = (get_app_version_fot_android_Q)_c;
 
       off += GameConnectUtil.e_int2byte(pDat, off, size, c.user_id);
@@ -177,7 +177,7 @@ namespace PrilaLio {
     /// <param name="pDat">データ格納先</param>
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
-    public static GameConnect.PelderixProtocolBase gameConnect_get_app_version_fot_android_Response(byte[] pDat, int off, int size) {
+    public static GameConnect.GssProtocolBase gameConnect_get_app_version_fot_android_Response(byte[] pDat, int off, int size) {
       bool w_alloc = false;
       int _len;
       get_app_version_fot_android_R c = null;
@@ -212,7 +212,7 @@ namespace PrilaLio {
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
     /// <param name="_c">シリアライズ元プロトコルクラス</param>
-    public static int gameConnect_get_top_info_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c) {
+    public static int gameConnect_get_top_info_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c) {
       get_top_info_Q c = (get_top_info_Q)_c;
 
       off += GameConnectUtil.e_int2byte(pDat, off, size, c.user_id);
@@ -235,7 +235,7 @@ namespace PrilaLio {
     /// <param name="pDat">データ格納先</param>
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
-    public static GameConnect.PelderixProtocolBase gameConnect_get_top_info_Response(byte[] pDat, int off, int size) {
+    public static GameConnect.GssProtocolBase gameConnect_get_top_info_Response(byte[] pDat, int off, int size) {
       bool w_alloc = false;
       int _len;
       get_top_info_R c = null;
@@ -286,7 +286,7 @@ namespace PrilaLio {
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
     /// <param name="_c">シリアライズ元プロトコルクラス</param>
-    public static int gameConnect_load_user_data_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c) {
+    public static int gameConnect_load_user_data_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c) {
       load_user_data_Q c = (load_user_data_Q)_c;
 
       off += GameConnectUtil.e_int2byte(pDat, off, size, c.user_id);
@@ -304,7 +304,7 @@ namespace PrilaLio {
     /// <param name="pDat">データ格納先</param>
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
-    public static GameConnect.PelderixProtocolBase gameConnect_load_user_data_Response(byte[] pDat, int off, int size) {
+    public static GameConnect.GssProtocolBase gameConnect_load_user_data_Response(byte[] pDat, int off, int size) {
       bool w_alloc = false;
       int _len;
       load_user_data_R c = null;
@@ -346,7 +346,7 @@ namespace PrilaLio {
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
     /// <param name="_c">シリアライズ元プロトコルクラス</param>
-    public static int gameConnect_get_friend_num_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c) {
+    public static int gameConnect_get_friend_num_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c) {
       get_friend_num_Q c = (get_friend_num_Q)_c;
 
       off += GameConnectUtil.e_int2byte(pDat, off, size, c.user_id);
@@ -364,7 +364,7 @@ namespace PrilaLio {
     /// <param name="pDat">データ格納先</param>
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
-    public static GameConnect.PelderixProtocolBase gameConnect_get_friend_num_Response(byte[] pDat, int off, int size) {
+    public static GameConnect.GssProtocolBase gameConnect_get_friend_num_Response(byte[] pDat, int off, int size) {
       bool w_alloc = false;
       get_friend_num_R c = null;
       try {
@@ -389,7 +389,7 @@ namespace PrilaLio {
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
     /// <param name="_c">シリアライズ元プロトコルクラス</param>
-    public static int gameConnect_get_gp_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c) {
+    public static int gameConnect_get_gp_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c) {
       get_gp_Q c = (get_gp_Q)_c;
 
       off += GameConnectUtil.e_int2byte(pDat, off, size, c.user_id);
@@ -407,7 +407,7 @@ namespace PrilaLio {
     /// <param name="pDat">データ格納先</param>
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
-    public static GameConnect.PelderixProtocolBase gameConnect_get_gp_Response(byte[] pDat, int off, int size) {
+    public static GameConnect.GssProtocolBase gameConnect_get_gp_Response(byte[] pDat, int off, int size) {
       bool w_alloc = false;
       get_gp_R c = null;
       try {
@@ -432,7 +432,7 @@ namespace PrilaLio {
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
     /// <param name="_c">シリアライズ元プロトコルクラス</param>
-    public static int gameConnect_get_guerrilla_state_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c) {
+    public static int gameConnect_get_guerrilla_state_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c) {
       get_guerrilla_state_Q c = (get_guerrilla_state_Q)_c;
 
       // The request carries only user_id, with no ticket or terminal id.
@@ -450,7 +450,7 @@ namespace PrilaLio {
     /// <param name="pDat">データ格納先</param>
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
-    public static GameConnect.PelderixProtocolBase gameConnect_get_guerrilla_state_Response(byte[] pDat, int off, int size) {
+    public static GameConnect.GssProtocolBase gameConnect_get_guerrilla_state_Response(byte[] pDat, int off, int size) {
       bool w_alloc = false;
       int _len;
       get_guerrilla_state_R c = null;
@@ -492,7 +492,7 @@ namespace PrilaLio {
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
     /// <param name="_c">シリアライズ元プロトコルクラス</param>
-    public static int gameConnect_birth_day_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c) {
+    public static int gameConnect_birth_day_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c) {
       birth_day_Q c = (birth_day_Q)_c;
 
       off += GameConnectUtil.e_int2byte(pDat, off, size, c.user_id);
@@ -512,7 +512,7 @@ namespace PrilaLio {
     /// <param name="pDat">データ格納先</param>
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
-    public static GameConnect.PelderixProtocolBase gameConnect_birth_day_Response(byte[] pDat, int off, int size) {
+    public static GameConnect.GssProtocolBase gameConnect_birth_day_Response(byte[] pDat, int off, int size) {
       bool w_alloc = false;
       birth_day_R c = null;
       try {
@@ -536,7 +536,7 @@ namespace PrilaLio {
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
     /// <param name="_c">シリアライズ元プロトコルクラス</param>
-    public static int gameConnect_get_birth_day_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c) {
+    public static int gameConnect_get_birth_day_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c) {
       get_birth_day_Q c = (get_birth_day_Q)_c;
 
       off += GameConnectUtil.e_int2byte(pDat, off, size, c.user_id);
@@ -554,7 +554,7 @@ namespace PrilaLio {
     /// <param name="pDat">データ格納先</param>
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
-    public static GameConnect.PelderixProtocolBase gameConnect_get_birth_day_Response(byte[] pDat, int off, int size) {
+    public static GameConnect.GssProtocolBase gameConnect_get_birth_day_Response(byte[] pDat, int off, int size) {
       bool w_alloc = false; 
       int _len;
       get_birth_day_R c = null;
@@ -583,7 +583,7 @@ namespace PrilaLio {
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
     /// <param name="_c">シリアライズ元プロトコルクラス</param>
-    public static int gameConnect_condition_of_use_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c) {
+    public static int gameConnect_condition_of_use_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c) {
       condition_of_use_Q c = (condition_of_use_Q)_c;
 
       off += GameConnectUtil.e_int2byte(pDat, off, size, c.user_id);
@@ -603,7 +603,7 @@ namespace PrilaLio {
     /// <param name="pDat">データ格納先</param>
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
-    public static GameConnect.PelderixProtocolBase gameConnect_condition_of_use_Response(byte[] pDat, int off, int size) {
+    public static GameConnect.GssProtocolBase gameConnect_condition_of_use_Response(byte[] pDat, int off, int size) {
       bool w_alloc = false;
       condition_of_use_R c = null;
       try {
@@ -627,7 +627,7 @@ namespace PrilaLio {
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
     /// <param name="_c">シリアライズ元プロトコルクラス</param>
-    public static int gameConnect_save_androidid_idfv_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c) {
+    public static int gameConnect_save_androidid_idfv_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c) {
       save_androidid_idfv_Q c = (save_androidid_idfv_Q)_c;
 
       off += GameConnectUtil.e_int2byte(pDat, off, size, c.user_id);
@@ -648,7 +648,7 @@ namespace PrilaLio {
     /// <param name="pDat">データ格納先</param>
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
-    public static GameConnect.PelderixProtocolBase gameConnect_save_androidid_idfv_Response(byte[] pDat, int off, int size) {
+    public static GameConnect.GssProtocolBase gameConnect_save_androidid_idfv_Response(byte[] pDat, int off, int size) {
       bool w_alloc = false;
       save_androidid_idfv_R c = null;
       try {
@@ -672,7 +672,7 @@ namespace PrilaLio {
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
     /// <param name="_c">シリアライズ元プロトコルクラス</param>
-    public static int gameConnect_money_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c) {
+    public static int gameConnect_money_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c) {
       money_Q c = (money_Q)_c;
 
       off += GameConnectUtil.e_int2byte(pDat, off, size, c.user_id);
@@ -696,7 +696,7 @@ namespace PrilaLio {
     /// <param name="pDat">データ格納先</param>
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
-    public static GameConnect.PelderixProtocolBase gameConnect_money_Response(byte[] pDat, int off, int size) {
+    public static GameConnect.GssProtocolBase gameConnect_money_Response(byte[] pDat, int off, int size) {
       bool w_alloc = false;
       money_R c = null;
       try {
@@ -720,7 +720,7 @@ namespace PrilaLio {
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
     /// <param name="_c">シリアライズ元プロトコルクラス</param>
-    public static int gameConnect_ticket_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c) {
+    public static int gameConnect_ticket_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c) {
       ticket_Q c = (ticket_Q)_c;
 
       off += GameConnectUtil.e_int2byte(pDat, off, size, c.user_id);
@@ -738,7 +738,7 @@ namespace PrilaLio {
     /// <param name="pDat">データ格納先</param>
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
-    public static GameConnect.PelderixProtocolBase gameConnect_ticket_Response(byte[] pDat, int off, int size) {
+    public static GameConnect.GssProtocolBase gameConnect_ticket_Response(byte[] pDat, int off, int size) {
       bool w_alloc = false;
       int _len;
       ticket_R c = null;
@@ -768,7 +768,7 @@ namespace PrilaLio {
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
     /// <param name="_c">シリアライズ元プロトコルクラス</param>
-    public static int gameConnect_develop_unit_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c) {
+    public static int gameConnect_develop_unit_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c) {
       develop_unit_Q c = (develop_unit_Q)_c;
 
       off += GameConnectUtil.e_int2byte(pDat, off, size, c.user_id);
@@ -817,7 +817,7 @@ namespace PrilaLio {
     /// <param name="pDat">データ格納先</param>
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
-    public static GameConnect.PelderixProtocolBase gameConnect_develop_unit_Response(byte[] pDat, int off, int size) {
+    public static GameConnect.GssProtocolBase gameConnect_develop_unit_Response(byte[] pDat, int off, int size) {
       bool w_alloc = false;
       int _len;
       develop_unit_R c = null;
@@ -862,7 +862,7 @@ namespace PrilaLio {
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
     /// <param name="_c">シリアライズ元プロトコルクラス</param>
-    public static int gameConnect_develop_ship_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c) {
+    public static int gameConnect_develop_ship_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c) {
       develop_ship_Q c = (develop_ship_Q)_c;
 
       off += GameConnectUtil.e_int2byte(pDat, off, size, c.user_id);
@@ -907,7 +907,7 @@ namespace PrilaLio {
     /// <param name="pDat">データ格納先</param>
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
-    public static GameConnect.PelderixProtocolBase gameConnect_develop_ship_Response(byte[] pDat, int off, int size) {
+    public static GameConnect.GssProtocolBase gameConnect_develop_ship_Response(byte[] pDat, int off, int size) {
       bool w_alloc = false;
       int _len;
       develop_ship_R c = null;
@@ -950,7 +950,7 @@ namespace PrilaLio {
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
     /// <param name="_c">シリアライズ元プロトコルクラス</param>
-    public static int gameConnect_design_unit_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c) {
+    public static int gameConnect_design_unit_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c) {
       design_unit_Q c = (design_unit_Q)_c;
 
       off += GameConnectUtil.e_int2byte(pDat, off, size, c.user_id);
@@ -977,7 +977,7 @@ namespace PrilaLio {
     /// <param name="pDat">データ格納先</param>
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
-    public static GameConnect.PelderixProtocolBase gameConnect_design_unit_Response(byte[] pDat, int off, int size) {
+    public static GameConnect.GssProtocolBase gameConnect_design_unit_Response(byte[] pDat, int off, int size) {
       bool w_alloc = false;
       int _len;
       design_unit_R c = null;
@@ -1019,7 +1019,7 @@ namespace PrilaLio {
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
     /// <param name="_c">シリアライズ元プロトコルクラス</param>
-    public static int gameConnect_strengthening_unit_Request(byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c) {
+    public static int gameConnect_strengthening_unit_Request(byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c) {
       strengthening_unit_Q c = (strengthening_unit_Q)_c;
 
       off += GameConnectUtil.e_int2byte(pDat, off, size, c.user_id);
@@ -1061,7 +1061,7 @@ namespace PrilaLio {
     /// <param name="pDat">データ格納先</param>
     /// <param name="off">格納開始インデックス</param>
     /// <param name="size">格納可能サイズ</param>
-    public static GameConnect.PelderixProtocolBase gameConnect_strengthening_unit_Response(byte[] pDat, int off, int size) {
+    public static GameConnect.GssProtocolBase gameConnect_strengthening_unit_Response(byte[] pDat, int off, int size) {
       bool w_alloc = false;
       strengthening_unit_R c = null;
       try {

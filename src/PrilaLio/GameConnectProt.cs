@@ -12,7 +12,7 @@ namespace PrilaLio
 		/// another request type, the cast throws InvalidCastException.
 		/// </summary>
 		public static int gameConnect_app_version_check_Request(
-		Byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+		Byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 		{
 			app_version_check_Q c = (app_version_check_Q)_c;
 
@@ -30,7 +30,7 @@ namespace PrilaLio
 		/// success stays false and the finally block clears retval before the exception leaves the
 		/// method.
 		/// </summary>
-		public static GameConnect.PelderixProtocolBase gameConnect_app_version_check_Response(
+		public static GameConnect.GssProtocolBase gameConnect_app_version_check_Response(
 			Byte[] pDat, int off, int size)
 		{
 			bool success = false;
@@ -70,7 +70,7 @@ namespace PrilaLio
 		}
 
 		public static int gameConnect_resource_version_check_Request(
-		Byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+		Byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 		{
 			resource_version_check_Q c = (resource_version_check_Q)_c;
 
@@ -82,7 +82,7 @@ namespace PrilaLio
 			return off;
 		}
 
-		public static GameConnect.PelderixProtocolBase gameConnect_resource_version_check_Response(
+		public static GameConnect.GssProtocolBase gameConnect_resource_version_check_Response(
 			Byte[] pDat, int off, int size)
 		{
 			bool success = false;
@@ -125,7 +125,7 @@ namespace PrilaLio
 		}
 
 		public static int gameConnect_data_version_check_Request(
-		Byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+		Byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 		{
 			data_version_check_Q c = (data_version_check_Q)_c;
 
@@ -137,7 +137,7 @@ namespace PrilaLio
 			return off;
 		}
 
-		public static GameConnect.PelderixProtocolBase gameConnect_data_version_check_Response(
+		public static GameConnect.GssProtocolBase gameConnect_data_version_check_Response(
 			Byte[] pDat, int off, int size)
 		{
 			bool success = false;
@@ -168,7 +168,7 @@ namespace PrilaLio
 		}
 
 		public static int gameConnect_server_information_Request(
-		Byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+		Byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 		{
 			server_information_Q c = (server_information_Q)_c;
 
@@ -181,7 +181,7 @@ namespace PrilaLio
 			return off;
 		}
 
-		public static GameConnect.PelderixProtocolBase gameConnect_server_information_Response(
+		public static GameConnect.GssProtocolBase gameConnect_server_information_Response(
 			Byte[] pDat, int off, int size)
 		{
 			bool success = false;
@@ -217,7 +217,7 @@ namespace PrilaLio
 		}
 
 		public static int gameConnect_term_id_check_Request(
-		Byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+		Byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 		{
 			term_id_check_Q c = (term_id_check_Q)_c;
 
@@ -230,7 +230,7 @@ namespace PrilaLio
 			return off;
 		}
 
-		public static GameConnect.PelderixProtocolBase gameConnect_term_id_check_Response(
+		public static GameConnect.GssProtocolBase gameConnect_term_id_check_Response(
 			Byte[] pDat, int off, int size)
 		{
 			bool success = false;
@@ -254,7 +254,7 @@ namespace PrilaLio
 		}
 
 		public static int gameConnect_invitation_code_Request(
-		Byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+		Byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 		{
 			invitation_code_Q c = (invitation_code_Q)_c;
 
@@ -268,7 +268,7 @@ namespace PrilaLio
 			return off;
 		}
 
-		public static GameConnect.PelderixProtocolBase gameConnect_invitation_code_Response(
+		public static GameConnect.GssProtocolBase gameConnect_invitation_code_Response(
 			Byte[] pDat, int off, int size)
 		{
 			bool success = false;
@@ -292,7 +292,7 @@ namespace PrilaLio
 		}
 
 		public static int gameConnect_user_login_Request(
-		Byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+		Byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 		{
 			user_login_Q c = (user_login_Q)_c;
 
@@ -310,7 +310,7 @@ namespace PrilaLio
 			return off;
 		}
 
-		public static GameConnect.PelderixProtocolBase gameConnect_user_login_Response(
+		public static GameConnect.GssProtocolBase gameConnect_user_login_Response(
 			Byte[] pDat, int off, int size)
 		{
 			bool success = false;
@@ -336,7 +336,7 @@ namespace PrilaLio
 		}
 
 		public static int gameConnect_user_login_check_Request(
-		Byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+		Byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 		{
 			user_login_check_Q c = (user_login_check_Q)_c;
 
@@ -353,7 +353,7 @@ namespace PrilaLio
 			return off;
 		}
 
-		public static GameConnect.PelderixProtocolBase gameConnect_user_login_check_Response(
+		public static GameConnect.GssProtocolBase gameConnect_user_login_check_Response(
 			Byte[] pDat, int off, int size)
 		{
 			bool success = false;
@@ -376,7 +376,7 @@ namespace PrilaLio
 		}
 
 		public static int gameConnect_user_entry_Request(
-		Byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+		Byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 		{
 			user_entry_Q c = (user_entry_Q)_c;
 
@@ -391,7 +391,7 @@ namespace PrilaLio
 			return off;
 		}
 
-		public static GameConnect.PelderixProtocolBase gameConnect_user_entry_Response(
+		public static GameConnect.GssProtocolBase gameConnect_user_entry_Response(
 			Byte[] pDat, int off, int size)
 		{
 			bool success = false;
@@ -424,7 +424,7 @@ namespace PrilaLio
 		}
 
 		public static int gameConnect_update_login_bonus_Request(
-		Byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+		Byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 		{
 			update_login_bonus_Q c = (update_login_bonus_Q)_c;
 
@@ -437,7 +437,7 @@ namespace PrilaLio
 			return off;
 		}
 
-		public static GameConnect.PelderixProtocolBase gameConnect_update_login_bonus_Response(
+		public static GameConnect.GssProtocolBase gameConnect_update_login_bonus_Response(
 			Byte[] pDat, int off, int size)
 		{
 			bool success = false;
@@ -537,7 +537,7 @@ namespace PrilaLio
 		}
 
 		public static int gameConnect_get_time_Request(
-		Byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+		Byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 		{
 			get_time_Q c = (get_time_Q)_c;
 
@@ -549,7 +549,7 @@ namespace PrilaLio
 			return off;
 		}
 
-		public static GameConnect.PelderixProtocolBase gameConnect_get_time_Response(
+		public static GameConnect.GssProtocolBase gameConnect_get_time_Response(
 			Byte[] pDat, int off, int size)
 		{
 			bool success = false;
@@ -577,7 +577,7 @@ namespace PrilaLio
 		}
 
 		public static int gameConnect_user_takeover_Request(
-		Byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+		Byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 		{
 			user_takeover_Q c = (user_takeover_Q)_c;
 
@@ -595,7 +595,7 @@ namespace PrilaLio
 			return off;
 		}
 
-		public static GameConnect.PelderixProtocolBase gameConnect_user_takeover_Response(
+		public static GameConnect.GssProtocolBase gameConnect_user_takeover_Response(
 			Byte[] pDat, int off, int size)
 		{
 			bool success = false;
@@ -618,7 +618,7 @@ namespace PrilaLio
 		}
 
 		public static int gameConnect_load_save_data_Request(
-		Byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+		Byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 		{
 			load_save_data_Q c = (load_save_data_Q)_c;
 
@@ -630,7 +630,7 @@ namespace PrilaLio
 			return off;
 		}
 
-		public static GameConnect.PelderixProtocolBase gameConnect_load_save_data_Response(
+		public static GameConnect.GssProtocolBase gameConnect_load_save_data_Response(
 			Byte[] pDat, int off, int size)
 		{
 			bool success = false;
@@ -1012,7 +1012,7 @@ namespace PrilaLio
 		}
 
 		public static int gameConnect_load_user_info_Request(
-		Byte[] pDat, int off, int size, GameConnect.PelderixProtocolBase _c)
+		Byte[] pDat, int off, int size, GameConnect.GssProtocolBase _c)
 		{
 			load_user_info_Q c = (load_user_info_Q)_c;
 

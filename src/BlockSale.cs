@@ -4,7 +4,7 @@ using UnityEngine;
 using ValteRio;
 using DefineData;
 using PrilaLio.GameConnect;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 
 public class BlockSale : MenuScene.MenuSubScene {
 	private MenuScene m_manager;

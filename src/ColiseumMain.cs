@@ -6,7 +6,7 @@ using DeckList;
 using System.Linq;
 using PresentsList;
 using Calrivio;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 using BoardCloseParam;
 using Hpk;
 using ModalCommentParam;

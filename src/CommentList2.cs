@@ -8,7 +8,7 @@ using ggModelField;
 using ggModelField.ModelField;
 using Ionic.Zlib;
 using PrilaLio.GameConnect;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 using ggMsg;
 using Vector3 = UnityEngine.Vector3;
 using Vector2 = ValteRio.Math.Vector2;

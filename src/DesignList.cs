@@ -5,7 +5,7 @@ using ValteRio;
 using ValteRio.Math;
 using PrilaLio;
 using PrilaLio.GameConnect;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 using UnityEngine;
 
 /// <summary>

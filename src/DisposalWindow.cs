@@ -8,7 +8,7 @@ using ValteRio.Math;
 using System;
 using PrilaLio;
 using PrilaLio.GameConnect;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 
 using Matrix44 = ValteRio.Math.Matrix44;
 using Vector3 = UnityEngine.Vector3;

@@ -1,5 +1,5 @@
 using PrilaLio.GameConnect;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 using ValteRio2DSystem;
 using System;
 using System.Collections.Generic;

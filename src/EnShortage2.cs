@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using PrilaLio;
 using PrilaLio.GameConnect;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 
 /// <summary>
 /// ガイダンスオブジェクト

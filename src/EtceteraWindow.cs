@@ -8,7 +8,7 @@ using ValteRio.Math;
 using Dorsatix;
 using Extra;
 using PrilaLio.GameConnect;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 using Vector3 = UnityEngine.Vector3;
 
 class EtceteraWindow : MenuScene.MenuSubScene

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 using ValteRio;
 using ValteRio.Math;
 using UnityEngine;

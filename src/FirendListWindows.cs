@@ -2,7 +2,7 @@ using PrilaLio.GameConnect;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 using UnityEngine;
 
 /// <summary>

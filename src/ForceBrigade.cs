@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using ValteRio;
 using ValteRio.Math;
 using PrilaLio.GameConnect;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 using PrilaLio;
 using UnityEngine;
 

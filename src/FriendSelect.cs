@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using ValteRio;
 using PrilaLio.GameConnect;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 using PrilaLio;
 
 /// <summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 using ValteRio.Math;
 using ValteRio;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 using Ess;
 using IFacebook;
 

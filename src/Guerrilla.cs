@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using ValteRio;
 using PrilaLio.GameConnect;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 using PrilaLio;
 
 

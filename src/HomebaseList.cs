@@ -3,7 +3,7 @@ using UnityEngine;
 using ValteRio;
 using ValteRio.Math;
 using PrilaLio.GameConnect;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 using Vector3 = UnityEngine.Vector3;
 
 public class HomebaseList : MenuScene.MenuSubScene

@@ -7,7 +7,7 @@ using ValteRio.Math;
 using ValteRioFontSystem;
 
 using PrilaLio.GameConnect;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 
 using UnityEngine;
 using System.Text;

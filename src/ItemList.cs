@@ -6,7 +6,7 @@ using ValteRio;
 using ValteRio.Math;
 using System.Linq;
 using PrilaLio.GameConnect;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 using IFacebook;
 using Vector3 = UnityEngine.Vector3;
 

@@ -2,7 +2,7 @@ using System;
 
 
 using PrilaLio.GameConnect;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 
 using ValteRio;
 using ValteRio.Math;

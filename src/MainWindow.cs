@@ -5,7 +5,7 @@ using DeviceDatabase;
 using GeneaLogySystem;
 using GeneaLogySystem.UI;
 using PrilaLio.GameConnect;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 using ValteRio;
 using ValteRio.Math;
 using ValteRioCpkManager;

@@ -5,7 +5,7 @@ using UnityEngine;
 using ValteRio;
 using ValteRio.ValteRioUtility;
 using PrilaLio.GameConnect;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 
 class MatchUpList : MenuScene.MenuSubScene
 {

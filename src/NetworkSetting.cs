@@ -11,6 +11,7 @@ public class NetworkSetting : MonoBehaviour {
 
     public bool errorSet;
     public bool isConnect = true;
+    public string serverURL = string.Empty;    // サーバーのアドレス(空ならNetworkConnectListのもの)
 	
 	/// <summary>
 	/// The static flag is copied from the inspector value at startup. Until some instance has
@@ -19,6 +20,9 @@ public class NetworkSetting : MonoBehaviour {
 	public void Awake () {
 		m_instance = this;
 		connect = isConnect;
+		if (serverURL != string.Empty) {
+			PrilaLio.GameConnectDef.Base_URL = serverURL + "/proto/if/";
+		}
 	}
 
 	/// <summary>

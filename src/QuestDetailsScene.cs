@@ -1,4 +1,4 @@
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 using PrilaLio.GameSelectProt;
 using PrilaLio.FriendProt;
 

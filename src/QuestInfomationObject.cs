@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using ValteRio.Math;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 using ValteRio;
 
 /// <summary>

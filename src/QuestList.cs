@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using ValteRio;
 using ValteRio.Math;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 
 
 /// <summary>

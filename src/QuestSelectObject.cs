@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 using ValteRio.Math;
 using Vector3 = ValteRio.Math.Vector3;
 using UnityVector3 = UnityEngine.Vector3;

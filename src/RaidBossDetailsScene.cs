@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using PrilaLio.GameConnect;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 using UnityEngine;
 using ValteRio;
 using ValteRio.Math;

@@ -1,7 +1,7 @@
 using GameContents;
 using GameMessage;
 using GameMessage.Contents;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 using ValteRio;
 using ValteRio.Math;
 using System;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using PrilaLio;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 
 /// <summary>
 /// Shared helpers for the tutorial scenes: a progress-report thread and fixed stage and reward

@@ -1,6 +1,6 @@
 using ValteRio;
 using ValteRio.Math;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 
 /// <summary>
 /// Result scene for the tutorial battle. The base gets no result, so the constructor builds a fixed

@@ -1,7 +1,7 @@
 using ValteRio;
 using ValteRio.Math;
 using System.Collections.Generic;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 
 /// <summary>
 /// Stage details for the single tutorial stage. It reports step 11 and hands over to

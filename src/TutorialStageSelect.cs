@@ -1,7 +1,7 @@
 using ValteRio;
 using ValteRio.Math;
 using System.Collections.Generic;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 
 /// <summary>
 /// Stage select built from one stage made locally. It reports step 10 and passes that stage to

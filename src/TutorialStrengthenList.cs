@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 
 /// <summary>
 /// Strengthen list with tutorial guidance. Only tutorial value 3 creates an overlay and finger.

@@ -1,5 +1,5 @@
 using UnityEngine;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 
 /// <summary>
 /// Scripted strengthen screen driven by m_tutorial. When it reaches 4, 6 or 9, main enables one

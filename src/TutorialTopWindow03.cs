@@ -1,6 +1,6 @@
 using ValteRio;
 using ValteRio.Math;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 
 /// <summary>
 /// Tutorial home screen. It reports step 9, lets only the quest button through, and opens

@@ -3,7 +3,7 @@ using UnityEngine;
 using ValteRio;
 using ValteRio.Math;
 using PrilaLio.GameConnect;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 using PrilaLio.GameMaster;
 /// <summary>
 /// Tutorial home screen. It shows one guide page over the home base, plays the main window's exit

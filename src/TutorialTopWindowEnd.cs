@@ -5,7 +5,7 @@ using ValteRio.Math;
 using UnityEngine;
 using PrilaLio;
 using PrilaLio.GameConnect;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 
 /// <summary>
 /// Final tutorial step over the home screen. The navi texts run first, then the main window plays

@@ -3,7 +3,7 @@
 /// </summary>
 using System;
 using UnityEngine;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 using PrilaLio.ServerPorotcol;
 using CallSMLib_for_CS;
 using CallSMLib_for_CS.SMDataType;

@@ -47,7 +47,12 @@ public class GameServer
 				} catch (ObjectDisposedException) {
 					return;
 				}
-				answer(ctx);
+				try {
+					answer(ctx);
+				} catch (Exception e) {
+					// 1 件の失敗でサーバーを止めない
+					Console.WriteLine(ctx.Request.Url.AbsolutePath + ": " + e.Message);
+				}
 			}
 		}) { IsBackground = true }.Start();
 	}

@@ -1,6 +1,7 @@
 // Data kept on the device: account, ticket, options, selections; saved to a local file, and the ticket requests.
 using System;
 using System.IO;
+using UnityEngine;
 using PrilaLio.GameConnect;
 using static PrilaLio.GameConnectProt;
 
@@ -22,7 +23,7 @@ public class LocalSaveData
 	}
 
 	/// 保存ファイル(FileWriter を通さず System.IO で読み書きする)
-	public static string SAVE_FILE_PATH = "SaveData/local_save.bytes";
+	public static string SAVE_FILE_PATH = Path.Combine(Application.persistentDataPath, "local_save.dat");
 
 	//-----------------------------
 	// アカウント
@@ -224,7 +225,6 @@ public class LocalSaveData
 	//-----------------------------
 	public static void save_file()
 	{
-		Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(SAVE_FILE_PATH)));
 		using (BinaryWriter w = new BinaryWriter(File.Create(SAVE_FILE_PATH))) {
 			w.Write(user_id); w.Write(user_account); w.Write(password); w.Write(getTermID());
 			w.Write(is_login); w.Write(m_loginTime.Ticks); w.Write(m_loginCheckTime.Ticks);

@@ -1,9 +1,10 @@
 // Push notification settings handed to the device's push service; kept in a local file.
 using System.IO;
+using UnityEngine;
 
 public class PushSaveData
 {
-	public static string SAVE_FILE_PATH = "SaveData/push_save.bytes";
+	public static string SAVE_FILE_PATH = Path.Combine(Application.persistentDataPath, "push_save.dat");
 
 	private static bool m_push, m_friend, m_quest, m_shop, m_status, m_market, m_info;
 
@@ -17,7 +18,6 @@ public class PushSaveData
 
 	public static void save()
 	{
-		Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(SAVE_FILE_PATH)));
 		using (BinaryWriter w = new BinaryWriter(File.Create(SAVE_FILE_PATH))) {
 			w.Write(m_push); w.Write(m_friend); w.Write(m_quest); w.Write(m_shop);
 			w.Write(m_status); w.Write(m_market); w.Write(m_info);

@@ -4,7 +4,7 @@ using ValteRio;
 using System.Collections.Generic;
 
 using PrilaLio.GameConnect;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 
 class AndroidStoreManager
 {
@@ -423,7 +423,7 @@ class AndroidStoreManager
 					return sgq;
 				},
 				m_manager.createSuccessCall(
-					delegate( PelderixProtocolBase r )
+					delegate( GssProtocolBase r )
 					{
 						PointWindow.foxSendPriceFunc( PointWindow.getFoxSendParam() );
 

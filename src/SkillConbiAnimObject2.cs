@@ -588,8 +588,8 @@ public class SkillConbiAnimObject2
 		{
 			// 座標をセット
 			m_animList[i].m_obj.pos.set(m_animList[i].m_pos_x + m_anim_offset,ValteRioSceneManager.getCameraOffset().y + m_animList[i].m_pos_y,0f);
-			if(m_animList[i].m_obj != null) m_animList[i].m_obj.main(null);
-			if(m_animList[i].m_text != null) m_animList[i].m_text.main();
+			if(m_animList[i].m_obj != null) m_animList[i].m_obj.main();
+			if(m_animList[i].m_text != null) m_animList[i].m_text.main(null);
 		}
 	}
 

@@ -60,7 +60,7 @@ public class SkillConbiObject2
     {
         // Plays the same slide backwards; clearing end lets isEnd report false until the return
         // finishes.
-        move_anim.mode = ValteRio_Animetion.PlayType.Revers; ;
+        move_anim.mode = (int)ValteRio_Animetion.PlayType.Revers; ;
         move_anim.end = false;
         m_end_mode = true;
 
@@ -129,7 +129,7 @@ public class SkillConbiObject2
     //---------------------------------[]----------------------------------
     public void changeMode()
     {
-        move_anim.mode = ValteRio_Animetion.PlayType.Revers;
+        move_anim.mode = (int)ValteRio_Animetion.PlayType.Revers;
         move_anim.end = false;
         m_change_mode = true;
     }

@@ -1,14 +1,21 @@
 // Battle: the weapon's attack timing, the damage hub and the special gauge, through a BattleScene and its UnitManager.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using Xunit;
+using static PrilaLio.GameConnectProt;
 
-[Collection("battle")]
+[Collection("network")]
 public class BattleTests
 {
 	const int PLAYER = 30000001;	// 武器の威力 20、近接武器（attack_param2 の 1）
 	const int ENEMY = 30000002;	// 防御 1000、HP 1000
+	const int HERO = 30000003;	// 威力 2000、HP 5000
+	const int SHIP = 20000001;	// 母艦、HP 3000
 
 	static BattleTests()
 	{
@@ -29,9 +36,20 @@ public class BattleTests
 					zip.CreateEntryFromFile(f, Path.GetRelativePath(res, f).Replace('\\', '/'));
 				}
 			}
+			// 戦闘の画面と機体の絵（コピーして使うので無いと動かない）の代わり
+			foreach (string name in new[] { "menu/data/anim/battle.bytes", "menu/data/anim/btnum2.bytes", "unit/anim/30000000_a.bytes" })
+			{
+				using (Stream st = zip.CreateEntry(name).Open())
+				{
+					byte[] b = placeholderAnim(64, 10);
+					st.Write(b, 0, b.Length);
+				}
+			}
 		}
 		FileLoader.addBindCpk(new[] { pack });
+		DataBaseWarShip.m_warshipInfoList.Add(new DataBaseWarShip.WarShipInfo { m_id = SHIP, m_name = "S", m_rarity = 1, m_size = 1, m_hp = 3000, m_weaponPower = 20, m_defense = 1000, m_weapon_range = 1, m_weapon_effect = 1, m_deployment = 6 });
 		DataBaseUnit.m_unitInfoList.Add(new DataBaseUnit.UnitInfo { m_id = PLAYER, m_name = "P", m_rarity = 1, m_size = 1, m_hp = 1000, m_weaponPower = 20, m_defense = 1000, m_weapon_range = 1, m_weapon_effect = 1 });
+		DataBaseUnit.m_unitInfoList.Add(new DataBaseUnit.UnitInfo { m_id = HERO, m_name = "H", m_rarity = 1, m_size = 1, m_hp = 5000, m_weaponPower = 2000, m_defense = 1000, m_weapon_range = 1, m_weapon_effect = 1 });
 		DataBaseUnit.m_unitInfoList.Add(new DataBaseUnit.UnitInfo { m_id = ENEMY, m_name = "E", m_rarity = 1, m_size = 1, m_hp = 1000, m_weaponPower = 20, m_defense = 1000, m_weapon_range = 1, m_weapon_effect = 1 });
 	}
 
@@ -121,5 +139,122 @@ public class BattleTests
 		Assert.Equal(0, m_enemy.m_nowHP);
 		Assert.Same(m_player, m_enemy.m_thisBreakUnit);
 		Assert.Equal(5 + 20, m_scene.m_gauge);
+	}
+
+	/// 1枚絵・1コマ（長さ duration）で止まるシーケンスを seqs 本持つアニメ（SpriteAnimetion の形式）
+	static byte[] placeholderAnim(int seqs, int duration)
+	{
+		MemoryStream ms = new MemoryStream();
+		BinaryWriter w = new BinaryWriter(ms);
+		int file = 56, rect = file + 64, sprt = rect + 12, cell = sprt + 32, list = cell + 12, frame = list + 8, seq = frame + 60, frames = seq + 16 * seqs;
+		foreach (int n in new[] { 1, 1, 1, 1, 1, seqs, 0, file, rect, sprt, cell, frame, seq, frames + 4 }) w.Write(n);
+		w.Write(new byte[64]);
+		w.Write(0); w.Write(0L);
+		w.Write(0); w.Write(new byte[12]); w.Write(0f); w.Write(1f); w.Write(1f); w.Write(-1);
+		w.Write(1); w.Write(list); w.Write(list + 4); w.Write(0); w.Write(-1);
+		w.Write(0); w.Write(duration);
+		foreach (float f in new float[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 1 }) w.Write(f);
+		for (int i = 0; i < seqs; i++)
+		{
+			w.Write(duration); w.Write((byte)1); w.Write((byte)0); w.Write((short)1); w.Write(1); w.Write(frames);
+		}
+		w.Write(0);
+		return ms.ToArray();
+	}
+
+	/// 母艦と助っ人 1 機対敵 1 機のクエストを、開始の情報パネルを閉じて最後まで進め、結果を quest_end で送る。
+	/// 助っ人が落ちたらコンティニューを断る（同じ所を続けて押すと「不要」と確認の「是」に当たる）
+	ResultScene2.NextParam playQuest(int friend, int enemy)
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "battle-quest-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		File.WriteAllLines(Path.Combine(dir, "ticket.txt"), new[] { "b 1", "s ticket-0001" });
+		// success, 報酬 1 件、サブ 0 件、資金 500
+		File.WriteAllLines(Path.Combine(dir, "quest_end.txt"), new[] { "b 1", "b 1", "s 0", "b 1", "i 30000002", "h 1", "i 0", "i 1", "s 0", "s 報酬", "b 0", "b 0", "i 500" });
+		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+		free.Start();
+		int port = ((IPEndPoint)free.LocalEndpoint).Port;
+		free.Stop();
+		GameServer server = new GameServer(port, dir);
+		server.start();
+		NetworkSetting net = new UnityEngine.GameObject("NetworkSetting").AddComponent<NetworkSetting>();
+		net.serverURL = "http://127.0.0.1:" + port;
+		net.Awake();
+		try
+		{
+			ValteRioSceneManager.mainThread = Thread.CurrentThread;
+			if (ValteRioUnityFontObject.getInstance() == null)
+			{
+				UnityEngine.Font font = new UnityEngine.Font("Font"), font2 = new UnityEngine.Font("Font2");
+				ValteRioUnityFontObject.createInstance(font, font.material.mainTexture, 32, null, font2, font2.material.mainTexture);
+			}
+			CautionObject.m_globalAnim.LoadFromFileResouce("FrameWork/Caution/use.bytes");
+			ValteRioSceneManager.m_soundManager = new ValteRioSoundManager();
+			GlobalDatas.m_userdata = new UserData();
+			GlobalDatas.m_userdata.m_force_item_id.Add("10");
+			GlobalDatas.m_userdata.m_force_id.Add(0);
+			GlobalDatas.m_userdata.m_force[0][6].UnitNumber = "100";
+			GlobalDatas.m_userdata.m_ships.Add(ShipData.createObject(new battle_ship_save_data() { user_item_id = "100", battle_ship_id = SHIP, battle_ship_level = 1 }));
+
+			BattleScene.NextParam p = new BattleScene.NextParam();
+			p.type = BattleScene.NextParam.BATTLE_STAGE_TYPE.Normal_Stage;
+			p.m_stage = new stage_info_base_param() { id = "01001", name = "T", capital = 100, exp = 50 };
+			p.m_friend = new FriendData_Quest() { m_leader_id = friend, m_leader_level = 1, m_friend_id = 7 };
+			p.m_battleInfo.Add(new List<battle_base_param>() { new battle_base_param() { pos_id = "1", camp = "0", pos_x = 10, pos_y = 24 } });
+			p.m_battleInfo.Add(new List<battle_base_param>() { new battle_base_param() { pos_id = "8", camp = "2", pos_x = 10, pos_y = 20 } });
+			p.m_battleInfo.Add(new List<battle_base_param>() { new battle_base_param() { pos_id = "1", camp = "10", pos_x = 10, pos_y = 12, way = 6, unit_id = enemy, unit_level = 1 } });
+			p.m_present.Add(new present_data() { card_id = 30000002 });
+			MenuScene manager = new MenuScene();
+			manager.clearAddScene(new BattleScene(manager, p));
+			ValteRioInput input = new ValteRioInput();
+			int capital = GlobalDatas.m_userdata.m_capital;
+			for (int i = 0; i < 20000 && GlobalDatas.m_userdata.m_capital == capital; i++)
+			{
+				BattleUnit main = BattleScene.getUnitManager() == null ? null : BattleScene.getUnitManager().getUnitToID(UnitManager.ARMY_TYPE_PLAYER, 8);
+				bool lost = main != null && main.m_nowHP == 0;
+				input.m_touchPos = new UnityEngine.Vector2(218, 395);
+				input.m_state = (i == 60 || (lost && i % 40 == 0)) ? ValteRioInput.InputTouchState.INPUT_STATE_TOUCH
+					: (i == 61 || (lost && i % 40 == 1)) ? ValteRioInput.InputTouchState.INPUT_STATE_UP : ValteRioInput.InputTouchState.INPUT_STATE_NO_TOUCH;
+				manager.main(input);
+				ValteRioSceneManager.CallBack[] calls;
+				lock (ValteRioSceneManager.m_callBack)
+				{
+					calls = ValteRioSceneManager.m_callBack.ToArray();
+					ValteRioSceneManager.m_callBack.Clear();
+				}
+				foreach (ValteRioSceneManager.CallBack call in calls) call();
+				Thread.Sleep(1);
+			}
+			Assert.Equal(capital + 500, GlobalDatas.m_userdata.m_capital);
+			List<MenuScene.MenuSubScene> scenes = (List<MenuScene.MenuSubScene>)typeof(MenuScene).GetField("m_sceneList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(manager);
+			ResultScene2 result = (ResultScene2)scenes[scenes.Count - 1];
+			return (ResultScene2.NextParam)typeof(ResultScene2).GetField("m_param", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(result);
+		}
+		finally
+		{
+			net.isConnect = false;
+			net.Awake();
+			server.stop();
+			Directory.Delete(dir, true);
+		}
+	}
+
+	[Fact]
+	public void QuestWonIsSentAsClearedAndTheServersCapitalIsPaid()
+	{
+		ResultScene2.NextParam r = playQuest(HERO, ENEMY);
+		Assert.Equal(1, r.m_win);
+		Assert.Equal(1, r.m_request.clear);
+		Assert.Equal("01001", r.m_request.stage_id);
+		Assert.Equal(500, r.m_info.capital);
+	}
+
+	[Fact]
+	public void QuestLostIsSentUnclearedWithNoExp()
+	{
+		ResultScene2.NextParam r = playQuest(PLAYER, HERO);
+		Assert.Equal(3, r.m_win);
+		Assert.Equal(0, r.m_request.clear);
+		Assert.Equal(0, r.m_info.exp);
 	}
 }

@@ -3,6 +3,7 @@ using ZenleVo;
 using ValteRio;
 using ValteRio.Math;
 using UnityEngine;
+using Vector2 = UnityEngine.Vector2;
 
 /// <summary>
 /// 「利用規約と誕生日閲覧用」

@@ -1,5 +1,4 @@
 using UnityEngine;
-using RaltaRa;
 
 /// <summary>
 /// フレームワークのコンディション画面に対応するクラスです.

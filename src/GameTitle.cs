@@ -1,8 +1,6 @@
 using UnityEngine;
-using RaltaRa;
 using System;
-using BaseSoundSystem;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 using PrilaLio.GameConnect;
 /// <summary>
 /// ゲームタイトル画面のメニュー

@@ -1,11 +1,9 @@
 using UnityEngine;
 using System;
 
-using galtano;
 using ValteRio;
 using ValteRio.Math;
 
-using PririzaApp.Save.Ver_00;
 
 
 /// <summary>

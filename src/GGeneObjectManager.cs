@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Nettention.Proud;
 
 /// <summary>
 /// Stack of screens; list[i] belongs to group m_code[i]. Both lists must always be added to and

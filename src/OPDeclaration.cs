@@ -1,5 +1,4 @@
 using UnityEngine;
-using TemplateDatabase;
 
 /// <summary>
 /// Static holder; both values are process-wide, start at zero, and have no range or thread checks.

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using ValteRio.Math;
 using UnityEngine;
+using Vector3 = UnityEngine.Vector3;
 
 /// <summary>
 /// スプライトアニメーションエンジン使用するオブジェクト

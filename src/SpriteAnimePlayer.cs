@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using SpriteAnimetion;
+using static SpriteAnimetion;
 using ValteRio;
 using System.IO;
 using Color = SpriteAnimetion.Color;

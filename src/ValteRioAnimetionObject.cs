@@ -16,6 +16,7 @@ public class ValteRioAnimetionObject
         Color,
         Max
     }
+    public const int POS = (int)AnimType.Translate, SCALE = (int)AnimType.Scaling, ROT = (int)AnimType.Rotation;
 
     public class KeyState
     {

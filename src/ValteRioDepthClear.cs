@@ -3,10 +3,7 @@ using System.Xml;
 using UnityEngine;
 using ValteRio;
 using ValteRio.Math;
-using ValteRio.Thread;
-using ValteRio.Math.MatrixUtil;
-using ValteRio.Physics;
-using ValteRioXmlReader;
+using static ValteRioXmlReader;
 
 public class ValteRioDepthClear : ValteRioUnityObjects.ValteRioUnityObjectBase
 {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using ValteRioUnityObjects;
 using ValteRio.Math;
+using Vector2 = UnityEngine.Vector2;
 using System.Xml;
 
 public class ValteRioEditSprit :  ValteRioUnityObjectBase
@@ -91,7 +92,7 @@ public class ValteRioEditSprit :  ValteRioUnityObjectBase
 			"),new ValteRio.Math.Vector3(" + transform.localScale.x + "," + transform.localScale.y + "," + transform.localScale.z +
 			")," + transform.localRotation.eulerAngles.z + ",\"" + path + "\"," + rect.x + "," + rect.y + ",new UnityEngine.Color(" +
 			color.r + "," + color.g + "," + color.b + "," + color.a + "),new UnityEngine.Vector2(" + point.x + "," + point.y + "),new UnityEngine.Vector2(" +
-			uv1.x + "," + uv1.y + "),new UnityEngine.Vector2(" + uv2.x + "," + uv2.y + ")," + ((load_type == LOAD_TYPE.RES)?"true":"false");
+			uv1.x + "," + uv1.y + "),new UnityEngine.Vector2(" + uv2.x + "," + uv2.y + ")," + ((load_type == LoadType.UnityResources)?"true":"false");
 		
 		return code;
 	}

@@ -25,6 +25,7 @@ public class ValteRioInput
         INPUT_STATE_UP,
 
         INPUT_STATE_MAX,
+        INPUT_STATE_NULL = INPUT_STATE_NO_TOUCH,
     }
 
     /*入力終了要求関数*/

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 using System.Xml;
 
+namespace ValteRioUnityObjects {
 public class ValteRioUnityObjects : ValteRioObjectBase {
 	public bool save;
 	public bool load;
@@ -220,6 +221,7 @@ public class ValteRioUnityObjects : ValteRioObjectBase {
 	}
 	
 	
+}
 	public class ValteRioUnityObjectBase :MonoBehaviour{
 		public enum LoadType
 		{
@@ -317,6 +319,7 @@ public class ValteRioUnityObjects : ValteRioObjectBase {
 		{
 			Normal,
 			Details,
+			None = Normal, Simple = Normal,
 		}
 		
 		public virtual void getSaveString(XmlTextWriter w)

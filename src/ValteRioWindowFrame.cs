@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using ValteRio;
 using ValteRio.Math;
 using UnityEngine;
+using Vector2 = UnityEngine.Vector2;
 
 public class ValteRioWindowFrame
 {

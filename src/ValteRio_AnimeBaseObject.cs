@@ -11,6 +11,7 @@ public class ValteRio_AnimeBaseObject
         Normal,
         Loop,
         RoundTrip,
+        Once = Normal,
     }
 
     public ValteRio_Object target;

@@ -34,7 +34,7 @@ public class ValteRio_AnimeObject : ValteRio_Object
     }
 
     //アニメオブジェクトをアップデート
-    public override void main(ValteRioInput input)
+    public override void main(ValteRioInput input = null)
     {
         anim.Update();
     }

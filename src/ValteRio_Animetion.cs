@@ -2,9 +2,6 @@ using UnityEngine;
 using System.Xml;
 using ValteRio;
 using ValteRio.Math;
-using ValteRio.Thread;
-using ValteRio.Math.MatrixUtil;
-using ValteRio.Physics;
 using ValteRioUnityObjects;
 
 
@@ -18,6 +15,7 @@ public class ValteRio_Animetion : ValteRioUnityObjectBase
         Normal,
         Loop,
         RoundTrip,
+        Once = Normal,
     }
 
     public ValteRioUnityObjectBase target;

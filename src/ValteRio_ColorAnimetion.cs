@@ -5,10 +5,7 @@ using System.Collections.Generic;
 
 using ValteRio;
 using ValteRio.Math;
-using ValteRio.Thread;
-using ValteRio.Math.MatrixUtil;
-using ValteRio.Physics;
-using ValteRioXmlReader;
+using static ValteRioXmlReader;
 
 public class ValteRio_ColorAnimetion : ValteRio_Animetion
 {

@@ -2,9 +2,6 @@ using System;
 using UnityEngine;
 using ValteRio;
 using ValteRio.Math;
-using ValteRio.Thread;
-using ValteRio.Math.MatrixUtil;
-using ValteRio.Physics;
 
 public class ValteRio_DepthClear : ValteRio_Object{
 	public ValteRio_DepthClear(ValteRio.Math.Vector3 _pos , ValteRio.Math.Vector3 _scale , float _dir) : base(_pos , _scale , _dir){

@@ -3,10 +3,7 @@ using System;
 
 using ValteRio;
 using ValteRio.Math;
-using ValteRio.Thread;
-using ValteRio.Math.MatrixUtil;
-using ValteRio.Physics;
-using ValteRioXmlReader;
+using static ValteRioXmlReader;
 
 public class ValteRio_RotationAnimetion : ValteRio_TranslateAnimetion
 {

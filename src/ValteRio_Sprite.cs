@@ -1,5 +1,6 @@
 using UnityEngine;
 using ValteRio.Math;
+using Vector2 = UnityEngine.Vector2;
 
 public class ValteRio_Sprite : ValteRio_Object
 {		

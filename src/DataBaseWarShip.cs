@@ -377,14 +377,14 @@ public class DataBaseWarShip
 
 	public	static	WarShipInfo[]		create(string path)
 	{
-		return DBAccess.loadDataBase(path, new DBAccess.createObject(WarShipInfo.createObject));
+		return DBAccess.loadDataBase<WarShipInfo>(path, new DBAccess.createObject(WarShipInfo.createObject));
 	}
 
 	public static void create()
 	{
 		// Replaces the whole list with the bundled file's records, then drops the rows that
 		// checkLine rejects.
-		m_warshipInfoList = DBAccess.loadDataBase(GameResourcesRoot.DATA_BASE_PATH+"warship.bytes", new DBAccess.createObject(WarShipInfo.createObject)).ToList();
+		m_warshipInfoList = DBAccess.loadDataBase<WarShipInfo>(GameResourcesRoot.DATA_BASE_PATH+"warship.bytes", new DBAccess.createObject(WarShipInfo.createObject)).ToList();
 		m_warshipInfoList.RemoveAll(checkLine);
 	}
 

@@ -15,7 +15,7 @@ class DataLoadExternal
 
     public static ExternalInfo[] create(string path)
     {
-        return DBAccess.loadDataBase(path, new DBAccess.createObject(ExternalInfo.createObject));
+        return DBAccess.loadDataBase<ExternalInfo>(path, new DBAccess.createObject(ExternalInfo.createObject));
     }
 
     /// <summary>
@@ -57,9 +57,9 @@ class DataLoadExternal
     public static void create()
     {
 		// When loading returns null, the previous list is kept unchanged.
-		if (DBAccess.loadDataBase(GameResourcesRoot.DATA_BASE_PATH+"external.bytes", new DBAccess.createObject(ExternalInfo.createObject)) != null)
+		if (DBAccess.loadDataBase<ExternalInfo>(GameResourcesRoot.DATA_BASE_PATH+"external.bytes", new DBAccess.createObject(ExternalInfo.createObject)) != null)
         {
-			m_externalInfo = DBAccess.loadDataBase(GameResourcesRoot.DATA_BASE_PATH+"external.bytes", new DBAccess.createObject(ExternalInfo.createObject)).ToList();
+			m_externalInfo = DBAccess.loadDataBase<ExternalInfo>(GameResourcesRoot.DATA_BASE_PATH+"external.bytes", new DBAccess.createObject(ExternalInfo.createObject)).ToList();
         }
     }
     /// <summary>

@@ -6,7 +6,6 @@ using UnityEngine;
 
 using ValteRio.Math;
 using ValteRio;
-using CardBase;
 public class GameParameter
 {
     public static int GAME_VERSION = 1;

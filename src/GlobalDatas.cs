@@ -1,6 +1,6 @@
 using System.Diagnostics;
 using UnityEngine;
-using PrilaLio.GameConnectProt;
+using static PrilaLio.GameConnectProt;
 using System.Timers;
 using System.Threading;
 using Debug = System.Diagnostics.Debug;

@@ -1617,7 +1617,7 @@ public class GameParameter
             }
 
             m_list.Clear();
-            ValteRioXmlReader.ReadData data = ValteRioXmlReader.loadGetDataList(GameResourcesRoot.DATA_BASE_PATH + "weapon_attribute.xml");
+            ValteRioXmlReader.ReadData data = ValteRioXmlReader.loadGetDataList(GameResourcesRoot.DATA_BASE_PATH + "weapon_attribute.xml", false);
             // Ids 0 to 99 are tried. An id with a missing or non-numeric entry throws, is logged,
             // and is skipped, so the list can have gaps. getAttributeNum returns -1 for those ids.
             for (int i = 0; i < 100; i++)
@@ -1718,7 +1718,7 @@ public class GameParameter
             }
 
             m_list.Clear();
-            ValteRioXmlReader.ReadData data = ValteRioXmlReader.loadGetDataList(GameResourcesRoot.DATA_BASE_PATH + "weapon_range.xml");
+            ValteRioXmlReader.ReadData data = ValteRioXmlReader.loadGetDataList(GameResourcesRoot.DATA_BASE_PATH + "weapon_range.xml", false);
             for (int i = 0; i < 100; i++)
             {
                 Info info;

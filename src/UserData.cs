@@ -203,7 +203,7 @@ public class UserData {
 		// Math.Max turns 0 or negative ids into 1 before the byte cast.
 		LocalSaveData.operator_id		= (byte)Math.Max(1, data.player_data[0].operator_id);
 		LocalSaveData.operator_itemid	= data.player_data[0].operator_item_id;
-		LocalSaveData.homebase_id		= (byte)Math.Max(1, data.player_data[0].background_id);
+		LocalSaveData.homebase_id		= (byte)Math.Max(1, (int)data.player_data[0].background_id);
 		updateTime(data.player_data[0].action_en, GameParameter.createTime(data.player_data[0].en_end_time));
 		m_units = new List<UnitData>();
 		for(short i = 0;i < data.unit_save_array.Length;++i) {

@@ -28,6 +28,11 @@ namespace ValteRio.Math {
 			if(val < min) return min;
 			return val;
 		}
+		public static double CLAMP(double max, double min, double val){
+			if(val > max) return max;
+			if(val < min) return min;
+			return val;
+		}
 		
 		public static int MAX(int a, int b){
 			return (a > b)? a: b;

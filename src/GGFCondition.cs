@@ -22,7 +22,10 @@ public class GGFCondition
 	/// <summary>
 	/// 確認の結果(生年月日)の保存先
 	/// </summary>
-	static readonly string SAVE_FILE_PATH = Path.Combine(Application.persistentDataPath, "condition_save.dat");
+	static string SAVE_FILE_PATH
+	{
+		get { return Path.Combine(Application.persistentDataPath, "condition_save.dat"); }
+	}
 
 	public delegate void BirthdayCallback(bool found, int year, int month, int day);
 

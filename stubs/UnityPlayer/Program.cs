@@ -10,8 +10,6 @@ using UnityEngine;
 
 public static class Program
 {
-	const int DRAG_FRAMES = 10;
-
 	public static int Main(string[] args)
 	{
 		string server = null;
@@ -36,6 +34,8 @@ public static class Program
 /// <summary>The scene and the player loop.</summary>
 public class Player
 {
+	const int DRAG_FRAMES = 10;
+
 	readonly List<GameObject> m_objects = new List<GameObject>();
 	readonly GameObject m_camera;
 	readonly SortedDictionary<int, List<string[]>> m_script = new SortedDictionary<int, List<string[]>>();

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System;
 using ValteRio;
 using ValteRio.Math;
+using BattleContents;
 using Vector2 = ValteRio.Math.Vector2;
 
 ///<summary>

@@ -286,7 +286,7 @@ public class ValteRioTextureManager
         }
 
         // Resources.Load takes paths without an extension.
-        Texture2D tex = (Texture2D)Resources.Load(Path.ChangeExtension(name, null));
+        Texture2D tex = (Texture2D)Resources.Load(Path.ChangeExtension(name, null), typeof(Texture2D));
         if (tex != null)
         {
             tex.filterMode = FilterMode.Bilinear;

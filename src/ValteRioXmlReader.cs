@@ -24,7 +24,7 @@ public class ValteRioXmlReader
         XmlReaderSettings settings = new XmlReaderSettings();
         // Clearing the resolver keeps the reader from fetching external DTDs or entities.
         settings.XmlResolver = null;
-        textReader = new XmlTextReader(stream); textReader.XmlResolver = settings.XmlResolver;
+        textReader = new XmlTextReader(stream); textReader.XmlResolver = null;
         callback(textReader);
 
       }

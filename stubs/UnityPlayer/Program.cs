@@ -49,15 +49,7 @@ public class Player
 	{
 		foreach (string line in script)
 		{
-			string s = line.Trim();
-			if (s.Length == 0 || s.StartsWith("#")) continue;
-			string[] head = s.Split(new char[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
-			int frame = int.Parse(head[0], CultureInfo.InvariantCulture);
-			string[] cmd = head.Length < 2 ? new string[0] : head[1] == "text" || head[1] == "web"
-				? new string[] { head[1], head.Length > 2 ? head[2] : "" }
-				: (head[1] + (head.Length > 2 ? " " + head[2] : "")).Split(' ', StringSplitOptions.RemoveEmptyEntries);
-			if (!m_script.ContainsKey(frame)) m_script[frame] = new List<string[]>();
-			m_script[frame].Add(cmd);
+			AddLine(line);
 		}
 
 		// The objects of the scene, with their inspector values.
@@ -98,10 +90,29 @@ public class Player
 	}
 
 	/// <summary>Awake and Start, then frames until quit or the frame count; paced at Time.deltaTime when realTime.</summary>
-	public void Run(int frames, bool realTime)
+	/// <summary>One script line, "FRAME command ...".</summary>
+	public void AddLine(string line)
+	{
+		string s = line.Trim();
+		if (s.Length == 0 || s.StartsWith("#")) return;
+		string[] head = s.Split(new char[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+		int frame = int.Parse(head[0], CultureInfo.InvariantCulture);
+		string[] cmd = head.Length < 2 ? new string[0] : head[1] == "text" || head[1] == "web"
+			? new string[] { head[1], head.Length > 2 ? head[2] : "" }
+			: (head[1] + (head.Length > 2 ? " " + head[2] : "")).Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (!m_script.ContainsKey(frame)) m_script[frame] = new List<string[]>();
+		m_script[frame].Add(cmd);
+	}
+
+	public void Boot()
 	{
 		Send("Awake");
 		Send("Start");
+	}
+
+	public void Run(int frames, bool realTime)
+	{
+		Boot();
 		DateTime start = DateTime.UtcNow;
 		while (frames < 0 || Frame < frames)
 		{

@@ -18,6 +18,7 @@ public class StartTests : IDisposable
 		Directory.CreateDirectory(m_dir);
 		Application.persistentDataPath = m_dir;
 		LocalSaveData.user_id = 0;
+		ValteRioSceneManager.m_soundManager = new ValteRioSoundManager();
 		Recorder.ClearAll();
 	}
 
@@ -38,9 +39,9 @@ public class StartTests : IDisposable
 			Player player = new Player("http://127.0.0.1:" + port, new string[0]);
 			player.Boot();
 			Until(player, () => Texts("年齢確認のため"));
-			Script(player, 0, "tap 260 318", "text 1990", "tap 360 318", "text 01", "tap 448 318", "text 15", "tap 360 390");
+			Script(player, 20, "tap 260 318", "text 1990", "tap 360 318", "text 01", "tap 448 318", "text 15", "tap 360 390");
 			Until(player, () => Texts("入力した生年月日に間違いはありませんか"));
-			Script(player, 0, "tap 305 390");
+			Script(player, 20, "tap 305 390");
 			Until(player, () => ValteRioTextureManager.isLoad("Logo/eldavia"));
 			Until(player, () => ValteRioTextureManager.isLoad("Logo/jalrivia_for_psv"));
 			Until(player, () => ValteRioSceneManager.m_soundManager.m_bgm == "Sound/bgm/BGM01_hca.hca");
@@ -93,7 +94,7 @@ public class StartTests : IDisposable
 	{
 		GGFCondition.FristCheck check = GGFCondition.FristCheck.createObject();
 		EnterBirthday(check.main, "2001", "02", "30");
-		Frames(30, check.main);
+		Frames(40, check.main);
 		Tap(check.main, 305, 390);
 		Frames(40, check.main);
 		Assert.False(check.end);
@@ -105,7 +106,7 @@ public class StartTests : IDisposable
 	{
 		GGFCondition.FristCheck check = GGFCondition.FristCheck.createObject();
 		EnterBirthday(check.main, (DateTime.Today.Year - 12).ToString(), "01", "01");
-		Frames(30, check.main);
+		Frames(40, check.main);
 		Tap(check.main, 305, 390);
 		Frames(40, check.main);
 		Assert.True(check.end);

@@ -402,16 +402,16 @@ public class ValteRio2DManager
 	}
 
 	/// <summary>
-	/// 文字列を描く（sx,syは文字サイズ）
+	/// 文字列を描く（sx,syは文字サイズ、色の省略は白）
 	/// </summary>
-	public static void drawText(string str, float x, float y, float z, Color color, float sx = TEXT_SIZE_BASE, float sy = TEXT_SIZE_BASE, TextAnchor anchor = TextAnchor.UpperLeft)
+	public static void drawText(string str, float x, float y, float z, Color? color = null, float sx = TEXT_SIZE_BASE, float sy = TEXT_SIZE_BASE, TextAnchor anchor = TextAnchor.UpperLeft)
 	{
 		if (str == null)
 		{
 			return;
 		}
 		float w, h;
-		addText(font().createTextBuffer(str, x, y, z, color, font().m_fontSize, sx / TEXT_SIZE_BASE, sy / TEXT_SIZE_BASE, out w, out h, anchor),
+		addText(font().createTextBuffer(str, x, y, z, color ?? Color.white, font().m_fontSize, sx / TEXT_SIZE_BASE, sy / TEXT_SIZE_BASE, out w, out h, anchor),
 			m_rectLeft, m_rectRight, m_rectTop, m_rectBottom);
 	}
 

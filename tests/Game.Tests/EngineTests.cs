@@ -10,8 +10,11 @@ public class EngineTests
 {
 	static EngineTests()
 	{
-		Texture2D tex = new Texture2D(256, 256);
-		ValteRioUnityFontObject.createInstance(new Font("font"), tex, 20, null, new Font("font2"), tex);
+		if (ValteRioUnityFontObject.getInstance() == null)
+		{
+			Texture2D tex = new Texture2D(256, 256);
+			ValteRioUnityFontObject.createInstance(new Font("font"), tex, 20, null, new Font("font2"), tex);
+		}
 	}
 
 	// A resource pack (zip) holding the given entries, bound to FileLoader.
@@ -152,13 +155,15 @@ public class EngineTests
 	public void TextWidthFollowsSizeAndWidestLine()
 	{
 		ValteRioSceneManager.mainThread = Thread.CurrentThread;
-		Assert.Equal(30f, ValteRio2DManager.getStringWidth("abc", 10));
-		Assert.Equal(40f, ValteRio2DManager.getStringWidth("中文", 10));
-		Assert.Equal(20f, ValteRio2DManager.getStringWidth("ab\n中", 10));
-		Assert.Equal(15f, ValteRio2DManager.getStringWidth("abc", 5));
+		// Size 10 is the font's own size; the stand-in font gives ASCII half its size, other characters its full size.
+		float fs = ValteRioUnityFontObject.getInstance().m_fontSize;
+		Assert.Equal(1.5f * fs, ValteRio2DManager.getStringWidth("abc", 10));
+		Assert.Equal(2f * fs, ValteRio2DManager.getStringWidth("中文", 10));
+		Assert.Equal(fs, ValteRio2DManager.getStringWidth("ab\n中", 10));
+		Assert.Equal(0.75f * fs, ValteRio2DManager.getStringWidth("abc", 5));
 		Assert.Equal(10f, ValteRio2DManager.getStringSafeSize_Width("abcd", 10, 400));
-		Assert.Equal(5f, ValteRio2DManager.getStringSafeSize_Width("abcd", 10, 20));
-		Assert.Equal(40f, ValteRio2DManager.getStringHeight("a\nb", 10));
+		Assert.Equal(5f, ValteRio2DManager.getStringSafeSize_Width("abcd", 10, fs));
+		Assert.Equal(2f * fs, ValteRio2DManager.getStringHeight("a\nb", 10));
 	}
 
 	[Fact]

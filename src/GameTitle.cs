@@ -1,7 +1,5 @@
 using UnityEngine;
-using RaltaRa;
 using System;
-using BaseSoundSystem;
 using static PrilaLio.GameConnectProt;
 using PrilaLio.GameConnect;
 /// <summary>

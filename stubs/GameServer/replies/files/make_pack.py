@@ -1,0 +1,43 @@
+#!/usr/bin/env python3
+# Builds the resource pack the server stand-in serves (1/header_ggene_break.cpk, a zip read by FileLoader):
+# the master data that LoadSaveDataScene loads after the download, a few records each, in the loaders' formats.
+import struct, zipfile, os
+
+def fixed(text, size):                      # UTF-16 name padded with NULs to a fixed byte width
+    b = text.encode('utf-16-le')[:size]
+    return b + b'\0' * (size - len(b))
+
+def records(recs):                          # DBAccess: record count, then the fixed-size records
+    return struct.pack('<i', len(recs)) + b''.join(recs)
+
+def csv(lines):                             # CSVReader2: UTF-16 with BOM, first line holds the column names
+    return b'\xff\xfe' + '\n'.join(lines).encode('utf-16-le')
+
+files = {
+    'database/homebase.bytes': records([struct.pack('<h', i) + fixed(n, 30) + struct.pack('<h', lv)
+        for i, n, lv in [(0, '虛擬', 0), (1, '宇宙港', 1), (2, '月面基地', 10)]]),
+    'database/external.bytes': records([struct.pack('<h', i) + fixed(t, 100)
+        for i, t in [(0, '虛擬'), (1, 'http://rule.example/')]]),
+    'database/operator.bytes': csv([
+        'ID,Name,Lv,CardID,Serif',
+        '0,虛擬,0,0,',
+        '1,通訊員一號,1,0,歡迎回來。/今天也請多指教。',
+        '2,通訊員二號,10,0,準備出擊吧。']),
+    'database/sub_skill.bytes': csv([
+        'id,name,type,speed,critical,repair,repair_num,break_repair_num,chara_awake,chara_close_attack,chara_middle_attack,chara_far_attack,chara_abs,chara_def,update_id,update_chara',
+        '0,無,0,0,0,0,0,0,0,0,0,0,0,0,0,0',
+        '1,機動強化,1,2,0,0,0,0,0,0,0,0,0,0,4,40000101',
+        '2,修理支援,2,0,0,20,1,1,0,0,0,0,0,0,0,0',
+        '3,近戰指導,0,0,0,0,0,0,0,5,0,0,0,0,0,0',
+        '4,機動強化＋,1,4,0,0,0,0,0,0,0,0,0,0,0,0']),
+    'database/soundDatabase.bytes': csv([
+        'id,file,text',
+        '1,1,標題',
+        '2,1,基地']),
+}
+
+out = os.path.join(os.path.dirname(os.path.abspath(__file__)), '1', 'header_ggene_break.cpk')
+os.makedirs(os.path.dirname(out), exist_ok=True)
+with zipfile.ZipFile(out, 'w', zipfile.ZIP_DEFLATED) as z:
+    for name, data in files.items():
+        z.writestr(zipfile.ZipInfo(name, (2020, 1, 1, 0, 0, 0)), data)

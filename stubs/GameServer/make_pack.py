@@ -1,5 +1,5 @@
 #!/usr/bin/env python3
-# Builds the resource pack the server stand-in serves (1/header_ggene_break.cpk, a zip read by FileLoader):
+# Builds the resource pack the server stand-in serves (replies/files/1/header_ggene_break.cpk, a zip read by FileLoader):
 # the master data that LoadSaveDataScene loads after the download, a few records each, in the loaders' formats.
 import struct, zipfile, os
 
@@ -36,7 +36,7 @@ files = {
         '2,1,基地']),
 }
 
-out = os.path.join(os.path.dirname(os.path.abspath(__file__)), '1', 'header_ggene_break.cpk')
+out = os.path.join(os.path.dirname(os.path.abspath(__file__)), 'replies', 'files', '1', 'header_ggene_break.cpk')
 os.makedirs(os.path.dirname(out), exist_ok=True)
 with zipfile.ZipFile(out, 'w', zipfile.ZIP_DEFLATED) as z:
     for name, data in files.items():

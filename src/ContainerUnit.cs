@@ -5,6 +5,7 @@ using ValteRio;
 using ValteRio.Math;
 using BattleContents;
 using Vector2 = ValteRio.Math.Vector2;
+using BattleContents;
 
 ///<summary>
 ///コンテナ

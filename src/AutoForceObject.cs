@@ -1,5 +1,4 @@
 using ValteRio;
-using ValteRioUtil;
 using Vector3 = ValteRio.Math.Vector3;
 using UnityEngine;
 using System;

@@ -1,12 +1,5 @@
 using System.Collections.Generic;
-using ValteRio.ValteRioFoundation;
-using ValteRio.ValteRioGraphics;
 using ValteRio.Math;
-using ValteRio.ValteRioGraphics.Object;
-using ValteRio.ValteRioGraphics.Particle;
-using ValteRio.ValteRioParam;
-using ValteRio.ValteRioSound;
-using ValteRio.ValteRioSystem;
 using UnityEngine;
 
 internal class AutoForceWindow : MenuScene.MenuSubScene

@@ -38,7 +38,7 @@ public class OpObject
     /// <summary>
     /// Builds a part with no save, so getSeverItemID returns "0" and getNewFlag returns 0.
     /// </summary>
-    public static OpObject createObjectNoSave(int id, byte lasting)
+    public static OpObject createObjectNoSave(int id, byte lasting = 0)
     {
         OpObject @object = new OpObject();
         @object.setID(id);

@@ -1,6 +1,5 @@
 using System;
 
-using SampleClassLibrary;
 
 using UnityEngine;
 using Vector3 = ValteRio.Math.Vector3;

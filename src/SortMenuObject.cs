@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using ValteRio.Math;
-using IFacebook;
-using ValteRioXML;
-using Res2DGraphics;
 using Vector3 = UnityEngine.Vector3;
 
 /// <summary>

@@ -1,5 +1,3 @@
-using Guerrilla.Drawable;
-using Guerrilla.Controls;
 
 using ValteRio.Math;
 

@@ -37,7 +37,7 @@ class UnitSelectObject
         // The select sound plays once per init(), on the first update after it, not on every
         // frame.
         if (!m_se) {
-            ValteRio.ValteRioSceneManager.m_soundManager.playSe(GameParameter.createSePath(41),0);
+            ValteRioSceneManager.m_soundManager.playSe(GameParameter.createSePath(41),0);
             m_se = true;
         }
 

@@ -16,6 +16,7 @@ public class ValteRio_Animetion : ValteRioUnityObjectBase
         Loop,
         RoundTrip,
         Once = Normal,
+        Revers = Loop,   // TransAnimeObject の mode 1（逆再生）
     }
 
     public ValteRioUnityObjectBase target;

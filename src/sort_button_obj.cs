@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using IRlib;
 using ValteRio.Math;
 using ValteRio;
 using Vector3 = UnityEngine.Vector3;

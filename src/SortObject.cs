@@ -6,6 +6,15 @@
 /// </summary>
 public class SortObject {
 	/// <summary>
+	/// 並び順（UD に渡す値）。UP は小さい順、DOWN は大きい順
+	/// </summary>
+	public enum SORT : byte
+	{
+		UP = 0,
+		DOWN = 1,
+	}
+
+	/// <summary>
 	/// Moves the first entry that forceLeaderCheck reports for (0, -1) to index 0, and the rest
 	/// keep their relative order. Nothing moves when the list is empty or no entry matches.
 	/// </summary>

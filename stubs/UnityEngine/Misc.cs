@@ -12,6 +12,13 @@ namespace UnityEngine
 	{
 		public static RuntimePlatform platform = RuntimePlatform.Android;
 		public static bool isEditor { get { return false; } }
+		static string s_persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "unity-persistent-data");
+		// the device's writable folder, made on first use; the player or a test may point it elsewhere
+		public static string persistentDataPath
+		{
+			get { System.IO.Directory.CreateDirectory(s_persistentDataPath); return s_persistentDataPath; }
+			set { s_persistentDataPath = value; }
+		}
 
 		public static void OpenURL(string url)
 		{

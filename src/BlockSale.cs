@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using ValteRio;
-using DefineData;
 using PrilaLio.GameConnect;
 using static PrilaLio.GameConnectProt;
 

@@ -2,25 +2,12 @@ using ValteRio;
 using UnityEngine;
 using ValteRio.Math;
 using System;
-using DeckList;
 using System.Linq;
 using PresentsList;
-using Calrivio;
 using static PrilaLio.GameConnectProt;
-using BoardCloseParam;
-using Hpk;
-using ModalCommentParam;
-using NetSystem;
-using NetworkSetting;
+using static NetworkSetting;
 using PrilaLio.GameConnect;
-using ResEnergy;
-using MaintenanceNotificationParam;
-using MainMenu;
-using BuyLvUpDrawParam;
-using BuyTamaParam;
-using GlobalDatas;
-using ShopSystem;
-using DeckCalculator;
+using static GlobalDatas;
 
 internal class ColiseumMain : MenuScene.MenuSubScene
 {

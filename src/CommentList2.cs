@@ -1,15 +1,10 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using IGClasses;
 using ValteRio;
 using ValteRio.Math;
-using ggModelField;
-using ggModelField.ModelField;
-using Ionic.Zlib;
 using PrilaLio.GameConnect;
 using static PrilaLio.GameConnectProt;
-using ggMsg;
 using Vector3 = UnityEngine.Vector3;
 using Vector2 = ValteRio.Math.Vector2;
 using Color = UnityEngine.Color;

@@ -1,9 +1,6 @@
 using UnityEngine;
-using SaveDataSystem;
-using SampleClassLibrary;
 using System.Collections.Generic;
 using ValteRio;
-using INSTANCE;
 using ValteRio.Math;
 using System;
 using PrilaLio;

@@ -1,6 +1,5 @@
 using PrilaLio.GameConnect;
 using static PrilaLio.GameConnectProt;
-using ValteRio2DSystem;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

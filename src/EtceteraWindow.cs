@@ -5,8 +5,6 @@ using System.IO;
 using System.Xml;
 using ValteRio;
 using ValteRio.Math;
-using Dorsatix;
-using Extra;
 using PrilaLio.GameConnect;
 using static PrilaLio.GameConnectProt;
 using Vector3 = UnityEngine.Vector3;

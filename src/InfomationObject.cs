@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 using ValteRio;
 using ValteRio.Math;
-using ValteRioFontSystem;
+using static ValteRioFontSystem;
 
 using PrilaLio.GameConnect;
 using static PrilaLio.GameConnectProt;

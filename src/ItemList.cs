@@ -1,13 +1,11 @@
 using System;
 using UnityEngine;
-using pelderixVersion = PrilaLio.Version;
 using System.Collections.Generic;
 using ValteRio;
 using ValteRio.Math;
 using System.Linq;
 using PrilaLio.GameConnect;
 using static PrilaLio.GameConnectProt;
-using IFacebook;
 using Vector3 = UnityEngine.Vector3;
 
 public class ItemList : MenuScene.MenuSubScene

@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
-using DataBase;
-using DeviceDatabase;
-using GeneaLogySystem;
-using GeneaLogySystem.UI;
 using PrilaLio.GameConnect;
 using static PrilaLio.GameConnectProt;
 using ValteRio;
 using ValteRio.Math;
-using ValteRioCpkManager;
-using ValteRioFontSystem;
+using static ValteRioCpkManager;
+using static ValteRioFontSystem;
 using UnityEngine;
 using Vector3 = UnityEngine.Vector3;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ResourceLoader;
 
 using ValteRio.Math;
 using Vector3 = UnityEngine.Vector3;

@@ -1,6 +1,3 @@
-using GameContents;
-using GameMessage;
-using GameMessage.Contents;
 using static PrilaLio.GameConnectProt;
 using ValteRio;
 using ValteRio.Math;

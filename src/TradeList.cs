@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
-using PELDERIX.Lib;
 using ValteRio;
 using ValteRio.Math;
 using UnityEngine;
-using PELDERIX.Lib.protocol.mm;
 using Vector2 = UnityEngine.Vector2;
 using Vector3 = UnityEngine.Vector3;
 using Vector4 = ValteRio.Math.Vector4;

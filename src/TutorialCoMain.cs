@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using ValteRio;
-using IFacebook;
 
 /// <summary>
 /// Arena menu tutorial: after narrations 81-84 the player can only press search, which opens the

@@ -1,6 +1,5 @@
 using PrilaLio.GameConnect;
 using static PrilaLio.GameConnectProt;
-using PrilaLio.GameMaster;
 using System;
 using ValteRio;
 using ValteRio.Math;

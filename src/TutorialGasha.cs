@@ -1,8 +1,6 @@
 using PrilaLio;
-using ValteRio2D;
 using System;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 
 internal class TutorialGasha : WebMenu
 {

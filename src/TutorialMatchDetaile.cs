@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using ValteRio;
-using IFacebook;
 
 /// <summary>
 /// Opponent detail tutorial; pressing battle asks for confirmation with a fixed ticket count of 1

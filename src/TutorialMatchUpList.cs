@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using ValteRio;
-using IFacebook;
 
 /// <summary>
 /// Opponent list tutorial with five fixed sample opponents; only the first one can be opened.

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using ValteRioFontSystem;
+using static ValteRioFontSystem;
 using UnityEngine;
 
 /// <summary>

@@ -4,7 +4,6 @@ using ValteRio;
 using ValteRio.Math;
 using PrilaLio.GameConnect;
 using static PrilaLio.GameConnectProt;
-using PrilaLio.GameMaster;
 /// <summary>
 /// Tutorial home screen. It shows one guide page over the home base, plays the main window's exit
 /// animation, reports the tutorial end to the server, and then swaps in the normal main window.

@@ -1,5 +1,3 @@
-using CharacterInformation;
-using FleetInformation;
 using ValteRio;
 using ValteRio.Math;
 using UnityEngine;

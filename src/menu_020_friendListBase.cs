@@ -4,9 +4,6 @@
 using System;
 using UnityEngine;
 using static PrilaLio.GameConnectProt;
-using PrilaLio.ServerPorotcol;
-using CallSMLib_for_CS;
-using CallSMLib_for_CS.SMDataType;
 
 
 class FriendListBaseObject

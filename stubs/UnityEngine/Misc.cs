@@ -12,6 +12,8 @@ namespace UnityEngine
 	{
 		public static RuntimePlatform platform = RuntimePlatform.Android;
 		public static bool isEditor { get { return false; } }
+		// the app's writable folder; the player (or a test) may point it elsewhere
+		public static string persistentDataPath = System.IO.Path.Combine(System.Environment.CurrentDirectory, "persistent");
 
 		public static void OpenURL(string url)
 		{

@@ -13,6 +13,12 @@ def records(recs):                          # DBAccess: record count, then the f
 def csv(lines):                             # CSVReader2: UTF-16 with BOM, first line holds the column names
     return b'\xff\xfe' + '\n'.join(lines).encode('utf-16-le')
 
+EFFECT_COLUMNS = 'id,attach,cost,ship_cost,sub_sheet,frame,rightness,power,b_plus,w_plus,m_plus,defense,hit,response,speed,hp,u_exp,c_exp,use_num,repair,b_repair,d_plus,g_plus,act_wake,chara_c_power,chara_m_power,chara_l_power,chara_response,chara_wake,c_hit,m_hit,l_hit,act_hp,act_skill,no_control,first_runaway,wake_no_use,m_defense_type,m_dummey_system,m_shock,m_wrestle,m_beam_wrestle,m_physics,m_damege,m_special_beam,m_special,jammer,shock_def,stun,stunTime,fixing_damage,receives_fixing_damage,fixing_hit,fixing_abs,uniformity_damage_nullity,uniformity_damage_par,multiple_damage_nullity,max_hp_multi,first_round_reduction'.split(',')
+
+def effect(id, **v):                        # one option_part_effect row: no effect except the given columns
+    v.setdefault('d_plus', 1); v.setdefault('g_plus', 1)
+    return ','.join(str(id if c == 'id' else v.get(c, 0)) for c in EFFECT_COLUMNS)
+
 files = {
     'database/homebase.bytes': records([struct.pack('<h', i) + fixed(n, 30) + struct.pack('<h', lv)
         for i, n, lv in [(0, '虛擬', 0), (1, '宇宙港', 1), (2, '月面基地', 10)]]),
@@ -30,6 +36,11 @@ files = {
         '2,修理支援,2,0,0,20,1,1,0,0,0,0,0,0,0,0',
         '3,近戰指導,0,0,0,0,0,0,0,5,0,0,0,0,0,0',
         '4,機動強化＋,1,4,0,0,0,0,0,0,0,0,0,0,0,0']),
+    'database/option_part_effect.bytes': csv([
+        'id,attach,cost,ship_cost,sub_sheet,frame,rightness,power,b_plus,w_plus,m_plus,defense,hit,response,speed,hp,u_exp,c_exp,use_num,repair,b_repair,d_plus,g_plus,act_wake,chara_c_power,chara_m_power,chara_l_power,chara_response,chara_wake,c_hit,m_hit,l_hit,act_hp,act_skill,no_control,first_runaway,wake_no_use,m_defense_type,m_dummey_system,m_shock,m_wrestle,m_beam_wrestle,m_physics,m_damege,m_special_beam,m_special,jammer,shock_def,stun,stunTime,fixing_damage,receives_fixing_damage,fixing_hit,fixing_abs,uniformity_damage_nullity,uniformity_damage_par,multiple_damage_nullity,max_hp_multi,first_round_reduction',
+        effect(0),
+        effect(230000001, attach=1, cost=1, power=10),
+        effect(230000002, attach=3, defense=15, hp=0.1)]),
     'database/soundDatabase.bytes': csv([
         'id,file,text',
         '1,1,標題',

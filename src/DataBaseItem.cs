@@ -47,6 +47,17 @@ public class DataBaseItem {
 	/// </summary>
 	public static ItemInfo m_dummy = new ItemInfo();
 
+	//登録済みならば上書きする
+	public static void addInfo(ItemInfo info) {
+		int index = m_itemInfoList.FindIndex(i => i.ID == info.ID);
+		if(index == -1) {
+			m_itemInfoList.Add(info);
+		}
+		else {
+			m_itemInfoList[index] = info;
+		}
+	}
+
 	public static ItemInfo searchIDInfo(int id) {
 		ItemInfo info = m_itemInfoList.Find(i => i.ID == id);
 		if(info != null) {

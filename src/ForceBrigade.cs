@@ -2097,7 +2097,7 @@ class ForceBrigade : MenuScene.MenuSubScene
         System.GC.Collect();
     }
 
-    NetworkThreadObject createSaveForceThread(bool dummy = true,int offset=0)
+    internal static NetworkThreadObject createSaveForceThread(bool dummy = true,int offset=0)
     {
         return new NetworkThreadObject(() =>
         {
@@ -2143,21 +2143,21 @@ class ForceBrigade : MenuScene.MenuSubScene
                 }
             }
             return send;
-        }, m_manager.createSuccessCall((PrilaLio.GameConnect.GssProtocolBase r) =>
+        }, MenuScene.m_instance.createSuccessCall((PrilaLio.GameConnect.GssProtocolBase r) =>
          {
-         }), m_manager.createErrorCall(() =>
+         }), MenuScene.m_instance.createErrorCall(() =>
          {
          }), dummy: dummy);
     }
 
-    NetworkThreadObject createLoadForce(bool dummy = true)
+    internal static NetworkThreadObject createLoadForce(bool dummy = true)
     {
         return new NetworkThreadObject(() =>
         {
             load_force_Q send = new load_force_Q();
             send.user_id = LocalSaveData.getUserID();
             return send;
-        }, m_manager.createSuccessCall((PrilaLio.GameConnect.GssProtocolBase r) =>
+        }, MenuScene.m_instance.createSuccessCall((PrilaLio.GameConnect.GssProtocolBase r) =>
          {
              load_force_R recv = (load_force_R)r;
              int force_num_recv = recv.force.Length;
@@ -2209,7 +2209,7 @@ class ForceBrigade : MenuScene.MenuSubScene
                  GlobalDatas.m_userdata.m_force[i][6].OpNumber = (option == null) ? "0" : option.item_id;
              }
 
-         }), m_manager.createErrorCall(() =>
+         }), MenuScene.m_instance.createErrorCall(() =>
          {
          }), dummy: dummy);
     }

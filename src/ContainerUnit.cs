@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System;
 using ValteRio;
 using ValteRio.Math;
+using BattleContents;
 using Vector2 = ValteRio.Math.Vector2;
+using BattleContents;
 
 ///<summary>
 ///コンテナ

@@ -539,8 +539,8 @@ public partial class MenuScene : ValteRioSceneManager.ValteRioSceneInterface
 				return;
 			}
 			m_successErrorNoCaution = false;
-			// 失敗を飛ばす指定のエラーは、呼び出し側で処理して続ける
-			if (!success && obj != null && obj.m_isSkip)
+			// 飛ばす指定のエラー(チケットのエラーを出さない指定も)は、呼び出し側で処理して続ける
+			if (!success && obj != null && (obj.m_isSkip || obj.ticket_error_skip))
 			{
 				return;
 			}
@@ -551,7 +551,12 @@ public partial class MenuScene : ValteRioSceneManager.ValteRioSceneInterface
 			return;
 		}
 		bool toTop = obj != null && obj.errorToTop;
-		m_connectCaution = CautionObject.createCheckBoxObject("與伺服器通訊出現錯誤。", string.Empty, () =>
+		string text = "與伺服器通訊出現錯誤。";
+		if (obj != null && !string.IsNullOrEmpty(obj.m_errorMessage))
+		{
+			text += "\n" + obj.m_errorMessage;
+		}
+		m_connectCaution = CautionObject.createCheckBoxObject(text, string.Empty, () =>
 		{
 			m_connectCaution = null;
 			if (toTop)

@@ -81,11 +81,24 @@ public class Player
 		m_objects.Add(m_camera);
 	}
 
+	// As Unity: an exception in a message is logged and the frame goes on.
+	void Send(GameObject go, string message)
+	{
+		try
+		{
+			go.SendMessage(message, SendMessageOptions.DontRequireReceiver);
+		}
+		catch (System.Reflection.TargetInvocationException e)
+		{
+			Debug.LogException(e.InnerException);
+		}
+	}
+
 	void Send(string message)
 	{
 		foreach (GameObject go in m_objects.ToArray())
 		{
-			go.SendMessage(message, SendMessageOptions.DontRequireReceiver);
+			Send(go, message);
 		}
 	}
 
@@ -146,7 +159,7 @@ public class Player
 		Recorder.ClearFrame();
 		Send("FixedUpdate");
 		Send("Update");
-		m_camera.SendMessage("OnPostRender", SendMessageOptions.DontRequireReceiver);
+		Send(m_camera, "OnPostRender");
 		if (mouseEvent.HasValue)
 		{
 			Event.current = new Event { type = mouseEvent.Value };

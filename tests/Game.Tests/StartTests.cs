@@ -169,7 +169,7 @@ public class StartTests : IDisposable
 		DateTime limit = DateTime.UtcNow.AddSeconds(20);
 		while (!done())
 		{
-			Assert.True(DateTime.UtcNow < limit, "stopped at frame " + player.Frame);
+			Assert.True(DateTime.UtcNow < limit, "stopped at frame " + player.Frame + "; last log: " + (Recorder.Logs.Count > 0 ? Recorder.Logs[Recorder.Logs.Count - 1] : ""));
 			Assert.True(player.Step(), "quit at frame " + player.Frame);
 			Thread.Sleep(1);
 		}

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
 using ValteRio;
-using ValteRio.ValteRioUtility;
 using PrilaLio.GameConnect;
 using static PrilaLio.GameConnectProt;
 

@@ -1,12 +1,8 @@
 using static PrilaLio.GameConnectProt;
-using PrilaLio.GameSelectProt;
-using PrilaLio.FriendProt;
 
 using ValteRio.Math;
 
-using Guerrilla;
-using Guerrilla.Controls;
-using Guerrilla.Drawable;
+using static Guerrilla;
 
 /// <summary>
 /// Menu sub-scene that shows one quest's details and pops itself once the details panel reports

@@ -125,7 +125,7 @@ public class QuestInfomationObject : GGeneObjectInterface
     /// Hexagonal hit area in local coordinates. _init parents it to the matching tab button, so it
     /// moves with that button.
     /// </summary>
-    public ValteRio.ValteRio_UnityTouchState play_button_touch = new ValteRio_UnityTouchState(
+    public ValteRio_UnityTouchState play_button_touch = new ValteRio_UnityTouchState(
             new Vector3(0, 0
                 , 0)
             ,
@@ -139,7 +139,7 @@ public class QuestInfomationObject : GGeneObjectInterface
         new UnityEngine.Vector2(10f, 38f),
         new UnityEngine.Vector2(0f, 20f)
     );
-    public ValteRio.ValteRio_UnityTouchState rem_button_touch = new ValteRio_UnityTouchState(
+    public ValteRio_UnityTouchState rem_button_touch = new ValteRio_UnityTouchState(
             new Vector3(0, 0
                 , 0)
             ,
@@ -154,7 +154,7 @@ public class QuestInfomationObject : GGeneObjectInterface
         new UnityEngine.Vector2(0f, 20f)
     );
 
-    public ValteRio.ValteRio_UnityTouchState boss_button_touch = new ValteRio_UnityTouchState(
+    public ValteRio_UnityTouchState boss_button_touch = new ValteRio_UnityTouchState(
             new Vector3(0, 0
                 , 0)
             ,

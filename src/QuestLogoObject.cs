@@ -13,7 +13,7 @@ public class QuestLogoObject
 
     public int m_id;
 
-    public ValteRio.ValteRio_Object QuestLogo = new ValteRio.ValteRio_Object(
+    public ValteRio_Object QuestLogo = new ValteRio_Object(
         new Vector3(200, 200, 0),
         new Vector3(1, 1, 1),
         0
@@ -44,7 +44,7 @@ public class QuestLogoObject
     /// </summary>
     public ValteRio_Sprite ql_logo = new ValteRio_Sprite(new Vector3(48, 28, 0), new Vector3(0.35f, 0.35f, 1),
                                                                             0, "tex/logo/logo_01.png", 216.0f, 96.0f, new UnityEngine.Color(1.0f, 1.0f, 1.0f, 1.0f), new UnityEngine.Vector2(108, 48), new UnityEngine.Vector2(0, 0), new UnityEngine.Vector2(1, 1.0f), true);
-    public ValteRio.ValteRio_UnityTouchState ql_touch_state = new ValteRio_UnityTouchState(
+    public ValteRio_UnityTouchState ql_touch_state = new ValteRio_UnityTouchState(
             new Vector3(0, 0
                 , 0)
             ,

@@ -1,5 +1,5 @@
 using static PrilaLio.GameConnectProt;
-using Guerrilla;
+using static Guerrilla;
 using ValteRio;
 using ValteRio.Math;
 

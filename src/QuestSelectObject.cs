@@ -5,7 +5,7 @@ using ValteRio.Math;
 using Vector3 = ValteRio.Math.Vector3;
 using UnityVector3 = UnityEngine.Vector3;
 using Threading = System.Threading;
-using Guerrilla;
+using static Guerrilla;
 
 /// <summary>
 /// Quest select screen. Stages are grouped into series by id / 1000, each stage's lock state is

@@ -1,11 +1,9 @@
 using System;
 using UnityEngine;
 using Connect    = PrilaLio.GameConnect;
-using ConnectD   = PrilaLio.GameConnectData;
 using ConnectP   = PrilaLio.GameConnectProt;
-using SingleSave = PrilaLio.GameSingleSave;
 using ValteRio.Math;
-using Guerrilla;
+using static Guerrilla;
 
 public class QuestSelectScene : MenuScene.MenuSubScene
 {

@@ -9,7 +9,7 @@ public class ValteRio_AnimeObject : ValteRio_Object
     /// </summary>
     public SpriteAnimeObject anim;
 
-    public ValteRio_AnimeObject(ValteRio.Math.Vector3 _pos,ValteRio.Math.Vector3 _scale,float _dir,string _path , Color _color,int index, float speed,bool type) 
+    public ValteRio_AnimeObject(ValteRio.Math.Vector3 _pos,ValteRio.Math.Vector3 _scale,float _dir,string _path , Color _color,int index, float speed = 1,bool type = true) 
         : base(_pos,_scale,_dir)
     {
         anim = new SpriteAnimeObject();

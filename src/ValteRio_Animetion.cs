@@ -18,6 +18,15 @@ public class ValteRio_Animetion : ValteRioUnityObjectBase
         Once = Normal,
     }
 
+    /// <summary>
+    /// Values of the int mode of the animation objects: 0 plays toward the last key, 1 back to the first.
+    /// </summary>
+    public static class PlayMode
+    {
+        public const int FORWARD = 0;
+        public const int BACKWARD = 1;
+    }
+
     public ValteRioUnityObjectBase target;
     public float now_time = 0;
     public float speed = 1;

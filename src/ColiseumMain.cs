@@ -3,7 +3,7 @@ using UnityEngine;
 using ValteRio.Math;
 using System;
 using System.Linq;
-using PresentsList;
+using static PresentsList;
 using static PrilaLio.GameConnectProt;
 using static NetworkSetting;
 using PrilaLio.GameConnect;

@@ -1,17 +1,13 @@
 using System;
 using System.Collections.Generic;
-using DataBase;
-using DeviceDatabase;
-using GeneaLogySystem;
-using GeneaLogySystem.UI;
 using PrilaLio.GameConnect;
 using static PrilaLio.GameConnectProt;
 using ValteRio;
 using ValteRio.Math;
-using ValteRioCpkManager;
-using ValteRioFontSystem;
+using static ValteRioFontSystem;
 using UnityEngine;
 using Vector3 = UnityEngine.Vector3;
+using Vector2 = UnityEngine.Vector2;
 
 internal class MainWindow : MenuScene.MenuSubScene {
 	public MenuScene m_manager;
@@ -287,7 +283,7 @@ internal class MainWindow : MenuScene.MenuSubScene {
 			m_operatorObj = BaseTopOperatorObject.create();
 			m_operatorObj.restart();
 			m_halobox = (m_presentsflag ? HaloBoxObject.create() : null);
-			m_infomation.init(touchFlag: true);
+			m_infomation.init(true);
 			m_trade_anim = null;
 			if (m_manager.test.Length > 0) {
 				// m_trade_anim was nulled just above, so it is rebuilt on every restart.
@@ -503,7 +499,7 @@ internal class MainWindow : MenuScene.MenuSubScene {
 					m_touch_button_anim.LoadFromFile(GameResourcesRoot.MENU_PATH + "data/anim/main.bytes");
 					m_touch_button_anim.ChangeSeq(33);
 					m_touch_button_anim.m_pos.Set(10f, 120f, 0f);
-					m_manager.addSubScene(new WebMenu(bLayer: false, m_manager, NetworkConnectList.RAID_BOSS, m_event_id));
+					m_manager.addSubScene(new WebMenu(false, m_manager, NetworkConnectList.RAID_BOSS, m_event_id));
 					return;
 				} else if (m_eventFlick.isSpQuest()) {
 					m_nextIndex = 21;
@@ -511,7 +507,7 @@ internal class MainWindow : MenuScene.MenuSubScene {
 					m_touch_button_anim.LoadFromFile(GameResourcesRoot.MENU_PATH + "data/anim/main.bytes");
 					m_touch_button_anim.ChangeSeq(33);
 					m_touch_button_anim.m_pos.Set(10f, 120f, 0f);
-					m_manager.addSubScene(new WebMenu(bLayer: false, m_manager, NetworkConnectList.SP_QUEST, (int)m_gameEvent.getQuestEventID()));
+					m_manager.addSubScene(new WebMenu(false, m_manager, NetworkConnectList.SP_QUEST, (int)m_gameEvent.getQuestEventID()));
 					return;
 				} else if (m_eventFlick.isGuerrillaQuest()) {
 					m_nextIndex = 22;
@@ -519,7 +515,7 @@ internal class MainWindow : MenuScene.MenuSubScene {
 					m_touch_button_anim.LoadFromFile(GameResourcesRoot.MENU_PATH + "data/anim/main.bytes");
 					m_touch_button_anim.ChangeSeq(33);
 					m_touch_button_anim.m_pos.Set(10f, 120f, 0f);
-					QuestSelectScene scene = new QuestSelectScene(m_manager, flag: true, "63000");
+					QuestSelectScene scene = new QuestSelectScene(m_manager, true, "63000");
 					m_manager.addSubScene(scene);
 				}
 			}
@@ -764,6 +760,25 @@ internal class MainWindow : MenuScene.MenuSubScene {
 
 	public override NetworkThreadObject[] returnConnect() {
 		return startConnect();
+	}
+
+	/// <summary>
+	/// アプリのバージョン確認. 新しい版があれば get_top_info と同じ確認を出してバージョンアップへ
+	/// </summary>
+	private static NetworkThreadObject createAppVersionThread(MenuScene manager, bool dummy = true) {
+		return new NetworkThreadObject(() => new app_version_check_Q {
+			current_version = GameResourcesRoot.GAME_VERSION,
+			os_type = DeviceMemory.getTermType()
+		}, manager.createSuccessCall(delegate(GssProtocolBase r) {
+			if (r == null || ((app_version_check_R)r).version_flag != 1) {
+				return;
+			}
+			manager.m_cautionObject = CautionObject.createCheckBoxObject("有新版本可進行更新。", string.Empty, delegate {
+				manager.m_cautionObject = null;
+				manager.clearAddScene(new VersionUpScene(manager));
+			});
+		}), manager.createErrorCall(delegate {
+		}), dummy);
 	}
 
 	private NetworkThreadObject createBaseInfoeThread(bool dummy = true) {

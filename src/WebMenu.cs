@@ -19,6 +19,35 @@ class WebMenu : MenuScene.MenuSubScene
     /// either closes, runs network requests, switches scene, plays animations or opens another app.
     /// </summary>
     public bool test = true;
+
+    /// <summary>
+    /// 画面の状態
+    /// </summary>
+    protected enum eState
+    {
+        FADEIN,
+        LOOP,
+        FADE,
+        ERROR,
+        FADE2,
+        BACK,
+        ANIME_LIST,
+    }
+    protected eState m_state;
+
+    /// <summary>
+    /// チュートリアルのガチャ画面の状態
+    /// </summary>
+    public enum _tutorial_
+    {
+        TUTORIAL_1,
+        TUTORIAL_2,
+        TUTORIAL_3,
+        FINISH,
+        ERROR,
+        CLOSE,
+    }
+    protected _tutorial_ m_tutorialState;
     protected string m_openURL = string.Empty;
     protected MenuScene m_manager;
     protected bool m_test = false;
@@ -342,7 +371,7 @@ class WebMenu : MenuScene.MenuSubScene
 	            m_manager.popScene();
 	            break;
 	        case eState.ERROR:
-	            if (input.getState() == ValteRioInput.InputTouchState.INPUT_STATE_UP)
+	            if (input.getState(0) == ValteRioInput.InputTouchState.INPUT_STATE_UP)
 	            {
 	                m_manager.popScene();
 	                LocalSaveData.deleteTicketID();

@@ -194,7 +194,10 @@ public class Player
 				Input.PressKey(KeyCode.Escape);
 				return false;
 			case "web":
-				Console.WriteLine("[" + Frame + "] web: no web view to take \"" + cmd[1] + "\"");
+				if (!WebViewMnagaer.post(cmd[1]))
+				{
+					Console.WriteLine("[" + Frame + "] web: no web view to take \"" + cmd[1] + "\"");
+				}
 				return false;
 			case "quit":
 				return true;

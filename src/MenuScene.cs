@@ -205,6 +205,12 @@ public partial class MenuScene : ValteRioSceneManager.ValteRioSceneInterface
 		{
 			return;
 		}
+		if (m_sceneConnectWait && isConnecting())
+		{
+			m_nowLoading.main();
+			return;
+		}
+		m_sceneConnectWait = false;
 		int code = top.GetHashCode();
 		// 自分のGGeneオブジェクトが上にある間、シーンには入力を渡さない
 		top.main(m_ggeneObjManager.isActive(code) ? input : new ValteRioInput());
@@ -222,7 +228,7 @@ public partial class MenuScene : ValteRioSceneManager.ValteRioSceneInterface
 	public void draw()
 	{
 		MenuSubScene top = getTopScene();
-		if (top != null)
+		if (top != null && !m_sceneConnectWait)
 		{
 			int code = top.GetHashCode();
 			top.draw();
@@ -369,7 +375,7 @@ public partial class MenuScene : ValteRioSceneManager.ValteRioSceneInterface
 			if (top != null)
 			{
 				top.restart();
-				connectStart(top.returnConnect());
+				startSceneConnect(top.returnConnect());
 			}
 			return;
 		}
@@ -389,7 +395,7 @@ public partial class MenuScene : ValteRioSceneManager.ValteRioSceneInterface
 			}
 			m_sceneList.Add(scene);
 			scene.init();
-			connectStart(scene.startConnect());
+			startSceneConnect(scene.startConnect());
 		}
 		if (call != null)
 		{
@@ -410,6 +416,8 @@ public partial class MenuScene : ValteRioSceneManager.ValteRioSceneInterface
 
 	// --- 通信 --------------------------------------//
 
+	bool m_sceneConnectWait = false;
+
 	bool isConnecting()
 	{
 		lock (m_connectLock)
@@ -421,6 +429,18 @@ public partial class MenuScene : ValteRioSceneManager.ValteRioSceneInterface
 	/// <summary>
 	/// 順番待ちに加える. null は飛ばす
 	/// </summary>
+	/// <summary>
+	/// シーン開始・復帰の通信. 終わるまでシーンの main は呼ばない
+	/// </summary>
+	void startSceneConnect(NetworkThreadObject[] objs)
+	{
+		if (objs != null && objs.Length > 0)
+		{
+			m_sceneConnectWait = true;
+		}
+		connectStart(objs);
+	}
+
 	public void connectStart(params NetworkThreadObject[] objs)
 	{
 		addConnectObject(objs);

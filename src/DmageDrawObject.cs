@@ -5,7 +5,6 @@ public class DmageDrawObject : BattleObject
 {
 	const int DRAW_TIME = 40;
 
-	BattleUnit m_unit;
 	string m_text;
 	float m_size;		// 文字サイズ（10が標準）
 	bool m_critical;
@@ -15,7 +14,6 @@ public class DmageDrawObject : BattleObject
 
 	public DmageDrawObject(BattleUnit unit, string text, int size, int offsetY, bool critical)
 	{
-		m_unit = unit;
 		m_text = text;
 		m_size = size;
 		m_critical = critical;

@@ -57,11 +57,11 @@ public class OptionPartEffect
 	public byte shock_def;
 	public byte stun;
 	public byte stunTime;
-	public int fixing_damage;
-	public int receives_fixing_damage;
-	public short fixing_hit;
-	public short fixing_abs;
-	public int uniformity_damage_nullity;
+	public int fixing_damage = -1;			// 固定値系は -1 が無し（BattleMath）
+	public int receives_fixing_damage = -1;
+	public short fixing_hit = -1;
+	public short fixing_abs = -1;
+	public int uniformity_damage_nullity = -1;
 	public float uniformity_damage_par;
 	public float multiple_damage_nullity;
 	public float max_hp_multi;

@@ -17,6 +17,7 @@ EFFECT_COLUMNS = 'id,attach,cost,ship_cost,sub_sheet,frame,rightness,power,b_plu
 
 def effect(id, **v):                        # one option_part_effect row: no effect except the given columns
     v.setdefault('d_plus', 1); v.setdefault('g_plus', 1)
+    for c in ('fixing_damage', 'receives_fixing_damage', 'fixing_hit', 'fixing_abs', 'uniformity_damage_nullity'): v.setdefault(c, -1)   # -1: 無し（BattleMath）
     return ','.join(str(id if c == 'id' else v.get(c, 0)) for c in EFFECT_COLUMNS)
 
 files = {

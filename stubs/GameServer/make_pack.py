@@ -48,6 +48,31 @@ files = {
         '2,1,基地']),
 }
 
+# 戦闘の表とステージスクリプト: Assets/Resources の database/ と map/ をそのまま入れる
+base = os.path.join(os.path.dirname(os.path.abspath(__file__)), '..', '..', 'Assets', 'Resources')
+for d in ('database', 'map'):
+    for root, _, names in os.walk(os.path.join(base, d)):
+        for n in sorted(names):
+            path = os.path.join(root, n)
+            files[os.path.relpath(path, base).replace(os.sep, '/')] = open(path, 'rb').read()
+
+def anim(seqs, duration, tex):              # SpriteAnimetion: 1枚絵・1コマで止まるシーケンスを seqs 本
+    file, rect = 56, 120
+    sprt, cell = rect + 12, rect + 44
+    lst, frame = cell + 12, cell + 20
+    seq = frame + 60
+    frames = seq + 16 * seqs
+    b = struct.pack('<14i', 1, 1, 1, 1, 1, seqs, 0, file, rect, sprt, cell, frame, seq, frames + 4)
+    b += tex.encode('ascii').ljust(64, b'\0')
+    b += struct.pack('<i4h', 0, 0, 0, 1, 1) + struct.pack('<i6h3f4B', 0, 0, 0, 0, 0, 0, 0, 0, 1, 1, 255, 255, 255, 255)
+    b += struct.pack('<5i', 1, lst, lst + 4, 0, -1) + struct.pack('<2i13f', 0, duration, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 1)
+    b += struct.pack('<iBBhii', duration, 1, 0, 1, 1, frames) * seqs + struct.pack('<i', 0)
+    return b
+
+# 戦闘画面の部品と機体の絵（コピーや発射位置で読むので、無いと戦闘が始まらない）
+for name in ('menu/data/anim/battle.bytes', 'menu/data/anim/btnum2.bytes', 'unit/anim/30000000_a.bytes'):
+    files[name] = anim(64, 10, os.path.basename(name).replace('.bytes', '.png'))
+
 out = os.path.join(os.path.dirname(os.path.abspath(__file__)), 'replies', 'files', '1', 'header_ggene_break.cpk')
 os.makedirs(os.path.dirname(out), exist_ok=True)
 with zipfile.ZipFile(out, 'w', zipfile.ZIP_DEFLATED) as z:

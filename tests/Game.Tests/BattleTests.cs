@@ -164,7 +164,9 @@ public class BattleTests
 
 	/// 母艦と助っ人 1 機対敵 1 機のクエストを、開始の情報パネルを閉じて最後まで進め、結果を quest_end で送る。
 	/// 助っ人が落ちたらコンティニューを断る（同じ所を続けて押すと「不要」と確認の「是」に当たる）
-	ResultScene2.NextParam playQuest(int friend, int enemy)
+	int m_capitalGain;
+
+	ResultScene2.NextParam playQuest(int friend, int enemy, bool raid = false)
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "battle-quest-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dir);
@@ -197,12 +199,19 @@ public class BattleTests
 			GlobalDatas.m_userdata.m_ships.Add(ShipData.createObject(new battle_ship_save_data() { user_item_id = "100", battle_ship_id = SHIP, battle_ship_level = 1 }));
 
 			BattleScene.NextParam p = new BattleScene.NextParam();
-			p.type = BattleScene.NextParam.BATTLE_STAGE_TYPE.Normal_Stage;
+			p.type = raid ? BattleScene.NextParam.BATTLE_STAGE_TYPE.Raid_Boss : BattleScene.NextParam.BATTLE_STAGE_TYPE.Normal_Stage;
+			if (raid)
+			{
+				// 討伐ボスはサーバーの残り HP 1000 で出る
+				p.m_battleIndex = 1;
+				p.m_raidBossID = "5";
+				p.m_raidbossInfo.Add(new QuestInfoObject.baseInfo() { m_level = 1, m_hp_now = 1000 });
+			}
 			p.m_stage = new stage_info_base_param() { id = "01001", name = "T", capital = 100, exp = 50 };
 			p.m_friend = new FriendData_Quest() { m_leader_id = friend, m_leader_level = 1, m_friend_id = 7 };
 			p.m_battleInfo.Add(new List<battle_base_param>() { new battle_base_param() { pos_id = "1", camp = "0", pos_x = 10, pos_y = 24 } });
 			p.m_battleInfo.Add(new List<battle_base_param>() { new battle_base_param() { pos_id = "8", camp = "2", pos_x = 10, pos_y = 20 } });
-			p.m_battleInfo.Add(new List<battle_base_param>() { new battle_base_param() { pos_id = "1", camp = "10", pos_x = 10, pos_y = 12, way = 6, unit_id = enemy, unit_level = 1 } });
+			p.m_battleInfo.Add(new List<battle_base_param>() { new battle_base_param() { pos_id = "1", camp = "10", pos_x = 10, pos_y = 12, way = 6, unit_id = enemy, unit_level = 1, raid_boss_flag = (byte)(raid ? 1 : 0) } });
 			p.m_present.Add(new present_data() { card_id = 30000002 });
 			MenuScene manager = new MenuScene();
 			manager.clearAddScene(new BattleScene(manager, p));
@@ -225,7 +234,7 @@ public class BattleTests
 				foreach (ValteRioSceneManager.CallBack call in calls) call();
 				Thread.Sleep(1);
 			}
-			Assert.Equal(capital + 500, GlobalDatas.m_userdata.m_capital);
+			m_capitalGain = GlobalDatas.m_userdata.m_capital - capital;
 			List<MenuScene.MenuSubScene> scenes = (List<MenuScene.MenuSubScene>)typeof(MenuScene).GetField("m_sceneList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(manager);
 			ResultScene2 result = (ResultScene2)scenes[scenes.Count - 1];
 			return (ResultScene2.NextParam)typeof(ResultScene2).GetField("m_param", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(result);
@@ -243,6 +252,7 @@ public class BattleTests
 	public void QuestWonIsSentAsClearedAndTheServersCapitalIsPaid()
 	{
 		ResultScene2.NextParam r = playQuest(HERO, ENEMY);
+		Assert.Equal(500, m_capitalGain);
 		Assert.Equal(1, r.m_win);
 		Assert.Equal(1, r.m_request.clear);
 		Assert.Equal("01001", r.m_request.stage_id);
@@ -253,8 +263,20 @@ public class BattleTests
 	public void QuestLostIsSentUnclearedWithNoExp()
 	{
 		ResultScene2.NextParam r = playQuest(PLAYER, HERO);
+		Assert.Equal(500, m_capitalGain);
 		Assert.Equal(3, r.m_win);
 		Assert.Equal(0, r.m_request.clear);
 		Assert.Equal(0, r.m_info.exp);
+	}
+
+	[Fact]
+	public void RaidBossBeatenReportsTheDamageDoneAndPaysTheSpreadCapital()
+	{
+		ResultScene2.NextParam r = playQuest(HERO, ENEMY, true);
+		Assert.Equal(1, r.m_requestRaidBoss.clear);
+		Assert.Equal(1000, r.m_requestRaidBoss.damage[0]);
+		Assert.Equal("5", r.m_requestRaidBoss.raid_boss_id);
+		// 資金は送った値（ステージの 100 を ±20%）
+		Assert.InRange(m_capitalGain, 80, 120);
 	}
 }

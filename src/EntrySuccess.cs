@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using RaltaRa;
 
 /// <summary>
 /// ユーザー情報の入力確認画面の情報を表示するためのメニュー

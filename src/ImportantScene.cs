@@ -1,5 +1,4 @@
 using UnityEngine;
-using RaltaRa;
 using System;
 
 class ImportantScene : MenuScene.MenuSubScene

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Mobimon.ResGame;
 using ValteRio;
 using ValteRio.Math;
 

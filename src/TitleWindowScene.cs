@@ -4,7 +4,6 @@ using System;
 using ValteRio;
 using ValteRio.Math;
 
-using Mobimon.ResGame;
 
 /// <summary>
 /// ゲーム開始の選択ウィンドウ的な

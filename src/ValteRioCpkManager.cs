@@ -236,14 +236,19 @@ public class ValteRioCpkManager
 
 		/// <summary>
 		/// パック１つを落として、zipとして開けることを確かめてから登録する
-		/// （URLがサーバー名を持たなければ、ゲームサーバーのアドレスから辿る）
+		/// 端末に既にあるパック（保存先はバージョンごと）は落とさずに登録だけする
 		/// </summary>
 		private void load(CpkLoaderObject obj)
 		{
-			Uri uri = new Uri(new Uri(PrilaLio.GameConnectDef.Base_URL), obj.m_url);
-			string tmpPath = obj.m_fullPath + ".tmp";
 			m_loadSize = 0;
 			m_totalSize = 0;
+			if (File.Exists(obj.m_fullPath))
+			{
+				obj.m_callback(obj.m_name, (int)new FileInfo(obj.m_fullPath).Length, obj.m_version);
+				return;
+			}
+			Uri uri = createUri(obj.m_url);
+			string tmpPath = obj.m_fullPath + ".tmp";
 			using (HttpResponseMessage res = s_client.GetAsync(uri, HttpCompletionOption.ResponseHeadersRead).Result)
 			{
 				res.EnsureSuccessStatusCode();
@@ -265,6 +270,22 @@ public class ValteRioCpkManager
 			}
 			File.Move(tmpPath, obj.m_fullPath, true);
 			obj.m_callback(obj.m_name, (int)m_loadSize, obj.m_version);
+		}
+
+		/// <summary>
+		/// URLがサーバー名を持たなければ、ゲームサーバーのアドレスから辿る
+		/// </summary>
+		public static Uri createUri(string url)
+		{
+			return new Uri(new Uri(PrilaLio.GameConnectDef.Base_URL), url);
+		}
+
+		/// <summary>
+		/// サーバーのファイルを読む（バージョンファイルなど）
+		/// </summary>
+		public static byte[] loadBytes(string url)
+		{
+			return s_client.GetByteArrayAsync(createUri(url)).Result;
 		}
 
 		public bool isEnd()

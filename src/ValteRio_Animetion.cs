@@ -16,6 +16,16 @@ public class ValteRio_Animetion : ValteRioUnityObjectBase
         Loop,
         RoundTrip,
         Once = Normal,
+        Revers = Loop,   // TransAnimeObject の mode 1（逆再生）
+    }
+
+    /// <summary>
+    /// Values of the int mode of the animation objects: 0 plays toward the last key, 1 back to the first.
+    /// </summary>
+    public static class PlayMode
+    {
+        public const int FORWARD = 0;
+        public const int BACKWARD = 1;
     }
 
     public ValteRioUnityObjectBase target;

@@ -1,0 +1,186 @@
+// Account and login from the title, the notice and the save-data load, driven through the player against the server stand-in.
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+public class LoginTests : IDisposable
+{
+	readonly string m_dir = Path.Combine(Path.GetTempPath(), "login-tests-" + Guid.NewGuid().ToString("N"));
+	GameServer m_server;
+	Player m_player;
+
+	public LoginTests()
+	{
+		Directory.CreateDirectory(Path.Combine(m_dir, "device"));
+		Application.persistentDataPath = Path.Combine(m_dir, "device");
+		LocalSaveData.init();
+		Recorder.ClearAll();
+	}
+
+	public void Dispose()
+	{
+		if (m_server != null)
+		{
+			m_server.stop();
+		}
+		Directory.Delete(m_dir, true);
+	}
+
+	[Fact]
+	public void ANewAccountWithAWrongThenARightPasswordReachesEntrySuccess()
+	{
+		StartAtEntry();
+		Script(0, "text 新兵", "tap 356 148", "text abc12", "tap 356 221", "text abc13", "tap 356 293", "tap 420 392");
+		Until(() => Texts("密碼再輸入時錯誤。"));
+		Script(0, "back");
+		Script(30, "text abc12", "tap 356 293", "tap 420 392");
+		Until(() => Texts("以此使用者資訊登錄可以嗎"));
+		Script(10, "tap 240 410");
+		Until(() => Texts("100001") && Texts("1234"));
+		Assert.Equal(100001, LocalSaveData.user_id);
+		Assert.Equal("新兵", LocalSaveData.user_account);
+		Assert.Equal("abc12", LocalSaveData.password);
+	}
+
+	[Theory]
+	[InlineData("", "abc12", "abc12", "請輸入暱稱。")]
+	[InlineData("新兵99", "abc12", "abc12", "無法使用文字已經刪除。")]
+	[InlineData("一二三四五六七八九十一二三", "abc12", "abc12", "暱稱請輸入在１２字以內。")]
+	[InlineData("新兵", "ab12", "ab12", "密碼、請輸入５個文字以上英數字。")]
+	[InlineData("新兵", "abcdefgh123456789", "abcdefgh123456789", "密碼、請輸入１６文字以下英數字。")]
+	[InlineData("新兵", "abcde", "abcde", "密碼、請混合輸入英數字。")]
+	[InlineData("新兵", "abc1!", "abc1!", "密碼僅可使用半形英數文字。")]
+	public void TheEntryRefusesBadNicknamesAndPasswords(string name, string pass, string pass2, string caution)
+	{
+		StartAtEntry();
+		Script(0, "text " + name, "tap 356 148", "text " + pass, "tap 356 221", "text " + pass2, "tap 356 293", "tap 420 392");
+		Until(() => Texts(caution));
+		Assert.Equal(0, LocalSaveData.user_id);
+	}
+
+	[Fact]
+	public void ALoginReachesLoginSuccess()
+	{
+		StartAtTitleMenu();
+		Script(0, "tap 360 410");
+		CloseTerms();
+		Script(10, "text 100001", "tap 356 148", "text abc12", "tap 356 221", "tap 420 392");
+		Until(() => Texts("100001") && !Texts("*****"));
+		Assert.Equal(100001, LocalSaveData.getUserID());
+		Assert.Equal("100001", LocalSaveData.user_account);
+		Assert.Equal("abc12", LocalSaveData.password);
+	}
+
+	[Fact]
+	public void AKnownDeviceReadsTheNoticeThenLoadsItsSaveData()
+	{
+		Start();
+		Until(() => Texts("歡迎來到基地！"));
+		Script(10, "back");
+		Until(() => GlobalDatas.m_userdata.m_userName == "新兵");
+		Assert.Equal(100001, LocalSaveData.user_id);
+	}
+
+	// --- the way there --------------------------------------//
+
+	// The shipped replies (the device known to the server unless asked otherwise), then the first check and the title's tap.
+	void Start(bool knownDevice = true)
+	{
+		string replies = Path.Combine(m_dir, "server");
+		Directory.CreateDirectory(replies);
+		foreach (string file in Directory.GetFiles(ShippedReplies(), "*.txt"))
+		{
+			File.Copy(file, Path.Combine(replies, Path.GetFileName(file)));
+		}
+		if (!knownDevice)
+		{
+			File.WriteAllLines(Path.Combine(replies, "term_id_check.txt"), new[] { "i 0" });
+		}
+		int port = FreePort();
+		m_server = new GameServer(port, replies);
+		m_server.start();
+		m_player = new Player("http://127.0.0.1:" + port, new string[0]);
+		m_player.Boot();
+		// The first-run check, an adult's birthday.
+		Until(() => Texts("年齢確認のため"));
+		Script(0, "tap 260 318", "text 1990", "tap 360 318", "text 01", "tap 448 318", "text 15", "tap 360 390");
+		Until(() => Texts("入力した生年月日に間違いはありませんか"));
+		Script(0, "tap 305 390");
+		Until(() => ValteRioTextureManager.isLoad("Image/title"));
+		Script(40, "tap 360 240");
+	}
+
+	void StartAtTitleMenu()
+	{
+		Start(false);
+		Until(() => Recorder.Textures.Exists(t => t.Contains("kidou2")));
+	}
+
+	void StartAtEntry()
+	{
+		StartAtTitleMenu();
+		Script(0, "tap 360 310");
+		CloseTerms();
+		// The entry's shutter opens after about 200 frames.
+		Script(220);
+	}
+
+	// The terms page goes over the entry and login screens once the first check is saved.
+	void CloseTerms()
+	{
+		Until(() => WebViewMnagaer.s_open != null);
+		Script(0, "web closeWebView");
+	}
+
+	// Script lines from after frames on, 8 frames apart, played through.
+	void Script(int after, params string[] commands)
+	{
+		for (int i = 0; i < commands.Length; i++)
+		{
+			m_player.AddLine((m_player.Frame + after + i * 8) + " " + commands[i]);
+		}
+		for (int i = 0; i < after + commands.Length * 8; i++)
+		{
+			Assert.True(m_player.Step());
+		}
+	}
+
+	void Until(Func<bool> done)
+	{
+		DateTime limit = DateTime.UtcNow.AddSeconds(20);
+		while (!done())
+		{
+			Assert.True(DateTime.UtcNow < limit, "stopped at frame " + m_player.Frame);
+			Assert.True(m_player.Step(), "quit at frame " + m_player.Frame);
+			Thread.Sleep(1);
+		}
+	}
+
+	static bool Texts(string start)
+	{
+		return Recorder.Texts.Exists(t => t.StartsWith(start));
+	}
+
+	static string ShippedReplies()
+	{
+		string dir = AppContext.BaseDirectory;
+		while (!Directory.Exists(Path.Combine(dir, "stubs", "GameServer")))
+		{
+			dir = Path.GetDirectoryName(dir);
+		}
+		return Path.Combine(dir, "stubs", "GameServer", "replies");
+	}
+
+	static int FreePort()
+	{
+		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		return port;
+	}
+}

@@ -212,10 +212,11 @@ class LoadSaveDataScene : MenuScene.MenuSubScene
                 {
                     
 
-                    // A null response still sets next, but leaves the other flags as they are.
+                    // A null response (dummy mode) goes on with the save data as it is.
                     if (_r == null)
                     {
                         next = true;
+                        nowLoading_flag = false;
                         return;
                     }
 

@@ -35,15 +35,22 @@ public class DataTests
 	[Fact]
 	public void ServedCharacterMasterKeepsItsFieldsThroughTheCacheButNotTheSubSkill()
 	{
+		byte[] body = GameServer.encode(new[] {
+			"b 1", "i 1",
+			"i 40000101", "b 1", "s 測試角色［甲］", "i 100", "b 3", "b 9", "h 12", "h 8", "h 4", "h 6", "h 10", "b 0", "b 3", "b 1", "b 2", "b 0", "h 5", "h 2", "b 1" });
+		var reply = (PrilaLio.GameConnectProt.get_all_master_character_R)PrilaLio.GameConnectProt.gameConnect_get_all_master_character_Response(body, 4, body.Length);
 		DataBaseChara.clear();
-		DataBaseChara.addInfo(DataBaseChara.CharaInfo.createObject(new PrilaLio.GameConnectProt.character_base_param {
-			appli_item_id = 40000101, name = "測試角色［甲］", rarity = 3, short_power = 12, subskill = 2, sub_cost = 1 }));
+		for (int i = 0; i < reply.num; i++) {
+			DataBaseChara.addInfo(DataBaseChara.CharaInfo.createObject(reply.character_master[i]));
+		}
+		Assert.Equal(2, DataBaseChara.searchIDInfo(40000101).SubSkill);
 
 		DataBaseChara.setDataBase(DataBaseChara.getDataBase(), 0);
 
 		DataBaseChara.CharaInfo info = DataBaseChara.searchIDInfo(40000101);
 		Assert.Equal("測試角色", info.Name);
 		Assert.Equal(12, info.ShortPower);
+		Assert.Equal(5, info.AbilityId);
 		Assert.Equal(0, info.SubSkill);
 	}
 }

@@ -5,8 +5,6 @@ using System.IO;
 using System.Xml;
 using ValteRio;
 using ValteRio.Math;
-using Dorsatix;
-using Extra;
 using PrilaLio.GameConnect;
 using static PrilaLio.GameConnectProt;
 using Vector3 = UnityEngine.Vector3;
@@ -186,6 +184,8 @@ class EtceteraWindow : MenuScene.MenuSubScene
 	private MenuScene			m_manager;
 
 	public int m_nextIndex = -1;
+	// init と restart で 0 に戻す
+	int sequence = 0;
 	
 	private GARRIREXAppLinkWebview webview = null;
 

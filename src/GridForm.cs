@@ -2,8 +2,6 @@ using UnityEngine;
 using ValteRio.Math;
 using ValteRio;
 using static PrilaLio.GameConnectProt;
-using Ess;
-using IFacebook;
 
 public class ReinforcementEvent : EventManager.EventObjectInterface
 {

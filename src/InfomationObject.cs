@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 using ValteRio;
 using ValteRio.Math;
-using ValteRioFontSystem;
+using static ValteRioFontSystem;
 
 using PrilaLio.GameConnect;
 using static PrilaLio.GameConnectProt;
@@ -14,6 +14,7 @@ using System.Text;
 using PrilaLio;
 
 using Vector3 = ValteRio.Math.Vector3;
+using Vector2 = UnityEngine.Vector2;
 
 public class InfomationObject
 {

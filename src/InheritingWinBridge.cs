@@ -1,7 +1,6 @@
 /// <summary>
 /// ブリッジウィンドウクラス
 /// </summary>
-using SampleClassLibrary;
 using System;
 using System.Collections.Generic;
 

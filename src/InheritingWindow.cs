@@ -27,6 +27,8 @@ public class InheritingWindow : MenuScene.MenuSubScene
 
     private MenuScene m_manager;
     private bool m_connect = false;
+    // ゲーム内時間計測開始時間
+    private long m_gameTickStart;
     SpriteAnimeObject m_inheritingAnimObj;
     SpriteAnimeObject m_touch_select_anim;	//元の動作を変えたくない場合用
     CautionObject m_caution = null;

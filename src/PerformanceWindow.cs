@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using PrilaLio.GameConnect;
 using static PrilaLio.GameConnectProt;
-using DataBaseSystem;
 using ValteRioMath = ValteRio.Math;
 
 /// <summary>

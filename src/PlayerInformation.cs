@@ -1,5 +1,4 @@
 using PrilaLio;
-using Nettention.Proud;
 using UnityEngine;
 
 /// <summary>

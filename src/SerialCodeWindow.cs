@@ -1,5 +1,4 @@
 using UnityEngine;
-using ResourceLoader;
 
 using ValteRio.Math;
 using Vector3 = UnityEngine.Vector3;
@@ -20,6 +19,8 @@ public class SerialCodeWindow : MenuScene.MenuSubScene
 	
 	infomationTextObj m_infomationObj;
 	byte m_screenMode = 0;
+	// 0:入力に戻る 2:チケットの後 100:結果の表示
+	int mode = 0;
 	bool m_connect = false;
 
     private SpriteAnimeObject[] m_animObj = {new SpriteAnimeObject(),new SpriteAnimeObject()};

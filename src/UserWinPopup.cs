@@ -566,7 +566,7 @@ class UserWinPopup : GGeneObjectInterface
 					// sent rather than when the thread object is created.
 					return new get_player_information_Q()
 					{
-						user_id									= GlobalDatas.m_userdata.m_userID,
+						user_id									= (int)GlobalDatas.m_userdata.m_userID,
 						target_user_id							= this.friendinfo.user_id,
 					};
 				},
@@ -707,7 +707,7 @@ class UserWinPopup : GGeneObjectInterface
 			() => {
 					return new get_friend_list_Q()
 					{
-						user_id = GlobalDatas.m_userdata.m_userID
+						user_id = (int)GlobalDatas.m_userdata.m_userID
 					};
 				},
 			MenuScene.m_instance.createSuccessCall((GssProtocolBase r) => {
@@ -748,7 +748,7 @@ class UserWinPopup : GGeneObjectInterface
 			() => {
 					return new gj_trans_Q()
 					{
-						user_id = GlobalDatas.m_userdata.m_userID,
+						user_id = (int)GlobalDatas.m_userdata.m_userID,
 						ticket_id = LocalSaveData.getTicketID(),
 						num = (short)idx.Count,
 						friend_id_array = idx.ToArray(),
@@ -813,7 +813,7 @@ class UserWinPopup : GGeneObjectInterface
 			() => {
 					return new friend_application_Q()
 					{
-						user_id		= GlobalDatas.m_userdata.m_userID,
+						user_id		= (int)GlobalDatas.m_userdata.m_userID,
 						ticket_id	= LocalSaveData.getTicketID(),
 						friend_id	= this.friendinfo.user_id,
 					};
@@ -866,7 +866,7 @@ class UserWinPopup : GGeneObjectInterface
 			() => {
 					return new friend_delete_Q()
 					{
-						user_id			= GlobalDatas.m_userdata.m_userID,
+						user_id			= (int)GlobalDatas.m_userdata.m_userID,
 						ticket_id		= LocalSaveData.getTicketID(),
 						cancel_user_id	= this.friendinfo.user_id,
 					};
@@ -944,7 +944,7 @@ class UserWinPopup : GGeneObjectInterface
 			() => {
 					return new friend_application_cancel_Q()
 					{
-						user_id			= GlobalDatas.m_userdata.m_userID,
+						user_id			= (int)GlobalDatas.m_userdata.m_userID,
 						ticket_id		= LocalSaveData.getTicketID(),
 						cancel_user_id	= this.friendinfo.user_id,
 					};
@@ -1080,7 +1080,7 @@ class UserWinPopup : GGeneObjectInterface
 			() => {
 					return new friend_admission_Q()
 					{
-						user_id			= GlobalDatas.m_userdata.m_userID,
+						user_id			= (int)GlobalDatas.m_userdata.m_userID,
 						ticket_id		= LocalSaveData.getTicketID(),
 						friend_id		= this.friendinfo.user_id,
 					};
@@ -1153,7 +1153,7 @@ class UserWinPopup : GGeneObjectInterface
 			() => {
 					return new blacklist_entry_Q()
 					{
-						user_id			= GlobalDatas.m_userdata.m_userID,
+						user_id			= (int)GlobalDatas.m_userdata.m_userID,
 						ticket_id		= LocalSaveData.getTicketID(),
 						entry_user_id	= this.friendinfo.user_id,
 					};

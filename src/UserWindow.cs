@@ -1,8 +1,7 @@
-using CharacterInformation;
-using FleetInformation;
 using ValteRio;
 using ValteRio.Math;
 using UnityEngine;
+using Vector3 = UnityEngine.Vector3;
 
 public class UserWindow : MenuScene.MenuSubScene
 {

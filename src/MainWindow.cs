@@ -4,6 +4,7 @@ using PrilaLio.GameConnect;
 using static PrilaLio.GameConnectProt;
 using ValteRio;
 using ValteRio.Math;
+using static ValteRioCpkManager;
 using static ValteRioFontSystem;
 using UnityEngine;
 using Vector3 = UnityEngine.Vector3;

@@ -38,6 +38,8 @@ public class BlockSale : MenuScene.MenuSubScene {
 
 	private byte m_push_no = 0;
 
+	private int m_seq = 0;
+
 	private SpriteAnimeObject m_messageObj = new SpriteAnimeObject();
 
 	public Callback m_call = null;
@@ -320,7 +322,7 @@ public class BlockSale : MenuScene.MenuSubScene {
 					
 				}else if(m_push_no == DefineMenu.BLOCK_CANCEL){
 					callset(0);
-					m_manager.popScene(1);
+					close();
 				}
 			}
 			return;
@@ -411,7 +413,7 @@ public class BlockSale : MenuScene.MenuSubScene {
 			
 			case (DefineMenu.BLOCK_SUCCESS_2):
 				callset(DefineMenu.BLOCK_DECISION);
-				m_manager.popScene(1);
+				close();
 			break;
 		    
 			case (99):
@@ -543,7 +545,12 @@ public class BlockSale : MenuScene.MenuSubScene {
 		};
 		
 		m_caution = CautionObject.createCheckBoxObject(delegate() { m_seq = DefineMenu.BLOCK_SUCCESS_2; },
-													   tmpMessageMS,"");
+													   tmpMessageMS);
+	}
+
+	// 閉じる. 重ねて出す BlockSale2 はシーンを外さない
+	protected virtual void close(){
+		m_manager.popScene(1);
 	}
 
 	public void setCallBack(Callback call){

@@ -76,6 +76,8 @@ public class BlockSale_present : MenuScene.MenuSubScene
 
 	private byte m_push_no;
 
+	private int subseq;
+
 	public BlockSale_present.Callback m_call;
 
 	public BlockSale_present(MenuScene scene, List<BlockSale_present.BlockSale_present_data> itemlist)

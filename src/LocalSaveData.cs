@@ -59,7 +59,7 @@ public class LocalSaveData
 	public static string operator_itemid;
 	public static byte homebase_id;
 	public static int m_selectForceOffset;
-	public static int m_en_select;
+	public static byte m_en_select;
 	public static string m_raidbossStageID;
 	public static string m_raidbossStageIndex;
 	public static int m_tutorialGcoroEnd;
@@ -249,7 +249,7 @@ public class LocalSaveData
 			m_push_all = r.ReadByte(); m_push_en = r.ReadByte(); m_push_flea_market = r.ReadByte(); m_push_friend = r.ReadByte();
 			m_push_gasha_shop = r.ReadByte(); m_push_notice = r.ReadByte(); m_push_quest = r.ReadByte();
 			operator_id = r.ReadByte(); operator_itemid = r.ReadString(); homebase_id = r.ReadByte();
-			m_selectForceOffset = r.ReadInt32(); m_en_select = r.ReadInt32(); m_tutorialGcoroEnd = r.ReadInt32();
+			m_selectForceOffset = r.ReadInt32(); m_en_select = r.ReadByte(); m_tutorialGcoroEnd = r.ReadInt32();
 			master_version = r.ReadString(); m_codeOpen = r.ReadBoolean(); m_androidPuchaseConsume = r.ReadBoolean();
 		}
 	}

@@ -227,7 +227,7 @@ public class PerformanceWindow2 : MenuScene.MenuSubScene
                     if (DataBaseOperator.m_operatorInfo[i].Lv == pt) {
                         var data = new present_data();
 
-                        data.type = (short)PresentsList.PresentData.type.OPERATOR;
+                        data.type = (byte)PresentsList.PresentData.type.OPERATOR;
                         // The operator index is kept in m_value. drawLevelUpReward uses it for the
                         // icon file number and the name lookup.
                         data.value = i;

@@ -1,0 +1,17 @@
+/// <summary>
+/// ゲームの定数
+/// </summary>
+public class DefineGame
+{
+	public const int FALSE	= 0;
+	public const int TRUE	= 1;
+}
+
+/// <summary>
+/// サーバー応答の success の値
+/// </summary>
+public enum SUCCESS_STATUS
+{
+	FAILURE = 0,
+	SUCCESS = 1,
+}

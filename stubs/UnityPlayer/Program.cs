@@ -157,6 +157,7 @@ public class Player
 		}
 
 		Recorder.ClearFrame();
+		AndroidStore.SendMessages();
 		Send("FixedUpdate");
 		Send("Update");
 		Send(m_camera, "OnPostRender");

@@ -7,6 +7,7 @@ using PrilaLio;
 using PrilaLio.GameConnect;
 using static PrilaLio.GameConnectProt;
 using UnityEngine;
+using Vector3 = UnityEngine.Vector3;
 
 /// <summary>
 /// Menu sub-scene where two owned units plus blueprints are combined into a new unit. bvy is the

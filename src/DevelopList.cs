@@ -11,6 +11,24 @@ public class DevelopList : MenuScene.MenuSubScene {
 		FADE			= 0,
 		END,			//なし
 	};
+	// 画面の状態 0:開始 1:フェード中 2:ボタン制御
+	protected enum MODE : int{
+		DEVELOP_LIST_START		= 0,
+		DEVELOP_LIST_FADE,
+		DEVELOP_LIST_MAIN,
+		DEVELOP_LIST_END,
+		DEVELOP_LIST_END2,
+		DEVELOP_LIST_DETAILE,
+		DEVELOP_LIST_CAUTION,
+		DEVELOP_LIST_CAUTION_MODE,
+		DEVELOP_LIST_CAUTION_OK0,
+		DEVELOP_LIST_CAUTION_OK1,
+		DEVELOP_LIST_CAUTION_OK2,
+		DEVELOP_LIST_CAUTION_NG,
+		DEVELOP_LIST_DEVELOP_OK0,
+		DEVELOP_LIST_DEVELOP_OK1,
+	};
+	protected int mode = 0;
 
     public delegate void DevlopCall(bool develop);
     public DevlopCall m_Success;

@@ -48,6 +48,13 @@ internal class DevelopWindow : MenuScene.MenuSubScene {
 	/// acted on.
 	/// </summary>
 	public int m_nextIndex = -1;
+	// チュートリアルで使う、反応させるボタンと画面の状態
+	protected int m_active_index = 0;
+	protected int m_mode = 0;
+	// チュートリアルのボタン番号 (ListTopTable と同じ並び、BUTTONS_MAX は戻るボタン)
+	protected enum BUTTON_INDEX {
+		MY_DEVELOPMENT_ROOM, MY_FAVORITE, ALL_DEVELOPMENT_LIST, ABILITY_RANKING, SUPPORT_MONTH_RANKING, NEW_DEVELOPMENT, BUTTONS_MAX
+	}
 	public enum WorkParts {
 		Top,
 		Item,

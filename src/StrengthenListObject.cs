@@ -5,6 +5,8 @@ using ValteRio;
 using ValteRio.Math;
 
 using UnityEngine;
+using Vector2 = UnityEngine.Vector2;
+using Vector3 = UnityEngine.Vector3;
 
 
 public class StrengthenListObject

@@ -4,6 +4,7 @@ using ValteRio.Math;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using Vector3 = UnityEngine.Vector3;
 
 /// <summary>
 /// Menu sub-scene for the super limit break. The player picks a base card, fills up to six material

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ValteRio;
 using ValteRio.Math;
 using UnityEngine;
+using Vector2 = UnityEngine.Vector2;
 
 /// <summary>
 /// Overlay holding up to three card lists (unit, chara, ship) behind tabs. m_mode runs 0 slide in,

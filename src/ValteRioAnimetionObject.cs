@@ -16,7 +16,7 @@ public class ValteRioAnimetionObject
         Color,
         Max
     }
-    public const int POS = (int)AnimType.Translate, SCALE = (int)AnimType.Scaling, ROT = (int)AnimType.Rotation;
+    public const int POS = (int)AnimType.Translate, SCALE = (int)AnimType.Scaling, ROT = (int)AnimType.Rotation, getTransForm = POS;
 
     public class KeyState
     {

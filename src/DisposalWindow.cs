@@ -24,6 +24,7 @@ internal class DisposalWindow : MenuScene.MenuSubScene
 
     OpItemDetaileObject m_opItemDetaileObj = null;                  //< OPITEMのDetaileObject
     short m_desposalIndex = 0;              //< 廃棄するOPITEMのindex
+    int m_mainStepCount = 0;                //< メインの段階
     ValteRioAnimObjManager m_animManager = new ValteRioAnimObjManager();    //< アニメーションオブジェクトマネージャ
     private TransObject m_basePos = new TransObject();  //< ベース座標のオブジェクト
 

@@ -9,6 +9,13 @@ using ValteRio;
 public class GameParameter
 {
     public static int GAME_VERSION = 1;
+    // ボタンを押した時の効果音 (createSePath に渡す番号)
+    public enum se_type
+    {
+        tap_white = 1,
+        tap_black = 3,
+        tap_yellow = 4,
+    }
 
     private static System.Random rnd = new Xorshift128(System.Environment.TickCount);
 

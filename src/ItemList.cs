@@ -31,6 +31,8 @@ public class ItemList : MenuScene.MenuSubScene
 
     // アイテム保存データ
     int m_index = 0;
+    // メインの段階
+    int m_update = 0;
 
     OpItemDetaileObject m_opItemDetaileObj = null;
 

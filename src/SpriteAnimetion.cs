@@ -131,6 +131,9 @@ public class SpriteAnimetion
 			B = (_b > 1.0f) ? ( SpriteAnimePlayer.par_255_1 * _b ) : ( _b );
 			A = (_a > 1.0f) ? ( SpriteAnimePlayer.par_255_1 * _a ) : ( _a );
 		}
+		public Color(float _r, float _g, float _b) : this(_r, _g, _b, 1.0f)
+		{
+		}
 		public void set(float _r, float _g, float _b, float _a)
 		{
 			R = (_r > 1.0f) ? ( SpriteAnimePlayer.par_255_1 * _r ) : ( _r );

@@ -62,6 +62,7 @@ public class SuperLimitBreakList : MenuScene.MenuSubScene  {
 	private TAG						m_basetag;
 	private byte					m_cardType;
 	
+	private int						Seq;					// メインの段階 (10 は詳細)
 	private int						m_listSelectNoNow;
 	private int						m_listStartNum;
 	private int						m_listStartNumPrev;

@@ -26,6 +26,7 @@ internal class CommentList2 : MenuScene.MenuSubScene
     MenuScene m_manager;
     CallMain  m_main;
     CallMain  m_draw;
+    int m_main_state;		// 0:開始 2:一覧の操作 10:確認 99:通信中
     FriendInfo m_friendInfo = new FriendInfo();
     List<CommentObject> m_commentList = new List<CommentObject>();
     GuideObject m_guideObj;

@@ -348,7 +348,7 @@ public class FirendListWindows : GGeneObjectInterface
         // skips _startAnimeStartFunc.
         if (view_state == STATE.SETUP && !m_connect)
         {
-            popup = GGenePopObject.createObject(GGenePopObject.SLIDETYPE.LtoR, GGenePopObject.SLIDETYPE.RtoL);
+            popup = GGenePopObject.createObject(GGenePopObject.SLIDETYPE.LtoR, GGenePopObject.SLIDETYPE.RtoL, 1.5f);
             reset_Mlist();
             SetupObj();
         }

@@ -40,6 +40,9 @@ internal class FriendList2 : MenuScene.MenuSubScene
 
 	private int m_tag;
 
+	// 0:開始 2:一覧の操作 10/20/30:通信 99:終了
+	private int m_step;
+
 	private byte m_movemode;
 
 	private Vector2 m_keepInputPos;

@@ -10,6 +10,8 @@ public class HomebaseList : MenuScene.MenuSubScene
 {
 	private MenuScene m_manager;
 	private int		m_index;
+	// 0:開始 2:選択中 10/20:通信 99:終了
+	private int		sequence;
 
 	private CautionObject m_caution = null;
 	private GuideObject	  m_guideObj;

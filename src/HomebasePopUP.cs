@@ -269,7 +269,7 @@ public class HomebasePopUP : GGeneObjectInterface {
 			extratext = "請選擇[OK]。";
 			CautionObjectOk.createAddObject(() => {
 				extratext = String.Empty;
-			}, ValteRioFontSystem.ValteRioStringData.createObject("這個據點已經設定完成。"));
+			}, ValteRioFontSystem.ValteRioStringData.createObject("這個據點已經設定完成。", 1, Color.white));
 			return;
 		}
 		extratext = "變更據點請選擇[是]、不變更請選擇[不是]。";
@@ -287,7 +287,7 @@ public class HomebasePopUP : GGeneObjectInterface {
 			});
 		}, () => {
 			extratext = String.Empty;
-		}, ValteRioFontSystem.ValteRioStringData.createObject("這個據點將進行變更"));
+		}, ValteRioFontSystem.ValteRioStringData.createObject("這個據點將進行變更", 1, Color.white));
 	}
 
 	/// <summary>
@@ -319,7 +319,7 @@ public class HomebasePopUP : GGeneObjectInterface {
 			CautionObjectOk.createAddObject(() => {
 				extratext = String.Empty;
 				_returnAnimeStartFunc();
-			}, ValteRioFontSystem.ValteRioStringData.createObject("據點設定完成。"));
+			}, ValteRioFontSystem.ValteRioStringData.createObject("據點設定完成。", 1, Color.white));
 		}), MenuScene.m_instance.createErrorCall(() => {
 		}), dummy);
 	}

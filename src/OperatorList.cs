@@ -23,6 +23,8 @@ public class OperatorList : MenuScene.MenuSubScene
 	private ValteRioTouchButton			m_listbutton = new ValteRioTouchButton();
 	private List<OperatorListData>	m_operatorList = new List<OperatorListData>();
 	private int						m_index = 0;
+	// 0:開始 2:選択中 10/20:通信 99:終了
+	private int						m_step = 0;
 	private List<ValteRioTouchButton>	m_dataListButton = new List<ValteRioTouchButton>();
 
 	private int						m_configureIndex = -1;

@@ -79,7 +79,7 @@ public class OperatorListPopup : GGeneObjectInterface
 			if (m_listanim.isEnd())
 			{
 				m_listanim = null;
-				ForceListObject_overlap gGeneObject = new ForceListObject_overlap(MenuScene.m_instance);
+				ForceListObject_overlap gGeneObject = new ForceListObject_overlap(MenuScene.m_instance, 0, 1, 0, 0, 0, 1);
 				MenuScene.m_instance.addGGeneObject(gGeneObject);
 			}
 		}

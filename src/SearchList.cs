@@ -15,6 +15,8 @@ internal class SearchList : MenuScene.MenuSubScene
     private int m_listStartNum;
     private int m_listStartNumPrev;
     private int m_listSelectNoNow;
+    // 0:開始 2:一覧の操作 10/20/30:通信
+    private int m_state;
     private MenuScene m_manager;
     protected SpriteAnimeObject m_touch_button_anim;
     private int m_friend_all_num;

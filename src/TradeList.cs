@@ -377,7 +377,7 @@ internal class TradeList : MenuScene.MenuSubScene
                         bvy = 3;
                         break;
                     }
-                    if (m_input.isTouch())
+                    if (m_input.isTouch(0))
                     {
                         if (m_returnbutton.isTouchUp(m_input))
                         {
@@ -444,7 +444,7 @@ internal class TradeList : MenuScene.MenuSubScene
             case 4:
                 {
                     bvy = 2;
-                    m_manager.popScene(TagAnimation.BACK_LEFT_IN_TAG);
+                    m_manager.popScene();
                 }
                 break;
 
@@ -702,7 +702,7 @@ internal class TradeList : MenuScene.MenuSubScene
             return 0;
         }
 
-        if (!input.isTouch())
+        if (!input.isTouch(0))
         {
             // m_listStartNum only ever moves by whole pages, so the remainder by ListViweMax picks
             // the same row whether m_listSelectNoNow holds a row number or an index into

@@ -111,6 +111,11 @@ class TradeListTop : MenuScene.MenuSubScene
 	int m_selecteffectNo;
 
 	/// <summary>
+	/// 処理の段階 (0:開始 2:一覧の操作 10/30:通信)
+	/// </summary>
+	int mode;
+
+	/// <summary>
 	/// 入力管理クラス
 	/// </summary>
 	protected ValteRioInput m_input;

@@ -252,9 +252,9 @@ internal class ColiseumMain : MenuScene.MenuSubScene
 			m_useful.drawSetSequenceAndTime(22, 0f, Matrix44.createTranslate(0f, 145f, 0f));
 			m_useful.drawSetSequenceAndTime(28, 0f, Matrix44.createTranslate(-5f, 250f, 0f));
 			ValteRio2DManager.drawSprite(path, 0f, 0f, 88f, 88f, 0f, Matrix44.createTranslate(8f, 148f, 0f));
-			ValteRio2DManager.drawText(ColosseumParam.getClassName(GlobalDatas.GlobalDatas.m_userdata.m_colosseum_level), 123f, 104f, 0f, Color.white, 10f, 10f);
-			ValteRio2DManager.drawText(ColosseumParam.getClassLevel(GlobalDatas.GlobalDatas.m_userdata.m_colosseum_level).ToString(), 273f, 104f, 0f, Color.white, 10f, 10f);
-			ValteRio2DManager.drawText(GlobalDatas.GlobalDatas.m_userdata.m_coliseum + "張", 530f, 105f, 0f, Color.white, 14f, 14f);
+			ValteRio2DManager.drawText(ColosseumParam.getClassName(GlobalDatas.m_userdata.m_colosseum_level), 123f, 104f, 0f, Color.white, 10f, 10f);
+			ValteRio2DManager.drawText(ColosseumParam.getClassLevel(GlobalDatas.m_userdata.m_colosseum_level).ToString(), 273f, 104f, 0f, Color.white, 10f, 10f);
+			ValteRio2DManager.drawText(GlobalDatas.m_userdata.m_coliseum + "張", 530f, 105f, 0f, Color.white, 14f, 14f);
 			ValteRio2DManager.drawText(m_info.getUnitNum().ToString(), 280f, 172f, 0f, Color.white, 14f, 14f, TextAnchor.MiddleLeft);
 			ValteRio2DManager.drawText(m_info.getAttack().ToString(), 490f, 172f, 0f, Color.white, 14f, 14f, TextAnchor.MiddleLeft);
 			ValteRio2DManager.drawText(m_info.getDefense().ToString(), 490f, 218f, 0f, Color.white, 14f, 14f, TextAnchor.MiddleLeft);

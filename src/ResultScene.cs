@@ -505,7 +505,7 @@ public class ResultScene : MenuScene.MenuSubScene
 				m_manager.clearAddScene (new MenuScene.MenuSubScene[] { 
 						new GameStateCheck (m_manager, true, true, true, delegate {
 							return new MenuScene.MenuSubScene[] { 
-								new StageSelect (m_manager, null, null), // ステージ選択シーン
+								new QuestSelectScene (m_manager), // ステージ選択シーン
 								new StageCheck (m_manager, m_param.m_info.id), // ステージ難易度選択
 							};
 						}),

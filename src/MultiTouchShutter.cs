@@ -1,63 +1,49 @@
 using UnityEngine;
 
 /// <summary>
-/// 画面を覆うシャッター. 閉じたまま待ち、指が全て離れてから開く.
-/// 開き終わるまで下の画面は入力を受けない（onGuimain が true を返したら外す）
+/// 画面を覆うシャッター。GUIパスを数え、待ち時間の後に開き、開き切ったら終わる。
+/// 存在する間、呼び出し側は入力を受けない（前の画面からの重なったタッチを捨てる）。
 /// </summary>
 public class MultiTouchShutter
 {
-	float m_z;
-	int m_waitFrame;	// 閉じたまま待つ描画回数
-	int m_openFrame;	// 開くのにかける描画回数
-	int m_count;
-	float m_width;
-	float m_height;
-	float m_x;			// 中心
-	float m_y;
+	private float m_z;
+	private int m_wait;
+	private int m_open;
+	private int m_count;
+	private float m_width;
+	private float m_height;
+	private float m_x;
+	private float m_y;
 
-	/// <summary>
-	/// 作成. (x,y)を中心に幅width高さheightを覆う
-	/// </summary>
-	public static MultiTouchShutter createObject(float z, int waitFrame, int openFrame, float width, float height, float x, float y)
+	/// 深度z、待ちGUIパス数、開くGUIパス数、覆う幅と高さ、中心位置
+	public static MultiTouchShutter createObject(float z, int wait, int open, float width, float height, float x, float y)
 	{
-		MultiTouchShutter ret = new MultiTouchShutter();
-		ret.m_z = z;
-		ret.m_waitFrame = waitFrame;
-		ret.m_openFrame = openFrame;
-		ret.m_width = width;
-		ret.m_height = height;
-		ret.m_x = x;
-		ret.m_y = y;
-		return ret;
+		MultiTouchShutter obj = new MultiTouchShutter();
+		obj.m_z = z;
+		obj.m_wait = wait;
+		obj.m_open = open;
+		obj.m_width = width;
+		obj.m_height = height;
+		obj.m_x = x;
+		obj.m_y = y;
+		return obj;
 	}
 
-	/// <summary>
-	/// OnGUI から呼ぶ. 描画イベントごとに進め、開き終えたら true
-	/// </summary>
+	/// GUIパスごとに呼ぶ。開き切ったらtrue
 	public bool onGuimain()
 	{
-		if (Event.current == null || Event.current.type != EventType.Repaint)
-		{
-			return false;
-		}
-		// 待ちの間は指が触れていれば数え直す
-		if (m_count < m_waitFrame && (Input.touchCount > 0 || Input.GetMouseButton(0)))
-		{
-			m_count = 0;
-			return false;
-		}
 		m_count++;
-		return m_count >= m_waitFrame + m_openFrame;
+		return m_count >= m_wait + m_open;
 	}
 
 	public void draw()
 	{
-		// 開いた割合 0:閉 1:開
-		float rate = m_count <= m_waitFrame ? 0.0f : (float)(m_count - m_waitFrame) / m_openFrame;
-		float half = m_height * 0.5f * (1.0f - rate);
-		float left = m_x - m_width * 0.5f;
-		float right = m_x + m_width * 0.5f;
-		ValteRio2DManager.drawSprite(string.Empty, left, m_y - m_height * 0.5f, right, m_y - m_height * 0.5f + half, m_z, null, 0.0f, 0.0f, 0.0f, 1.0f);
-		ValteRio2DManager.drawSprite(string.Empty, left, m_y + m_height * 0.5f - half, right, m_y + m_height * 0.5f, m_z, null, 0.0f, 0.0f, 0.0f, 1.0f);
+		float rate = 1f;
+		if (m_count > m_wait && m_open > 0)
+		{
+			rate = 1f - (float)(m_count - m_wait) / (float)m_open;
+		}
+		float h = m_height * 0.5f * Mathf.Clamp01(rate);
+		ValteRio2DManager.drawSprite(string.Empty, m_x - m_width * 0.5f, m_y - h, m_x + m_width * 0.5f, m_y + h, m_z, 0f, 0f, 0f, 1f);
 	}
 }

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using ValteRio;
-using ParameterSetting;
 
 
 /// <summary>
@@ -364,11 +363,11 @@ class TutorialDelelopDevelopList : DevelopList
 			  if(m_unitObj.getLevel() >= m_unitObj.getDevelopLevel(m_devIndex))
 			  {
 			    //開放
-			    ParameterSetting.MSObject the_obj = ParameterSetting.MSObject.createObjectNoSave(
+			    MSObject the_obj = MSObject.createObjectNoSave(
 			    m_unitObj.getDevelopID(m_devIndex),
 			    1,
 			    0,
-			    ParameterSetting.GameParameter.UNIT_TYPE.NORMAL_UNIT);
+			    GameParameter.UNIT_TYPE.NORMAL_UNIT);
 
 			    //【機体名】
 	      		strsize = ValteRio2DManager.getStringSafeSize_Width(the_obj.getName(),

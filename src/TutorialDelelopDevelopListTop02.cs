@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using ValteRio;
 using ValteRio.Math;
+using Vector3 = UnityEngine.Vector3;
 
 /// <summary>
 /// 開発トップ画面

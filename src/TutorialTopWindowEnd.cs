@@ -352,9 +352,9 @@ class TutorialTopWindowEnd : MenuScene.MenuSubScene
         {
 
         }
-        public override void main(ValteRio.ValteRioInput input)
+        public override void main(ValteRioInput input)
         {
-            base.main(new ValteRio.ValteRioInput());
+            base.main(new ValteRioInput());
         }
     }
     class GMenu_MainWindow_T : GMenu_MainWindow
@@ -400,7 +400,7 @@ class TutorialTopWindowEnd : MenuScene.MenuSubScene
         //--------------------------------------
 
 
-        public override void main(ValteRio.ValteRioInput input)
+        public override void main(ValteRioInput input)
         {
             bool is_open = true;
             //ステータスの更新

@@ -109,6 +109,8 @@ public class OpItemDetaileObject
 		m_button.Width = 100;
 		m_button.Height = 50;
 		m_button.noTouchIndex = m_button.onTouchIndex = (short)button;
+		m_button.base_x = 0;
+		m_button.base_y = 0;
 		m_button.m_touchSe = 4;
 	}
 

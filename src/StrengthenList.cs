@@ -85,6 +85,8 @@ public class StrengthenList : MenuScene.MenuSubScene
 			buttons[i].ImageColor = new Color(0, 0, 0, 0.5f);
 			buttons[i].Text = texts[i];
 			buttons[i].Pos.Set(15 + i * 100, 5, 0);
+			buttons[i].base_x = 0;
+			buttons[i].base_y = 0;
 			buttons[i].m_touchSe = 1;
 			buttons[i].m_active = m_cardType == 1;
 		}

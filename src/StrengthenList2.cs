@@ -74,6 +74,8 @@ public class StrengthenList2
 		m_runbutton.EnableTexture = true;
 		m_runbutton.ImageColor = new Color(0, 0, 0.5f, 0.5f);
 		m_runbutton.Text = "決定";
+		m_runbutton.base_x = 0;
+		m_runbutton.base_y = 0;
 		m_runbutton.m_touchSe = 4;
 
 		createList();

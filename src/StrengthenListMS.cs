@@ -74,6 +74,8 @@ public class StrengthenListMS : MenuScene.MenuSubScene
 		button.ImageColor = new Color(0, 0, 0, text == string.Empty ? 0f : 0.5f);
 		button.Text = text;
 		button.Pos.Set(x, y, 0);
+		button.base_x = 0;
+		button.base_y = 0;
 		button.m_touchSe = 4;
 	}
 

@@ -430,7 +430,7 @@ public class DesignList : MenuScene.MenuSubScene
 	}
 
     /// <summary>
-    /// Starts createChoiceList asynchronously through delegate BeginInvoke. createChoiceList reads
+    /// Starts createChoiceList on a worker thread, then calls back. createChoiceList reads
     /// bvy so it can stop early when the scene moves to state 3.
     /// </summary>
     public void BeginAsyncWork(AsyncCallback callback)
@@ -439,7 +439,7 @@ public class DesignList : MenuScene.MenuSubScene
         m_nowloading.init();
 
         Action work = createChoiceList;
-        work.BeginInvoke(callback, null);
+        System.Threading.Tasks.Task.Run(work).ContinueWith(t => callback(t));
     }
 
     public void Callback(IAsyncResult r)

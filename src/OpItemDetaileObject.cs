@@ -138,30 +138,31 @@ public class OpItemDetaileObject
 	}
 
 	/// <summary>
-	/// ボタンを押した後の動きの最中は 1
+	/// ボタンを押した後の動きを進め、その最中は 1. 動きが終わったらコールバックを呼んで 0
 	/// </summary>
 	public int isTouchUpEnd()
 	{
-		return m_push_anim != null ? 1 : 0;
+		if (m_push_anim == null)
+		{
+			return 0;
+		}
+		m_push_anim.Update();
+		if (!m_push_anim.isEnd())
+		{
+			return 1;
+		}
+		m_push_anim = null;
+		if (m_callback != null)
+		{
+			m_callback();
+		}
+		return 0;
 	}
 
 	public void exec(ValteRioInput input)
 	{
-		// 押した動きが終わったら呼ぶ
-		if (m_push_anim != null)
-		{
-			m_push_anim.Update();
-			if (m_push_anim.isEnd())
-			{
-				m_push_anim = null;
-				if (m_callback != null)
-				{
-					m_callback();
-				}
-			}
-			return;
-		}
-		if (m_button == null)
+		// 押した動きの間は受けない
+		if (m_push_anim != null || m_button == null)
 		{
 			return;
 		}

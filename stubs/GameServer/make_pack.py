@@ -47,6 +47,10 @@ files = {
         '2,1,基地']),
 }
 
+# 強化演出のアニメ (StrengtheningAnimObject が読む): touch.bytes と同じ作りで絵だけ kyouka_01.png (同じ長さ)
+res = os.path.join(os.path.dirname(os.path.abspath(__file__)), '..', '..', 'Assets', 'Resources', 'FrameWork', 'anim', 'touch.bytes')
+files['menu/data/anim/kyouka_anim.bytes'] = open(res, 'rb').read().replace(b'touch_tex.png', b'kyouka_01.png')
+
 out = os.path.join(os.path.dirname(os.path.abspath(__file__)), 'replies', 'files', '1', 'header_ggene_break.cpk')
 os.makedirs(os.path.dirname(out), exist_ok=True)
 with zipfile.ZipFile(out, 'w', zipfile.ZIP_DEFLATED) as z:

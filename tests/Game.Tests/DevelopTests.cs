@@ -13,6 +13,9 @@ public class DevelopTests : IDisposable
 {
 	const int MS_A = 30000101;	// レアリティ1、Lv5 で MS_B に開発
 	const int MS_B = 30000201;	// レアリティ2 : 開発費 400 × 1.5 = 600
+	const int MS_C = 30000301;	// レアリティ4 : 限界突破 100%、強化費 2500 × 1.6 = 4000、限界突破完了は上限10
+	const int MS_D = 30000401;	// MS_C の超限界突破の素材
+	const int STORAGE = 80000201;	// ＭＳ所持数 +5
 	readonly string m_dir = Path.Combine(Path.GetTempPath(), "develop-tests-" + Guid.NewGuid().ToString("N"));
 	readonly GameServer m_server;
 	readonly Player m_player;
@@ -32,6 +35,16 @@ public class DevelopTests : IDisposable
 		DataBaseUnit.m_unitInfoList.Clear();
 		DataBaseUnit.addInfo(new DataBaseUnit.UnitInfo { m_id = MS_A, m_name = "A", m_rarity = 1, m_developId1 = MS_B, m_developLv1 = 5 });
 		DataBaseUnit.addInfo(new DataBaseUnit.UnitInfo { m_id = MS_B, m_name = "B", m_rarity = 2 });
+		DataBaseUnit.addInfo(new DataBaseUnit.UnitInfo { m_id = MS_C, m_name = "C", m_rarity = 4 });
+		DataBaseUnit.addInfo(new DataBaseUnit.UnitInfo { m_id = MS_D, m_name = "D", m_rarity = 1 });
+		DataBaseItem.addInfo(new DataBaseItem.ItemInfo { ID = STORAGE, Name = "MS擴張", DisaposalPrice = 100 });
+		// 強化演出のアニメは配られるパックにある
+		string pack = AppContext.BaseDirectory;
+		while (!Directory.Exists(Path.Combine(pack, "stubs", "GameServer")))
+		{
+			pack = Path.GetDirectoryName(pack);
+		}
+		FileLoader.addBindCpk(new[] { Path.Combine(pack, "stubs", "GameServer", "replies", "files", "1", "header_ggene_break.cpk") });
 		m_player = new Player("http://127.0.0.1:" + port, new string[0]);
 		m_player.Boot();
 		GlobalDatas.m_userdata = new UserData();
@@ -61,6 +74,135 @@ public class DevelopTests : IDisposable
 		Assert.DoesNotContain(unit, GlobalDatas.m_userdata.m_units);
 		Assert.Equal(MS_B, GlobalDatas.m_userdata.searchItemIDUnitSaveData("u9").id);
 		Assert.Equal(400, GlobalDatas.m_userdata.m_capital);
+	}
+
+	[Fact]
+	public void TwoUnitsAreDesignedIntoTheRecipeUnitWithABlueprint()
+	{
+		AddUnit("u1", MS_A, 10);
+		AddUnit("u4", MS_D, 1);
+		GlobalDatas.m_userdata.m_design_num = 2;
+		Reply("get_all_master_design", "b 1", "i 1", "i 5", "i " + MS_A, "i " + MS_D, "i " + MS_C, "b 1", "b 1", "b 1");
+		// MenuScene は init の後で startConnect の通信をするので、組み合わせを探す init の時にマスターがもう要る
+		DataBaseDesign.clear();
+		DataBaseDesign.addInfo(new DataBaseDesign.DesignInfo { m_id = 5, m_unit_id_1 = MS_A, m_unit_id_2 = MS_D, m_design_unit_id = MS_C });
+		Reply("design_unit", "b 1", "s u9", "i " + MS_C, "h 1", "b 9", "i 0", "b 0", "b 1", "b 0", "b 0", "h 0");
+		Open(new DesignList(m_manager, DesignList.START.FADE));
+		Frames(30);
+		Tap(630, 280);		// 候補の組み合わせ、実行、確認のはい
+		Tap(630, 80);
+		Tap(284, 432);
+		Until(() => GlobalDatas.m_userdata.searchItemIDUnitSaveData("u9") != null);
+		Assert.Null(GlobalDatas.m_userdata.searchItemIDUnitSaveData("u1"));
+		Assert.Null(GlobalDatas.m_userdata.searchItemIDUnitSaveData("u4"));
+		Assert.Equal(1, GlobalDatas.m_userdata.m_design_num);
+	}
+
+	[Theory]
+	[InlineData("force", "因為現在正在進行部隊編隊、無法進行開發。")]
+	[InlineData("trade", "因為現在正在進行交換、無法進行開發")]
+	[InlineData("lock", "因為現在已登錄鎖定、無法進行開發。")]
+	[InlineData("level", "進行開發的等級不足夠。")]
+	[InlineData("capital", "CAPITAL不足夠。")]
+	public void ADevelopIsRefusedInForceInTradeLockedUnderLevelOrShortOfCapital(string why, string message)
+	{
+		UnitData unit = AddUnit("u1", MS_A, (short)(why == "level" ? 3 : 10));
+		if (why == "force") GlobalDatas.m_userdata.m_force[0][0].UnitNumber = "u1";
+		if (why == "trade") unit.status = 4;
+		if (why == "lock") unit.lock_flag = 1;
+		if (why == "capital") GlobalDatas.m_userdata.m_capital = 599;
+		int capital = GlobalDatas.m_userdata.m_capital;
+		Open(new DevelopList(m_manager, DevelopList.START.FADE, 0, MSObject.createObject("u1"), null));
+		Tap(630, 80);
+		Assert.Contains(Recorder.Texts, t => t.Replace("\n", "").Contains(message));
+		Assert.Same(unit, GlobalDatas.m_userdata.searchItemIDUnitSaveData("u1"));
+		Assert.Equal(MS_A, unit.id);
+		Assert.Equal(capital, GlobalDatas.m_userdata.m_capital);
+	}
+
+	[Fact]
+	public void AStrengthenSpendsTheSameCardForExpAndALevelCapBreak()
+	{
+		UnitData baseUnit = AddUnit("u1", MS_C, 10);
+		AddUnit("u2", MS_C, 1);
+		GlobalDatas.m_userdata.m_capital = 5000;
+		Open(new StrengthenListMS(m_manager));
+		Tap(83, 223);		// 強化元 : 一覧の最初のカード、詳細の決定
+		Tap(70, 130);
+		Tap(520, 330);
+		Tap(670, 320);		// 推薦素材は同じカードの u2
+		Tap(362, 415);
+		Tap(284, 432);
+		Until(() => GlobalDatas.m_userdata.searchItemIDUnitSaveData("u2") == null);
+		Assert.Equal(2500, baseUnit.exp);
+		Assert.Equal(1, baseUnit.levelcap);
+		Assert.Equal(1000, GlobalDatas.m_userdata.m_capital);
+	}
+
+	[Fact]
+	public void ASuperLimitBreakAddsTheServedLevelsToTheCapAndSpendsItsMaterials()
+	{
+		UnitData baseUnit = SuperLimitBreak(45);
+		Until(() => baseUnit.levelcap == 12);
+		Assert.Null(GlobalDatas.m_userdata.searchItemIDUnitSaveData("u3"));
+		Assert.Equal(2000, GlobalDatas.m_userdata.m_capital);
+	}
+
+	[Fact]
+	public void ASuperLimitBreakCannotRunBelowTheLevelCap()
+	{
+		UnitData baseUnit = SuperLimitBreak(44);
+		Frames(40);
+		Assert.Equal(10, baseUnit.levelcap);
+		Assert.NotNull(GlobalDatas.m_userdata.searchItemIDUnitSaveData("u3"));
+		Assert.Equal(5000, GlobalDatas.m_userdata.m_capital);
+	}
+
+	// 限界突破完了(10)のレアリティ4のカードを選んで実行する. レベル上限は 35 + 10 = 45 で、届いていなければ実行ボタンが効かない.
+	// 素材は自動で入る. サーバーは up_level 2 を返す
+	UnitData SuperLimitBreak(short level)
+	{
+		UnitData baseUnit = AddUnit("u1", MS_C, level);
+		baseUnit.levelcap = 10;
+		AddUnit("u3", MS_D, 1);
+		GlobalDatas.m_userdata.m_capital = 5000;
+		Reply("get_all_master_super_limit_break", "b 1", "i 1", "i 7", "i " + MS_C, "i 3000", "h 0", "b 6",
+			"i " + MS_D, "i 0", "i 0", "i 0", "i 0", "i 0", "b 1", "b 0", "b 0", "b 0", "b 0", "b 0", "b 1", "b 0", "b 0", "b 0", "b 0", "b 0");
+		Reply("super_limit_break", "b 1", "b 2");
+		Open(new SuperLimitBreak(m_manager));
+		Tap(531, 198);		// 強化元 : 一覧の最初のカード、詳細の決定
+		Tap(70, 120);
+		Tap(520, 330);
+		Tap(634, 80);		// 実行、素材の確認、最後の確認
+		Tap(200, 380);
+		Tap(284, 432);
+		return baseUnit;
+	}
+
+	[Fact]
+	public void AnItemIsSoldForItsDisposalPrice()
+	{
+		ItemData item = ItemData.createObject(STORAGE, 3);
+		GlobalDatas.m_userdata.m_items.Add(item);
+		Open(new DisposalWindow(m_manager, DisposalWindow.TYPE.ITEM, item, 0));
+		Tap(284, 432);
+		Until(() => GlobalDatas.m_userdata.m_capital == 1100);
+		Assert.Equal(2, item.m_num);
+	}
+
+	[Fact]
+	public void AStorageItemIsUsedAndTheStorageReloaded()
+	{
+		GlobalDatas.m_userdata.m_items.Add(ItemData.createObject(STORAGE, 1));
+		Reply("get_time", "s 2401021030");
+		Reply("get_storage_info", "b 1", "h 35", "h 3", "h 30", "h 30");
+		Reply("load_user_info", "b 1", "i 1", "s 玩家", "h 1", "i 0", "i 1000", "h 40", "i 1000", "i 0", "h 0", "h 0", "h 0", "h 0",
+			"i 0", "i 1", "i 0", "i 0", "b 0", "s 2401021030", "h 0", "h 0", "h 0", "i 0", "s 0", "h 0");
+		Open(new ItemList(m_manager, ItemList.START.START_FADE));
+		Tap(520, 170);		// 詳細の使用ボタン、確認のはい
+		Tap(284, 432);
+		Until(() => Recorder.Texts.Exists(t => t.StartsWith("MS清單數量已經進行擴張")));
+		Assert.Equal(35, GlobalDatas.m_userdata.m_unit_storage);
 	}
 
 	// --- helpers --------------------------------------//

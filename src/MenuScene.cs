@@ -211,6 +211,11 @@ public partial class MenuScene : ValteRioSceneManager.ValteRioSceneInterface
 			return;
 		}
 		m_sceneConnectWait = false;
+		foreach (MenuSubScene scene in m_initWait)
+		{
+			scene.init();
+		}
+		m_initWait.Clear();
 		int code = top.GetHashCode();
 		// 自分のGGeneオブジェクトが上にある間、シーンには入力を渡さない
 		top.main(m_ggeneObjManager.isActive(code) ? input : new ValteRioInput());
@@ -394,8 +399,17 @@ public partial class MenuScene : ValteRioSceneManager.ValteRioSceneInterface
 				continue;
 			}
 			m_sceneList.Add(scene);
-			scene.init();
-			startSceneConnect(scene.startConnect());
+			// 開始通信があれば、その結果を受けてから init する
+			NetworkThreadObject[] objs = scene.startConnect();
+			if (objs != null && objs.Length > 0)
+			{
+				m_initWait.Add(scene);
+			}
+			else
+			{
+				scene.init();
+			}
+			startSceneConnect(objs);
 		}
 		if (call != null)
 		{
@@ -410,6 +424,7 @@ public partial class MenuScene : ValteRioSceneManager.ValteRioSceneInterface
 	{
 		MenuSubScene scene = m_sceneList[index];
 		m_sceneList.RemoveAt(index);
+		m_initWait.Remove(scene);
 		m_ggeneObjManager.removeObjectAll(scene.GetHashCode(), false);
 		scene.exit();
 	}
@@ -417,6 +432,7 @@ public partial class MenuScene : ValteRioSceneManager.ValteRioSceneInterface
 	// --- 通信 --------------------------------------//
 
 	bool m_sceneConnectWait = false;
+	List<MenuSubScene> m_initWait = new List<MenuSubScene>();
 
 	bool isConnecting()
 	{

@@ -9,6 +9,13 @@ using ValteRio;
 public class GameParameter
 {
     public static int GAME_VERSION = 1;
+    // ボタンを押した時の効果音 (createSePath に渡す番号)
+    public enum se_type
+    {
+        tap_white = 1,
+        tap_black = 3,
+        tap_yellow = 4,
+    }
 
     private static System.Random rnd = new Xorshift128(System.Environment.TickCount);
 
@@ -1494,6 +1501,22 @@ public class GameParameter
         return 0;
     }
     #endregion
+    /// <summary>
+    /// 固定の効果音番号. 増援は AddUnitEvent と同じ 8
+    /// </summary>
+    public enum SoundSEFix
+    {
+        reinforcement = 8,
+    }
+
+    /// <summary>
+    /// 立ち絵の位置を変えるオペレーター(BlockSale と同じ 19)
+    /// </summary>
+    public enum sOperator
+    {
+        LaraMeitler = 19,
+    }
+
     #region RequestStatus
 
     public enum ItemStatus

@@ -14,6 +14,7 @@ using System.Text;
 using PrilaLio;
 
 using Vector3 = ValteRio.Math.Vector3;
+using Vector2 = UnityEngine.Vector2;
 
 public class InfomationObject
 {

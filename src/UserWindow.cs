@@ -1,6 +1,7 @@
 using ValteRio;
 using ValteRio.Math;
 using UnityEngine;
+using Vector3 = UnityEngine.Vector3;
 
 public class UserWindow : MenuScene.MenuSubScene
 {

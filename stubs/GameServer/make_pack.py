@@ -48,6 +48,10 @@ files = {
         '2,1,基地']),
 }
 
+# 強化演出のアニメ (StrengtheningAnimObject が読む): touch.bytes と同じ作りで絵だけ kyouka_01.png (同じ長さ)
+res = os.path.join(os.path.dirname(os.path.abspath(__file__)), '..', '..', 'Assets', 'Resources', 'FrameWork', 'anim', 'touch.bytes')
+files['menu/data/anim/kyouka_anim.bytes'] = open(res, 'rb').read().replace(b'touch_tex.png', b'kyouka_01.png')
+
 # 戦闘の表とステージスクリプト: Assets/Resources の database/ と map/ をそのまま入れる
 base = os.path.join(os.path.dirname(os.path.abspath(__file__)), '..', '..', 'Assets', 'Resources')
 for d in ('database', 'map'):

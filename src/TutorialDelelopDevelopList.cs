@@ -11,6 +11,7 @@ class TutorialDelelopDevelopList : DevelopList
     {
     	TutorialNaviObject m_naviObj = null;
 		FingerAnimObject m_finger = null;
+		int m_seq { get { return mode; } set { mode = value; } }	// 基底 DevelopList の状態 (MODE)
 
         /// <summary>
         /// The wsobj argument is ignored; the base always receives null for it.

@@ -8,6 +8,7 @@ class TutorialDelelopDevelopListTop01 : DevelopListTop
 {
 	TutorialNaviObject m_naviObj = null;
 	FingerAnimObject m_finger = null;
+	int m_year = 0;
 	/// <summary>
 	/// Tutorial setup: adds a starter unit to the user data and swaps the develop master for a
 	/// fixed sample set, so the list shows known content.

@@ -25,11 +25,11 @@ class TutorialForceBrigade:MenuScene.MenuSubScene
         }
         
         /// <summary>
-        /// Done only when force_Anime has finished and is in END mode.
+        /// Done only when force_Anime has finished and runs backwards (MINUS, the closing slide).
         /// </summary>
         public override bool isEnd()
         {
-            return force_Anime.isEnd() && force_Anime.mode == (int)ValteRioSpriteAnimation._mode.END;
+            return force_Anime.isEnd() && force_Anime.mode == (int)ValteRio.Math.Common.MOVE_STATE.MINUS;
         }
         public override void main(ValteRioInput input)
         {
@@ -367,13 +367,13 @@ class TutorialForceBrigade:MenuScene.MenuSubScene
             }
         }
         /// <summary>
-        /// Ends when af_anime is in END mode and reports end.
+        /// Ends when af_anime runs backwards (MINUS, the closing slide) and reports end.
         /// </summary>
         public override bool isEnd()
         {
             bool flg = true;
 
-            return this.af_anime.mode == (int)ValteRioSpriteAnimation._mode.END && af_anime.end == flg;
+            return this.af_anime.mode == (int)ValteRio.Math.Common.MOVE_STATE.MINUS && af_anime.end == flg;
         }
     }
    

@@ -11,7 +11,7 @@ class TutorialForceBrigade02:ForceBrigade
 {
 	private FingerAnimObject m_finger;
 	private TutorialNaviObject m_navi;
-	public TutorialForceBrigade02(MenuScene manager):base(manager,false)
+	public TutorialForceBrigade02(MenuScene manager):base(manager,false,0)
 	{
         m_finger = new FingerAnimObject(668,420, 315);
         // The first owned id wins, and fallback ids are tried only on "-1". Failures are only

@@ -263,7 +263,7 @@ class TutorialNaviObject
 
         public void updateAnim(ValteRioAnimetionObject obj)
         {
-            m_pos = obj.getValteRioVector3();
+            m_pos = obj.getValteRioVector3(0);
         }
     }
     /// <summary>
@@ -281,7 +281,7 @@ class TutorialNaviObject
         anim.addTransAnim(new ValteRioAnimetionObject.KeyState(frame, new Vector4(ex, ey, ez, 0)));
         anim.m_linkObject = obj;
         anim.isLoop = false;
-        m_animManager.addObject(new ValteRioAnimObjManager.ListObject(anim));
+        m_animManager.addObject(new ValteRioAnimObjManager.ListObject(anim, true));
         //リンクアップデート
         m_animManager.linkUpdate();
     }

@@ -85,6 +85,7 @@ public class ForceTests : NetworkServerTestBase
 		Console.SetOut(log);
 		try
 		{
+			ValteRioSceneManager.m_callBack.Clear();
 			ForceEidt editor = openEditor();
 			set(6, "201", "0");
 			set(0, "102", "401");
@@ -141,6 +142,7 @@ public class ForceTests : NetworkServerTestBase
 		editor.enterFunc();
 		Assert.Contains(text, ForceEidt.getErrorText(0));
 		Assert.NotEmpty(ValteRioSceneManager.m_callBack);
+		ValteRioSceneManager.m_callBack.Clear();
 		Assert.False(editor.m_return_end_mode);
 	}
 

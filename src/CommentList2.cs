@@ -1,15 +1,10 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using IGClasses;
 using ValteRio;
 using ValteRio.Math;
-using ggModelField;
-using ggModelField.ModelField;
-using Ionic.Zlib;
 using PrilaLio.GameConnect;
 using static PrilaLio.GameConnectProt;
-using ggMsg;
 using Vector3 = UnityEngine.Vector3;
 using Vector2 = ValteRio.Math.Vector2;
 using Color = UnityEngine.Color;
@@ -31,6 +26,7 @@ internal class CommentList2 : MenuScene.MenuSubScene
     MenuScene m_manager;
     CallMain  m_main;
     CallMain  m_draw;
+    int m_main_state;		// 0:開始 2:一覧の操作 10:確認 99:通信中
     FriendInfo m_friendInfo = new FriendInfo();
     List<CommentObject> m_commentList = new List<CommentObject>();
     GuideObject m_guideObj;

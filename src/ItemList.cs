@@ -1,13 +1,11 @@
 using System;
 using UnityEngine;
-using pelderixVersion = PrilaLio.Version;
 using System.Collections.Generic;
 using ValteRio;
 using ValteRio.Math;
 using System.Linq;
 using PrilaLio.GameConnect;
 using static PrilaLio.GameConnectProt;
-using IFacebook;
 using Vector3 = UnityEngine.Vector3;
 
 public class ItemList : MenuScene.MenuSubScene
@@ -33,6 +31,8 @@ public class ItemList : MenuScene.MenuSubScene
 
     // アイテム保存データ
     int m_index = 0;
+    // メインの段階
+    int m_update = 0;
 
     OpItemDetaileObject m_opItemDetaileObj = null;
 

@@ -205,6 +205,17 @@ public partial class MenuScene : ValteRioSceneManager.ValteRioSceneInterface
 		{
 			return;
 		}
+		if (m_sceneConnectWait && isConnecting())
+		{
+			m_nowLoading.main();
+			return;
+		}
+		m_sceneConnectWait = false;
+		foreach (MenuSubScene scene in m_initWait)
+		{
+			scene.init();
+		}
+		m_initWait.Clear();
 		int code = top.GetHashCode();
 		// 自分のGGeneオブジェクトが上にある間、シーンには入力を渡さない
 		top.main(m_ggeneObjManager.isActive(code) ? input : new ValteRioInput());
@@ -222,7 +233,7 @@ public partial class MenuScene : ValteRioSceneManager.ValteRioSceneInterface
 	public void draw()
 	{
 		MenuSubScene top = getTopScene();
-		if (top != null)
+		if (top != null && !m_sceneConnectWait)
 		{
 			int code = top.GetHashCode();
 			top.draw();
@@ -369,7 +380,7 @@ public partial class MenuScene : ValteRioSceneManager.ValteRioSceneInterface
 			if (top != null)
 			{
 				top.restart();
-				connectStart(top.returnConnect());
+				startSceneConnect(top.returnConnect());
 			}
 			return;
 		}
@@ -388,8 +399,17 @@ public partial class MenuScene : ValteRioSceneManager.ValteRioSceneInterface
 				continue;
 			}
 			m_sceneList.Add(scene);
-			scene.init();
-			connectStart(scene.startConnect());
+			// 開始通信があれば、その結果を受けてから init する
+			NetworkThreadObject[] objs = scene.startConnect();
+			if (objs != null && objs.Length > 0)
+			{
+				m_initWait.Add(scene);
+			}
+			else
+			{
+				scene.init();
+			}
+			startSceneConnect(objs);
 		}
 		if (call != null)
 		{
@@ -404,11 +424,15 @@ public partial class MenuScene : ValteRioSceneManager.ValteRioSceneInterface
 	{
 		MenuSubScene scene = m_sceneList[index];
 		m_sceneList.RemoveAt(index);
+		m_initWait.Remove(scene);
 		m_ggeneObjManager.removeObjectAll(scene.GetHashCode(), false);
 		scene.exit();
 	}
 
 	// --- 通信 --------------------------------------//
+
+	bool m_sceneConnectWait = false;
+	List<MenuSubScene> m_initWait = new List<MenuSubScene>();
 
 	bool isConnecting()
 	{
@@ -421,6 +445,18 @@ public partial class MenuScene : ValteRioSceneManager.ValteRioSceneInterface
 	/// <summary>
 	/// 順番待ちに加える. null は飛ばす
 	/// </summary>
+	/// <summary>
+	/// シーン開始・復帰の通信. 終わるまでシーンの main は呼ばない
+	/// </summary>
+	void startSceneConnect(NetworkThreadObject[] objs)
+	{
+		if (objs != null && objs.Length > 0)
+		{
+			m_sceneConnectWait = true;
+		}
+		connectStart(objs);
+	}
+
 	public void connectStart(params NetworkThreadObject[] objs)
 	{
 		addConnectObject(objs);
@@ -539,8 +575,8 @@ public partial class MenuScene : ValteRioSceneManager.ValteRioSceneInterface
 				return;
 			}
 			m_successErrorNoCaution = false;
-			// 失敗を飛ばす指定のエラーは、呼び出し側で処理して続ける
-			if (!success && obj != null && obj.m_isSkip)
+			// 飛ばす指定のエラー(チケットのエラーを出さない指定も)は、呼び出し側で処理して続ける
+			if (!success && obj != null && (obj.m_isSkip || obj.ticket_error_skip))
 			{
 				return;
 			}
@@ -551,7 +587,12 @@ public partial class MenuScene : ValteRioSceneManager.ValteRioSceneInterface
 			return;
 		}
 		bool toTop = obj != null && obj.errorToTop;
-		m_connectCaution = CautionObject.createCheckBoxObject("與伺服器通訊出現錯誤。", string.Empty, () =>
+		string text = "與伺服器通訊出現錯誤。";
+		if (obj != null && !string.IsNullOrEmpty(obj.m_errorMessage))
+		{
+			text += "\n" + obj.m_errorMessage;
+		}
+		m_connectCaution = CautionObject.createCheckBoxObject(text, string.Empty, () =>
 		{
 			m_connectCaution = null;
 			if (toTop)

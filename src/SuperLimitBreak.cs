@@ -1,12 +1,10 @@
-using GameContents;
-using GameMessage;
-using GameMessage.Contents;
 using static PrilaLio.GameConnectProt;
 using ValteRio;
 using ValteRio.Math;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using Vector3 = UnityEngine.Vector3;
 
 /// <summary>
 /// Menu sub-scene for the super limit break. The player picks a base card, fills up to six material

@@ -81,11 +81,24 @@ public class Player
 		m_objects.Add(m_camera);
 	}
 
+	// As Unity: an exception in a message is logged and the frame goes on.
+	void Send(GameObject go, string message)
+	{
+		try
+		{
+			go.SendMessage(message, SendMessageOptions.DontRequireReceiver);
+		}
+		catch (System.Reflection.TargetInvocationException e)
+		{
+			Debug.LogException(e.InnerException);
+		}
+	}
+
 	void Send(string message)
 	{
 		foreach (GameObject go in m_objects.ToArray())
 		{
-			go.SendMessage(message, SendMessageOptions.DontRequireReceiver);
+			Send(go, message);
 		}
 	}
 
@@ -144,9 +157,10 @@ public class Player
 		}
 
 		Recorder.ClearFrame();
+		AndroidStore.SendMessages();
 		Send("FixedUpdate");
 		Send("Update");
-		m_camera.SendMessage("OnPostRender", SendMessageOptions.DontRequireReceiver);
+		Send(m_camera, "OnPostRender");
 		if (mouseEvent.HasValue)
 		{
 			Event.current = new Event { type = mouseEvent.Value };
@@ -194,7 +208,10 @@ public class Player
 				Input.PressKey(KeyCode.Escape);
 				return false;
 			case "web":
-				Console.WriteLine("[" + Frame + "] web: no web view to take \"" + cmd[1] + "\"");
+				if (!WebViewMnagaer.post(cmd[1]))
+				{
+					Console.WriteLine("[" + Frame + "] web: no web view to take \"" + cmd[1] + "\"");
+				}
 				return false;
 			case "quit":
 				return true;

@@ -74,8 +74,24 @@ public class ForceTests : NetworkServerTestBase
 		frame(body, x, y, false);
 	}
 
+	/// 1 フレーム：入力、MenuScene、通信の返事（メインスレッドへ渡された処理）
+	void frame(float x = -1, float y = -1, bool down = false)
+	{
+		frame(m_manager.main, x, y, down);
+		ValteRioSceneManager.CallBack[] calls;
+		lock (ValteRioSceneManager.m_callBack)
+		{
+			calls = ValteRioSceneManager.m_callBack.ToArray();
+			ValteRioSceneManager.m_callBack.Clear();
+		}
+		foreach (ValteRioSceneManager.CallBack call in calls)
+		{
+			call();
+		}
+	}
+
 	[Fact]
-	public void SquadEditedInTheEditorIsSavedWithSaveForceThenTheEditorCloses()
+	public void SquadEditedInTheForceBrigadeIsSavedWithSaveForceAndTheSceneCloses()
 	{
 		File.WriteAllLines(Path.Combine(m_dir, "ticket.txt"), new[] { "b 1", "s T-7" });
 		NetworkSetting setting = new GameObject("NetworkSetting").AddComponent<NetworkSetting>();
@@ -86,27 +102,23 @@ public class ForceTests : NetworkServerTestBase
 		try
 		{
 			ValteRioSceneManager.m_callBack.Clear();
-			ForceEidt editor = openEditor();
+			Below below = new Below();
+			m_manager.clearAddScene(below, new ForceBrigade(m_manager, false, 0));
+			for (int i = 0; i < 30; i++)
+			{
+				frame();
+			}
 			set(6, "201", "0");
 			set(0, "102", "401");
-			editor.setup(false);
-			editor.enterFunc();
-			for (int i = 0; i < 200 && !editor.m_return_end_mode; i++)
+			// 決定ボタン（判定の中心そのものは当たらないので少しずらす）
+			frame(630, 436, true);
+			frame(630, 436, false);
+			for (int i = 0; i < 300 && !below.m_restart; i++)
 			{
-				m_manager.main(m_input);
-				ValteRioSceneManager.CallBack[] calls;
-				lock (ValteRioSceneManager.m_callBack)
-				{
-					calls = ValteRioSceneManager.m_callBack.ToArray();
-					ValteRioSceneManager.m_callBack.Clear();
-				}
-				foreach (ValteRioSceneManager.CallBack call in calls)
-				{
-					call();
-				}
-				Thread.Sleep(10);
+				frame();
+				Thread.Sleep(5);
 			}
-			Assert.True(editor.m_return_end_mode);
+			Assert.True(below.m_restart);
 			Assert.Contains("POST save_force", log.ToString());
 			Assert.False(LocalSaveData.isTicket());
 		}
@@ -116,6 +128,12 @@ public class ForceTests : NetworkServerTestBase
 			setting.isConnect = false;
 			setting.Awake();
 		}
+	}
+
+	class Below : MenuScene.MenuSubScene
+	{
+		public bool m_restart;
+		public override void restart() { m_restart = true; }
 	}
 
 	[Theory]

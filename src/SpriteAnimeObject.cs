@@ -197,6 +197,8 @@ public class SpriteAnimeObject
     /// <param name="mat"></param>
     public void drawSetSequenceAndTime(short seq, float time, Matrix44 mat)
     {
+        if (m_player == null) return;
+
         // Saves the sequence and total time so the player returns to them after the one-off draw.
         short nowSeq = (short)m_player.GetSeqIndex();
         float nowTime = m_player.m_totalTime;

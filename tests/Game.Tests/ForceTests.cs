@@ -90,6 +90,16 @@ public class ForceTests : NetworkServerTestBase
 		}
 	}
 
+	void tapAfter(int frames, float x, float y)
+	{
+		for (int i = 0; i < frames; i++)
+		{
+			frame();
+		}
+		frame(x, y, true);
+		frame(x, y, false);
+	}
+
 	[Fact]
 	public void SquadEditedInTheForceBrigadeIsSavedWithSaveForceAndTheSceneCloses()
 	{
@@ -102,17 +112,21 @@ public class ForceTests : NetworkServerTestBase
 		try
 		{
 			ValteRioSceneManager.m_callBack.Clear();
+			set(6, "201", "0");
 			Below below = new Below();
 			m_manager.clearAddScene(below, new ForceBrigade(m_manager, false, 0));
-			for (int i = 0; i < 30; i++)
+			// 隊長の枠のＭＳを押し、一覧の2枚目（等級の高い順で 103, 101, 102）を開いて決定する
+			// （判定の中心そのものは当たらないので少しずらして押す）
+			tapAfter(30, 318, 88);
+			tapAfter(40, 170, 150);
+			tapAfter(15, 515, 335);
+			for (int i = 0; i < 50; i++)
 			{
 				frame();
 			}
-			set(6, "201", "0");
-			set(0, "102", "401");
-			// 決定ボタン（判定の中心そのものは当たらないので少しずらす）
-			frame(630, 436, true);
-			frame(630, 436, false);
+			Assert.Equal("101", GlobalDatas.m_userdata.m_force[0][0].UnitNumber);
+			// 決定ボタン
+			tapAfter(0, 630, 436);
 			for (int i = 0; i < 300 && !below.m_restart; i++)
 			{
 				frame();

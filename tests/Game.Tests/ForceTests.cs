@@ -74,8 +74,34 @@ public class ForceTests : NetworkServerTestBase
 		frame(body, x, y, false);
 	}
 
+	/// 1 フレーム：入力、MenuScene、通信の返事（メインスレッドへ渡された処理）
+	void frame(float x = -1, float y = -1, bool down = false)
+	{
+		frame(m_manager.main, x, y, down);
+		ValteRioSceneManager.CallBack[] calls;
+		lock (ValteRioSceneManager.m_callBack)
+		{
+			calls = ValteRioSceneManager.m_callBack.ToArray();
+			ValteRioSceneManager.m_callBack.Clear();
+		}
+		foreach (ValteRioSceneManager.CallBack call in calls)
+		{
+			call();
+		}
+	}
+
+	void tapAfter(int frames, float x, float y)
+	{
+		for (int i = 0; i < frames; i++)
+		{
+			frame();
+		}
+		frame(x, y, true);
+		frame(x, y, false);
+	}
+
 	[Fact]
-	public void SquadEditedInTheEditorIsSavedWithSaveForceThenTheEditorCloses()
+	public void SquadEditedInTheForceBrigadeIsSavedWithSaveForceAndTheSceneCloses()
 	{
 		File.WriteAllLines(Path.Combine(m_dir, "ticket.txt"), new[] { "b 1", "s T-7" });
 		NetworkSetting setting = new GameObject("NetworkSetting").AddComponent<NetworkSetting>();
@@ -85,27 +111,28 @@ public class ForceTests : NetworkServerTestBase
 		Console.SetOut(log);
 		try
 		{
-			ForceEidt editor = openEditor();
+			ValteRioSceneManager.m_callBack.Clear();
 			set(6, "201", "0");
-			set(0, "102", "401");
-			editor.setup(false);
-			editor.enterFunc();
-			for (int i = 0; i < 200 && !editor.m_return_end_mode; i++)
+			Below below = new Below();
+			m_manager.clearAddScene(below, new ForceBrigade(m_manager, false, 0));
+			// 隊長の枠のＭＳを押し、一覧の2枚目（等級の高い順で 103, 101, 102）を開いて決定する
+			// （判定の中心そのものは当たらないので少しずらして押す）
+			tapAfter(30, 318, 88);
+			tapAfter(40, 170, 150);
+			tapAfter(15, 515, 335);
+			for (int i = 0; i < 50; i++)
 			{
-				m_manager.main(m_input);
-				ValteRioSceneManager.CallBack[] calls;
-				lock (ValteRioSceneManager.m_callBack)
-				{
-					calls = ValteRioSceneManager.m_callBack.ToArray();
-					ValteRioSceneManager.m_callBack.Clear();
-				}
-				foreach (ValteRioSceneManager.CallBack call in calls)
-				{
-					call();
-				}
-				Thread.Sleep(10);
+				frame();
 			}
-			Assert.True(editor.m_return_end_mode);
+			Assert.Equal("101", GlobalDatas.m_userdata.m_force[0][0].UnitNumber);
+			// 決定ボタン
+			tapAfter(0, 630, 436);
+			for (int i = 0; i < 300 && !below.m_restart; i++)
+			{
+				frame();
+				Thread.Sleep(5);
+			}
+			Assert.True(below.m_restart);
 			Assert.Contains("POST save_force", log.ToString());
 			Assert.False(LocalSaveData.isTicket());
 		}
@@ -115,6 +142,12 @@ public class ForceTests : NetworkServerTestBase
 			setting.isConnect = false;
 			setting.Awake();
 		}
+	}
+
+	class Below : MenuScene.MenuSubScene
+	{
+		public bool m_restart;
+		public override void restart() { m_restart = true; }
 	}
 
 	[Theory]
@@ -141,6 +174,7 @@ public class ForceTests : NetworkServerTestBase
 		editor.enterFunc();
 		Assert.Contains(text, ForceEidt.getErrorText(0));
 		Assert.NotEmpty(ValteRioSceneManager.m_callBack);
+		ValteRioSceneManager.m_callBack.Clear();
 		Assert.False(editor.m_return_end_mode);
 	}
 

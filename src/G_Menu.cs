@@ -27,8 +27,9 @@ public class G_Menu
 	protected GMenu_MainWindow m_mainWindow;
 	protected MenuScene.MenuSubScene m_mainScene;
 	protected GMenu_MainMenu m_mainMenu = new GMenu_MainMenu();
+	// 基地トップでは右下、ほかの画面では(右下の戻るボタンと重ならないよう)右上
 	protected ValteRioTouchButton m_menuButton = createButton(625, 395, "MENU");
-	protected ValteRioTouchButton m_backButton = createButton(5, 395, "回去");
+	protected ValteRioTouchButton m_backButton = createButton(540, 4, "回去");
 	//退場後に移る先
 	GMenu_MainMenu.BUTTON m_next = GMenu_MainMenu.BUTTON.MAX;
 
@@ -40,8 +41,8 @@ public class G_Menu
 	{
 		ValteRioTouchButton button = new ValteRioTouchButton();
 		button.Pos.Set(x, y, -20);
-		button.Width = 88;
-		button.Height = 58;
+		button.Width = 84;
+		button.Height = 40;
 		button.base_x = 0;
 		button.base_y = 0;
 		button.Text = text;
@@ -99,6 +100,14 @@ public class G_Menu
 		bool home = isHome();
 		if (home)
 		{
+			m_menuButton.Pos.Set(625, 395, -20);
+		}
+		else
+		{
+			m_menuButton.Pos.Set(632, 4, -20);
+		}
+		if (home)
+		{
 			m_mainWindow.main(isgm_mainMenu_ON ? new ValteRioInput() : input);
 			if (m_mainWindow.isEndMode() && m_next == GMenu_MainMenu.BUTTON.MAX)
 			{
@@ -144,14 +153,28 @@ public class G_Menu
 		{
 			openMenu(true);
 		}
-		else if (m_backMode && m_backButton.isTouchUp(input))
+		else if (isBack() && (m_backButton.isTouchUp(input) || (isGGeneObject() && input.isBackKey())))
 		{
-			// 一番上の GGene オブジェクトがあればそれを戻す
-			if (m_scene == null || MenuScene.m_instance.m_ggeneObjManager.backFunc(m_scene.GetHashCode()))
+			// 一番上の GGene オブジェクトがあればそれを戻す. 戻るキーだけならシーンは自分で戻る
+			if (MenuScene.m_instance.m_ggeneObjManager.backFunc(m_scene.GetHashCode()))
 			{
 				MenuScene.m_instance.popScene();
 			}
+			input.backKey = false;
 		}
+	}
+
+	bool isGGeneObject()
+	{
+		return m_scene != null && MenuScene.m_instance.isGGeneCodeObject(m_scene.GetHashCode());
+	}
+
+	/// <summary>
+	/// 戻るボタンを出すか. 戻るモードか、シーンの上に GGene オブジェクト(ウィンドウ)がある時
+	/// </summary>
+	bool isBack()
+	{
+		return !isHome() && m_scene != null && (m_backMode || isGGeneObject());
 	}
 
 	void openMenu(bool open)
@@ -234,7 +257,7 @@ public class G_Menu
 		}
 		else if (m_scene != null && m_scene.isDrawEN())
 		{
-			ValteRio2DManager.drawText("EN " + ((int)GlobalDatas.m_userdata.LoaclPoint) + "/" + GlobalDatas.m_userdata.m_maxEN, 710, 10, -20, Color.white, 12, 12, TextAnchor.UpperRight);
+			ValteRio2DManager.drawText("EN " + ((int)GlobalDatas.m_userdata.LoaclPoint) + "/" + GlobalDatas.m_userdata.m_maxEN, 716, 48, -20, Color.white, 12, 12, TextAnchor.UpperRight);
 		}
 		if (m_scene != null && m_scene.isDrawGuide())
 		{
@@ -257,9 +280,9 @@ public class G_Menu
 			m_menuButton.draw();
 			if (isPresent || isFriendRequest)
 			{
-				ValteRio2DManager.drawText("NEW", 705, 398, -21, Color.yellow, 8, 8, TextAnchor.UpperRight);
+				ValteRio2DManager.drawText("NEW", m_menuButton.Pos.x + 80, m_menuButton.Pos.y + 2, -21, Color.yellow, 8, 8, TextAnchor.UpperRight);
 			}
-			if (m_backMode && !home)
+			if (isBack())
 			{
 				m_backButton.draw();
 			}

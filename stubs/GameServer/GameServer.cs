@@ -1,5 +1,6 @@
 // Stand-in for the game server: answers POST /proto/if/NAME from DIR/NAME.txt and GET /files/PATH from DIR/files/, on 127.0.0.1 only.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -13,6 +14,9 @@ public class GameServer
 
 	private HttpListener m_listener = new HttpListener();
 	private string m_dir;
+
+	/// 受けた要求の名前(順に). 読む側は lock する
+	public readonly List<string> Requests = new List<string>();
 
 	public GameServer(int port, string dir)
 	{
@@ -69,6 +73,7 @@ public class GameServer
 		if (ctx.Request.HttpMethod == "POST" && path.StartsWith("/proto/if/")) {
 			string name = path.Substring("/proto/if/".Length);
 			ctx.Request.InputStream.CopyTo(Stream.Null);
+			lock (Requests) Requests.Add(name);
 			string file = Path.Combine(m_dir, name + ".txt");
 			body = File.Exists(file) ? encode(File.ReadAllLines(file)) : defaultReply();
 			Console.WriteLine("POST " + name + (File.Exists(file) ? " <- " + file : " (no file)"));

@@ -1,0 +1,202 @@
+// Shop: buying GP behind the age check, the server's accounting flag and the store; EN recovery; sales; the presents box.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+using static PrilaLio.GameConnectProt;
+
+[Collection("network")]
+public class ShopTests : IDisposable
+{
+	readonly string m_dir = Path.Combine(Path.GetTempPath(), "shop-tests-" + Guid.NewGuid().ToString("N"));
+	readonly GameServer m_server;
+	readonly Player m_player;
+
+	public ShopTests()
+	{
+		Directory.CreateDirectory(m_dir);
+		string replies = AppContext.BaseDirectory;
+		while (!Directory.Exists(Path.Combine(replies, "stubs", "GameServer")))
+		{
+			replies = Path.GetDirectoryName(replies);
+		}
+		foreach (string f in Directory.GetFiles(Path.Combine(replies, "stubs", "GameServer", "replies"), "*.txt"))
+		{
+			File.Copy(f, Path.Combine(m_dir, Path.GetFileName(f)));
+		}
+		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+		free.Start();
+		int port = ((IPEndPoint)free.LocalEndpoint).Port;
+		free.Stop();
+		m_server = new GameServer(port, m_dir);
+		m_server.start();
+		Application.persistentDataPath = m_dir;
+		AndroidStore.Clear();
+		Recorder.ClearAll();
+		m_player = new Player("http://127.0.0.1:" + port, new string[0]);
+		m_player.Boot();
+		LocalSaveData.user_id = 100001;
+		GlobalDatas.m_userdata = new UserData();
+	}
+
+	public void Dispose()
+	{
+		m_server.stop();
+		Directory.Delete(m_dir, true);
+	}
+
+	[Fact]
+	public void APackRefusedAtTheParentCheckAsksTheServerNothing()
+	{
+		Reply("get_birth_day", "s 20150101");
+		BuyFirstPack();
+		Until(() => Requests().Contains("get_birth_day"));
+		Steps(60);
+		Tap(440, 390);
+		Steps(60);
+		Assert.DoesNotContain("is_accounting", Requests());
+	}
+
+	[Fact]
+	public void APurchaseTheServerDoesNotAllowStopsAtIsAccounting()
+	{
+		Reply("get_birth_day", "s 19800101");
+		BuyFirstPack();
+		Until(() => Texts("現在無法購買GP。"));
+		Steps(30);
+		Assert.DoesNotContain("user_login_check", Requests());
+		Assert.DoesNotContain("money", Requests());
+	}
+
+	[Fact]
+	public void TheStoreCompletesNoPurchaseSoNoMoneyIsSent()
+	{
+		Reply("get_birth_day", "s 19800101");
+		Reply("is_accounting", "b 1");
+		BuyFirstPack();
+		Until(() => Requests().Contains("load_user_info"));
+		Steps(60);
+		Assert.DoesNotContain("money", Requests());
+		Assert.Equal(0, GlobalDatas.m_userdata.m_money);
+	}
+
+	[Fact]
+	public void APurchasePaidByTheTestIsSentWithItsReceiptAndConsumed()
+	{
+		Reply("get_birth_day", "s 19800101");
+		Reply("is_accounting", "b 1");
+		AndroidStore.PayNextPurchase("{\"productId\":\"sdggf.g.gp00110\"}", "sig");
+		BuyFirstPack();
+		Until(() => Requests().Contains("money"));
+		Until(() => AndroidStore.OwnedCount == 0);
+	}
+
+	[Fact]
+	public void AnENItemIsUsedAndFillsEN()
+	{
+		UserData u = GlobalDatas.m_userdata;
+		u.m_items.Add(ItemData.createObject((int)GlobalDefine.ITEM_ID.ENERGY_3_MIN_QUEST_MANUAL, 2));
+		u.m_maxEN = 50;
+		u.LoaclPoint = 3;
+		MenuScene m = MenuScene.m_instance;
+		m.clearAddScene(new ShopWindow(m));
+		Steps(10);
+		m.addGGeneObject(new EnShortage2(m));
+		Steps(60);
+		Tap(585, 373);
+		Until(() => u.LoaclPoint == 50);
+		Assert.Contains("use_item_one", Requests());
+		Assert.Equal(1, u.searchItemIDItemSaveData((int)GlobalDefine.ITEM_ID.ENERGY_3_MIN_QUEST_MANUAL).m_num);
+	}
+
+	[Fact]
+	public void ASaleIsCreditedUpToTheCapitalLimit()
+	{
+		DataBaseUnit.addInfo(DataBaseUnit.UnitInfo.createObject(new unit_base_param { appli_item_id = 30000101, name = "機", rarity = 1, disposal_price = 500 }));
+		UserData u = GlobalDatas.m_userdata;
+		u.m_units.Add(UnitData.createObject(30000101, 1, 0, "1", 0, 0, 0));
+		u.m_capital = 99999800;
+		MenuScene m = MenuScene.m_instance;
+		m.clearAddScene(new BlockSale(m, (int)DefineMenu.eMenuBlock.SALE_MS, new List<string> { "1" }));
+		Steps(20);
+		Tap(280, 450);
+		Until(() => Texts("\n以下1"));
+		Steps(40);
+		Tap(290, 310);
+		Until(() => Requests().Contains("disposal_unit"));
+		Until(() => u.m_capital == 99999999);
+		Assert.Empty(u.m_units);
+	}
+
+	[Fact]
+	public void APresentIsReceivedAndTheBoxFetchedAgain()
+	{
+		Reply("get_present_list", "b 1", "h 1", "s p-1", "b 6", "i 90000101", "h 0", "i 0", "i 500", "s 2014/01/01 00:00:00", "s 登入獎勵", "b 0", "i 1");
+		MenuScene m = MenuScene.m_instance;
+		m.clearAddScene(new PresentsList(m));
+		Until(() => Texts("□ 500CAPITAL"));
+		Tap(620, 60);
+		Steps(40);
+		Tap(290, 310);
+		Until(() => Requests().Contains("update_present"));
+		Until(() => Requests().FindAll(r => r == "get_present_list").Count == 2);
+	}
+
+	// --- helpers --------------------------------------//
+
+	void Reply(string name, params string[] lines)
+	{
+		File.WriteAllLines(Path.Combine(m_dir, name + ".txt"), lines);
+	}
+
+	List<string> Requests()
+	{
+		lock (m_server.Requests)
+		{
+			return new List<string>(m_server.Requests);
+		}
+	}
+
+	static bool Texts(string start)
+	{
+		return Recorder.Texts.Exists(t => t.StartsWith(start));
+	}
+
+	// The GP page, wait for its store check, then a tap on the first pack
+	void BuyFirstPack()
+	{
+		MenuScene m = MenuScene.m_instance;
+		m.clearAddScene(new PointWindow2(m));
+		Steps(90);
+		Tap(120, 150);
+	}
+
+	void Tap(float x, float y)
+	{
+		m_player.AddLine(m_player.Frame + " tap " + x + " " + y);
+		Steps(2);
+	}
+
+	void Steps(int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			Assert.True(m_player.Step(), "quit at frame " + m_player.Frame);
+			Thread.Sleep(1);
+		}
+	}
+
+	void Until(Func<bool> done)
+	{
+		DateTime limit = DateTime.UtcNow.AddSeconds(20);
+		while (!done())
+		{
+			Assert.True(DateTime.UtcNow < limit, "stopped at frame " + m_player.Frame + "; last log: " + (Recorder.Logs.Count > 0 ? Recorder.Logs[Recorder.Logs.Count - 1] : ""));
+			Steps(1);
+		}
+	}
+}

@@ -51,6 +51,23 @@ files = {
 res = os.path.join(os.path.dirname(os.path.abspath(__file__)), '..', '..', 'Assets', 'Resources', 'FrameWork', 'anim', 'touch.bytes')
 files['menu/data/anim/kyouka_anim.bytes'] = open(res, 'rb').read().replace(b'touch_tex.png', b'kyouka_01.png')
 
+def anim(texture, nseq):                    # placeholder animation as touch.bytes: one 64x64 sprite of texture, every sequence one 10-frame pass
+    files_off, rect_off, sprt_off, cell_off, frame_off, seq_off = 56, 120, 132, 164, 176, 236
+    lists_off = seq_off + 16 * nseq
+    b = struct.pack('<7i', 1, 1, 1, 1, 1, nseq, 0) + struct.pack('<7i', files_off, rect_off, sprt_off, cell_off, frame_off, seq_off, lists_off)
+    b += texture.encode().ljust(64, b'\0')
+    b += struct.pack('<i4h', 0, 0, 0, 64, 64)
+    b += struct.pack('<i6h3f4B', 0, 0, 1, 0, 0, 0, 0, 0, 1, 1, 255, 255, 255, 255)
+    b += struct.pack('<3i', 1, lists_off, lists_off + 4)
+    b += struct.pack('<2i13f', 0, 10, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 1)
+    b += b''.join(struct.pack('<i2Bhii', 10, 1, 0, 1, 1, lists_off + 8) for _ in range(nseq))
+    return b + struct.pack('<3i', 0, -1, 0)
+
+# GP購入ページ (PointWindow2, GPWriter: 0-22 番)、一括売却 (BlockSale: 0-4 番)、サムネイルのレベル (ThumbnailLevelObject: 0-10 番)
+files['menu/data/anim/shop2.bytes'] = anim('shop2_tex.png', 23)
+files['menu/data/anim/rare.bytes'] = anim('rare_tex.png', 5)
+files['menu/data/anim/lv_num2.bytes'] = anim('lv_num2_tex.png', 11)
+
 out = os.path.join(os.path.dirname(os.path.abspath(__file__)), 'replies', 'files', '1', 'header_ggene_break.cpk')
 os.makedirs(os.path.dirname(out), exist_ok=True)
 with zipfile.ZipFile(out, 'w', zipfile.ZIP_DEFLATED) as z:

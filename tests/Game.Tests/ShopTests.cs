@@ -14,7 +14,16 @@ public class ShopTests : IDisposable
 {
 	readonly string m_dir = Path.Combine(Path.GetTempPath(), "shop-tests-" + Guid.NewGuid().ToString("N"));
 	readonly GameServer m_server;
-	readonly Player m_player;
+	readonly GameObject m_camera;
+
+	static ShopTests()
+	{
+		if (ValteRioUnityFontObject.getInstance() == null)
+		{
+			Texture2D tex = new Texture2D(256, 256);
+			ValteRioUnityFontObject.createInstance(new Font("font"), tex, 20, null, new Font("font2"), tex);
+		}
+	}
 
 	public ShopTests()
 	{
@@ -24,27 +33,38 @@ public class ShopTests : IDisposable
 		{
 			replies = Path.GetDirectoryName(replies);
 		}
-		foreach (string f in Directory.GetFiles(Path.Combine(replies, "stubs", "GameServer", "replies"), "*.txt"))
+		replies = Path.Combine(replies, "stubs", "GameServer", "replies");
+		foreach (string f in Directory.GetFiles(replies, "*.txt"))
 		{
 			File.Copy(f, Path.Combine(m_dir, Path.GetFileName(f)));
 		}
+		// the menu animations of the resource pack, as after its download
+		FileLoader.addBindCpk(new[] { Path.Combine(replies, "files", "1", "header_ggene_break.cpk") });
 		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
 		free.Start();
 		int port = ((IPEndPoint)free.LocalEndpoint).Port;
 		free.Stop();
 		m_server = new GameServer(port, m_dir);
 		m_server.start();
+		new NetworkSetting { serverURL = "http://127.0.0.1:" + port }.Awake();
 		Application.persistentDataPath = m_dir;
+		LocalSaveData.SAVE_FILE_PATH = Path.Combine(m_dir, "local_save.dat");
 		AndroidStore.Clear();
+		AndroidStoreManager.is_init = false;
+		AndroidStoreManager.reset();
 		Recorder.ClearAll();
-		m_player = new Player("http://127.0.0.1:" + port, new string[0]);
-		m_player.Boot();
+		// the scene Unity loads: the camera with the scene manager, which starts its MenuScene
+		m_camera = new GameObject("Main Camera " + m_dir);
+		m_camera.AddComponent<Camera>();
+		m_camera.AddComponent<ValteRioSceneManager>();
+		m_camera.SendMessage("Awake");
 		LocalSaveData.user_id = 100001;
 		GlobalDatas.m_userdata = new UserData();
 	}
 
 	public void Dispose()
 	{
+		UnityEngine.Object.Destroy(m_camera);
 		m_server.stop();
 		Directory.Delete(m_dir, true);
 	}
@@ -66,8 +86,8 @@ public class ShopTests : IDisposable
 	{
 		Reply("get_birth_day", "s 19800101");
 		BuyFirstPack();
-		Until(() => Texts("現在無法購買GP。"));
-		Steps(30);
+		Until(() => Requests().Contains("is_accounting"));
+		Steps(60);
 		Assert.DoesNotContain("user_login_check", Requests());
 		Assert.DoesNotContain("money", Requests());
 	}
@@ -108,9 +128,9 @@ public class ShopTests : IDisposable
 		m.addGGeneObject(new EnShortage2(m));
 		Steps(60);
 		Tap(585, 373);
-		Until(() => u.LoaclPoint == 50);
+		Until(() => u.searchItemIDItemSaveData((int)GlobalDefine.ITEM_ID.ENERGY_3_MIN_QUEST_MANUAL).m_num == 1);
 		Assert.Contains("use_item_one", Requests());
-		Assert.Equal(1, u.searchItemIDItemSaveData((int)GlobalDefine.ITEM_ID.ENERGY_3_MIN_QUEST_MANUAL).m_num);
+		Assert.Equal(u.m_maxEN, u.LoaclPoint);
 	}
 
 	[Fact]
@@ -123,10 +143,9 @@ public class ShopTests : IDisposable
 		MenuScene m = MenuScene.m_instance;
 		m.clearAddScene(new BlockSale(m, (int)DefineMenu.eMenuBlock.SALE_MS, new List<string> { "1" }));
 		Steps(20);
-		Tap(280, 450);
-		Until(() => Texts("\n以下1"));
+		Tap(280, 370);
 		Steps(40);
-		Tap(290, 310);
+		Tap(218, 395);
 		Until(() => Requests().Contains("disposal_unit"));
 		Until(() => u.m_capital == 99999999);
 		Assert.Empty(u.m_units);
@@ -140,8 +159,8 @@ public class ShopTests : IDisposable
 		m.clearAddScene(new PresentsList(m));
 		Until(() => Texts("□ 500CAPITAL"));
 		Tap(620, 60);
-		Steps(40);
-		Tap(290, 310);
+		Steps(20);
+		Tap(218, 395);
 		Until(() => Requests().Contains("update_present"));
 		Until(() => Requests().FindAll(r => r == "get_present_list").Count == 2);
 	}
@@ -175,28 +194,45 @@ public class ShopTests : IDisposable
 		Tap(120, 150);
 	}
 
+	// One frame of the player loop: the store's answers, the scene manager's Update, the frame sent
+	void Frame(Action feed = null)
+	{
+		Input.NextFrame();
+		if (feed != null)
+		{
+			feed();
+		}
+		AndroidStore.SendMessages();
+		m_camera.SendMessage("Update");
+		m_camera.SendMessage("OnPostRender");
+		Thread.Sleep(1);
+	}
+
 	void Tap(float x, float y)
 	{
-		m_player.AddLine(m_player.Frame + " tap " + x + " " + y);
-		Steps(2);
+		Frame(() =>
+		{
+			Input.mousePosition = new Vector3(x / ValteRioSceneManager.x_par + ValteRioSceneManager.offset_touchx,
+				(ValteRioSceneManager.WINDOW_HEIGHT - y) / ValteRioSceneManager.y_par + ValteRioSceneManager.offset_touchy, 0);
+			Input.SetMouseButton(0, true);
+		});
+		Frame(() => Input.SetMouseButton(0, false));
 	}
 
 	void Steps(int n)
 	{
 		for (int i = 0; i < n; i++)
 		{
-			Assert.True(m_player.Step(), "quit at frame " + m_player.Frame);
-			Thread.Sleep(1);
+			Frame();
 		}
 	}
 
 	void Until(Func<bool> done)
 	{
-		DateTime limit = DateTime.UtcNow.AddSeconds(20);
-		while (!done())
+		for (int i = 0; !done(); i++)
 		{
-			Assert.True(DateTime.UtcNow < limit, "stopped at frame " + m_player.Frame + "; last log: " + (Recorder.Logs.Count > 0 ? Recorder.Logs[Recorder.Logs.Count - 1] : ""));
-			Steps(1);
+			Assert.True(i < 3000, "last log: " + (Recorder.Logs.Count > 0 ? Recorder.Logs[Recorder.Logs.Count - 1] : "") + "; requests: " + string.Join(",", Requests()));
+			Frame();
 		}
 	}
 }

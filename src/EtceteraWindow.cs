@@ -184,6 +184,8 @@ class EtceteraWindow : MenuScene.MenuSubScene
 	private MenuScene			m_manager;
 
 	public int m_nextIndex = -1;
+	// init と restart で 0 に戻す
+	int sequence = 0;
 	
 	private GARRIREXAppLinkWebview webview = null;
 

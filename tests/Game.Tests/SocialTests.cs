@@ -1,0 +1,223 @@
+// Friends, trade, operator and home base: the screens against the game-server stand-in and its shipped replies.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+[Collection("network")]
+public class SocialTests : IDisposable
+{
+	readonly string m_dir = Path.Combine(Path.GetTempPath(), "social-tests-" + Guid.NewGuid().ToString("N"));
+	readonly GameServer m_server;
+	readonly Player m_player;
+	readonly StringWriter m_log = new StringWriter();
+	readonly TextWriter m_out = Console.Out;
+
+	public SocialTests()
+	{
+		Directory.CreateDirectory(m_dir);
+		foreach (string f in Directory.GetFiles(RepliesDir(), "*.txt"))
+		{
+			File.Copy(f, Path.Combine(m_dir, Path.GetFileName(f)));
+		}
+		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+		free.Start();
+		int port = ((IPEndPoint)free.LocalEndpoint).Port;
+		free.Stop();
+		m_server = new GameServer(port, m_dir);
+		m_server.start();
+		// the server prints each request it answers
+		Console.SetOut(m_log);
+		Application.persistentDataPath = m_dir;
+		Recorder.ClearAll();
+		m_player = new Player("http://127.0.0.1:" + port, new string[0]);
+		m_player.Boot();
+		m_player.Step();
+		// the screens are pushed as the menus would push them, for a known player
+		LocalSaveData.init();
+		LocalSaveData.SAVE_FILE_PATH = Path.Combine(m_dir, "local_save.dat");
+		LocalSaveData.user_id = 100001;
+		GlobalDatas.m_userdata = new UserData();
+		GlobalDatas.m_userdata.m_userID = 100001;
+	}
+
+	public void Dispose()
+	{
+		Console.SetOut(m_out);
+		m_server.stop();
+		Directory.Delete(m_dir, true);
+	}
+
+	[Fact]
+	public void AFriendFoundByNameIsSentARequest()
+	{
+		Open(new FriendNewList());
+		Tap(115, 10);
+		m_player.AddLine(m_player.Frame + " text 新朋友");
+		Tap(356, 156);
+		Tap(515, 138);
+		Until(() => Texts("100003"));
+		Tap(545, 149);
+		Yes();
+		Until(() => Texts("已經申請好友"));
+		Assert.True(Sent("search_friend_name"));
+		Assert.True(Sent("friend_application"));
+	}
+
+	[Theory]
+	[InlineData(29, true)]
+	[InlineData(30, false)]
+	public void ARequestIsAdmittedUnlessTheFriendListIsFull(int friends, bool admitted)
+	{
+		// the player and the one asking, as the server answers before the admission
+		Reply("get_friend_info", "b 1", "h 2",
+			"i 100001", "s 新兵", "h 5", "i 1", "b " + friends, "b 30", "i 30000101", "s", "b 0", "s", "b 0",
+			"i 100004", "s 申請者", "h 8", "i 1", "b 3", "b 30", "i 30000101", "s", "b 0", "s", "b 0",
+			"b 0", "s");
+		Open(new FriendNewList());
+		Tap(215, 10);
+		Until(() => Texts("申請者"));
+		Tap(545, 108);
+		Yes();
+		Until(() => Texts(admitted ? "好友申請已經認可" : "好友登錄數已滿"));
+		Assert.Equal(admitted, Sent("friend_admission"));
+	}
+
+	[Fact]
+	public void AnAnsweredTradeIsConfirmed()
+	{
+		// the served trade: the friend answered the player's request (state 2 seen from the asking side)
+		Open(new TradeListTop(MenuScene.m_instance));
+		Until(() => Texts("收到回答"));
+		Tap(100, 115);
+		Tap(100, 115);
+		Until(() => Texts("請決定是否成立交換"));
+		Tap(630, 80);
+		Until(() => Texts("成立交換嗎"));
+		Frames(20);
+		Tap(218, 395);	// the caution's yes, once it has slid in
+		Until(() => Sent("trade_complete") && Texts("收到回答"));
+	}
+
+	[Fact]
+	public void ANewTradeIsRefusedAtTheDailyLimit()
+	{
+		Reply("get_trade_count", "b 1", "b 0", "b 3", "b 3", "b 3");
+		Open(new TradeListTop(MenuScene.m_instance));
+		Tap(630, 80);
+		Until(() => Texts("超過１日交換申請數量上限"));
+		Frames(30);
+		Assert.False(Sent("get_friend_list"));
+	}
+
+	[Fact]
+	public void AnOperatorOpenAtTheColonyLevelIsChosenAndSent()
+	{
+		DataBaseOperator.m_operatorInfo = new List<DataBaseOperator.OperatorInfo>
+		{
+			new DataBaseOperator.OperatorInfo { ID = 0, Lv = 1 },
+			new DataBaseOperator.OperatorInfo { ID = 1, Name = "通訊員甲", Lv = 10, m_cardIdList = { 0 } },
+			new DataBaseOperator.OperatorInfo { ID = 2, Name = "通訊員乙", Lv = 1, m_cardIdList = { 0 } },
+		};
+		GlobalDatas.m_userdata.m_colonyLevel = 5;
+		LocalSaveData.operator_id = 0;
+		Open(new OperatorList2());
+		Until(() => Texts("通訊員乙"));
+		Tap(230, 100);
+		Tap(550, 388);
+		Yes();
+		Until(() => Texts("通訊員已經變更"));
+		Assert.True(Sent("set_operator_id"));
+		Assert.Equal(2, LocalSaveData.getOperator());
+	}
+
+	[Fact]
+	public void AHomeBaseIsChosenAndSent()
+	{
+		DataBaseHomeBase.m_homebaseInfo = new List<DataBaseHomeBase.HomeBaseInfo>
+		{
+			new DataBaseHomeBase.HomeBaseInfo { ID = 0, Lv = 1 },
+			new DataBaseHomeBase.HomeBaseInfo { ID = 1, Name = "基地一", Lv = 1 },
+			new DataBaseHomeBase.HomeBaseInfo { ID = 2, Name = "基地二", Lv = 1 },
+		};
+		GlobalDatas.m_userdata.m_colonyLevel = 5;
+		LocalSaveData.setHomebase(1);
+		Open(new HomebaseListScene());
+		Frames(60);
+		Tap(365, 120);
+		Tap(580, 388);
+		Yes();
+		Until(() => Texts("據點設定完成"));
+		Assert.True(Sent("set_background_id"));
+		Assert.Equal(2, LocalSaveData.getHomebase());
+	}
+
+	// --- helpers --------------------------------------//
+
+	void Open(MenuScene.MenuSubScene scene)
+	{
+		MenuScene.m_instance.clearAddScene(scene);
+		Frames(5);
+		Until(() => !Texts("讀取中"));
+		Frames(30);
+	}
+
+	// the yes of the popup dialog, once it has slid in
+	void Yes()
+	{
+		Frames(30);
+		Tap(280, 315);
+	}
+
+	void Reply(string name, params string[] lines)
+	{
+		File.WriteAllLines(Path.Combine(m_dir, name + ".txt"), lines);
+	}
+
+	bool Sent(string name)
+	{
+		return m_log.ToString().Contains("POST " + name + " ");
+	}
+
+	static bool Texts(string part)
+	{
+		return Recorder.Texts.Exists(t => t.Contains(part));
+	}
+
+	static string RepliesDir()
+	{
+		string dir = AppContext.BaseDirectory;
+		while (!Directory.Exists(Path.Combine(dir, "stubs", "GameServer")))
+		{
+			dir = Path.GetDirectoryName(dir);
+		}
+		return Path.Combine(dir, "stubs", "GameServer", "replies");
+	}
+
+	void Frames(int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			Assert.True(m_player.Step());
+		}
+	}
+
+	void Tap(float x, float y)
+	{
+		m_player.AddLine(m_player.Frame + " tap " + x + " " + y);
+		Frames(4);
+	}
+
+	void Until(Func<bool> done)
+	{
+		for (int i = 0; !done(); i++)
+		{
+			Assert.True(i < 2000, "texts: " + string.Join(" | ", Recorder.Texts));
+			Assert.True(m_player.Step());
+			System.Threading.Thread.Sleep(1);
+		}
+	}
+}

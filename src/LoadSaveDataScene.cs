@@ -9,7 +9,7 @@ using ValteRio.Math;
 
 /// <summary>
 /// Start-up scene: fetch save data, show a tap-to-retry message on failure, then let DownLoadScene
-/// finish before opening MainWindow.
+/// finish before opening MainWindow (TutorialTopWindow01 while get_tutorial_end says the tutorial is not done).
 /// </summary>
 class LoadSaveDataScene : MenuScene.MenuSubScene
 {
@@ -18,6 +18,8 @@ class LoadSaveDataScene : MenuScene.MenuSubScene
     private bool next;
     private bool connect_flag;
     private bool nowLoading_flag;
+    private bool m_tutorialCheck;   //get_tutorial_end を聞いたか
+    private bool m_tutorial;        //チュートリアルが終わっていない
 
     
     private ValteRioCpkManager.ValteRioCpkLoader m_loaderInfo;
@@ -115,9 +117,15 @@ class LoadSaveDataScene : MenuScene.MenuSubScene
             {
                 m_download.main( input );
             }
+            else if ( !m_tutorialCheck )
+            {
+                m_tutorialCheck = true;
+                nowLoading_flag = true;
+                m_manager.connectStart( createGetTutorialEndThread( NetworkSetting.IS_DUMMY_CONNECT_TITLE ) );
+            }
             else
             {
-                m_manager.clearAddScene( new MenuScene.MenuSubScene[] { new MainWindow( m_manager, false, false ) } );
+                m_manager.clearAddScene( new MenuScene.MenuSubScene[] { m_tutorial ? (MenuScene.MenuSubScene)new TutorialTopWindow01( m_manager, 0 ) : new MainWindow( m_manager, false, false ) } );
             }
         }
         else
@@ -251,6 +259,31 @@ class LoadSaveDataScene : MenuScene.MenuSubScene
             delay,
             0,
             false, string.Empty );
+    }
+
+    /// <summary>
+    /// チュートリアルが終わっているか. flag 0 は終わっていない（ダミーの返事は終わっている扱い）
+    /// </summary>
+    private NetworkThreadObject createGetTutorialEndThread( bool dummy = true )
+    {
+        return new NetworkThreadObject(
+            delegate
+            {
+                return new PrilaLio.GameConnectProt.get_tutorial_end_Q { user_id = LocalSaveData.getUserID() };
+            },
+            m_manager.createSuccessCall( delegate( PrilaLio.GameConnect.GssProtocolBase r )
+            {
+                m_tutorial = r != null && ((PrilaLio.GameConnectProt.get_tutorial_end_R)r).flag == 0;
+                nowLoading_flag = false;
+            } ),
+            m_manager.createErrorCall( delegate
+            {
+                m_tutorialCheck = false;
+                next = false;
+                isError = true;
+                nowLoading_flag = false;
+            } ),
+            dummy, 200, 0, false, string.Empty );
     }
 
     public override void onApplicationPause (bool flag)

@@ -15,6 +15,8 @@ public class SocialTests : IDisposable
 	readonly Player m_player;
 	readonly StringWriter m_log = new StringWriter();
 	readonly TextWriter m_out = Console.Out;
+	readonly List<DataBaseOperator.OperatorInfo> m_operators = DataBaseOperator.m_operatorInfo;
+	readonly List<DataBaseHomeBase.HomeBaseInfo> m_homebases = DataBaseHomeBase.m_homebaseInfo;
 
 	public SocialTests()
 	{
@@ -47,6 +49,8 @@ public class SocialTests : IDisposable
 	public void Dispose()
 	{
 		Console.SetOut(m_out);
+		DataBaseOperator.m_operatorInfo = m_operators;
+		DataBaseHomeBase.m_homebaseInfo = m_homebases;
 		m_server.stop();
 		Directory.Delete(m_dir, true);
 	}

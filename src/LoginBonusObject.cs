@@ -9,31 +9,23 @@ using static PrilaLio.GameConnectProt;
 /// </summary>
 public class LoginBonusObject
 {
-	enum STATE
-	{
-		NONE,		// まだ問い合わせていない
-		WAIT,		// 問い合わせ中
-		ANSWER,		// 答えがあった(その日はもう問い合わせない)
-	}
-
-	static STATE s_state = STATE.NONE;
+	// 問い合わせた日(答えがあった日. その日はもう問い合わせない)
 	static DateTime s_checkDate = DateTime.MinValue;
 	// まだ出していないボーナス
 	static login_bonus_R s_result;
+	// 問い合わせを終えた(または要らないと決めた)回数
+	static int s_answers;
 
 	login_bonus_R m_result;
+	int m_answers = s_answers;
 	bool m_end;
 	int m_count;
 
 	/// <summary>
-	/// 問い合わせ前・中か、出していないボーナスがあれば作る. 今日はもう何もなければ null
+	/// 基地トップを開くたびに作る. その回の問い合わせ(createConnects)の答えを待ち、ボーナスがあれば出す
 	/// </summary>
 	public static LoginBonusObject createObject()
 	{
-		if (s_state == STATE.ANSWER && s_result == null)
-		{
-			return null;
-		}
 		return new LoginBonusObject();
 	}
 
@@ -42,11 +34,11 @@ public class LoginBonusObject
 	/// </summary>
 	public static NetworkThreadObject[] createConnects(DateTime now)
 	{
-		if (s_state == STATE.ANSWER && s_checkDate == now.Date)
+		if (s_checkDate == now.Date)
 		{
+			s_answers++;
 			return null;
 		}
-		s_state = STATE.WAIT;
 		MenuScene manager = MenuScene.m_instance;
 		return new NetworkThreadObject[] {
 			LocalSaveData.createGetTicketThread(manager, NetworkSetting.IS_DUMMY_CONNECT_TITLE),
@@ -55,16 +47,16 @@ public class LoginBonusObject
 				ticket_id = LocalSaveData.getTicketID()
 			}, manager.createSuccessCall(delegate(GssProtocolBase r) {
 				LocalSaveData.deleteTicketID();
-				s_state = STATE.ANSWER;
 				s_checkDate = now.Date;
 				login_bonus_R result = (login_bonus_R)r;
 				s_result = (result != null && result.flag != 0) ? result : null;
+				s_answers++;
 			}), manager.createErrorCall(delegate {
 				// 失敗した日は出さない(次の日にまた問い合わせる)
 				LocalSaveData.deleteTicketID();
-				s_state = STATE.ANSWER;
 				s_checkDate = now.Date;
 				s_result = null;
+				s_answers++;
 			}), NetworkSetting.IS_DUMMY_CONNECT_TITLE)
 		};
 	}
@@ -73,13 +65,10 @@ public class LoginBonusObject
 	{
 		if (m_result == null)
 		{
-			if (s_state != STATE.ANSWER)
-			{
-				return;
-			}
+			// 作ってから答えが来ていなければ待つ
 			if (s_result == null)
 			{
-				m_end = true;
+				m_end = s_answers != m_answers;
 				return;
 			}
 			// 出したボーナスは二度出さない

@@ -1,0 +1,252 @@
+// The home screen and its menus, driven through the player from the start against the server stand-in.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+public class HomeTests : IDisposable
+{
+	readonly string m_dir = Path.Combine(Path.GetTempPath(), "home-tests-" + Guid.NewGuid().ToString("N"));
+	readonly string m_replies;
+	GameServer m_server;
+	Player m_player;
+	// texts laid out since the last Clear (a cached layout is laid out on one frame only)
+	readonly HashSet<string> m_seen = new HashSet<string>();
+
+	public HomeTests()
+	{
+		Directory.CreateDirectory(Path.Combine(m_dir, "device"));
+		Application.persistentDataPath = Path.Combine(m_dir, "device");
+		LocalSaveData.init();
+		Recorder.ClearAll();
+		// The shipped replies and resource packs, in a folder a test may change.
+		m_replies = Path.Combine(m_dir, "server");
+		Copy(ShippedReplies(), m_replies);
+	}
+
+	public void Dispose()
+	{
+		if (m_server != null)
+		{
+			m_server.stop();
+		}
+		// The game's scene ends with the test, so the next player's objects are the ones found by name.
+		foreach (string name in new[] { "Main Camera", "NetworkSetting", "GUIText", "GUIText2", "FontManager" })
+		{
+			for (GameObject go = GameObject.Find(name); go != null; go = GameObject.Find(name))
+			{
+				UnityEngine.Object.Destroy(go);
+			}
+		}
+		Directory.Delete(m_dir, true);
+	}
+
+	[Fact]
+	public void TheHomeScreenShowsTheLoginBonusThenTheServedCountsAndTheOperatorsLine()
+	{
+		// a server day of its own, so the once-a-day bonus is asked for whichever test ran before
+		foreach (string name in new[] { "get_top_info.txt", "get_time.txt" })
+		{
+			string file = Path.Combine(m_replies, name);
+			File.WriteAllText(file, File.ReadAllText(file).Replace("s 250101120000", "s 250102120000"));
+		}
+		bool bonus = false;
+		Home(() => bonus |= Texts("登入獎勵"));
+		Assert.True(bonus);
+		// capital, G colosseum tickets and EN from the served save and user data
+		Assert.True(Recorder.Texts.Contains("10000") && Recorder.Texts.Contains("3") && Recorder.Texts.Contains("30/30"));
+	}
+
+	[Fact]
+	public void TheMenuOpensTheEtceteraWindow()
+	{
+		Home();
+		Script(0, "tap 667 415");
+		Until(() => Seen("其他"));
+		Script(0, "tap 635 330");
+		Until(() => Texts("序號兌換") && Texts("選項"));
+	}
+
+	[Fact]
+	public void APageMessageOpensItsScene()
+	{
+		Home();
+		int pages = WebViewMnagaer.Urls.Count;
+		Script(0, "tap 32 255");
+		Until(() => WebViewMnagaer.Urls.Count > pages);
+		Assert.Contains("/wv/info/", WebViewMnagaer.Urls[pages]);
+		Script(10, "web transScene,serialcode");
+		Until(() => Seen("輸入１６位數禮物ＩＤ。"));
+	}
+
+	[Fact]
+	public void OptionsAreSavedToTheLocalSave()
+	{
+		Home();
+		Script(0, "tap 667 415", "tap 635 330");
+		Until(() => Seen("選項"));
+		// sound OFF, then the menu's back button closes the window
+		Script(20, "tap 320 230");
+		Until(() => Seen("設定聲音及活動跳過。"));
+		Script(40, "tap 510 111", "tap 582 24");
+		Until(() => Texts("序號兌換"));
+		LocalSaveData.mute = 0;
+		LocalSaveData.load_file();
+		Assert.Equal(1, LocalSaveData.mute);
+	}
+
+	[Theory]
+	[InlineData(new[] { "b 1", "s 1", "b 1", "i 30000101", "h 1", "i 0", "i 0", "s", "s", "b 0", "s 序號兌換完成" }, "將送至禮物箱")]
+	[InlineData(new[] { "e 3301" }, "與伺服器通訊出現錯誤。")]
+	public void ASerialCodeIsAcceptedOrRefused(string[] reply, string shown)
+	{
+		File.WriteAllLines(Path.Combine(m_replies, "serial_code.txt"), reply);
+		Home();
+		Script(0, "tap 32 255");
+		Until(() => WebViewMnagaer.s_open != null);
+		Script(10, "web transScene,serialcode");
+		Until(() => Seen("輸入１６位數禮物ＩＤ。"));
+		Script(10, "tap 340 184", "text ABCD1234EFGH5678", "tap 335 280");
+		Until(() => Seen(shown));
+	}
+
+	// --- the way there --------------------------------------//
+
+	// The first check with an adult's birthday, the title, the notice, then the home screen with its
+	// login bonus (if one is served) closed and the operator's line up. seen runs every frame on the way.
+	void Home(Action seen = null)
+	{
+		int port = FreePort();
+		m_server = new GameServer(port, m_replies);
+		m_server.start();
+		m_player = new Player("http://127.0.0.1:" + port, new string[0]);
+		m_player.Boot();
+		Until(() => Seen("年齢確認のため"));
+		// the dialogs take taps once they have slid in
+		Script(20, "tap 260 318", "text 1990", "tap 360 318", "text 01", "tap 448 318", "text 15", "tap 360 390");
+		Until(() => Seen("入力した生年月日に間違いはありませんか"));
+		Script(20, "tap 305 390");
+		// taps skip the logos and leave the title
+		for (int i = 0; !Seen("讀取中"); i++)
+		{
+			Assert.True(i < 40, "no title at frame " + m_player.Frame);
+			Script(32, "tap 360 240");
+		}
+		// the notice only shows when it differs from the one last read
+		Until(() =>
+		{
+			if (seen != null)
+			{
+				seen();
+			}
+			return Seen("歡迎來到基地！") || Texts("登入獎勵") || Operator();
+		});
+		if (Seen("歡迎來到基地！"))
+		{
+			Script(10, "back");
+			Until(() => Texts("登入獎勵") || Operator());
+		}
+		if (Texts("登入獎勵"))
+		{
+			if (seen != null)
+			{
+				seen();
+			}
+			Script(40, "tap 360 240");
+			Until(Operator);
+		}
+		// the home's buttons slide in
+		Script(40);
+	}
+
+	// The served operator's line: the home screen is up, with nothing over it.
+	static bool Operator()
+	{
+		return Texts("歡迎回來。") || Texts("今天也請多指教。");
+	}
+
+	// Script lines from after frames on, 8 frames apart, played through.
+	void Script(int after, params string[] commands)
+	{
+		for (int i = 0; i < commands.Length; i++)
+		{
+			m_player.AddLine((m_player.Frame + after + i * 8) + " " + commands[i]);
+		}
+		for (int i = 0; i < after + commands.Length * 8; i++)
+		{
+			Step();
+		}
+	}
+
+	void Until(Func<bool> done)
+	{
+		DateTime limit = DateTime.UtcNow.AddSeconds(30);
+		while (!done())
+		{
+			Assert.True(DateTime.UtcNow < limit, "stopped at frame " + m_player.Frame);
+			Step();
+			Thread.Sleep(1);
+		}
+	}
+
+	void Step()
+	{
+		Assert.True(m_player.Step(), "quit at frame " + m_player.Frame);
+		m_seen.UnionWith(Recorder.Texts);
+	}
+
+	// on the screen this frame
+	static bool Texts(string start)
+	{
+		return Recorder.Texts.Exists(t => t.StartsWith(start));
+	}
+
+	// laid out on any frame so far
+	bool Seen(string start)
+	{
+		foreach (string t in m_seen)
+		{
+			if (t.StartsWith(start))
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	static void Copy(string from, string to)
+	{
+		Directory.CreateDirectory(to);
+		foreach (string file in Directory.GetFiles(from))
+		{
+			File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
+		}
+		foreach (string dir in Directory.GetDirectories(from))
+		{
+			Copy(dir, Path.Combine(to, Path.GetFileName(dir)));
+		}
+	}
+
+	static string ShippedReplies()
+	{
+		string dir = AppContext.BaseDirectory;
+		while (!Directory.Exists(Path.Combine(dir, "stubs", "GameServer")))
+		{
+			dir = Path.GetDirectoryName(dir);
+		}
+		return Path.Combine(dir, "stubs", "GameServer", "replies");
+	}
+
+	static int FreePort()
+	{
+		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		return port;
+	}
+}

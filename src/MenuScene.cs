@@ -386,6 +386,8 @@ public partial class MenuScene : ValteRioSceneManager.ValteRioSceneInterface
 			{
 				removeScene(m_sceneList.Count - 1);
 			}
+			// 積み直したらグローバルメニューは消える. 出すシーンが init で on_menu を立てる
+			on_menu = false;
 		}
 		foreach (MenuSubScene scene in scenes)
 		{

@@ -14,6 +14,7 @@ public class SocialTests : IDisposable
 	readonly GameServer m_server;
 	readonly Player m_player;
 	readonly StringWriter m_log = new StringWriter();
+	TextWriter m_logSync;
 	readonly TextWriter m_out = Console.Out;
 	readonly List<DataBaseOperator.OperatorInfo> m_operators = DataBaseOperator.m_operatorInfo;
 	readonly List<DataBaseHomeBase.HomeBaseInfo> m_homebases = DataBaseHomeBase.m_homebaseInfo;
@@ -32,7 +33,8 @@ public class SocialTests : IDisposable
 		m_server = new GameServer(port, m_dir);
 		m_server.start();
 		// the server prints each request it answers
-		Console.SetOut(m_log);
+		m_logSync = TextWriter.Synchronized(m_log);
+		Console.SetOut(m_logSync);
 		Application.persistentDataPath = m_dir;
 		Recorder.ClearAll();
 		m_player = new Player("http://127.0.0.1:" + port, new string[0]);
@@ -183,7 +185,11 @@ public class SocialTests : IDisposable
 
 	bool Sent(string name)
 	{
-		return m_log.ToString().Contains("POST " + name + " ");
+		// the server's threads write the log; read it under the writer's own lock
+		lock (m_logSync)
+		{
+			return m_log.ToString().Contains("POST " + name + " ");
+		}
 	}
 
 	static bool Texts(string part)

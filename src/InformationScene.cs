@@ -1,7 +1,9 @@
-using UnityEngine;
+using System.Collections.Generic;
+using System.IO;
 
 /// <summary>
-/// ログイン後のお知らせ画面. まだ見ていないお知らせがあれば出し、閉じたらセーブデータを読んでホームへ
+/// ログイン後のお知らせ画面. まだ見ていないお知らせがあれば出し、閉じたらセーブデータを読んでホームへ.
+/// 端末に落としてあるパックは、その時に結合し直してマスタデータを作る（新しいパックはホームが落とす）
 /// </summary>
 class InformationScene : MenuScene.MenuSubScene
 {
@@ -63,8 +65,25 @@ class InformationScene : MenuScene.MenuSubScene
 			m_object.main(input);
 			return;
 		}
-		m_manager.clearAddScene(new LoadSaveDataScene(m_manager, null));
+		List<ValteRioCpkManager.ValteRioCpkLoader.CpkLoaderObject> list = new List<ValteRioCpkManager.ValteRioCpkLoader.CpkLoaderObject>();
+		addDeviceList(list, LocalSaveData.m_soundCpkManager);
+		addDeviceList(list, LocalSaveData.m_graphicCpkManager);
+		m_manager.clearAddScene(new LoadSaveDataScene(m_manager, list.Count > 0 ? new ValteRioCpkManager.ValteRioCpkLoader(list.ToArray()) : null));
 		bvy = 2;
+	}
+
+	/// <summary>
+	/// 端末にあるパック（ローダーは落とさずに登録だけする）
+	/// </summary>
+	static void addDeviceList(List<ValteRioCpkManager.ValteRioCpkLoader.CpkLoaderObject> list, ValteRioCpkManager manager)
+	{
+		foreach (string version in manager.getVersionList())
+		{
+			if (File.Exists(manager.getCpkFullPath(version)))
+			{
+				list.Add(new ValteRioCpkManager.ValteRioCpkLoader.CpkLoaderObject(string.Empty, string.Empty, manager.getCpkFullPath(version), version, manager.createCpkName(version), manager.addCpk_Version));
+			}
+		}
 	}
 
 	/// <summary>

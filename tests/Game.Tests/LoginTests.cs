@@ -17,8 +17,11 @@ public class LoginTests : IDisposable
 	{
 		Directory.CreateDirectory(Path.Combine(m_dir, "device"));
 		Application.persistentDataPath = Path.Combine(m_dir, "device");
+		LocalSaveData.SAVE_FILE_PATH = Path.Combine(m_dir, "device", "local_save.dat");
+		PushSaveData.SAVE_FILE_PATH = Path.Combine(m_dir, "device", "push_save.dat");
 		LocalSaveData.init();
 		Recorder.ClearAll();
+		TouchScreenKeyboard.typedText = null;
 	}
 
 	public void Dispose()
@@ -36,7 +39,7 @@ public class LoginTests : IDisposable
 		StartAtEntry();
 		Script(0, "text 新兵", "tap 356 148", "text abc12", "tap 356 221", "text abc13", "tap 356 293", "tap 420 392");
 		Until(() => Texts("密碼再輸入時錯誤。"));
-		Script(0, "back");
+		Script(10, "back");
 		Script(30, "text abc12", "tap 356 293", "tap 420 392");
 		Until(() => Texts("以此使用者資訊登錄可以嗎"));
 		Script(10, "tap 240 410");
@@ -76,13 +79,19 @@ public class LoginTests : IDisposable
 	}
 
 	[Fact]
-	public void AKnownDeviceReadsTheNoticeThenLoadsItsSaveData()
+	public void AKnownDeviceReadsTheNoticeThenLoadsItsSaveDataAndPacksOnToTheHomeScreen()
 	{
 		Start();
 		Until(() => Texts("歡迎來到基地！"));
 		Script(10, "back");
-		Until(() => GlobalDatas.m_userdata.m_userName == "新兵");
-		Assert.Equal(100001, LocalSaveData.user_id);
+		// the home screen downloads the served packs, then comes back with them mounted
+		Until(() => LocalSaveData.m_graphicCpkManager.getCpkMountList().Count > 0);
+		Recorder.ClearFrame();
+		Until(() => Texts("MENU"));
+		Assert.Equal("新兵", GlobalDatas.m_userdata.m_userName);
+		Assert.Equal(new[] { LocalSaveData.m_graphicCpkManager.getCpkFullPath("1") }, LocalSaveData.m_graphicCpkManager.getCpkMountList());
+		Assert.Equal(new[] { LocalSaveData.m_soundCpkManager.getCpkFullPath("1") }, LocalSaveData.m_soundCpkManager.getCpkMountList());
+		Assert.Equal("月面基地", DataBaseHomeBase.getInfo(2).Name);
 	}
 
 	// --- the way there --------------------------------------//
@@ -90,14 +99,15 @@ public class LoginTests : IDisposable
 	// The shipped replies (the device known to the server unless asked otherwise), then the first check and the title's tap.
 	void Start(bool knownDevice = true)
 	{
-		string replies = Path.Combine(m_dir, "server");
-		Directory.CreateDirectory(replies);
-		foreach (string file in Directory.GetFiles(ShippedReplies(), "*.txt"))
-		{
-			File.Copy(file, Path.Combine(replies, Path.GetFileName(file)));
-		}
+		string replies = ShippedReplies();
 		if (!knownDevice)
 		{
+			replies = Path.Combine(m_dir, "server");
+			Directory.CreateDirectory(replies);
+			foreach (string file in Directory.GetFiles(ShippedReplies(), "*.txt"))
+			{
+				File.Copy(file, Path.Combine(replies, Path.GetFileName(file)));
+			}
 			File.WriteAllLines(Path.Combine(replies, "term_id_check.txt"), new[] { "i 0" });
 		}
 		int port = FreePort();
@@ -107,17 +117,19 @@ public class LoginTests : IDisposable
 		m_player.Boot();
 		// The first-run check, an adult's birthday.
 		Until(() => Texts("年齢確認のため"));
-		Script(0, "tap 260 318", "text 1990", "tap 360 318", "text 01", "tap 448 318", "text 15", "tap 360 390");
+		Script(20, "tap 260 318", "text 1990", "tap 360 318", "text 01", "tap 448 318", "text 15", "tap 360 390");
 		Until(() => Texts("入力した生年月日に間違いはありませんか"));
-		Script(0, "tap 305 390");
-		Until(() => ValteRioTextureManager.isLoad("Image/title"));
+		Script(20, "tap 305 390");
+		Until(() => ValteRioSceneManager.m_soundManager.m_bgm == "Sound/bgm/BGM01_hca.hca");
 		Script(40, "tap 360 240");
 	}
 
 	void StartAtTitleMenu()
 	{
 		Start(false);
-		Until(() => Recorder.Textures.Exists(t => t.Contains("kidou2")));
+		// term_id_check answered: the title's two buttons
+		Until(() => Texts("讀取中"));
+		Until(() => !Texts("讀取中"));
 	}
 
 	void StartAtEntry()

@@ -27,6 +27,7 @@ public class ValteRioCpkManager
 
 	private string m_kind;
 	private List<CpkInfo> m_list = null;
+	private string m_listDir = null;	// m_list を読んだフォルダ
 	private object m_lock = new object();
 
 	public ValteRioCpkManager(string kind)
@@ -45,16 +46,17 @@ public class ValteRioCpkManager
 	}
 
 	/// <summary>
-	/// 一覧ファイルを読む（初回のみ）
+	/// 一覧ファイルを読む（保存先が変わらない間は読み直さない）
 	/// </summary>
 	private List<CpkInfo> getList()
 	{
-		if (m_list != null)
+		if (m_list != null && m_listDir == getDirectory())
 		{
 			return m_list;
 		}
 		m_list = new List<CpkInfo>();
-		string path = Path.Combine(getDirectory(), LIST_FILE_NAME);
+		m_listDir = getDirectory();
+		string path = Path.Combine(m_listDir, LIST_FILE_NAME);
 		if (File.Exists(path))
 		{
 			foreach (string line in File.ReadAllLines(path))

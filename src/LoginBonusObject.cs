@@ -65,10 +65,10 @@ public class LoginBonusObject
 	{
 		if (m_result == null)
 		{
-			// 作ってから答えが来ていなければ待つ
+			// 作ってから答えが来ていなければ待つ(今日の答えがもうあれば終わり)
 			if (s_result == null)
 			{
-				m_end = s_answers != m_answers;
+				m_end = s_answers != m_answers || s_checkDate == GlobalDatas.m_userdata.getTimeDate().Date;
 				return;
 			}
 			// 出したボーナスは二度出さない

@@ -51,13 +51,13 @@ public class RSDFReader
 	}
 
 	/// <summary>
-	/// 落とすパックのバージョン（サーバーにある全て. 端末にあるものはローダーが登録だけする）.
+	/// 落とすパックのバージョン（サーバーにあって端末に無いもの. 基地トップは空でなければ読み込みへ戻る）.
 	/// 同時に、端末にあってサーバーに無いものを消す一覧に入れる
 	/// </summary>
 	public List<string> getLoadList(ValteRioCpkManager manager)
 	{
 		m_deleteList = manager.getVersionList().FindAll(v => !m_versionList.Contains(v));
-		return new List<string>(m_versionList);
+		return m_versionList.FindAll(v => !manager.getVersionList().Contains(v));
 	}
 
 	public List<string> getDeleteList()

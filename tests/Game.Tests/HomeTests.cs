@@ -22,6 +22,9 @@ public class HomeTests : IDisposable
 		Directory.CreateDirectory(Path.Combine(m_dir, "device"));
 		Application.persistentDataPath = Path.Combine(m_dir, "device");
 		LocalSaveData.init();
+		// a fresh device: no resource pack downloaded yet
+		LocalSaveData.m_graphicCpkManager = new ValteRioCpkManager("Graphic");
+		LocalSaveData.m_soundCpkManager = new ValteRioCpkManager("Sound");
 		Recorder.ClearAll();
 		// The shipped replies and resource packs, in a folder a test may change.
 		m_replies = Path.Combine(m_dir, "server");
@@ -34,7 +37,13 @@ public class HomeTests : IDisposable
 		{
 			m_server.stop();
 		}
-		// The game's scene ends with the test, so the next player's objects are the ones found by name.
+		EndScene();
+		Directory.Delete(m_dir, true);
+	}
+
+	// A player's scene ends with its test, so the next player's objects are the ones found by name.
+	static void EndScene()
+	{
 		foreach (string name in new[] { "Main Camera", "NetworkSetting", "GUIText", "GUIText2", "FontManager" })
 		{
 			for (GameObject go = GameObject.Find(name); go != null; go = GameObject.Find(name))
@@ -42,7 +51,6 @@ public class HomeTests : IDisposable
 				UnityEngine.Object.Destroy(go);
 			}
 		}
-		Directory.Delete(m_dir, true);
 	}
 
 	[Fact]
@@ -120,6 +128,7 @@ public class HomeTests : IDisposable
 	// login bonus (if one is served) closed and the operator's line up. seen runs every frame on the way.
 	void Home(Action seen = null)
 	{
+		EndScene();
 		int port = FreePort();
 		m_server = new GameServer(port, m_replies);
 		m_server.start();

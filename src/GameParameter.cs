@@ -1502,14 +1502,6 @@ public class GameParameter
     }
     #endregion
     /// <summary>
-    /// 固定の効果音番号. 増援は AddUnitEvent と同じ 8
-    /// </summary>
-    public enum SoundSEFix
-    {
-        reinforcement = 8,
-    }
-
-    /// <summary>
     /// 立ち絵の位置を変えるオペレーター(BlockSale と同じ 19)
     /// </summary>
     public enum sOperator

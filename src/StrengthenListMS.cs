@@ -128,6 +128,7 @@ public class StrengthenListMS : MenuScene.MenuSubScene
 			if (m_animObj.isEnd())
 			{
 				m_animObj = null;
+				bvy = 1;
 				setCautionSingle(GameParameter.T("已進行強化。\n", 1f, Color.black), GameParameter.T(GlobalDatas.m_userdata.m_capital.ToString(), 1f, Color.red), GameParameter.T("CAPITAL", 1f, Color.black));
 				if (m_tutorial == 8)
 				{
@@ -318,10 +319,10 @@ public class StrengthenListMS : MenuScene.MenuSubScene
 	}
 
 	/// <summary>
-	/// 素材1枚でレベル上限が上がる確率(%) : 強化元と同じカードは限界突破成功確率(限界突破モードは2列目)、
+	/// 素材1枚でレベル上限が上がる確率(%) : 強化元と同じカードは限界突破成功確率(type はカードの種類 0:MS 1:角色 2:戦艦)、
 	/// ハロ特別カードは haloLimitBreak、オプションパーツはその限界突破値. 他は 0
 	/// </summary>
-	public static float getBreakProbability(StrengthenList.TAG tag, string base_item_id, string item_id, int mode)
+	public static float getBreakProbability(StrengthenList.TAG tag, string base_item_id, string item_id)
 	{
 		if (GlobalDatas.m_userdata.searchItemIDOpSaveData(item_id) != null)
 		{
@@ -330,7 +331,7 @@ public class StrengthenListMS : MenuScene.MenuSubScene
 		int id = StrengthenList.getID(tag, item_id);
 		if (id == StrengthenList.getID(tag, base_item_id))
 		{
-			return GameParameter.getLimitBreakProbability(StrengthenList.getRarity(tag, base_item_id), (byte)(mode == 0 ? 1 : 0));
+			return GameParameter.getLimitBreakProbability(StrengthenList.getRarity(tag, base_item_id), (byte)tag);
 		}
 		return GameParameter.haloLimitBreak(id, StrengthenList.getRarity(tag, item_id));
 	}
@@ -349,7 +350,7 @@ public class StrengthenListMS : MenuScene.MenuSubScene
 		foreach (string id in m_useMaterial)
 		{
 			m_addExp += getMaterialExp(m_tag, id);
-			if (levelcap + m_breakNum < max && GameParameter.getRandum(100) + 1 <= getBreakProbability(m_tag, m_mainCardId, id, m_mode))
+			if (levelcap + m_breakNum < max && GameParameter.getRandum(100) + 1 <= getBreakProbability(m_tag, m_mainCardId, id))
 			{
 				m_breakNum++;
 			}

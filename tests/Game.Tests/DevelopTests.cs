@@ -76,7 +76,7 @@ public class DevelopTests : IDisposable
 		Assert.Equal(400, GlobalDatas.m_userdata.m_capital);
 	}
 
-	[Fact(Skip = "times out in the full build: the design screen does not reach design_unit from the taps")]
+	[Fact]
 	public void TwoUnitsAreDesignedIntoTheRecipeUnitWithABlueprint()
 	{
 		AddUnit("u1", MS_A, 10);
@@ -139,7 +139,7 @@ public class DevelopTests : IDisposable
 		Assert.Equal(1000, GlobalDatas.m_userdata.m_capital);
 	}
 
-	[Fact(Skip = "times out in the full build: the super limit break does not reach super_limit_break from the taps")]
+	[Fact]
 	public void ASuperLimitBreakAddsTheServedLevelsToTheCapAndSpendsItsMaterials()
 	{
 		UnitData baseUnit = SuperLimitBreak(45);
@@ -222,6 +222,8 @@ public class DevelopTests : IDisposable
 	void Open(MenuScene.MenuSubScene scene)
 	{
 		m_manager.clearAddScene(scene);
+		Frames(10);
+		Until(() => !Recorder.Texts.Exists(t => t.StartsWith("讀取中")));	// startConnect の通信の終わり
 		Frames(10);
 	}
 

@@ -21,11 +21,17 @@ public class HomeTests : IDisposable
 	{
 		Directory.CreateDirectory(Path.Combine(m_dir, "device"));
 		Application.persistentDataPath = Path.Combine(m_dir, "device");
+		LocalSaveData.SAVE_FILE_PATH = Path.Combine(m_dir, "device", "local_save.dat");
+		PushSaveData.SAVE_FILE_PATH = Path.Combine(m_dir, "device", "push_save.dat");
 		LocalSaveData.init();
 		// a fresh device: no resource pack downloaded yet
 		LocalSaveData.m_graphicCpkManager = new ValteRioCpkManager("Graphic");
 		LocalSaveData.m_soundCpkManager = new ValteRioCpkManager("Sound");
 		Recorder.ClearAll();
+		// a fresh start: the store check of an earlier player is not waited on
+		AndroidStore.Clear();
+		AndroidStoreManager.is_init = false;
+		AndroidStoreManager.reset();
 		// The shipped replies and resource packs, in a folder a test may change.
 		m_replies = Path.Combine(m_dir, "server");
 		Copy(ShippedReplies(), m_replies);

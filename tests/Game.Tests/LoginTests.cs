@@ -21,6 +21,10 @@ public class LoginTests : IDisposable
 		PushSaveData.SAVE_FILE_PATH = Path.Combine(m_dir, "device", "push_save.dat");
 		LocalSaveData.init();
 		Recorder.ClearAll();
+		// a fresh start: the store check of an earlier player is not waited on
+		AndroidStore.Clear();
+		AndroidStoreManager.is_init = false;
+		AndroidStoreManager.reset();
 		TouchScreenKeyboard.typedText = null;
 	}
 
@@ -127,8 +131,9 @@ public class LoginTests : IDisposable
 	void StartAtTitleMenu()
 	{
 		Start(false);
-		// term_id_check answered: the title's two buttons
-		Until(() => Texts("讀取中"));
+		// term_id_check answered: the title's two buttons (a quick answer may come before any frame shows the loading)
+		Until(() => { lock (m_server.Requests) return Texts("讀取中") || m_server.Requests.Contains("term_id_check"); });
+		Script(10);
 		Until(() => !Texts("讀取中"));
 	}
 

@@ -214,13 +214,16 @@ public class BattleTests
 			p.m_battleInfo.Add(new List<battle_base_param>() { new battle_base_param() { pos_id = "1", camp = "10", pos_x = 10, pos_y = 12, way = 6, unit_id = enemy, unit_level = 1, raid_boss_flag = (byte)(raid ? 1 : 0) } });
 			p.m_present.Add(new present_data() { card_id = 30000002 });
 			MenuScene manager = new MenuScene();
-			manager.clearAddScene(new BattleScene(manager, p));
+			BattleScene battle = new BattleScene(manager, p);
+			manager.clearAddScene(battle);
+			// time is -1 once the time is up (the friend may outlive the clock); the continue prompt then waits for taps too
+			System.Reflection.FieldInfo time = typeof(BattleScene).GetField("time", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 			ValteRioInput input = new ValteRioInput();
 			int capital = GlobalDatas.m_userdata.m_capital;
 			for (int i = 0; i < 20000 && GlobalDatas.m_userdata.m_capital == capital; i++)
 			{
 				BattleUnit main = BattleScene.getUnitManager() == null ? null : BattleScene.getUnitManager().getUnitToID(UnitManager.ARMY_TYPE_PLAYER, 8);
-				bool lost = main != null && main.m_nowHP == 0;
+				bool lost = main != null && main.m_nowHP == 0 || (int)time.GetValue(battle) == -1;
 				input.m_touchPos = new UnityEngine.Vector2(218, 395);
 				input.m_state = (i == 60 || (lost && i % 40 == 0)) ? ValteRioInput.InputTouchState.INPUT_STATE_TOUCH
 					: (i == 61 || (lost && i % 40 == 1)) ? ValteRioInput.InputTouchState.INPUT_STATE_UP : ValteRioInput.InputTouchState.INPUT_STATE_NO_TOUCH;

@@ -46,12 +46,16 @@ public class SocialTests : IDisposable
 		LocalSaveData.user_id = 100001;
 		GlobalDatas.m_userdata = new UserData();
 		GlobalDatas.m_userdata.m_userID = 100001;
-		// the home has loaded the unit master before these screens (the save data's level check reads it)
+		// the home has loaded the masters before these screens (the save data's level check reads them)
 		DataBaseUnit.clear();
-		MenuScene.m_instance.connectStart(NetworkThread.createloadMasterUnitThread(MenuScene.m_instance, false));
-		for (DateTime limit = DateTime.UtcNow.AddSeconds(20); DataBaseUnit.InfoNum() == 0; System.Threading.Thread.Sleep(1))
+		DataBaseWarShip.m_warshipInfoList.Clear();
+		DataBaseChara.clear();
+		MenuScene manager = MenuScene.m_instance;
+		manager.connectStart(NetworkThread.createloadMasterUnitThread(manager, false), NetworkThread.createloadMasterShipThread(manager, false),
+			NetworkThread.createloadMasterCharacterThread(manager, false));
+		for (DateTime limit = DateTime.UtcNow.AddSeconds(20); DataBaseChara.InfoNum() == 0; System.Threading.Thread.Sleep(1))
 		{
-			Assert.True(DateTime.UtcNow < limit && m_player.Step(), "no unit master");
+			Assert.True(DateTime.UtcNow < limit && m_player.Step(), "no masters");
 		}
 	}
 

@@ -14,7 +14,7 @@ public class BattleTests
 {
 	const int PLAYER = 30000001;	// 武器の威力 20、近接武器（attack_param2 の 1）
 	const int ENEMY = 30000002;	// 防御 1000、HP 1000
-	const int HERO = 30000003;	// 威力 2000、HP 5000
+	const int HERO = 30000003;	// 威力 2000、命中 200（必ず当たる）、HP 5000
 	const int SHIP = 20000001;	// 母艦、HP 3000
 
 	static BattleTests()
@@ -49,7 +49,7 @@ public class BattleTests
 		FileLoader.addBindCpk(new[] { pack });
 		DataBaseWarShip.m_warshipInfoList.Add(new DataBaseWarShip.WarShipInfo { m_id = SHIP, m_name = "S", m_rarity = 1, m_size = 1, m_hp = 3000, m_weaponPower = 20, m_defense = 1000, m_weapon_range = 1, m_weapon_effect = 1, m_deployment = 6 });
 		DataBaseUnit.m_unitInfoList.Add(new DataBaseUnit.UnitInfo { m_id = PLAYER, m_name = "P", m_rarity = 1, m_size = 1, m_hp = 1000, m_weaponPower = 20, m_defense = 1000, m_weapon_range = 1, m_weapon_effect = 1 });
-		DataBaseUnit.m_unitInfoList.Add(new DataBaseUnit.UnitInfo { m_id = HERO, m_name = "H", m_rarity = 1, m_size = 1, m_hp = 5000, m_weaponPower = 2000, m_defense = 1000, m_weapon_range = 1, m_weapon_effect = 1 });
+		DataBaseUnit.m_unitInfoList.Add(new DataBaseUnit.UnitInfo { m_id = HERO, m_name = "H", m_rarity = 1, m_size = 1, m_hp = 5000, m_weaponPower = 2000, m_weaponHit = 200, m_defense = 1000, m_weapon_range = 1, m_weapon_effect = 1 });
 		DataBaseUnit.m_unitInfoList.Add(new DataBaseUnit.UnitInfo { m_id = ENEMY, m_name = "E", m_rarity = 1, m_size = 1, m_hp = 1000, m_weaponPower = 20, m_defense = 1000, m_weapon_range = 1, m_weapon_effect = 1 });
 	}
 
@@ -248,7 +248,7 @@ public class BattleTests
 		}
 	}
 
-	[Fact(Skip = "the win rests on the battle's draws: some runs never reach the result (seen about one run in five)")]
+	[Fact]
 	public void QuestWonIsSentAsClearedAndTheServersCapitalIsPaid()
 	{
 		ResultScene2.NextParam r = playQuest(HERO, ENEMY);
@@ -269,7 +269,7 @@ public class BattleTests
 		Assert.Equal(0, r.m_info.exp);
 	}
 
-	[Fact(Skip = "the raid's clear rests on the battle's draws: some runs end without it (seen about one run in three)")]
+	[Fact]
 	public void RaidBossBeatenReportsTheDamageDoneAndPaysTheSpreadCapital()
 	{
 		ResultScene2.NextParam r = playQuest(HERO, ENEMY, true);

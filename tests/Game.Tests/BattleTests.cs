@@ -162,17 +162,23 @@ public class BattleTests
 		return ms.ToArray();
 	}
 
-	/// 母艦と助っ人 1 機対敵 1 機のクエストを、開始の情報パネルを閉じて最後まで進め、結果を quest_end で送る。
-	/// 助っ人が落ちたらコンティニューを断る（同じ所を続けて押すと「不要」と確認の「是」に当たる）
 	int m_capitalGain;
+	List<string> m_requests;
 
-	ResultScene2.NextParam playQuest(int friend, int enemy, bool raid = false)
+	/// 戦闘をサーバー（replies は名前と返答の組）付きで done まで進め、一番上の場面を返す。開始の情報パネルを閉じ、
+	/// 出たコンティニューは断る（同じ所を続けて押すと「不要」と確認の「是」に当たる）。
+	/// コンティニュー用アイテムがある間は、出たコンティニューでアイテムを押し、確認の「是」を押す
+	MenuScene.MenuSubScene play(Func<MenuScene, BattleScene> create, Func<MenuScene.MenuSubScene, bool> done, params string[] replies)
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "battle-quest-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dir);
 		File.WriteAllLines(Path.Combine(dir, "ticket.txt"), new[] { "b 1", "s ticket-0001" });
 		// success, 報酬 1 件、サブ 0 件、資金 500
 		File.WriteAllLines(Path.Combine(dir, "quest_end.txt"), new[] { "b 1", "b 1", "s 0", "b 1", "i 30000002", "h 1", "i 0", "i 1", "s 0", "s 報酬", "b 0", "b 0", "i 500" });
+		for (int i = 0; i + 1 < replies.Length; i += 2)
+		{
+			File.WriteAllText(Path.Combine(dir, replies[i] + ".txt"), replies[i + 1]);
+		}
 		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
 		free.Start();
 		int port = ((IPEndPoint)free.LocalEndpoint).Port;
@@ -192,38 +198,23 @@ public class BattleTests
 			}
 			CautionObject.m_globalAnim.LoadFromFileResouce("FrameWork/Caution/use.bytes");
 			ValteRioSceneManager.m_soundManager = new ValteRioSoundManager();
-			GlobalDatas.m_userdata = new UserData();
-			GlobalDatas.m_userdata.m_force_item_id.Add("10");
-			GlobalDatas.m_userdata.m_force_id.Add(0);
-			GlobalDatas.m_userdata.m_force[0][6].UnitNumber = "100";
-			GlobalDatas.m_userdata.m_ships.Add(ShipData.createObject(new battle_ship_save_data() { user_item_id = "100", battle_ship_id = SHIP, battle_ship_level = 1 }));
-
-			BattleScene.NextParam p = new BattleScene.NextParam();
-			p.type = raid ? BattleScene.NextParam.BATTLE_STAGE_TYPE.Raid_Boss : BattleScene.NextParam.BATTLE_STAGE_TYPE.Normal_Stage;
-			if (raid)
-			{
-				// 討伐ボスはサーバーの残り HP 1000 で出る
-				p.m_battleIndex = 1;
-				p.m_raidBossID = "5";
-				p.m_raidbossInfo.Add(new QuestInfoObject.baseInfo() { m_level = 1, m_hp_now = 1000 });
-			}
-			p.m_stage = new stage_info_base_param() { id = "01001", name = "T", capital = 100, exp = 50 };
-			p.m_friend = new FriendData_Quest() { m_leader_id = friend, m_leader_level = 1, m_friend_id = 7 };
-			p.m_battleInfo.Add(new List<battle_base_param>() { new battle_base_param() { pos_id = "1", camp = "0", pos_x = 10, pos_y = 24 } });
-			p.m_battleInfo.Add(new List<battle_base_param>() { new battle_base_param() { pos_id = "8", camp = "2", pos_x = 10, pos_y = 20 } });
-			p.m_battleInfo.Add(new List<battle_base_param>() { new battle_base_param() { pos_id = "1", camp = "10", pos_x = 10, pos_y = 12, way = 6, unit_id = enemy, unit_level = 1, raid_boss_flag = (byte)(raid ? 1 : 0) } });
-			p.m_present.Add(new present_data() { card_id = 30000002 });
 			MenuScene manager = new MenuScene();
-			manager.clearAddScene(new BattleScene(manager, p));
+			BattleScene scene = create(manager);
+			manager.clearAddScene(scene);
 			ValteRioInput input = new ValteRioInput();
 			int capital = GlobalDatas.m_userdata.m_capital;
-			for (int i = 0; i < 20000 && GlobalDatas.m_userdata.m_capital == capital; i++)
+			List<MenuScene.MenuSubScene> scenes = (List<MenuScene.MenuSubScene>)get(manager, "m_sceneList");
+			int shown = -1;
+			for (int i = 0; i < 20000 && !(scenes.Count > 0 && done(scenes[scenes.Count - 1])); i++)
 			{
-				BattleUnit main = BattleScene.getUnitManager() == null ? null : BattleScene.getUnitManager().getUnitToID(UnitManager.ARMY_TYPE_PLAYER, 8);
-				bool lost = main != null && main.m_nowHP == 0;
-				input.m_touchPos = new UnityEngine.Vector2(218, 395);
-				input.m_state = (i == 60 || (lost && i % 40 == 0)) ? ValteRioInput.InputTouchState.INPUT_STATE_TOUCH
-					: (i == 61 || (lost && i % 40 == 1)) ? ValteRioInput.InputTouchState.INPUT_STATE_UP : ValteRioInput.InputTouchState.INPUT_STATE_NO_TOUCH;
+				bool offered = get(scene, "m_continue") != null;
+				bool item = offered && GlobalDatas.m_userdata.getContinueItemNum() > 0;
+				shown = !item ? -1 : shown < 0 ? i : shown;
+				int tap = item ? (i - shown == 20 || i - shown == 80 ? 0 : i - shown == 21 || i - shown == 81 ? 1 : -1)
+					: i == 60 || (offered && i % 40 == 0) ? 0 : i == 61 || (offered && i % 40 == 1) ? 1 : -1;
+				input.m_touchPos = item && i - shown < 50 ? new UnityEngine.Vector2(395, 290) : new UnityEngine.Vector2(218, 395);
+				input.m_state = tap == 0 ? ValteRioInput.InputTouchState.INPUT_STATE_TOUCH
+					: tap == 1 ? ValteRioInput.InputTouchState.INPUT_STATE_UP : ValteRioInput.InputTouchState.INPUT_STATE_NO_TOUCH;
 				manager.main(input);
 				ValteRioSceneManager.CallBack[] calls;
 				lock (ValteRioSceneManager.m_callBack)
@@ -235,9 +226,11 @@ public class BattleTests
 				Thread.Sleep(1);
 			}
 			m_capitalGain = GlobalDatas.m_userdata.m_capital - capital;
-			List<MenuScene.MenuSubScene> scenes = (List<MenuScene.MenuSubScene>)typeof(MenuScene).GetField("m_sceneList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(manager);
-			ResultScene2 result = (ResultScene2)scenes[scenes.Count - 1];
-			return (ResultScene2.NextParam)typeof(ResultScene2).GetField("m_param", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(result);
+			lock (server.Requests)
+			{
+				m_requests = new List<string>(server.Requests);
+			}
+			return scenes[scenes.Count - 1];
 		}
 		finally
 		{
@@ -246,6 +239,60 @@ public class BattleTests
 			server.stop();
 			Directory.Delete(dir, true);
 		}
+	}
+
+	/// 継承元も含めた非公開メンバーの値
+	static object get(object o, string name)
+	{
+		for (Type t = o.GetType(); t != null; t = t.BaseType)
+		{
+			System.Reflection.BindingFlags f = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly;
+			System.Reflection.FieldInfo field = t.GetField(name, f);
+			if (field != null) return field.GetValue(o);
+			System.Reflection.PropertyInfo prop = t.GetProperty(name, f);
+			if (prop != null) return prop.GetValue(o);
+		}
+		throw new MissingMemberException(o.GetType().Name, name);
+	}
+
+	/// 利用者：部隊 0 番に HERO、6 番に母艦
+	static void user(int continueItems = 0)
+	{
+		GlobalDatas.m_userdata = new UserData();
+		GlobalDatas.m_userdata.m_force_item_id.Add("10");
+		GlobalDatas.m_userdata.m_force_id.Add(0);
+		GlobalDatas.m_userdata.m_force[0][0].UnitNumber = "200";
+		GlobalDatas.m_userdata.m_force[0][6].UnitNumber = "100";
+		GlobalDatas.m_userdata.m_units.Add(UnitData.createObject(new unit_save_data() { user_item_id = "200", unit_id = HERO, unit_level = 1 }));
+		GlobalDatas.m_userdata.m_ships.Add(ShipData.createObject(new battle_ship_save_data() { user_item_id = "100", battle_ship_id = SHIP, battle_ship_level = 1 }));
+		if (continueItems > 0)
+		{
+			GlobalDatas.m_userdata.m_items.Add(ItemData.createObject(80001125, continueItems));
+		}
+	}
+
+	/// 母艦と助っ人 1 機対敵 1 機のクエストを、開始の情報パネルを閉じて最後まで進め、結果を quest_end で送る
+	ResultScene2.NextParam playQuest(int friend, int enemy, bool raid = false, int continueItems = 0)
+	{
+		user(continueItems);
+		BattleScene.NextParam p = new BattleScene.NextParam();
+		p.type = raid ? BattleScene.NextParam.BATTLE_STAGE_TYPE.Raid_Boss : BattleScene.NextParam.BATTLE_STAGE_TYPE.Normal_Stage;
+		if (raid)
+		{
+			// 討伐ボスはサーバーの残り HP 1000 で出る
+			p.m_battleIndex = 1;
+			p.m_raidBossID = "5";
+			p.m_raidbossInfo.Add(new QuestInfoObject.baseInfo() { m_level = 1, m_hp_now = 1000 });
+		}
+		p.m_stage = new stage_info_base_param() { id = "01001", name = "T", capital = 100, exp = 50 };
+		p.m_friend = new FriendData_Quest() { m_leader_id = friend, m_leader_level = 1, m_friend_id = 7 };
+		p.m_battleInfo.Add(new List<battle_base_param>() { new battle_base_param() { pos_id = "1", camp = "0", pos_x = 10, pos_y = 24 } });
+		p.m_battleInfo.Add(new List<battle_base_param>() { new battle_base_param() { pos_id = "8", camp = "2", pos_x = 10, pos_y = 20 } });
+		p.m_battleInfo.Add(new List<battle_base_param>() { new battle_base_param() { pos_id = "1", camp = "10", pos_x = 10, pos_y = 12, way = 6, unit_id = enemy, unit_level = 1, raid_boss_flag = (byte)(raid ? 1 : 0) } });
+		p.m_present.Add(new present_data() { card_id = 30000002 });
+		int capital = GlobalDatas.m_userdata.m_capital;
+		MenuScene.MenuSubScene result = play(m => new BattleScene(m, p), s => GlobalDatas.m_userdata.m_capital != capital);
+		return (ResultScene2.NextParam)get(result, "m_param");
 	}
 
 	[Fact]
@@ -267,6 +314,17 @@ public class BattleTests
 		Assert.Equal(3, r.m_win);
 		Assert.Equal(0, r.m_request.clear);
 		Assert.Equal(0, r.m_info.exp);
+		Assert.DoesNotContain("continue", m_requests);
+	}
+
+	[Fact]
+	public void AContinuePaidWithTheItemIsSentAndSpendsTheItem()
+	{
+		ResultScene2.NextParam r = playQuest(PLAYER, HERO, false, 1);
+		// GP 0 なのでアイテムで続け、アイテムの無い 2 度目は断って負け
+		Assert.Equal(new[] { "ticket", "continue", "ticket", "quest_end" }, m_requests);
+		Assert.Equal(0, GlobalDatas.m_userdata.getContinueItemNum());
+		Assert.Equal(3, r.m_win);
 	}
 
 	[Fact]
@@ -278,5 +336,21 @@ public class BattleTests
 		Assert.Equal("5", r.m_requestRaidBoss.raid_boss_id);
 		// 資金は送った値（ステージの 100 を ±20%）
 		Assert.InRange(m_capitalGain, 80, 120);
+	}
+
+	[Fact]
+	public void ColosseumWonWithNoUnitLostIsSentAsPerfectAndShowsTheServedPoints()
+	{
+		user();
+		ColiseumObject.UserInfo rival = new ColiseumObject.UserInfo() { m_id = 100009, m_name = "R" };
+		rival.m_force.m_unit[0] = ENEMY;
+		rival.m_force.m_unit_level[0] = 1;
+		MenuScene.MenuSubScene result = play(m => new BattleSceneType2(m, rival), s => s is ColisenumResult && (bool)get(s, "connect"),
+			// クラスポイント 120（+20）
+			"matchup_result", "b 1\nb 1\nb 0\nh 120\nh 20\ni 80\ni 300\nb 0\n",
+			"get_colosseum_info", "b 1\ni 2\nh 0\ns 0\nb 1\ni 30000002\nh 1\ni 0\ni 1\ns\ns\nb 0\ns 013005\n");
+		Assert.Equal(3, ((ColisenumResult.NextParam)get(result, "m_tempParam")).m_win);
+		Assert.Equal(new[] { "ticket", "matchup_result" }, m_requests.GetRange(0, 2));
+		Assert.Equal(120, get(result, "m_point"));
 	}
 }

@@ -97,6 +97,10 @@ class LoadSaveDataScene : MenuScene.MenuSubScene
         {
             m_manager.connectStart( new NetworkThreadObject[]
 {
+    // 保存データの異常チェック(UserData)はマスターのレアリティを見るので、MainWindow と同じく先にマスターを読む
+    NetworkThread.createloadMasterUnitThread( m_manager, NetworkSetting.IS_DUMMY_CONNECT_TITLE ),
+    NetworkThread.createloadMasterShipThread( m_manager, NetworkSetting.IS_DUMMY_CONNECT_TITLE ),
+    NetworkThread.createloadMasterCharacterThread( m_manager, NetworkSetting.IS_DUMMY_CONNECT_TITLE ),
     this.createLoadSaveDataThread( NetworkSetting.IS_DUMMY_CONNECT_TITLE )});
             connect_flag = false;
             nowLoading_flag = true;

@@ -819,6 +819,7 @@ public class PointWindow2 : MenuScene.MenuSubScene
 		public override void draw ()
 		{
 			m_window.draw ();
+			if (m_caution != null) m_caution.draw ();
 		}
 		
 		void drawWindow()

@@ -75,8 +75,9 @@ def anim(seqs, duration, tex):              # SpriteAnimetion: 1枚絵・1コマ
     b += struct.pack('<iBBhii', duration, 1, 0, 1, 1, frames) * seqs + struct.pack('<i', 0)
     return b
 
-# 戦闘画面の部品と機体の絵（コピーや発射位置で読むので、無いと戦闘が始まらない）
-for name in ('menu/data/anim/battle.bytes', 'menu/data/anim/btnum2.bytes', 'unit/anim/30000000_a.bytes'):
+# 戦闘画面の部品と機体の絵（コピーや発射位置で読むので、無いと戦闘が始まらない）、報酬画面の見出しとカードの飾り（コピーする）
+for name in ('menu/data/anim/battle.bytes', 'menu/data/anim/btnum2.bytes', 'unit/anim/30000000_a.bytes',
+             'menu/data/anim/halo.bytes', 'menu/data/anim/page_title.bytes', 'menu/data/anim/ticket.bytes'):
     files[name] = anim(64, 10, os.path.basename(name).replace('.bytes', '.png'))
 
 # 商店の選択 (ShopWindow2: 0-4 番、押した演出 16 番)、GP購入ページ (PointWindow2, GPWriter: 0-22 番)、一括売却 (BlockSale: 0-4 番)、サムネイルのレベル (ThumbnailLevelObject: 0-10 番)

@@ -1,4 +1,4 @@
-// Battle: the weapon's attack timing, the damage hub and the special gauge, through a BattleScene and its UnitManager.
+// Battle: the weapon's attack timing, the damage hub, the special gauge, and battles played to their results (quest, continue, raid, colosseum) against the server stand-in.
 using System;
 using System.Collections.Generic;
 using System.IO;

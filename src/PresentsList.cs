@@ -388,7 +388,7 @@ public class PresentsList : MenuScene.MenuSubScene
 		List<PresentsObject> list = getAll();
 		for (int i = 0; i < m_thumbnail.Count && i < list.Count; i++)
 		{
-			if (m_thumbnail[i].m_button.isTouchUp(input))
+			if (m_thumbnail[i].isTouchUp(input))
 			{
 				list[i].m_select = !list[i].m_select;
 				return 1;
@@ -459,7 +459,8 @@ public class PresentsList : MenuScene.MenuSubScene
 		data.Sort((a, b) => a.m_type.CompareTo(b.m_type));
 		BlockSale_present scene = new BlockSale_present(m_manager, data);
 		scene.setCallBack(yes_no => {
-			if (yes_no == 1)
+			// 売却画面は外れるまで毎フレーム結果を返すので、取り直しは一度だけ
+			if (yes_no == 1 && m_seq != SEQ.WAIT)
 			{
 				m_seq = SEQ.WAIT;
 				m_manager.connectStart(startConnect());

@@ -79,8 +79,8 @@ def anim(seqs, duration, tex):              # SpriteAnimetion: 1枚絵・1コマ
 for name in ('menu/data/anim/battle.bytes', 'menu/data/anim/btnum2.bytes', 'unit/anim/30000000_a.bytes'):
     files[name] = anim(64, 10, os.path.basename(name).replace('.bytes', '.png'))
 
-# 商店の選択 (ShopWindow2: 0-4 番、押した演出 16 番)、GP購入ページ (PointWindow2, GPWriter: 0-22 番)、一括売却 (BlockSale: 0-4 番)、サムネイルのレベル (ThumbnailLevelObject: 0-10 番)
-for name, seqs in (('menu/data/anim/shopsele.bytes', 17), ('menu/data/anim/shop2.bytes', 23), ('menu/data/anim/rare.bytes', 5), ('menu/data/anim/lv_num2.bytes', 11)):
+# 商店の選択 (ShopWindow2: 0-4 番、押した演出 16 番)、対戦相手一覧のボタンと見出し (MatchUpList が写す: halo 2-7 番、page_title 0・43 番)、GP購入ページ (PointWindow2, GPWriter: 0-22 番)、一括売却 (BlockSale: 0-4 番)、サムネイルのレベル (ThumbnailLevelObject: 0-10 番)
+for name, seqs in (('menu/data/anim/shopsele.bytes', 17), ('menu/data/anim/halo.bytes', 8), ('menu/data/anim/page_title.bytes', 44), ('menu/data/anim/shop2.bytes', 23), ('menu/data/anim/rare.bytes', 5), ('menu/data/anim/lv_num2.bytes', 11)):
     files[name] = anim(seqs, 10, os.path.basename(name).replace('.bytes', '.png'))
 
 out = os.path.join(os.path.dirname(os.path.abspath(__file__)), 'replies', 'files', '1', 'header_ggene_break.cpk')

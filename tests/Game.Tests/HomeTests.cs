@@ -21,7 +21,12 @@ public class HomeTests : IDisposable
 	{
 		Directory.CreateDirectory(Path.Combine(m_dir, "device"));
 		Application.persistentDataPath = Path.Combine(m_dir, "device");
+		LocalSaveData.SAVE_FILE_PATH = Path.Combine(m_dir, "device", "local_save.dat");
+		PushSaveData.SAVE_FILE_PATH = Path.Combine(m_dir, "device", "push_save.dat");
 		LocalSaveData.init();
+		// the store as a new process finds it
+		AndroidStoreManager.is_init = false;
+		AndroidStoreManager.reset();
 		// a fresh device: no resource pack downloaded yet
 		LocalSaveData.m_graphicCpkManager = new ValteRioCpkManager("Graphic");
 		LocalSaveData.m_soundCpkManager = new ValteRioCpkManager("Sound");

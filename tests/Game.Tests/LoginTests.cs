@@ -20,6 +20,9 @@ public class LoginTests : IDisposable
 		LocalSaveData.SAVE_FILE_PATH = Path.Combine(m_dir, "device", "local_save.dat");
 		PushSaveData.SAVE_FILE_PATH = Path.Combine(m_dir, "device", "push_save.dat");
 		LocalSaveData.init();
+		// the store as a new process finds it
+		AndroidStoreManager.is_init = false;
+		AndroidStoreManager.reset();
 		Recorder.ClearAll();
 		TouchScreenKeyboard.typedText = null;
 	}

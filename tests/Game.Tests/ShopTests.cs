@@ -86,7 +86,7 @@ public class ShopTests : IDisposable
 	{
 		Reply("get_birth_day", "s 19800101");
 		BuyFirstPack();
-		Until(() => Requests().Contains("is_accounting"));
+		Until(() => Texts("現在無法購買GP。"));
 		Steps(60);
 		Assert.DoesNotContain("user_login_check", Requests());
 		Assert.DoesNotContain("money", Requests());
@@ -163,6 +163,35 @@ public class ShopTests : IDisposable
 		Tap(218, 395);
 		Until(() => Requests().Contains("update_present"));
 		Until(() => Requests().FindAll(r => r == "get_present_list").Count == 2);
+	}
+
+	[Fact]
+	public void APresentSoldIsCreditedAsTheServerSaysAndTheBoxFetchedOnce()
+	{
+		DataBaseUnit.addInfo(DataBaseUnit.UnitInfo.createObject(new unit_base_param { appli_item_id = 30000001, name = "訓練機", rarity = 1, disposal_price = 100 }));
+		Reply("get_present_list", "b 1", "h 1", "s p-2", "b 1", "i 30000001", "h 1", "i 0", "i 1", "s 2025/01/01 12:00:00", "s 任務報酬", "b 0", "i 1");
+		Reply("disposal_present", "b 1", "i 99999999");
+		GlobalDatas.m_userdata.m_capital = 99999950;
+		MenuScene m = MenuScene.m_instance;
+		m.clearAddScene(new PresentsList(m));
+		Until(() => Texts("□ 訓練機"));
+		// the card's row, 販賣, 決定, yes on the total capped at the limit
+		Tap(50, 80);
+		Until(() => Texts("■ 訓練機"));
+		Tap(620, 200);
+		Until(() => Texts("共100CAPITAL"));
+		Steps(40);
+		Tap(290, 375);
+		Until(() => Texts("100CAPITAL確定進行販賣嗎？99999950CAPITAL >> 99999999CAPITAL"));
+		Steps(20);
+		Tap(270, 420);
+		Until(() => Texts("已賣出。99999999CAPITAL"));
+		Steps(20);
+		Tap(350, 425);
+		Until(() => Requests().FindAll(r => r == "get_present_list").Count == 2);
+		Steps(60);
+		Assert.Equal(2, Requests().FindAll(r => r == "get_present_list").Count);
+		Assert.Equal(99999999, GlobalDatas.m_userdata.m_capital);
 	}
 
 	// --- helpers --------------------------------------//

@@ -391,7 +391,7 @@ public class ResultObject
 		/// </summary>
 		public class TransObject : ValteRioAnimetionObject.ValteRioAnimObjLinkInterface
 		{
-			public ValteRio.Math.Vector3 m_pos = new ValteRio.Math.Vector3();
+			public ValteRio.Math.Vector3 m_pos = default(ValteRio.Math.Vector3);
 
 			public void updateAnim(ValteRioAnimetionObject obj)
 			{

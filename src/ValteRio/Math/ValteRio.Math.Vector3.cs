@@ -2,9 +2,9 @@ using System;
 
 namespace ValteRio.Math {
 	/// <summary>
-	/// Vector3型（クラスなので代入は参照のコピー）
+	/// Vector3型（構造体. default は零ベクトル）
 	/// </summary>
-	public class Vector3{
+	public struct Vector3{
 		
 		public float x;
 		public float y;

@@ -31,6 +31,10 @@ public class HomeTests : IDisposable
 		LocalSaveData.m_graphicCpkManager = new ValteRioCpkManager("Graphic");
 		LocalSaveData.m_soundCpkManager = new ValteRioCpkManager("Sound");
 		Recorder.ClearAll();
+		// a fresh start: the store check of an earlier player is not waited on
+		AndroidStore.Clear();
+		AndroidStoreManager.is_init = false;
+		AndroidStoreManager.reset();
 		// The shipped replies and resource packs, in a folder a test may change.
 		m_replies = Path.Combine(m_dir, "server");
 		Copy(ShippedReplies(), m_replies);

@@ -1132,6 +1132,8 @@ public class FirendListWindows : GGeneObjectInterface
                     myboard_have_update = resData.has_board_update;
                     // The local friend count follows the server's list size.
                     GlobalDatas.m_userdata.m_friend_num = (byte)resData.num;
+                    // The first load's popup is built before this chained answer, so the rows are rebuilt here.
+                    is_reset_mlist = true;
                     m_connect = false;
                 }
                 else if (m_tag == TAG.SRECHRESULT)

@@ -179,6 +179,17 @@ public class ForceTests : NetworkServerTestBase
 	}
 
 	[Fact]
+	public void AutoForceByAttackTakesTheStrongestMsFirstWithinTheShipsCost()
+	{
+		openEditor();
+		// 攻擊重視 (AutoForceObject の 1): 102, 103, 101 の順に試し、103 は角色の覺醒が足りず、3機目は COST 超過
+		new ForceBulider().createForce(1, 0, null, 0);
+		ForceInfo[] force = GlobalDatas.m_userdata.m_force[0];
+		Assert.Equal(new[] { "201", "102", "101", "0" }, new[] { force[6].UnitNumber, force[0].UnitNumber, force[1].UnitNumber, force[2].UnitNumber });
+		Assert.False(ForceBrigade.ErrorChecker.isError(0));
+	}
+
+	[Fact]
 	public void SortOrdersFollowTheDirectionWithIdTiesAndLockedFirst()
 	{
 		List<MSObject> list = new List<MSObject> { MSObject.createObject("103"), MSObject.createObject("102"), MSObject.createObject("101") };

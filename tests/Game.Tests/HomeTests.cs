@@ -21,6 +21,9 @@ public class HomeTests : IDisposable
 	{
 		Directory.CreateDirectory(Path.Combine(m_dir, "device"));
 		Application.persistentDataPath = Path.Combine(m_dir, "device");
+		// the save files of this device (their paths are set once per process)
+		LocalSaveData.SAVE_FILE_PATH = Path.Combine(Application.persistentDataPath, "local_save.dat");
+		PushSaveData.SAVE_FILE_PATH = Path.Combine(Application.persistentDataPath, "push_save.dat");
 		LocalSaveData.init();
 		// a fresh device: no resource pack downloaded yet
 		LocalSaveData.m_graphicCpkManager = new ValteRioCpkManager("Graphic");

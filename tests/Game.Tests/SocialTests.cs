@@ -18,6 +18,8 @@ public class SocialTests : IDisposable
 	readonly TextWriter m_out = Console.Out;
 	readonly List<DataBaseOperator.OperatorInfo> m_operators = DataBaseOperator.m_operatorInfo;
 	readonly List<DataBaseHomeBase.HomeBaseInfo> m_homebases = DataBaseHomeBase.m_homebaseInfo;
+	readonly string m_saveFile = LocalSaveData.SAVE_FILE_PATH;
+	readonly List<DataBaseUnit.UnitInfo> m_unitMaster = DataBaseUnit.m_unitInfoList;
 
 	public SocialTests()
 	{
@@ -53,6 +55,8 @@ public class SocialTests : IDisposable
 		Console.SetOut(m_out);
 		DataBaseOperator.m_operatorInfo = m_operators;
 		DataBaseHomeBase.m_homebaseInfo = m_homebases;
+		LocalSaveData.SAVE_FILE_PATH = m_saveFile;
+		DataBaseUnit.m_unitInfoList = m_unitMaster;
 		m_server.stop();
 		Directory.Delete(m_dir, true);
 	}
@@ -71,6 +75,27 @@ public class SocialTests : IDisposable
 		Until(() => Texts("已經申請好友"));
 		Assert.True(Sent("search_friend_name"));
 		Assert.True(Sent("friend_application"));
+	}
+
+	[Fact]
+	public void AFriendsRowOpensTheProfileWhichBlacklistsThem()
+	{
+		// the rows come from the list's chained get_friend_info, after the window is built
+		Open(new FriendNewList());
+		Until(() => Texts("戰友"));
+		Tap(150, 150);
+		Until(() => Texts("Lv12"));
+		// the blacklist button takes taps once the popup has slid in and its information request is answered
+		for (int i = 0; !Texts("登録請選擇[是]"); i++)
+		{
+			Assert.True(i < 30);
+			Frames(10);
+			Tap(310, 20);
+		}
+		Yes();
+		Until(() => Texts("已經登錄黑名單"));
+		Assert.True(Sent("get_player_information"));
+		Assert.True(Sent("blacklist_entry"));
 	}
 
 	[Theory]
@@ -106,6 +131,27 @@ public class SocialTests : IDisposable
 		Frames(20);
 		Tap(218, 395);	// the caution's yes, once it has slid in
 		Until(() => Sent("trade_complete") && Texts("收到回答"));
+	}
+
+	[Fact]
+	public void AnOwnedMsIsOfferedToAFriend()
+	{
+		DataBaseUnit.m_unitInfoList = new List<DataBaseUnit.UnitInfo>();
+		DataBaseUnit.addInfo(DataBaseUnit.UnitInfo.createObject(new PrilaLio.GameConnectProt.unit_base_param { appli_item_id = 30000101, name = "ＭＳ甲", rarity = 1, cost = 10 }));
+		GlobalDatas.m_userdata.m_units.Add(new UnitData { item_id = "101", id = 30000101, level = 1 });
+		// as TradeList pushes it for the chosen friend: the MS row, the first card, its decide, then the confirmation's decide
+		Open(new TradeSelect(MenuScene.m_instance, false, new FriendInfo { user_id = 100002, name = "戰友" }));
+		Tap(300, 130);
+		Frames(40);
+		Tap(60, 150);
+		Frames(30);
+		Tap(515, 335);
+		Until(() => Texts("向好友申請交換這個物品"));
+		Frames(20);
+		Tap(630, 80);
+		Frames(20);
+		Tap(218, 395);
+		Until(() => Sent("trade"));
 	}
 
 	[Fact]

@@ -32,9 +32,10 @@ public class ForceEidt : GGeneObjectInterface
 	public ValteRio_UnityTouchState force_state_02_touch = new ValteRio_UnityTouchState(new Vector3(0, 0, 0), new Vector3(1, 1, 1), 0, new Vector2(55, 20), -1, TAB_SHAPE);
 	public ValteRio_UnityTouchState force_state_03_touch = new ValteRio_UnityTouchState(new Vector3(0, 0, 0), new Vector3(1, 1, 1), 0, new Vector2(55, 20), -1, TAB_SHAPE);
 	public ValteRio_AnimeObject force_leader = new ValteRio_AnimeObject(new Vector3(300, 50, 0), new Vector3(1, 1, 1), 0, ANIM, new Color(1, 1, 1, 1), 8, 1, true);
-	public ValteRio_AnimeObject force_auto = new ValteRio_AnimeObject(new Vector3(300, 420, 0), new Vector3(1, 1, 1), 0, ANIM, new Color(1, 1, 1, 1), 9, 1, true);
-	public ValteRio_AnimeObject force_clear = new ValteRio_AnimeObject(new Vector3(450, 420, 0), new Vector3(1, 1, 1), 0, ANIM, new Color(1, 1, 1, 1), 10, 1, true);
-	public ValteRio_AnimeObject force_enter = new ValteRio_AnimeObject(new Vector3(570, 420, 0), new Vector3(1, 1, 1), 0, ANIM, new Color(1, 1, 1, 1), 11, 1, true);
+	// 自動・決定はチュートリアルの指(TutorialForceBrigade: 628,410 と 360,410)の先を中心に
+	public ValteRio_AnimeObject force_auto = new ValteRio_AnimeObject(new Vector3(558, 390, 0), new Vector3(1, 1, 1), 0, ANIM, new Color(1, 1, 1, 1), 9, 1, true);
+	public ValteRio_AnimeObject force_clear = new ValteRio_AnimeObject(new Vector3(148, 390, 0), new Vector3(1, 1, 1), 0, ANIM, new Color(1, 1, 1, 1), 10, 1, true);
+	public ValteRio_AnimeObject force_enter = new ValteRio_AnimeObject(new Vector3(290, 390, 0), new Vector3(1, 1, 1), 0, ANIM, new Color(1, 1, 1, 1), 11, 1, true);
 	public ValteRio_AnimeObject force_autoEffect = new ValteRio_AnimeObject(new Vector3(0, 0, 0), new Vector3(1, 1, 1), 0, ANIM, new Color(1, 1, 1, 1), 47, 1, true);
 	public ValteRio_AnimeObject force_clearEffect = new ValteRio_AnimeObject(new Vector3(0, 0, 0), new Vector3(1, 1, 1), 0, ANIM, new Color(1, 1, 1, 1), 47, 1, true);
 	public ValteRio_AnimeObject force_enterEffect = new ValteRio_AnimeObject(new Vector3(0, 0, 0), new Vector3(1, 1, 1), 0, ANIM, new Color(1, 1, 1, 1), 47, 1, true);

@@ -50,11 +50,11 @@ public class GMenu_MainWindow
 	public ValteRio_AnimeObject mw_MenuOpen = createAnime(625, 395, 9);
 	public ValteRio_AnimeObject mw_MenuClose = createAnime(625, 395, 10);
 
-	//ボタン(右の列と下の段)
-	public ValteRio_AnimeObject mw_Quest = createAnime(630, 10, 11);
-	public ValteRio_AnimeObject mw_Force = createAnime(630, 105, 12);
-	public ValteRio_AnimeObject mw_Develop = createAnime(630, 200, 13);
-	public ValteRio_AnimeObject mw_Gasha = createAnime(5, 395, 14);
+	//ボタン(任務・編成・開発・轉蛋はチュートリアルの指(TutorialTopWindow01-04)の先を中心に)
+	public ValteRio_AnimeObject mw_Quest = createAnime(610, 320, 11);
+	public ValteRio_AnimeObject mw_Force = createAnime(180, 380, 12);
+	public ValteRio_AnimeObject mw_Develop = createAnime(460, 380, 13);
+	public ValteRio_AnimeObject mw_Gasha = createAnime(316, 391, 14);
 	public ValteRio_AnimeObject mw_Gcolo = createAnime(100, 395, 15);
 
 	//押した時の演出

@@ -287,7 +287,7 @@ public class QuestDetailsObject : GGeneObjectInterface
 		qd_rightAnime = createTrans(right_Node, new Vector3(720, 0, 0), new Vector3(0, 0, 0));
 		qd_upperAnime = createTrans(upper_Node, new Vector3(0, -100, 0), new Vector3(0, 0, 0));
 		qd_lowerAnime = createTrans(lower_Node, new Vector3(0, 480, 0), new Vector3(0, 400, 0));
-		qd_startAnime = createTrans(start_Node, new Vector3(720, 380, 0), new Vector3(600, 380, 0));
+		qd_startAnime = createTrans(start_Node, new Vector3(720, 180, 0), new Vector3(320, 180, 0));	//開始ボタンはチュートリアルの指(TutorialStageCheck: 360,200)の先を中心に
 		qd_logoAnime = createTrans(logo_Node, new Vector3(720, 60, 0), new Vector3(560, 60, 0));
 		bg_Anime = new ValteRio_TransAnimeObject(ValteRio_Animetion.PlayType.Normal, 1, bg_Node, 0, new float[] { 0, 120 }, new Vector3[] { new Vector3(0, 0, 0), new Vector3(-60, 0, 0) });
 

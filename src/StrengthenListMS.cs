@@ -128,10 +128,12 @@ public class StrengthenListMS : MenuScene.MenuSubScene
 			if (m_animObj.isEnd())
 			{
 				m_animObj = null;
+				bvy = 1;
 				setCautionSingle(GameParameter.T("已進行強化。\n", 1f, Color.black), GameParameter.T(GlobalDatas.m_userdata.m_capital.ToString(), 1f, Color.red), GameParameter.T("CAPITAL", 1f, Color.black));
 				if (m_tutorial == 8)
 				{
 					m_tutorial = 9;
+					m_returnbutton.m_active = true;	// チュートリアルは強化の後、戻るで TutorialDevelopWindow02 へ
 				}
 			}
 			break;

@@ -74,7 +74,8 @@ def anim(seqs, duration, tex):              # SpriteAnimetion: 1枚絵・1コマ
     return b
 
 # 戦闘画面の部品と機体の絵（コピーや発射位置で読むので、無いと戦闘が始まらない）
-for name in ('menu/data/anim/battle.bytes', 'menu/data/anim/btnum2.bytes', 'unit/anim/30000000_a.bytes'):
+for name in ('menu/data/anim/battle.bytes', 'menu/data/anim/btnum2.bytes', 'unit/anim/30000000_a.bytes',
+             'menu/data/anim/halo.bytes', 'menu/data/anim/page_title.bytes'):    # 対戦の一覧も halo と page_title をコピーする
     files[name] = anim(64, 10, os.path.basename(name).replace('.bytes', '.png'))
 
 out = os.path.join(os.path.dirname(os.path.abspath(__file__)), 'replies', 'files', '1', 'header_ggene_break.cpk')

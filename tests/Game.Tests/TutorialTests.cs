@@ -68,41 +68,112 @@ public class TutorialTests : IDisposable
 	}
 
 	[Fact]
-	public void WithoutTheStarterUnitsTheTutorialEndsAtOnceAndTheHomeScreenOpens()
+	public void ANewPlayerGoesThroughTheTutorialToTutorialEndAndTheHomeScreen()
 	{
+		StarterSave();
 		m_manager.clearAddScene(new LoadSaveDataScene(m_manager, null));
-		Until(() => Posted("tutorial_end"));
+		List<string> scenes = Follow(() => Posted("tutorial_end"));
+		Assert.Equal(new[] { "LoadSaveDataScene", "TutorialTopWindow01", "TutorialGasha", "TutorialTopWindow02", "TutorialForceBrigade",
+			"TutorialTopWindow03", "TutorialStageSelect", "TutorialStageCheck", "TutorialBattleScene", "TutorialResultScene01",
+			"TutorialTopWindow04", "TutorialDevelopWindow01", "TutorialStrengthenListMS", "TutorialDevelopWindow02",
+			"TutorialDelelopDevelopListTop01", "TutorialDelelopDevelopList", "TutorialDelelopDevelopListTop02",
+			"TutorialDevelopWindow03", "TutorialTopWindowEnd" }, scenes);
+		Assert.True(Posted("save_force"));
+		Assert.True(FileLoader.isFile(GameResourcesRoot.TUTORIAL_SAVE_FILE_PATH));
 		Reply("get_tutorial_end", "b 1", "b 1");
-		Until(() => Posted("get_top_info"));		// MainWindow の開始の通信
+		Until(() => Posted("get_top_info") && Top() == "MainWindow");
 	}
 
 	[Fact]
-	public void Explore()
+	public void WithoutTheStarterUnitsTheTutorialIsEndedAtOnceAndTheHomeScreenOpens()
 	{
-		foreach (float d in new float[] { 0, -45, 45, 90, 135, 225, 315 }) { var fo = new FingerAnimObject(0, 0, d); var B0 = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance; var nn = (ValteRio.Math.Vector3)typeof(FingerAnimObject).GetField("normal", B0).GetValue(fo); m_console.WriteLine("dir " + d + " n " + nn.x + "," + nn.y); }
-		StarterSave();
 		m_manager.clearAddScene(new LoadSaveDataScene(m_manager, null));
-		string last = "";
-		for (int i = 0; i < 700; i++)
-		if (i == 699) File.WriteAllLines("/tmp/tut_logs.txt", Recorder.Logs); else
-		{
-			Frames(30);
-			if (Top() != last) { last = Top(); m_console.WriteLine("=== " + last + " at " + m_player.Frame); }
-			m_console.WriteLine("frame " + m_player.Frame + " scene " + Top() + " :: " + string.Join("|", Recorder.Texts.Where(s => s.Length > 6).Take(4)).Replace("\n", " "));
-			if (Top() == "TutorialGasha" && WebViewMnagaer.s_open != null) Script(10, "web closeWebView");
-			string at = Tap();
-			if (at != "360 240" && m_where.ContainsKey(Top())) at = m_where[Top()];
-			if (Top() == "TutorialStrengthenListMS" && at == "360 240" && i % 2 == 0) at = "520.3 330.7";
-			if (Recorder.Texts.Contains("是") && Recorder.Texts.Contains("不是")) at = "218.3 395.7";
-			if (Recorder.Texts.Exists(s => s.StartsWith("已進行"))) at = "294.3 395.7";
-			Script(0, "tap " + at);
-			if (Top() == "TutorialStrengthenListMS") { var B = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance; object top = typeof(MenuScene).GetMethod("getTopScene", B).Invoke(m_manager, null); var nv = (TutorialNaviObject)typeof(TutorialStrengthenListMS).GetField("m_navi", B).GetValue(top); m_console.WriteLine("ms tap " + at + " tut " + typeof(StrengthenListMS).GetField("m_tutorial", B).GetValue(top) + " navi " + (nv == null ? "null" : nv.getEndCheck() + " " + nv.m_text_no) + " texts " + string.Join("|", Recorder.Texts).Replace("\n", " ")); }
-			if (Top() == "TutorialDevelopWindow01") { var B = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance; object top = typeof(MenuScene).GetMethod("getTopScene", B).Invoke(m_manager, null); var btns = (ValteRioTouchButton[])typeof(DevelopWindow).GetField("m_buttonObjects", B).GetValue(top); if (btns[2] != null) m_console.WriteLine("dw tap " + Tap() + " active " + top.GetType().GetField("m_active_no", B).GetValue(top) + " b2 " + btns[2].Pos.x + "," + btns[2].Pos.y + " " + btns[2].Width + " bx " + btns[2].base_x + " act " + btns[2].m_active + " end " + top.GetType().GetField("m_anim_end", B).GetValue(top)); }
-			if (Top() == "TutorialForceBrigade") { var okf = typeof(TutorialForceBrigade).GetField("ok", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static); var ok = (CautionObjectOk)okf.GetValue(null); if (ok != null) m_console.WriteLine("ok y " + ok.QuestOpenCaution.pos.y + " touch " + ok.m_touch.getPos().x + "," + ok.m_touch.getPos().y + " end " + ok.isEnd() + " tf " + typeof(CautionObjectOk).GetField("touchflag", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ok) + " hit " + ok.m_touch.isHitMode() + " io " + ok._isInOutAnimetionEnd() + " init " + ok.isInit()); var B = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance; object top = typeof(MenuScene).GetMethod("getTopScene", B).Invoke(m_manager, null); object a = top.GetType().GetField("m_auto", B).GetValue(top); object ed = top.GetType().GetField("m_edit", B).GetValue(top); m_console.WriteLine("tap " + Tap() + " auto " + (a == null ? "null" : ((AutoForceObject)a).af_anime.now_time + " " + ((AutoForceObject)a).af_anime.end + " " + ((AutoForceObject)a).af_anime.mode + " x " + ((AutoForceObject)a).AutoForce.pos.x + " b1 " + ((AutoForceObject)a).af_button_01_touch.getPos().x+","+((AutoForceObject)a).af_button_01_touch.getPos().y) + " edit " + ((ForceEidt)ed)._isInOutAnimetionEnd()); }
-		}
+		Until(() => Posted("tutorial_end"));
+		Assert.False(Posted("get_all_master_unit"));
+		Reply("get_tutorial_end", "b 1", "b 1");
+		Until(() => Posted("get_top_info") && Top() == "MainWindow");
 	}
 
-	// --- helpers --------------------------------------//
+	[Fact]
+	public void TheColosseumTutorialEndsWithTutorialEndColosseumAndTheHomeScreen()
+	{
+		Reply("get_tutorial_end_colosseum", "b 1", "b 0");
+		m_manager.clearAddScene(new ColiseumMain(m_manager));
+		List<string> scenes = Follow(() => Top() == "MainWindow");
+		Assert.Equal(new[] { "ColiseumMain", "TutorialCoMain", "TutorialMatchUpList", "TutorialMatchDetaile", "TutorialCoBattleScene",
+			"TutorialCoResult", "TutorialTopWindowCo" }, scenes);
+		Assert.True(Posted("tutorial_end_colosseum"));
+	}
+
+	// --- the player's taps --------------------------------------//
+
+	// Buttons of the first-commit screens lie beside their tutorial finger (ValteRioTouchButton centres them on Pos); there the button itself is tapped.
+	static readonly Dictionary<string, string> BUTTONS = new Dictionary<string, string> {
+		{ "TutorialDevelopWindow01", "345.3 96.7" }, { "TutorialDelelopDevelopList", "630.3 80.7" }, { "TutorialDelelopDevelopListTop02", "630.3 380.7" },
+		{ "TutorialDevelopWindow03", "625.3 360.7" }, { "TutorialCoMain", "630.3 80.7" }, { "TutorialMatchUpList", "630.3 280.7" },
+		{ "TutorialMatchDetaile", "630.3 80.7;218.3 395.7" }, { "TutorialCoResult", "630.3 380.7" } };
+
+	// Every 38 frames: the narration gets a tap, else where the finger points (or its screen's button), a yes/no its yes,
+	// a card detail its decide, the strengthen and develop results their OK, the tutorial gacha page its close message. Returns the screens passed through.
+	List<string> Follow(Func<bool> done)
+	{
+		List<string> scenes = new List<string>();
+		DateTime limit = DateTime.UtcNow.AddSeconds(60);
+		for (int i = 0; !done(); i++)
+		{
+			Assert.True(DateTime.UtcNow < limit, "stopped in " + Top() + " after " + string.Join(",", scenes) + ": " + string.Join("|", Recorder.Texts));
+			if (Top() != "-" && (scenes.Count == 0 || scenes[scenes.Count - 1] != Top())) scenes.Add(Top());
+			string at = Aim();
+			if (at != null && BUTTONS.ContainsKey(Top())) { string[] b = BUTTONS[Top()].Split(';'); at = b[i % b.Length]; }
+			if (at == null && Top() == "TutorialStrengthenListMS") at = "520.3 330.7";		// カードの詳細の決定
+			if (Recorder.Texts.Contains("是") && Recorder.Texts.Contains("不是")) at = "218.3 395.7";
+			if (Recorder.Texts.Exists(s => s.StartsWith("已進行"))) at = "294.3 395.7";
+			if (Top() == "TutorialGasha" && WebViewMnagaer.s_open != null) m_player.AddLine((m_player.Frame + 10) + " web closeWebView");
+			m_player.AddLine((m_player.Frame + 1) + " tap " + (at ?? "360 240"));
+			for (int f = 0; f < 38; f++) m_player.Step();
+		}
+		return scenes;
+	}
+
+	const System.Reflection.BindingFlags ANY = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance;
+
+	object TopScene()
+	{
+		return typeof(MenuScene).GetMethod("getTopScene", ANY).Invoke(m_manager, null);
+	}
+
+	string Top()
+	{
+		object top = TopScene();
+		return top == null ? "-" : top.GetType().Name;
+	}
+
+	// A little way along the top screen's finger; null while its narration runs or without a finger.
+	string Aim()
+	{
+		object top = TopScene();
+		string at = null;
+		for (Type ty = top == null ? null : top.GetType(); ty != null; ty = ty.BaseType)
+		{
+			foreach (var f in ty.GetFields(ANY | System.Reflection.BindingFlags.DeclaredOnly))
+			{
+				object v = f.GetValue(top);
+				if (v is TutorialNaviObject && !((TutorialNaviObject)v).getEndCheck()) return null;
+				if (v is FingerAnimObject)
+				{
+					ValteRio.Math.Vector3 p = (ValteRio.Math.Vector3)typeof(FingerAnimObject).GetField("m_pos", ANY).GetValue(v);
+					ValteRio.Math.Vector3 n = (ValteRio.Math.Vector3)typeof(FingerAnimObject).GetField("normal", ANY).GetValue(v);
+					at = F(p.x - n.x * 15 + 0.3f) + " " + F(p.y - n.y * 15 + 0.7f);
+				}
+			}
+		}
+		return at;
+	}
+
+	static string F(float v)
+	{
+		return v.ToString(System.Globalization.CultureInfo.InvariantCulture);
+	}
 
 	// The shipped save with the starter units, ship and pilots in place of its empty lists.
 	void StarterSave()
@@ -121,6 +192,7 @@ public class TutorialTests : IDisposable
 		Reply("load_save_data", lines.ToArray());
 	}
 
+	// One saved unit, ship (with develop flag) or character (without): item id, id, level 1, lasting 9, exp, level cap, new, (develop), lock, status.
 	static string[] Save(string item, int id, bool develop)
 	{
 		List<string> l = new List<string> { "s " + item, "i " + id, "h 1", "b 9", "i 0", "b 0", "b 0" };
@@ -129,67 +201,17 @@ public class TutorialTests : IDisposable
 		return l.ToArray();
 	}
 
-	Dictionary<string, string> m_where = new Dictionary<string, string> { { "TutorialDevelopWindow01", "345.3 96.7" }, { "TutorialDelelopDevelopList", "630.3 80.7" }, { "TutorialDelelopDevelopListTop02", "630.3 380.7" }, { "TutorialDevelopWindow03", "625.3 360.7" } };
-
-	// 指の位置か、無ければ画面の真ん中
-	string Tap()
-	{
-		var B = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance;
-		object top = typeof(MenuScene).GetMethod("getTopScene", B).Invoke(m_manager, null);
-		string at = "360 240";
-		for (Type ty = top.GetType(); ty != null; ty = ty.BaseType)
-		foreach (var f in ty.GetFields(B | System.Reflection.BindingFlags.DeclaredOnly))
-		{
-			object v = f.GetValue(top);
-			if (v is TutorialNaviObject && !((TutorialNaviObject)v).getEndCheck()) return "360 240";
-			if (v is FingerAnimObject)
-			{
-				ValteRio.Math.Vector3 p = (ValteRio.Math.Vector3)typeof(FingerAnimObject).GetField("m_pos", B).GetValue(v);
-				ValteRio.Math.Vector3 n = (ValteRio.Math.Vector3)typeof(FingerAnimObject).GetField("normal", B).GetValue(v);
-				at = (p.x - n.x * 15 + 0.3f).ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + (p.y - n.y * 15 + 0.7f).ToString(System.Globalization.CultureInfo.InvariantCulture);
-			}
-		}
-		return at;
-	}
-
-	string Top()
-	{
-		object top = typeof(MenuScene).GetMethod("getTopScene", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(m_manager, null);
-		return top == null ? "-" : top.GetType().Name;
-	}
-
 	void Reply(string name, params string[] lines)
 	{
 		File.WriteAllLines(Path.Combine(m_replies, name + ".txt"), lines);
 	}
 
 	// What the server stand-in was asked, one "POST name" a line.
-	string m_log
-	{
-		get { lock (m_sync) { return m_out.ToString(); } }
-	}
-
 	bool Posted(string name)
 	{
-		return m_log.Split('\n').Any(l => l.StartsWith("POST " + name + " ") || l.TrimEnd() == "POST " + name);
-	}
-
-	void Frames(int n)
-	{
-		for (int i = 0; i < n; i++)
-		{
-			m_player.Step();
-		}
-	}
-
-	// Script lines from after frames on, 8 frames apart, played through.
-	void Script(int after, params string[] commands)
-	{
-		for (int i = 0; i < commands.Length; i++)
-		{
-			m_player.AddLine((m_player.Frame + after + i * 8) + " " + commands[i]);
-		}
-		Frames(after + commands.Length * 8);
+		string log;
+		lock (m_sync) { log = m_out.ToString(); }
+		return log.Split('\n').Any(l => l.StartsWith("POST " + name + " ") || l.TrimEnd() == "POST " + name);
 	}
 
 	void Until(Func<bool> done)
@@ -197,16 +219,10 @@ public class TutorialTests : IDisposable
 		DateTime limit = DateTime.UtcNow.AddSeconds(20);
 		while (!done())
 		{
-			if (DateTime.UtcNow >= limit) File.WriteAllLines("/tmp/tut_logs.txt", Recorder.Logs);
-			Assert.True(DateTime.UtcNow < limit, "stopped at frame " + m_player.Frame + " in " + Top() + ": " + string.Join(",", m_log.Split('\n').Where(l => l.StartsWith("POST"))) + " :: " + string.Join("|", Recorder.Texts) + " :: " + string.Join("\n", Recorder.Logs.Skip(Math.Max(0, Recorder.Logs.Count - 10))));
+			Assert.True(DateTime.UtcNow < limit, "stopped at frame " + m_player.Frame + " in " + Top());
 			m_player.Step();
 			Thread.Sleep(1);
 		}
-	}
-
-	static bool Texts(string start)
-	{
-		return Recorder.Texts.Exists(t => t.StartsWith(start));
 	}
 
 	static string Shipped()

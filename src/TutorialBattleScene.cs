@@ -94,7 +94,7 @@ class TutorialBattleScene : BattleScene
 			m_navi = null;
 			switch (m_tutorial)
 			{
-				case 0:	m_finger = new FingerAnimObject(300, 600, 225); break;		//母艦の上の MS
+				case 0:	m_finger = new FingerAnimObject(240, 180, -45); break;		//先頭の MS (660 - カメラ 480)
 				case 2:	m_scrollStart = ValteRioSceneManager.getCameraOffset().y; break;
 				case 3:	m_finger = new FingerAnimObject(680, 440, 315); break;		//技能ゲージ
 				case 9:
@@ -121,8 +121,8 @@ class TutorialBattleScene : BattleScene
 					}
 				}
 				break;
-			case 2:	//増援が出たら
-				if (BattleChecker.getAddForceFlag())
+			case 2:	//増援が出たら（増援の印は同じ main_func の中で消えるので、増援の機体で見る）
+				if (m_unitManager.getUnitToID(UnitManager.ARMY_TYPE_ENEMY, 111) != null)
 				{
 					setNavi(41, 42, 43, 44, 45);
 				}

@@ -78,6 +78,10 @@ for name in ('menu/data/anim/battle.bytes', 'menu/data/anim/btnum2.bytes', 'unit
              'menu/data/anim/halo.bytes', 'menu/data/anim/page_title.bytes'):    # 対戦の一覧も halo と page_title をコピーする
     files[name] = anim(64, 10, os.path.basename(name).replace('.bytes', '.png'))
 
+# GP購入ページ (PointWindow2, GPWriter: 0-22 番)、一括売却 (BlockSale: 0-4 番)、サムネイルのレベル (ThumbnailLevelObject: 0-10 番)
+for name, seqs in (('menu/data/anim/shop2.bytes', 23), ('menu/data/anim/rare.bytes', 5), ('menu/data/anim/lv_num2.bytes', 11)):
+    files[name] = anim(seqs, 10, os.path.basename(name).replace('.bytes', '.png'))
+
 out = os.path.join(os.path.dirname(os.path.abspath(__file__)), 'replies', 'files', '1', 'header_ggene_break.cpk')
 os.makedirs(os.path.dirname(out), exist_ok=True)
 with zipfile.ZipFile(out, 'w', zipfile.ZIP_DEFLATED) as z:

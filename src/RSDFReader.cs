@@ -56,9 +56,9 @@ public class RSDFReader
 	/// </summary>
 	public List<string> getLoadList(ValteRioCpkManager manager)
 	{
-		List<string> have = manager.getVersionList();
-		m_deleteList = have.FindAll(v => !m_versionList.Contains(v));
-		return m_versionList.FindAll(v => !have.Contains(v));
+		List<string> device = manager.getVersionList();
+		m_deleteList = device.FindAll(v => !m_versionList.Contains(v));
+		return m_versionList.FindAll(v => !device.Contains(v));
 	}
 
 	public List<string> getDeleteList()

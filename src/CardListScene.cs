@@ -65,7 +65,7 @@ public abstract class CardListScene : MenuScene.MenuSubScene
 		m_returnbutton.Height = 80f;
 		m_returnbutton.noTouchIndex = 4;
 		m_returnbutton.onTouchIndex = 5;
-		m_returnbutton.Pos = new Vector3(660f, 430f, 0f);
+		m_returnbutton.Pos = new Vector3(630f, 380f, 0f);
 		m_returnbutton.m_touchSe = 3;
 	}
 

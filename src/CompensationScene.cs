@@ -95,7 +95,7 @@ public class CompensationScene : MenuScene.MenuSubScene
 		next.LoadFromFile(GameResourcesRoot.MENU_PATH + "data/anim/halo2.bytes");
 		next.ChangeSeq(26);
 		m_nextButton.setSpriteAnime(next, 0f, 0f, false, false);
-		m_nextButton.Pos.Set(660f, 420f, 0f);	// チュートリアルの指(TutorialResultScene02: 670,420)の所
+		m_nextButton.Pos.Set(630f, 380f, 0f);
 		m_nextButton.noTouchIndex = 26;
 		m_nextButton.onTouchIndex = 27;
 		m_nextButton.Width = 80f;

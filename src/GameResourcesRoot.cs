@@ -19,9 +19,9 @@ public class GameResourcesRoot
 	////////////////////////////////////////////////////////////////////////
 	// 端末に保存する暗号化ファイル（FileLoader.loadFile3Des / FileWriter.fileWriter3Des）
 	////////////////////////////////////////////////////////////////////////
-	public static readonly string STAGE_SAVE_FILE_PATH		= Path.Combine(Application.persistentDataPath, "stage_save.dat");
-	public static readonly string TUTORIAL_SAVE_FILE_PATH	= Path.Combine(Application.persistentDataPath, "tutorial_save.dat");
-	public static readonly string INFO_SAVE_FILE_PATH		= Path.Combine(Application.persistentDataPath, "info_save.dat");
+	public static string STAGE_SAVE_FILE_PATH		{ get { return Path.Combine(Application.persistentDataPath, "stage_save.dat"); } }
+	public static string TUTORIAL_SAVE_FILE_PATH	{ get { return Path.Combine(Application.persistentDataPath, "tutorial_save.dat"); } }
+	public static string INFO_SAVE_FILE_PATH		{ get { return Path.Combine(Application.persistentDataPath, "info_save.dat"); } }
 
 	////////////////////////////////////////////////////////////////////////
 	// バージョン

@@ -23,7 +23,7 @@ public class LocalSaveData
 	}
 
 	/// 保存ファイル(FileWriter を通さず System.IO で読み書きする)
-	public static string SAVE_FILE_PATH = Path.Combine(Application.persistentDataPath, "local_save.dat");
+	public static string SAVE_FILE_PATH { get { return Path.Combine(Application.persistentDataPath, "local_save.dat"); } }
 
 	//-----------------------------
 	// アカウント

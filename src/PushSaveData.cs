@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class PushSaveData
 {
-	public static string SAVE_FILE_PATH = Path.Combine(Application.persistentDataPath, "push_save.dat");
+	public static string SAVE_FILE_PATH { get { return Path.Combine(Application.persistentDataPath, "push_save.dat"); } }
 
 	private static bool m_push, m_friend, m_quest, m_shop, m_status, m_market, m_info;
 

@@ -164,7 +164,7 @@ public class ResultScene2 : MenuScene.MenuSubScene
 		m_result_anim.m_pos.Set(0, 15, 10);
 		setButton(m_botton_1, 630, 180, 44);	// 再挑戦
 		setButton(m_botton_2, 630, 280, 16);	// 任務一覧
-		setButton(m_botton_3, 660, 420, 26);	// 次へ（チュートリアルの指 650,420 の所）
+		setButton(m_botton_3, 630, 380, 26);	// 次へ
 		m_skip_push.Text = string.Empty;
 		m_skip_push.Width = 720;
 		m_skip_push.Height = 480;

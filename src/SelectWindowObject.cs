@@ -113,7 +113,7 @@ public class SelectWindowObject {
 		m_frame.m_pos = new ValteRio.Math.Vector3(150, 90 + m_base, 0);
 		m_frame.draw();
 
-		m_select_area.Pos = new Vector3(360f, 220f + m_base);
+		m_select_area.Pos = new Vector3(149f, 220f + m_base);
 		m_select_area.draw();
 
 		if(m_touch_button_anim != null)
@@ -206,12 +206,12 @@ public class SelectWindowObject {
 		SpriteAnimeObject _mod2 = new SpriteAnimeObject();
 		_mod2.LoadFromFile(GameResourcesRoot.MENU_PATH + "data/anim/list2.bytes");
 		_mod2.ChangeSeq(5);
-		result.m_select_area.setSpriteAnime(_mod2, -211, 0, false, false);
+		result.m_select_area.setSpriteAnime(_mod2, 0, 0, false, false);
 		result.m_select_area.noTouchIndex = 5;
 		result.m_select_area.onTouchIndex = 5;
 		result.m_select_area.Width = 420;
 		result.m_select_area.Height = 30;
-		result.m_select_area.Pos = new Vector3(360f, 220f + result.m_base);
+		result.m_select_area.Pos = new Vector3(149f, 220f + result.m_base);
 		result.m_select_area.m_touchSe = 4;
 
 		// 開いた時から選択中の行が見えるようにしておく

@@ -53,19 +53,17 @@ public class ValteRioTouchButton
 	public bool			isTextClamp = false;				// 幅に収まるよう文字を縮める
 	public bool			isTextClamp2 = false;				// 判定範囲の外の文字を切り取る
 
-	private float		m_animOffsetX = 0;					// アニメの表示位置のずれ
-	private float		m_animOffsetY = 0;
 	private bool		m_isHit = false;					// 範囲内で押され、まだ離していない
 
 	/// <summary>
-	/// スプライトアニメを見た目にする。x,yはPosからのずれ
+	/// スプライトアニメを見た目にする。x,yは判定範囲の基準点（base_x,base_y：0ならPosが左上、アニメはPosに置く）
 	/// </summary>
 	public void setSpriteAnime(SpriteAnimeObject obj, float x = 0, float y = 0, bool enableTexture = false, bool enableText = true)
 	{
 		m_object = obj;
 		isSpriteAnime = true;
-		m_animOffsetX = x;
-		m_animOffsetY = y;
+		base_x = x;
+		base_y = y;
 		EnableTexture = enableTexture;
 		EnableText = enableText;
 	}
@@ -154,7 +152,7 @@ public class ValteRioTouchButton
 		}
 		if (isSpriteAnime && m_object != null)
 		{
-			m_object.m_pos.Set(Pos.x + m_animOffsetX, Pos.y + m_animOffsetY, Pos.z);
+			m_object.m_pos.Set(Pos.x, Pos.y, Pos.z);
 			m_object.Update();
 			m_object.Draw();
 		}

@@ -221,7 +221,7 @@ public class BattleTests
 			{
 				BattleUnit main = BattleScene.getUnitManager() == null ? null : BattleScene.getUnitManager().getUnitToID(UnitManager.ARMY_TYPE_PLAYER, 8);
 				bool lost = main != null && main.m_nowHP == 0;
-				input.m_touchPos = new UnityEngine.Vector2(218, 395);
+				input.m_touchPos = new UnityEngine.Vector2(284, 432);
 				input.m_state = (i == 60 || (lost && i % 40 == 0)) ? ValteRioInput.InputTouchState.INPUT_STATE_TOUCH
 					: (i == 61 || (lost && i % 40 == 1)) ? ValteRioInput.InputTouchState.INPUT_STATE_UP : ValteRioInput.InputTouchState.INPUT_STATE_NO_TOUCH;
 				manager.main(input);

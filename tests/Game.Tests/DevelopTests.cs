@@ -68,7 +68,7 @@ public class DevelopTests : IDisposable
 		UnitData unit = AddUnit("u1", MS_A, 10);
 		Reply("develop_unit", "b 1", "s u9", "i " + MS_B, "h 1", "b 9", "i 0", "b 0", "b 1", "b 0", "b 0", "h 0");
 		Open(new DevelopList(m_manager, DevelopList.START.FADE, 0, MSObject.createObject("u1"), null));
-		Tap(630, 80);
+		Tap(670, 120);
 		Tap(284, 432);
 		Until(() => GlobalDatas.m_userdata.searchItemIDUnitSaveData("u9") != null);
 		Assert.DoesNotContain(unit, GlobalDatas.m_userdata.m_units);
@@ -90,7 +90,7 @@ public class DevelopTests : IDisposable
 		Open(new DesignList(m_manager, DesignList.START.FADE));
 		Frames(30);
 		Tap(630, 280);		// 候補の組み合わせ、実行、確認のはい
-		Tap(630, 80);
+		Tap(670, 120);
 		Tap(284, 432);
 		Until(() => GlobalDatas.m_userdata.searchItemIDUnitSaveData("u9") != null);
 		Assert.Null(GlobalDatas.m_userdata.searchItemIDUnitSaveData("u1"));
@@ -113,7 +113,7 @@ public class DevelopTests : IDisposable
 		if (why == "capital") GlobalDatas.m_userdata.m_capital = 599;
 		int capital = GlobalDatas.m_userdata.m_capital;
 		Open(new DevelopList(m_manager, DevelopList.START.FADE, 0, MSObject.createObject("u1"), null));
-		Tap(630, 80);
+		Tap(670, 120);
 		Assert.Contains(Recorder.Texts, t => t.Replace("\n", "").Contains(message));
 		Assert.Same(unit, GlobalDatas.m_userdata.searchItemIDUnitSaveData("u1"));
 		Assert.Equal(MS_A, unit.id);
@@ -129,7 +129,7 @@ public class DevelopTests : IDisposable
 		Open(new StrengthenListMS(m_manager));
 		Tap(83, 223);		// 強化元 : 一覧の最初のカード、詳細の決定
 		Tap(70, 130);
-		Tap(520, 330);
+		Tap(565, 350);
 		Tap(670, 320);		// 推薦素材は同じカードの u2
 		Tap(362, 415);
 		Tap(284, 432);
@@ -172,7 +172,7 @@ public class DevelopTests : IDisposable
 		Open(new SuperLimitBreak(m_manager));
 		Tap(531, 198);		// 強化元 : 一覧の最初のカード、詳細の決定
 		Tap(70, 120);
-		Tap(520, 330);
+		Tap(565, 350);
 		Tap(634, 80);		// 実行、素材の確認、最後の確認
 		Tap(200, 380);
 		Tap(284, 432);

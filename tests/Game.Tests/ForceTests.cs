@@ -119,14 +119,14 @@ public class ForceTests : NetworkServerTestBase
 			// （判定の中心そのものは当たらないので少しずらして押す）
 			tapAfter(30, 318, 88);
 			tapAfter(40, 170, 150);
-			tapAfter(15, 515, 335);
+			tapAfter(15, 565, 350);
 			for (int i = 0; i < 50; i++)
 			{
 				frame();
 			}
 			Assert.Equal("101", GlobalDatas.m_userdata.m_force[0][0].UnitNumber);
 			// 決定ボタン
-			tapAfter(0, 630, 436);
+			tapAfter(0, 365, 415);
 			for (int i = 0; i < 300 && !below.m_restart; i++)
 			{
 				frame();
@@ -206,7 +206,7 @@ public class ForceTests : NetworkServerTestBase
 		{
 			frame(list.main);
 		}
-		tap(list.main, 640, 70);
+		tap(list.main, 662, 92);
 		for (int i = 0; i < 30 && list.m_detaileObj != null; i++)
 		{
 			frame(list.main);

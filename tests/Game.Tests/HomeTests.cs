@@ -25,6 +25,10 @@ public class HomeTests : IDisposable
 		// a fresh device: no resource pack downloaded yet
 		LocalSaveData.m_graphicCpkManager = new ValteRioCpkManager("Graphic");
 		LocalSaveData.m_soundCpkManager = new ValteRioCpkManager("Sound");
+		// and a store not still waiting on a previous test's scene (the home's purchase check waits for its answer)
+		AndroidStore.Clear();
+		AndroidStoreManager.is_init = false;
+		AndroidStoreManager.reset();
 		Recorder.ClearAll();
 		// The shipped replies and resource packs, in a folder a test may change.
 		m_replies = Path.Combine(m_dir, "server");
@@ -98,9 +102,9 @@ public class HomeTests : IDisposable
 		Script(0, "tap 667 415", "tap 635 330");
 		Until(() => Seen("選項"));
 		// sound OFF, then the menu's back button closes the window
-		Script(20, "tap 320 230");
+		Script(20, "tap 385 280");
 		Until(() => Seen("設定聲音及活動跳過。"));
-		Script(40, "tap 510 111", "tap 582 24");
+		Script(40, "tap 560 133", "tap 582 24");
 		Until(() => Texts("序號兌換"));
 		LocalSaveData.mute = 0;
 		LocalSaveData.load_file();

@@ -48,7 +48,6 @@ public class ShopTests : IDisposable
 		m_server.start();
 		new NetworkSetting { serverURL = "http://127.0.0.1:" + port }.Awake();
 		Application.persistentDataPath = m_dir;
-		LocalSaveData.SAVE_FILE_PATH = Path.Combine(m_dir, "local_save.dat");
 		AndroidStore.Clear();
 		AndroidStoreManager.is_init = false;
 		AndroidStoreManager.reset();
@@ -143,9 +142,9 @@ public class ShopTests : IDisposable
 		MenuScene m = MenuScene.m_instance;
 		m.clearAddScene(new BlockSale(m, (int)DefineMenu.eMenuBlock.SALE_MS, new List<string> { "1" }));
 		Steps(20);
-		Tap(280, 370);
+		Tap(335, 390);
 		Steps(40);
-		Tap(218, 395);
+		Tap(284, 432);
 		Until(() => Requests().Contains("disposal_unit"));
 		Until(() => u.m_capital == 99999999);
 		Assert.Empty(u.m_units);
@@ -160,7 +159,7 @@ public class ShopTests : IDisposable
 		Until(() => Texts("□ 500CAPITAL"));
 		Tap(620, 60);
 		Steps(20);
-		Tap(218, 395);
+		Tap(284, 432);
 		Until(() => Requests().Contains("update_present"));
 		Until(() => Requests().FindAll(r => r == "get_present_list").Count == 2);
 	}

@@ -42,7 +42,6 @@ public class SocialTests : IDisposable
 		m_player.Step();
 		// the screens are pushed as the menus would push them, for a known player
 		LocalSaveData.init();
-		LocalSaveData.SAVE_FILE_PATH = Path.Combine(m_dir, "local_save.dat");
 		LocalSaveData.user_id = 100001;
 		GlobalDatas.m_userdata = new UserData();
 		GlobalDatas.m_userdata.m_userID = 100001;
@@ -61,12 +60,12 @@ public class SocialTests : IDisposable
 	public void AFriendFoundByNameIsSentARequest()
 	{
 		Open(new FriendNewList());
-		Tap(115, 10);
+		Tap(165, 22);
 		m_player.AddLine(m_player.Frame + " text 新朋友");
 		Tap(356, 156);
-		Tap(515, 138);
+		Tap(572, 155);
 		Until(() => Texts("100003"));
-		Tap(545, 149);
+		Tap(560, 169);
 		Yes();
 		Until(() => Texts("已經申請好友"));
 		Assert.True(Sent("search_friend_name"));
@@ -84,9 +83,9 @@ public class SocialTests : IDisposable
 			"i 100004", "s 申請者", "h 8", "i 1", "b 3", "b 30", "i 30000101", "s", "b 0", "s", "b 0",
 			"b 0", "s");
 		Open(new FriendNewList());
-		Tap(215, 10);
+		Tap(265, 22);
 		Until(() => Texts("申請者"));
-		Tap(545, 108);
+		Tap(560, 128);
 		Yes();
 		Until(() => Texts(admitted ? "好友申請已經認可" : "好友登錄數已滿"));
 		Assert.Equal(admitted, Sent("friend_admission"));
@@ -101,10 +100,10 @@ public class SocialTests : IDisposable
 		Tap(100, 115);
 		Tap(100, 115);
 		Until(() => Texts("請決定是否成立交換"));
-		Tap(630, 80);
+		Tap(670, 120);
 		Until(() => Texts("成立交換嗎"));
 		Frames(20);
-		Tap(218, 395);	// the caution's yes, once it has slid in
+		Tap(284, 432);	// the caution's yes, once it has slid in
 		Until(() => Sent("trade_complete") && Texts("收到回答"));
 	}
 
@@ -113,7 +112,7 @@ public class SocialTests : IDisposable
 	{
 		Reply("get_trade_count", "b 1", "b 0", "b 3", "b 3", "b 3");
 		Open(new TradeListTop(MenuScene.m_instance));
-		Tap(630, 80);
+		Tap(670, 120);
 		Until(() => Texts("超過１日交換申請數量上限"));
 		Frames(30);
 		Assert.False(Sent("get_friend_list"));
@@ -133,7 +132,7 @@ public class SocialTests : IDisposable
 		Open(new OperatorList2());
 		Until(() => Texts("通訊員乙"));
 		Tap(230, 100);
-		Tap(550, 388);
+		Tap(595, 408);
 		Yes();
 		Until(() => Texts("通訊員已經變更"));
 		Assert.True(Sent("set_operator_id"));
@@ -153,8 +152,8 @@ public class SocialTests : IDisposable
 		LocalSaveData.setHomebase(1);
 		Open(new HomebaseListScene());
 		Frames(60);
-		Tap(365, 120);
-		Tap(580, 388);
+		Tap(520, 145);
+		Tap(625, 408);
 		Yes();
 		Until(() => Texts("據點設定完成"));
 		Assert.True(Sent("set_background_id"));

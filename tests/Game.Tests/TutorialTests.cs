@@ -107,27 +107,20 @@ public class TutorialTests : IDisposable
 
 	// --- the player's taps --------------------------------------//
 
-	// Buttons of the first-commit screens lie beside their tutorial finger (ValteRioTouchButton centres them on Pos); there the button itself is tapped.
-	static readonly Dictionary<string, string> BUTTONS = new Dictionary<string, string> {
-		{ "TutorialDevelopWindow01", "345.3 96.7" }, { "TutorialDelelopDevelopList", "630.3 80.7" }, { "TutorialDelelopDevelopListTop02", "630.3 380.7" },
-		{ "TutorialDevelopWindow03", "625.3 360.7" }, { "TutorialCoMain", "630.3 80.7" }, { "TutorialMatchUpList", "630.3 280.7" },
-		{ "TutorialMatchDetaile", "630.3 80.7;218.3 395.7" }, { "TutorialCoResult", "630.3 380.7" } };
-
-	// Every 38 frames: the narration gets a tap, else where the finger points (or its screen's button), a yes/no its yes,
+	// Every 38 frames: the narration gets a tap, else where the finger points, a yes/no its yes,
 	// a card detail its decide, the strengthen and develop results their OK, the tutorial gacha page its close message. Returns the screens passed through.
 	List<string> Follow(Func<bool> done)
 	{
 		List<string> scenes = new List<string>();
 		DateTime limit = DateTime.UtcNow.AddSeconds(60);
-		for (int i = 0; !done(); i++)
+		while (!done())
 		{
 			Assert.True(DateTime.UtcNow < limit, "stopped in " + Top() + " after " + string.Join(",", scenes) + ": " + string.Join("|", Recorder.Texts));
 			if (Top() != "-" && (scenes.Count == 0 || scenes[scenes.Count - 1] != Top())) scenes.Add(Top());
 			string at = Aim();
-			if (at != null && BUTTONS.ContainsKey(Top())) { string[] b = BUTTONS[Top()].Split(';'); at = b[i % b.Length]; }
-			if (at == null && Top() == "TutorialStrengthenListMS") at = "520.3 330.7";		// カードの詳細の決定
-			if (Recorder.Texts.Contains("是") && Recorder.Texts.Contains("不是")) at = "218.3 395.7";
-			if (Recorder.Texts.Exists(s => s.StartsWith("已進行"))) at = "294.3 395.7";
+			if (at == null && Top() == "TutorialStrengthenListMS") at = "565 350";		// カードの詳細の決定
+			if (Recorder.Texts.Contains("是") && Recorder.Texts.Contains("不是")) at = "284 432";
+			if (Recorder.Texts.Exists(s => s.StartsWith("已進行"))) at = "360 432";
 			if (Top() == "TutorialGasha" && WebViewMnagaer.s_open != null) m_player.AddLine((m_player.Frame + 10) + " web closeWebView");
 			m_player.AddLine((m_player.Frame + 1) + " tap " + (at ?? "360 240"));
 			for (int f = 0; f < 38; f++) m_player.Step();

@@ -3,7 +3,7 @@ using System.IO;
 
 /// <summary>
 /// ログイン後のお知らせ画面. まだ見ていないお知らせがあれば出し、閉じたらセーブデータを読んでホームへ.
-/// 端末に落としてあるパックは、その時に結合し直してマスタデータを作る（新しいパックはホームが落とす）
+/// 端末に落としてあるパックは、その時に結合し直してマスタデータを作る（パックの無い端末は先に落とす. 新しいパックはホームが落とす）
 /// </summary>
 class InformationScene : MenuScene.MenuSubScene
 {
@@ -31,12 +31,19 @@ class InformationScene : MenuScene.MenuSubScene
 	}
 
 	/// <summary>
-	/// お知らせの取得
+	/// お知らせとマスタデータの取得（次のセーブデータの読み込みが所持品をマスタと照らすので、その前に）
 	/// </summary>
 	public override NetworkThreadObject[] startConnect()
 	{
 		m_connect = m_object.getServerInformation(m_manager, NetworkSetting.IS_DUMMY_CONNECT_TITLE);
-		return new NetworkThreadObject[] { m_connect };
+		return new NetworkThreadObject[] {
+			m_connect,
+			NetworkThread.createloadMasterUnitThread(m_manager, NetworkSetting.IS_DUMMY_CONNECT_TITLE),
+			NetworkThread.createloadMasterShipThread(m_manager, NetworkSetting.IS_DUMMY_CONNECT_TITLE),
+			NetworkThread.createloadMasterCharacterThread(m_manager, NetworkSetting.IS_DUMMY_CONNECT_TITLE),
+			NetworkThread.createloadMasterOpThread(m_manager, NetworkSetting.IS_DUMMY_CONNECT_TITLE),
+			NetworkThread.createloadMasterItemThread(m_manager, NetworkSetting.IS_DUMMY_CONNECT_TITLE)
+		};
 	}
 
 	/// <summary>
@@ -68,7 +75,8 @@ class InformationScene : MenuScene.MenuSubScene
 		List<ValteRioCpkManager.ValteRioCpkLoader.CpkLoaderObject> list = new List<ValteRioCpkManager.ValteRioCpkLoader.CpkLoaderObject>();
 		addDeviceList(list, LocalSaveData.m_soundCpkManager);
 		addDeviceList(list, LocalSaveData.m_graphicCpkManager);
-		m_manager.clearAddScene(new LoadSaveDataScene(m_manager, list.Count > 0 ? new ValteRioCpkManager.ValteRioCpkLoader(list.ToArray()) : null));
+		// 端末にパックが無ければ（新しい端末）先に落とす（チュートリアルはホームより前にパックを使う）
+		m_manager.clearAddScene(list.Count > 0 ? new LoadSaveDataScene(m_manager, new ValteRioCpkManager.ValteRioCpkLoader(list.ToArray())) : (MenuScene.MenuSubScene)new DownLoadScene(m_manager));
 		bvy = 2;
 	}
 

@@ -95,6 +95,26 @@ public class TutorialTests : IDisposable
 	}
 
 	[Fact]
+	public void AfterTheNoticeTheMastersComeBeforeTheSaveDataSoTheStarterUnitsPassItsCheck()
+	{
+		StarterSave();
+		DataBaseUnit.clear();
+		List<string> units = new List<string> { "b 1", "i 3" };
+		foreach (int id in new[] { 30000102, 30016703, 30016602 })
+		{
+			units.AddRange(new[] { "i " + id, "b 0", "s MS", "i 100", "b 1", "b 9", "s W", "h 1", "h 0", "i 1", "h 100", "b 0", "i 1000", "h 500", "h 100", "h 10", "b 10", "b 1", "b 0",
+				"i 0", "i 0", "i 0", "i 0", "i 0", "b 1", "i 0", "i 0", "h 0" });
+		}
+		Reply("get_all_master_unit", units.ToArray());
+		m_manager.clearAddScene(new InformationScene(m_manager));
+		Until(() => Texts("歡迎來到基地！"));
+		m_player.AddLine((m_player.Frame + 10) + " back");
+		Until(() => Top() == "TutorialTopWindow01" || Texts("因為檢測到異常資料"));
+		Assert.Equal("TutorialTopWindow01", Top());
+		Assert.True(Posted("get_all_master_unit") && Posted("resource_version_check"));
+	}
+
+	[Fact]
 	public void TheColosseumTutorialEndsWithTutorialEndColosseumAndTheHomeScreen()
 	{
 		Reply("get_tutorial_end_colosseum", "b 1", "b 0");
@@ -205,6 +225,11 @@ public class TutorialTests : IDisposable
 		string log;
 		lock (m_sync) { log = m_out.ToString(); }
 		return log.Split('\n').Any(l => l.StartsWith("POST " + name + " ") || l.TrimEnd() == "POST " + name);
+	}
+
+	static bool Texts(string start)
+	{
+		return Recorder.Texts.Exists(t => t.StartsWith(start));
 	}
 
 	void Until(Func<bool> done)

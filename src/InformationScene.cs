@@ -31,19 +31,12 @@ class InformationScene : MenuScene.MenuSubScene
 	}
 
 	/// <summary>
-	/// お知らせとマスタデータの取得（次のセーブデータの読み込みが所持品をマスタと照らすので、その前に）
+	/// お知らせの取得
 	/// </summary>
 	public override NetworkThreadObject[] startConnect()
 	{
 		m_connect = m_object.getServerInformation(m_manager, NetworkSetting.IS_DUMMY_CONNECT_TITLE);
-		return new NetworkThreadObject[] {
-			m_connect,
-			NetworkThread.createloadMasterUnitThread(m_manager, NetworkSetting.IS_DUMMY_CONNECT_TITLE),
-			NetworkThread.createloadMasterShipThread(m_manager, NetworkSetting.IS_DUMMY_CONNECT_TITLE),
-			NetworkThread.createloadMasterCharacterThread(m_manager, NetworkSetting.IS_DUMMY_CONNECT_TITLE),
-			NetworkThread.createloadMasterOpThread(m_manager, NetworkSetting.IS_DUMMY_CONNECT_TITLE),
-			NetworkThread.createloadMasterItemThread(m_manager, NetworkSetting.IS_DUMMY_CONNECT_TITLE)
-		};
+		return new NetworkThreadObject[] { m_connect };
 	}
 
 	/// <summary>

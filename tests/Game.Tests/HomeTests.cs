@@ -22,14 +22,17 @@ public class HomeTests : IDisposable
 		Directory.CreateDirectory(Path.Combine(m_dir, "device"));
 		Application.persistentDataPath = Path.Combine(m_dir, "device");
 		LocalSaveData.init();
+		// the store as a new process finds it
+		AndroidStoreManager.is_init = false;
+		AndroidStoreManager.reset();
 		// a fresh device: no resource pack downloaded yet
 		LocalSaveData.m_graphicCpkManager = new ValteRioCpkManager("Graphic");
 		LocalSaveData.m_soundCpkManager = new ValteRioCpkManager("Sound");
-		// and a store not still waiting on a previous test's scene (the home's purchase check waits for its answer)
+		Recorder.ClearAll();
+		// a fresh start: the store check of an earlier player is not waited on
 		AndroidStore.Clear();
 		AndroidStoreManager.is_init = false;
 		AndroidStoreManager.reset();
-		Recorder.ClearAll();
 		// The shipped replies and resource packs, in a folder a test may change.
 		m_replies = Path.Combine(m_dir, "server");
 		Copy(ShippedReplies(), m_replies);

@@ -18,7 +18,14 @@ public class LoginTests : IDisposable
 		Directory.CreateDirectory(Path.Combine(m_dir, "device"));
 		Application.persistentDataPath = Path.Combine(m_dir, "device");
 		LocalSaveData.init();
+		// the store as a new process finds it
+		AndroidStoreManager.is_init = false;
+		AndroidStoreManager.reset();
 		Recorder.ClearAll();
+		// a fresh start: the store check of an earlier player is not waited on
+		AndroidStore.Clear();
+		AndroidStoreManager.is_init = false;
+		AndroidStoreManager.reset();
 		TouchScreenKeyboard.typedText = null;
 	}
 
@@ -125,8 +132,9 @@ public class LoginTests : IDisposable
 	void StartAtTitleMenu()
 	{
 		Start(false);
-		// term_id_check answered: the title's two buttons
-		Until(() => Texts("讀取中"));
+		// term_id_check answered: the title's two buttons (a quick answer may come before any frame shows the loading)
+		Until(() => { lock (m_server.Requests) return Texts("讀取中") || m_server.Requests.Contains("term_id_check"); });
+		Script(10);
 		Until(() => !Texts("讀取中"));
 	}
 

@@ -89,13 +89,12 @@ public class TutorialTests : IDisposable
 	{
 		m_manager.clearAddScene(new LoadSaveDataScene(m_manager, null));
 		Until(() => Posted("tutorial_end"));
-		Assert.False(Posted("get_all_master_unit"));
 		Reply("get_tutorial_end", "b 1", "b 1");
 		Until(() => Posted("get_top_info") && Top() == "MainWindow");
 	}
 
 	[Fact]
-	public void AfterTheNoticeTheMastersComeBeforeTheSaveDataSoTheStarterUnitsPassItsCheck()
+	public void OnANewDeviceThePacksAndMastersComeBeforeTheSaveDataSoTheTutorialStarts()
 	{
 		StarterSave();
 		DataBaseUnit.clear();
@@ -188,12 +187,12 @@ public class TutorialTests : IDisposable
 		return v.ToString(System.Globalization.CultureInfo.InvariantCulture);
 	}
 
-	// The shipped save with the starter units, ship and pilots in place of its empty lists.
+	// The shipped save with the starter units, ship and pilots in place of its units, ships, characters and option parts.
 	void StarterSave()
 	{
 		List<string> lines = File.ReadAllLines(Path.Combine(Shipped(), "load_save_data.txt")).ToList();
-		int counts = lines.IndexOf("# units, ships, characters, option parts (short counts), items (byte count): none");
-		lines.RemoveRange(counts, 5);
+		int units = lines.FindIndex(l => l.StartsWith("# units:"));
+		lines.RemoveRange(units, lines.FindIndex(l => l.StartsWith("# items:")) - units);
 		List<string> lists = new List<string> { "h 3" };
 		foreach (int id in new[] { 30000102, 30016703, 30016602 }) lists.AddRange(Save("u" + id, id, true));
 		lists.Add("h 1");
@@ -201,7 +200,7 @@ public class TutorialTests : IDisposable
 		lists.Add("h 4");
 		foreach (int id in new[] { 40013402, 40013501, 40013602, 40014401 }) lists.AddRange(Save("c" + id, id, false));
 		lists.Add("h 0");
-		lines.InsertRange(counts, lists);
+		lines.InsertRange(units, lists);
 		Reply("load_save_data", lines.ToArray());
 	}
 

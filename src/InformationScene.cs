@@ -3,7 +3,7 @@ using System.IO;
 
 /// <summary>
 /// ログイン後のお知らせ画面. まだ見ていないお知らせがあれば出し、閉じたらセーブデータを読んでホームへ.
-/// 端末に落としてあるパックは、その時に結合し直してマスタデータを作る（新しいパックはホームが落とす）
+/// 端末に落としてあるパックは、その時に結合し直してマスタデータを作る（パックの無い端末は先に落とす. 新しいパックはホームが落とす）
 /// </summary>
 class InformationScene : MenuScene.MenuSubScene
 {
@@ -68,7 +68,8 @@ class InformationScene : MenuScene.MenuSubScene
 		List<ValteRioCpkManager.ValteRioCpkLoader.CpkLoaderObject> list = new List<ValteRioCpkManager.ValteRioCpkLoader.CpkLoaderObject>();
 		addDeviceList(list, LocalSaveData.m_soundCpkManager);
 		addDeviceList(list, LocalSaveData.m_graphicCpkManager);
-		m_manager.clearAddScene(new LoadSaveDataScene(m_manager, list.Count > 0 ? new ValteRioCpkManager.ValteRioCpkLoader(list.ToArray()) : null));
+		// 端末にパックが無ければ（新しい端末）先に落とす（チュートリアルはホームより前にパックを使う）
+		m_manager.clearAddScene(list.Count > 0 ? new LoadSaveDataScene(m_manager, new ValteRioCpkManager.ValteRioCpkLoader(list.ToArray())) : (MenuScene.MenuSubScene)new DownLoadScene(m_manager));
 		bvy = 2;
 	}
 

@@ -133,6 +133,7 @@ public class StrengthenListMS : MenuScene.MenuSubScene
 				if (m_tutorial == 8)
 				{
 					m_tutorial = 9;
+					m_returnbutton.m_active = true;	// チュートリアルは強化の後、戻るで TutorialDevelopWindow02 へ
 				}
 			}
 			break;

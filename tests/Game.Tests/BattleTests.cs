@@ -212,7 +212,7 @@ public class BattleTests
 				shown = !item ? -1 : shown < 0 ? i : shown;
 				int tap = item ? (i - shown == 20 || i - shown == 80 ? 0 : i - shown == 21 || i - shown == 81 ? 1 : -1)
 					: i == 60 || (offered && i % 40 == 0) ? 0 : i == 61 || (offered && i % 40 == 1) ? 1 : -1;
-				input.m_touchPos = item && i - shown < 50 ? new UnityEngine.Vector2(395, 290) : new UnityEngine.Vector2(218, 395);
+				input.m_touchPos = item && i - shown < 50 ? new UnityEngine.Vector2(395, 290) : new UnityEngine.Vector2(284, 432);
 				input.m_state = tap == 0 ? ValteRioInput.InputTouchState.INPUT_STATE_TOUCH
 					: tap == 1 ? ValteRioInput.InputTouchState.INPUT_STATE_UP : ValteRioInput.InputTouchState.INPUT_STATE_NO_TOUCH;
 				manager.main(input);

@@ -21,8 +21,6 @@ public class HomeTests : IDisposable
 	{
 		Directory.CreateDirectory(Path.Combine(m_dir, "device"));
 		Application.persistentDataPath = Path.Combine(m_dir, "device");
-		LocalSaveData.SAVE_FILE_PATH = Path.Combine(m_dir, "device", "local_save.dat");
-		PushSaveData.SAVE_FILE_PATH = Path.Combine(m_dir, "device", "push_save.dat");
 		LocalSaveData.init();
 		// the store as a new process finds it
 		AndroidStoreManager.is_init = false;
@@ -107,9 +105,9 @@ public class HomeTests : IDisposable
 		Script(0, "tap 667 415", "tap 635 330");
 		Until(() => Seen("選項"));
 		// sound OFF, then the menu's back button closes the window
-		Script(20, "tap 320 230");
+		Script(20, "tap 385 280");
 		Until(() => Seen("設定聲音及活動跳過。"));
-		Script(40, "tap 510 111", "tap 582 24");
+		Script(40, "tap 560 133", "tap 582 24");
 		Until(() => Texts("序號兌換"));
 		LocalSaveData.mute = 0;
 		LocalSaveData.load_file();

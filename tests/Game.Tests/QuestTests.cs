@@ -45,7 +45,6 @@ public class QuestTests : IDisposable
 		m_server.start();
 		new NetworkSetting { serverURL = "http://127.0.0.1:" + port }.Awake();
 		Application.persistentDataPath = m_dir;
-		LocalSaveData.SAVE_FILE_PATH = Path.Combine(m_dir, "local_save.dat");
 		Recorder.ClearAll();
 		m_camera = new GameObject("Main Camera " + m_dir);
 		m_camera.AddComponent<Camera>();
@@ -144,7 +143,7 @@ public class QuestTests : IDisposable
 		Tap(480, 110);
 		Until(() => Texts("確認任務的內容後"));
 		Steps(40);
-		Tap(630, 395);
+		Tap(365, 205);
 	}
 
 	static MenuScene.MenuSubScene Top()

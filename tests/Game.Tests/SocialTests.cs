@@ -18,7 +18,6 @@ public class SocialTests : IDisposable
 	readonly TextWriter m_out = Console.Out;
 	readonly List<DataBaseOperator.OperatorInfo> m_operators = DataBaseOperator.m_operatorInfo;
 	readonly List<DataBaseHomeBase.HomeBaseInfo> m_homebases = DataBaseHomeBase.m_homebaseInfo;
-	readonly string m_saveFile = LocalSaveData.SAVE_FILE_PATH;
 	readonly List<DataBaseUnit.UnitInfo> m_unitMaster = DataBaseUnit.m_unitInfoList;
 
 	public SocialTests()
@@ -65,7 +64,6 @@ public class SocialTests : IDisposable
 		Console.SetOut(m_out);
 		DataBaseOperator.m_operatorInfo = m_operators;
 		DataBaseHomeBase.m_homebaseInfo = m_homebases;
-		LocalSaveData.SAVE_FILE_PATH = m_saveFile;
 		DataBaseUnit.m_unitInfoList = m_unitMaster;
 		m_server.stop();
 		Directory.Delete(m_dir, true);
@@ -155,12 +153,12 @@ public class SocialTests : IDisposable
 		Frames(40);
 		Tap(60, 150);
 		Frames(30);
-		Tap(515, 335);
+		Tap(565, 350);
 		Until(() => Texts("向好友申請交換這個物品"));
 		Frames(20);
 		Tap(630, 80);
 		Frames(20);
-		Tap(218, 395);
+		Tap(284, 432);
 		Until(() => Sent("trade"));
 	}
 

@@ -66,6 +66,10 @@ public abstract class CardList2
 	protected int m_columns = 6;
 	protected Vector2 m_cell = new Vector2(110, 110);
 	protected bool m_sortMenuOn = true;
+	/// <summary>
+	/// 販賣に選んだID。null でなければ、押したカードは詳細を開かずに印を付け外しする
+	/// </summary>
+	public List<string> m_sellList = null;
 
 	private Callback m_callId = null;
 	private ValteRioWindowFrame m_frame = new ValteRioWindowFrame();
@@ -157,10 +161,23 @@ public abstract class CardList2
 			{
 				thumb.setSell(true);
 			}
+			if (m_sellList != null)
+			{
+				thumb.addSell();
+			}
 			m_thumbnailObj.Add(thumb);
 		}
 		int rows = (m_ids.Count + m_columns - 1) / m_columns;
 		m_frame.setWindowSize(700, 370, 700, Mathf.Max(370, rows * m_cell.y + 10));
+	}
+
+	/// <summary>
+	/// 販賣に選ぶ印を出す（on）か消して、一覧を作り直す
+	/// </summary>
+	public void setSell(bool on)
+	{
+		m_sellList = on ? new List<string>() : null;
+		createList();
 	}
 
 	public void main(ValteRioInput input)
@@ -211,7 +228,19 @@ public abstract class CardList2
 		{
 			if (m_thumbnailObj[i].isTouchUp(input))
 			{
-				openDetaile(m_ids[i]);
+				if (m_sellList != null)
+				{
+					bool sell = !m_sellList.Remove(m_ids[i]);
+					if (sell)
+					{
+						m_sellList.Add(m_ids[i]);
+					}
+					m_thumbnailObj[i].setSell(sell);
+				}
+				else
+				{
+					openDetaile(m_ids[i]);
+				}
 				break;
 			}
 		}

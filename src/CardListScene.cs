@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// 一覧画面（UnitList・CharaList・WarShipList・OptionPartsList）：一覧パネルを1枚、背景と戻るボタンの上に出す。
-/// パネルで決めたIDをコールバックで返してから、または戻るで、この画面を抜ける
+/// パネルで決めたIDをコールバックで返してから、または戻るで、この画面を抜ける。
+/// 部隊画面の一覧ボタンからは販賣ボタンも出す（押すと選ぶ印、選んでまた押すと販賣画面）
 /// </summary>
 public abstract class CardListScene : MenuScene.MenuSubScene
 {
@@ -24,14 +25,17 @@ public abstract class CardListScene : MenuScene.MenuSubScene
 	protected CardList2 m_list;
 	private Callback m_callId = null;
 	private ValteRioTouchButton m_returnbutton = new ValteRioTouchButton();
+	private ValteRioTouchButton m_salebutton = new ValteRioTouchButton();
+	private int m_saleType = 0;
 	private string m_guide = string.Empty;
 	private bool m_pop = false;
 
-	protected CardListScene(MenuScene manager, START start, string guide)
+	protected CardListScene(MenuScene manager, START start, string guide, DefineMenu.eMenuBlock saleType = 0)
 	{
 		m_manager = manager;
 		m_start = start;
 		m_guide = guide;
+		m_saleType = (int)saleType;
 	}
 
 	public void setCallBack(Callback call)
@@ -67,6 +71,48 @@ public abstract class CardListScene : MenuScene.MenuSubScene
 		m_returnbutton.onTouchIndex = 5;
 		m_returnbutton.Pos = new Vector3(630f, 380f, 0f);
 		m_returnbutton.m_touchSe = 3;
+		SpriteAnimeObject sale = new SpriteAnimeObject();
+		sale.LoadFromFile(GameResourcesRoot.MENU_PATH + "data/anim/halo.bytes");
+		sale.ChangeSeq(74);
+		m_salebutton.setSpriteAnime(sale, 0f, 0f, false, true);
+		m_salebutton.Text = "販賣";
+		m_salebutton.Width = 80f;
+		m_salebutton.Height = 80f;
+		m_salebutton.noTouchIndex = 74;
+		m_salebutton.onTouchIndex = 75;
+		m_salebutton.Pos = new Vector3(630f, 180f, 0f);
+		m_salebutton.m_touchSe = (int)(GameParameter.se_type.tap_yellow);
+	}
+
+	/// <summary>
+	/// 販賣ボタン：印が無ければ出す。選んだカードがあれば販賣画面（配件1個は DisposalWindow）を開き、売れたら一覧を作り直す。
+	/// 何も選ばずに押すと印を消す
+	/// </summary>
+	private void sale()
+	{
+		List<string> ids = m_list.m_sellList;
+		if (ids == null || ids.Count == 0)
+		{
+			m_list.setSell(ids == null);
+		}
+		else if (m_saleType == (int)DefineMenu.eMenuBlock.SALE_OP_PARTS && ids.Count == 1)
+		{
+			DisposalWindow window = new DisposalWindow(m_manager, DisposalWindow.TYPE.OP, new List<OpObject> { OpObject.createObject(ids[0]) }, 0);
+			window.setCallBack(delegate(short index) { m_list.setSell(false); });
+			m_manager.addSubScene(window);
+		}
+		else
+		{
+			BlockSale scene = new BlockSale(m_manager, m_saleType, ids);
+			scene.setCallBack(delegate(byte yes_no)
+			{
+				if (yes_no == DefineMenu.BLOCK_DECISION)
+				{
+					m_list.setSell(false);
+				}
+			});
+			m_manager.addSubScene(scene);
+		}
 	}
 
 	public override void restart()
@@ -89,6 +135,10 @@ public abstract class CardListScene : MenuScene.MenuSubScene
 		{
 			m_list.m_isEnd = true;
 		}
+		else if (m_start == START.START2_FADE && m_list.isListEnd() && m_salebutton.isTouchUp(input))
+		{
+			sale();
+		}
 		else
 		{
 			m_list.main(input);
@@ -107,6 +157,10 @@ public abstract class CardListScene : MenuScene.MenuSubScene
 		if (m_list.isListEnd())
 		{
 			m_returnbutton.draw();
+			if (m_start == START.START2_FADE)
+			{
+				m_salebutton.draw();
+			}
 		}
 	}
 }
@@ -117,7 +171,7 @@ public abstract class CardListScene : MenuScene.MenuSubScene
 public class UnitList : CardListScene
 {
 	public UnitList(MenuScene manager, START start, bool flag, int index, List<string> list, int offset)
-		: base(manager, start, "你持有有的「機體（ＭＳ）」清單。")
+		: base(manager, start, "你持有有的「機體（ＭＳ）」清單。", DefineMenu.eMenuBlock.SALE_MS)
 	{
 		m_list = UnitList2.create(manager, getCallType(start), list, offset, index);
 	}
@@ -129,7 +183,7 @@ public class UnitList : CardListScene
 public class CharaList : CardListScene
 {
 	public CharaList(MenuScene manager, START start, int index, List<string> list, bool flag, int offset, int sub = 0)
-		: base(manager, start, "你持有有的「角色」清單。")
+		: base(manager, start, "你持有有的「角色」清單。", DefineMenu.eMenuBlock.SALE_CHARACTER)
 	{
 		m_list = CharaList2.create(manager, getCallType(start), list, offset, index, (byte)sub);
 	}
@@ -141,7 +195,7 @@ public class CharaList : CardListScene
 public class WarShipList : CardListScene
 {
 	public WarShipList(MenuScene manager, START start, int index, List<string> list, bool flag, int offset)
-		: base(manager, start, "你持有有的「戰艦」清單。")
+		: base(manager, start, "你持有有的「戰艦」清單。", DefineMenu.eMenuBlock.SALE_SHIP)
 	{
 		m_list = WarShipList2.create(manager, getCallType(start), list, offset, index);
 	}
@@ -153,7 +207,7 @@ public class WarShipList : CardListScene
 public class OptionPartsList : CardListScene
 {
 	public OptionPartsList(MenuScene manager, START start, int index, int offset)
-		: base(manager, start, "你持有有的「配件（ＯＰ）」清單。")
+		: base(manager, start, "你持有有的「配件（ＯＰ）」清單。", DefineMenu.eMenuBlock.SALE_OP_PARTS)
 	{
 		m_list = OptionPartsList2.create(manager, getCallType(start), null, offset, index);
 	}

@@ -151,6 +151,42 @@ public class ShopTests : IDisposable
 	}
 
 	[Fact]
+	public void TwoMsPickedInTheForceWindowsMsListAreSoldAndTheListShowsTheOneLeft()
+	{
+		DataBaseUnit.addInfo(DataBaseUnit.UnitInfo.createObject(new unit_base_param { appli_item_id = 30000101, name = "機", rarity = 1, disposal_price = 500 }));
+		UserData u = GlobalDatas.m_userdata;
+		for (int i = 1; i <= 3; i++)
+		{
+			u.m_units.Add(UnitData.createObject(30000101, 1, 0, i.ToString(), 0, 0, 0));
+		}
+		u.m_unit_storage = 30;
+		u.m_capital = 10000;
+		MenuScene m = MenuScene.m_instance;
+		m.clearAddScene(new ForceWindow(m));
+		Steps(20);
+		// ＭＳ清單, 販賣 (the marks), two cards, 販賣, 決定, yes, OK
+		Tap(470, 105);
+		Until(() => Texts("3／30"));
+		Tap(660, 210);
+		Tap(72, 152);
+		Tap(182, 152);
+		Tap(660, 210);
+		Until(() => Texts("共1000CAPITAL、以下2張ＭＳ"));
+		Steps(40);
+		Tap(335, 390);
+		Until(() => Texts("1000CAPITAL、以下2張ＭＳ確定進行販賣嗎？10000CAPITAL >> 11000CAPITAL"));
+		Steps(20);
+		Tap(284, 432);
+		Until(() => Texts("已賣出。11000CAPITAL"));
+		Steps(20);
+		Tap(350, 425);
+		Until(() => Texts("1／30"));
+		Assert.Contains("disposal_unit", Requests());
+		Assert.Equal(11000, u.m_capital);
+		Assert.Single(u.m_units);
+	}
+
+	[Fact]
 	public void APresentIsReceivedAndTheBoxFetchedAgain()
 	{
 		Reply("get_present_list", "b 1", "h 1", "s p-1", "b 6", "i 90000101", "h 0", "i 0", "i 500", "s 2014/01/01 00:00:00", "s 登入獎勵", "b 0", "i 1");

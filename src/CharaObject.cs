@@ -58,11 +58,16 @@ public class CharaObject
 			m_save.levelcap = levelcap;
 		}
 	}
+	/// <summary>
+	/// EXP を足す. 次のレベルの EXP に届いたらレベルも上げる (レベル上限まで)
+	/// </summary>
 	public int setNowExp(int exp)
 	{
-		m_exp = exp;
+		m_exp += exp;
+		m_level = LevelExpDatabase.getLevel(m_level, m_exp, GameParameter.getLimitLevel(getRarity(), m_levelcap));
 		if(m_save != null) {
-			m_save.exp = exp;
+			m_save.exp = m_exp;
+			m_save.level = m_level;
 		}
 		return(m_exp);
 	}

@@ -68,6 +68,7 @@ class LoadSaveDataScene : MenuScene.MenuSubScene
                     SkillDatabase.createDataBase();
                     CharacterSubSkill.createDataBase();
                     CharacterGrowthTypeDatabase.createDataBase();
+                    LevelExpDatabase.createDataBase();
 
                     DataBaseHomeBase.create();
 

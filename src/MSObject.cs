@@ -78,15 +78,19 @@ public class MSObject : UnitObject
 		}
 		return(m_level);
 	}
-	public int getNextExp() { return(m_nextExp); }
+	public int getNextExp() { return(LevelExpDatabase.getNextExp(m_level)); }
 	public int setNextExp(int exp) { m_nextExp = exp; return(m_nextExp); }
 	public int getNowExp() { return(m_exp); }
+	/// <summary>
+	/// EXP を足す. 次のレベルの EXP に届いたらレベルも上げる (レベル上限まで)
+	/// </summary>
 	public int setNowExp(int exp)
 	{
-		m_exp = exp;
+		m_exp += exp;
 		if(m_save != null) {
-			m_save.exp = exp;
+			m_save.exp = m_exp;
 		}
+		setLevel(LevelExpDatabase.getLevel(m_level, m_exp, GameParameter.getLimitLevel(getRarity(), m_levelcap)));
 		return(m_exp);
 	}
 	public int getHp() { return(m_info.HP); }

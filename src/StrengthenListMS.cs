@@ -362,27 +362,27 @@ public class StrengthenListMS : MenuScene.MenuSubScene
 	}
 
 	/// <summary>
-	/// 手元の保存データに反映する : 強化元の EXP とレベル上限、素材を消す、CAPITAL を引く. そして演出
+	/// 手元の保存データに反映する : 強化元のレベル上限と EXP (レベルは EXP で上がる)、素材を消す、CAPITAL を引く. そして演出
 	/// </summary>
 	private void apply()
 	{
 		if (m_tag == StrengthenList.TAG.MS)
 		{
 			UnitData save = GlobalDatas.m_userdata.searchItemIDUnitSaveData(m_mainCardId);
-			save.exp += m_addExp;
 			save.levelcap += m_breakNum;
+			MSObject.createObject(m_mainCardId).setNowExp(m_addExp);
 		}
 		else if (m_tag == StrengthenList.TAG.CHARA)
 		{
 			CharData save = GlobalDatas.m_userdata.searchItemIDCharaSaveData(m_mainCardId);
-			save.exp += m_addExp;
 			save.levelcap += m_breakNum;
+			CharaObject.createObject(m_mainCardId).setNowExp(m_addExp);
 		}
 		else
 		{
 			ShipData save = GlobalDatas.m_userdata.searchItemIDShipSaveData(m_mainCardId);
-			save.exp += m_addExp;
 			save.levelcap += m_breakNum;
+			WSObject.createObject(m_mainCardId).setNowExp(m_addExp);
 		}
 		List<int> ids = new List<int>();
 		foreach (string id in m_useMaterial)
@@ -450,7 +450,7 @@ public class StrengthenListMS : MenuScene.MenuSubScene
 	}
 
 	/// <summary>
-	/// 強化の送信. 強化元は EXP とレベル上限を足した後の保存データで送る
+	/// 強化の送信. 強化元は EXP とレベル上限を足し、その EXP で上がるレベルにした保存データで送る
 	/// </summary>
 	private NetworkThreadObject createStrengthenThread()
 	{
@@ -467,6 +467,7 @@ public class StrengthenListMS : MenuScene.MenuSubScene
 					qdata.unit_data[0] = GlobalDatas.m_userdata.searchItemIDUnitSaveData(m_mainCardId).getServerData();
 					qdata.unit_data[0].unit_exp += m_addExp;
 					qdata.unit_data[0].level_cap += m_breakNum;
+					qdata.unit_data[0].unit_level = LevelExpDatabase.getLevel(qdata.unit_data[0].unit_level, qdata.unit_data[0].unit_exp, GameParameter.getLimitLevel(StrengthenList.getRarity(m_tag, m_mainCardId), qdata.unit_data[0].level_cap));
 					qdata.user_id = user_id;
 					qdata.ticket_id = LocalSaveData.getTicketID();
 					qdata.num = list.Length;
@@ -481,6 +482,7 @@ public class StrengthenListMS : MenuScene.MenuSubScene
 					qdata.character_data[0] = GlobalDatas.m_userdata.searchItemIDCharaSaveData(m_mainCardId).getServerData();
 					qdata.character_data[0].character_exp += m_addExp;
 					qdata.character_data[0].level_cap += m_breakNum;
+					qdata.character_data[0].character_level = LevelExpDatabase.getLevel(qdata.character_data[0].character_level, qdata.character_data[0].character_exp, GameParameter.getLimitLevel(StrengthenList.getRarity(m_tag, m_mainCardId), qdata.character_data[0].level_cap));
 					qdata.user_id = user_id;
 					qdata.ticket_id = LocalSaveData.getTicketID();
 					qdata.num = list.Length;
@@ -495,6 +497,7 @@ public class StrengthenListMS : MenuScene.MenuSubScene
 					qdata.ship_data[0] = GlobalDatas.m_userdata.searchItemIDShipSaveData(m_mainCardId).getServerData();
 					qdata.ship_data[0].battle_ship_exp += m_addExp;
 					qdata.ship_data[0].level_cap += m_breakNum;
+					qdata.ship_data[0].battle_ship_level = LevelExpDatabase.getLevel(qdata.ship_data[0].battle_ship_level, qdata.ship_data[0].battle_ship_exp, GameParameter.getLimitLevel(StrengthenList.getRarity(m_tag, m_mainCardId), qdata.ship_data[0].level_cap));
 					qdata.user_id = user_id;
 					qdata.ticket_id = LocalSaveData.getTicketID();
 					qdata.num = list.Length;

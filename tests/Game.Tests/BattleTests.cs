@@ -307,6 +307,17 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void QuestWonRaisesTheLevelTheExpReachesAndSendsIt()
+	{
+		LevelExpDatabase.createDataBase();	// level_exp.bytes : Lv2 は 40、Lv3 は 120 EXP
+		ResultScene2.NextParam r = playQuest(HERO, ENEMY);
+		// 出撃した自分のカードは Lv1 の母艦だけ : MVP でステージの 50 EXP の 1.5 倍
+		Assert.Equal(75, r.m_request.update_ship_array[0].battle_ship_exp);
+		Assert.Equal(2, r.m_request.update_ship_array[0].battle_ship_level);
+		Assert.True(r.m_force[0].unit_lv_up);
+	}
+
+	[Fact]
 	public void QuestLostIsSentUnclearedWithNoExp()
 	{
 		ResultScene2.NextParam r = playQuest(PLAYER, HERO);

@@ -121,9 +121,11 @@ public class DevelopTests : IDisposable
 	}
 
 	[Fact]
-	public void AStrengthenSpendsTheSameCardForExpAndALevelCapBreak()
+	public void AStrengthenSpendsTheSameCardForExpAndALevelCapBreakAndTheLevelRisesUpToTheNewCap()
 	{
-		UnitData baseUnit = AddUnit("u1", MS_C, 10);
+		LevelExpDatabase.createDataBase();	// level_exp.bytes : Lv36 は 25200、Lv37 は 26640 EXP
+		UnitData baseUnit = AddUnit("u1", MS_C, 35);
+		baseUnit.exp = 25000;
 		AddUnit("u2", MS_C, 1);
 		GlobalDatas.m_userdata.m_capital = 5000;
 		Open(new StrengthenListMS(m_manager));
@@ -133,8 +135,11 @@ public class DevelopTests : IDisposable
 		Tap(670, 320);		// 推薦素材は同じカードの u2
 		Tap(362, 415);
 		Tap(284, 432);
-		Until(() => GlobalDatas.m_userdata.searchItemIDUnitSaveData("u2") == null);
-		Assert.Equal(2500, baseUnit.exp);
+		Until(() => Recorder.Texts.Exists(t => t.StartsWith("Lv 35 >> ")));
+		// 27500 EXP は Lv37 に届くが、レベル上限はレアリティ4 の 35 + 限界突破 1 = 36
+		Assert.Contains("Lv 35 >> 36", Recorder.Texts);
+		Assert.Null(GlobalDatas.m_userdata.searchItemIDUnitSaveData("u2"));
+		Assert.Equal(27500, baseUnit.exp);
 		Assert.Equal(1, baseUnit.levelcap);
 		Assert.Equal(1000, GlobalDatas.m_userdata.m_capital);
 	}

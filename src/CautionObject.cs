@@ -12,7 +12,7 @@ public class CautionObject
 	public Callback[] m_callbacks;
 	public ValteRioFontSystem.ValteRioStringData[] Text;
 	public ValteRioTouchButton[] m_buttons;
-	public Vector3 m_pos = new Vector3();
+	public Vector3 m_pos;
 	public Vector3 m_scale = new Vector3(1.0f, 1.0f, 1.0f);
 	private Matrix44 m_endMat = Matrix44.identity();
 	private SpriteAnimeObject m_anim = new SpriteAnimeObject();

@@ -3,7 +3,6 @@
 /// </summary>
 public class DefineGame
 {
-	public const int FALSE	= 0;
 	public const int TRUE	= 1;
 }
 

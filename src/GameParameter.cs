@@ -16,6 +16,11 @@ public class GameParameter
         tap_black = 3,
         tap_yellow = 4,
     }
+    // 固定の効果音 (createSePath に渡す番号)
+    public enum SoundSEFix
+    {
+        reinforcement = 47,
+    }
 
     private static System.Random rnd = new Xorshift128(System.Environment.TickCount);
 
@@ -1606,6 +1611,17 @@ public class GameParameter
         NORMAL_UNIT = 0,//通常ユニット
         RAID_BOSS = 1,//討伐ボスユニット
         RARE_RAID_BOSS = 2,//レア討伐ボスユニット
+    }
+
+    public enum WEAPON_TYPE
+    {
+        ROCKET_LAUNCHER = 16,//ロケットランチャー
+        MISSILE_LAUNCHER = 17,//ミサイルランチャー
+    }
+
+    public enum ENEMY_AI
+    {
+        ENEMY_RAID_BOSS = 90,//レイドボス
     }
 
     public class AttributeSetting {

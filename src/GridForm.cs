@@ -74,7 +74,7 @@ public class ReinforcementEvent : EventManager.EventObjectInterface
 	
 	public virtual void playSe() {
 		if( m_se == false ) {
-			ValteRioSceneManager.m_soundManager.playSe( GameParameter.createSePath( 47 ), 0 );
+			ValteRioSceneManager.m_soundManager.playSe( GameParameter.createSePath( (int)GameParameter.SoundSEFix.reinforcement ), 0 );
 			m_se = true;
 		}
 	}

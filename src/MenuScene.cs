@@ -445,9 +445,6 @@ public partial class MenuScene : ValteRioSceneManager.ValteRioSceneInterface
 	}
 
 	/// <summary>
-	/// 順番待ちに加える. null は飛ばす
-	/// </summary>
-	/// <summary>
 	/// シーン開始・復帰の通信. 終わるまでシーンの main は呼ばない
 	/// </summary>
 	void startSceneConnect(NetworkThreadObject[] objs)
@@ -464,6 +461,9 @@ public partial class MenuScene : ValteRioSceneManager.ValteRioSceneInterface
 		addConnectObject(objs);
 	}
 
+	/// <summary>
+	/// 順番待ちに加える. null は飛ばす
+	/// </summary>
 	public void addConnectObject(params NetworkThreadObject[] objs)
 	{
 		if (objs == null)

@@ -184,8 +184,8 @@ public class SpriteAnimeObject
     //コールバック設定
     public void setUserDataCallback(SpriteAnimePlayer.userFuncCallback call)
     {
-        // Unlike the methods above, this needs a loaded m_player, as do drawSetSequenceAndTime,
-        // getframeTime, isLoopAnime, getEndPos and getEndColor.
+        // Unlike the methods above, this needs a loaded m_player, as do getframeTime, isLoopAnime,
+        // getEndPos and getEndColor.
         m_player.m_func = call;
     }
 

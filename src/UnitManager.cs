@@ -192,8 +192,7 @@ public class UnitManager
             unit.m_army = arrmyID;
             if (arrmyID == ARMY_TYPE_PLAYER && unit.m_weapon != null)
             {
-                // Types 16 and 17 (feather dash) are the only attacks aimed at the touched point m_temp.
-                if (unit.m_weapon.getParam().param.type == 16 || unit.m_weapon.getParam().param.type == 17)
+                if (unit.m_weapon.getParam().param.type == (short)GameParameter.WEAPON_TYPE.ROCKET_LAUNCHER || unit.m_weapon.getParam().param.type == (short)GameParameter.WEAPON_TYPE.MISSILE_LAUNCHER)
                 {
                     unit.m_fAnimType = true;
                 }
@@ -249,7 +248,7 @@ public class UnitManager
             // any overlap with the new one.
             addSeting(unit);
 
-            if (unit.m_aiNumber == 90)
+            if (unit.m_aiNumber == (int)GameParameter.ENEMY_AI.ENEMY_RAID_BOSS)
             {
                 BattleScene.addExRaidBoss(unit);
             }

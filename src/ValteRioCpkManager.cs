@@ -1,4 +1,4 @@
-// Stand-in for the game's wrapper over CRI's .cpk archives (not to be had here): the packs are zip archives read through System.IO.Compression.
+// The pack manager: the resource packs (.cpk archives in the game) are zip archives here, read through System.IO.Compression.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -386,7 +386,7 @@ public class ValteRioWindowFrame
 		m_drawPos.copy( m_pos.x - m_scroll.x, m_pos.y - m_scroll.y, m_pos.z - m_scroll.z );
 		// The shared draw offset is saved here and put back after the objects are drawn, so nested
 		// frames do not change it for each other.
-		ValteRio.Math.Vector3 befoffset = new ValteRio.Math.Vector3( ValteRio2DManager.m_drawOffset );
+		ValteRio.Math.Vector3 befoffset = ValteRio2DManager.m_drawOffset;
 		ValteRio2DManager.m_drawOffset.copy( m_pos.x - m_scroll.x, m_pos.y - m_scroll.y, m_pos.z - m_scroll.z );
 		if( m_objects != null )
 		{

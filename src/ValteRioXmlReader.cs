@@ -21,9 +21,7 @@ public class ValteRioXmlReader
       try
       {
         MemoryStream stream = new MemoryStream(buf);
-        XmlReaderSettings settings = new XmlReaderSettings();
         // Clearing the resolver keeps the reader from fetching external DTDs or entities.
-        settings.XmlResolver = null;
         textReader = new XmlTextReader(stream); textReader.XmlResolver = null;
         callback(textReader);
 

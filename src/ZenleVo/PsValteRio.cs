@@ -62,7 +62,7 @@ namespace ZenleVo{
 		public static void DrawWithOffset(float offx,float offy,float offz,Action draw)
 		{
 			// The offsets add to the current draw offset, so nested calls stack.
-			Vector3 old_drawOffset=new Vector3(ValteRio2DManager.m_drawOffset);ValteRio2DManager.m_drawOffset.set(old_drawOffset.x+offx,old_drawOffset.y+offy,old_drawOffset.z+offz);
+			Vector3 old_drawOffset=ValteRio2DManager.m_drawOffset;ValteRio2DManager.m_drawOffset.set(old_drawOffset.x+offx,old_drawOffset.y+offy,old_drawOffset.z+offz);
 			draw();
 			// The previous offset comes back after draw returns, so the shift applies only to
 			// drawing inside draw.

@@ -23,8 +23,6 @@ namespace UnityEngine
 		public T CallStatic<T>(string methodName, params object[] args) { return Default<T>(); }
 		public T Get<T>(string fieldName) { return Field<T>(fieldName); }
 		public T GetStatic<T>(string fieldName) { return Field<T>(fieldName); }
-		public void Set<T>(string fieldName, T val) { }
-		public void SetStatic<T>(string fieldName, T val) { }
 		public void Dispose() { }
 
 		static T Default<T>()

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Input, Touch, Event and TouchScreenKeyboard answer what the player feeds them.
+// Stand-in for the Unity engine: Input (mouse and keys; no touches), Event and TouchScreenKeyboard answer what the player feeds them.
 // The player calls Input.NextFrame() at the start of each frame, then sets the frame's state.
 using System;
 using System.Collections.Generic;
@@ -6,16 +6,14 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Menu = 319 }
-	public enum EventType { MouseDown = 0, MouseUp = 1, MouseMove = 2, MouseDrag = 3, KeyDown = 4, KeyUp = 5, Repaint = 7, Layout = 8, Ignore = 11, Used = 12 }
-	public enum TouchScreenKeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
+	public enum KeyCode { Escape = 27 }
+	public enum EventType { MouseDown = 0, MouseUp = 1, MouseMove = 2, MouseDrag = 3, Repaint = 7, Layout = 8 }
+	public enum TouchScreenKeyboardType { Default, NumberPad }
 
 	public struct Touch
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -37,11 +35,6 @@ namespace UnityEngine
 		}
 		public static void SetMouseButton(int button, bool pressed) { s_button[button] = pressed; }
 		public static void PressKey(KeyCode key) { s_keysDown.Add(key); }
-		public static void SetTouches(params Touch[] touches)
-		{
-			s_touches.Clear();
-			s_touches.AddRange(touches);
-		}
 
 		public static bool GetMouseButton(int button) { return s_button[button]; }
 		public static bool GetMouseButtonDown(int button) { return s_button[button] && !s_buttonPrev[button]; }
@@ -49,16 +42,13 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) { return s_keysDown.Contains(key); }
 
 		public static int touchCount { get { return s_touches.Count; } }
-		public static Touch[] touches { get { return s_touches.ToArray(); } }
 		public static Touch GetTouch(int index) { return s_touches[index]; }
-		public static bool multiTouchEnabled { get; set; } = true;
 	}
 
 	// The current OnGUI event; the player sets it before calling OnGUI.
 	public class Event
 	{
 		public EventType type;
-		public Vector2 mousePosition;
 		public static Event current { get; set; } = new Event { type = EventType.Layout };
 	}
 
@@ -70,21 +60,13 @@ namespace UnityEngine
 		public string text;
 		public bool done;
 		public bool active;
-		public bool wasCanceled;
-		public TouchScreenKeyboardType type;
-
-		public static bool visible { get; private set; }
-		public static bool hideInput { get; set; }
-		public static bool isSupported { get { return true; } }
 
 		static TouchScreenKeyboard s_open;
 
-		public static TouchScreenKeyboard Open(string text) { return Open(text, TouchScreenKeyboardType.Default); }
 		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType) { return Open(text, keyboardType, true, false, false, false, ""); }
 		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline, bool secure, bool alert, string textPlaceholder)
 		{
-			s_open = new TouchScreenKeyboard { text = text ?? "", type = keyboardType, active = true };
-			visible = true;
+			s_open = new TouchScreenKeyboard { text = text ?? "", active = true };
 			if (typedText != null) Type(typedText);
 			return s_open;
 		}
@@ -101,7 +83,6 @@ namespace UnityEngine
 			s_open.text = s;
 			s_open.done = true;
 			s_open.active = false;
-			visible = false;
 		}
 	}
 }

@@ -6,12 +6,8 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-
 	public static partial class Application
 	{
-		public static RuntimePlatform platform = RuntimePlatform.Android;
-		public static bool isEditor { get { return false; } }
 		static string s_persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "unity-persistent-data");
 		// the device's writable folder, made on first use; the player or a test may point it elsewhere
 		public static string persistentDataPath
@@ -22,7 +18,6 @@ namespace UnityEngine
 
 		public static void OpenURL(string url)
 		{
-			Recorder.Urls.Add(url);
 			Debug.Log("Application.OpenURL " + url);
 		}
 		public static void Quit()
@@ -50,8 +45,6 @@ namespace UnityEngine
 	{
 		// The player's fixed step.
 		public static float deltaTime { get; set; } = 1f / 30f;
-		public static float time { get; set; }
-		public static int frameCount { get; set; }
 	}
 
 	public class TextAsset : Object
@@ -59,19 +52,10 @@ namespace UnityEngine
 		readonly byte[] m_bytes;
 		public TextAsset(byte[] bytes) { m_bytes = bytes; }
 		public byte[] bytes { get { return m_bytes; } }
-		public string text
-		{
-			get
-			{
-				using (StreamReader r = new StreamReader(new MemoryStream(m_bytes), Encoding.UTF8, true)) return r.ReadToEnd();
-			}
-		}
 	}
 
 	public class AsyncOperation
 	{
-		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
 	}
 
 	public static class Resources
@@ -97,7 +81,6 @@ namespace UnityEngine
 		}
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
 		// As Unity: the path has no extension; a file "path.<ext>" is found; null when missing or of another type.
 		public static Object Load(string path, Type systemTypeInstance)
@@ -150,10 +133,6 @@ namespace UnityEngine
 		public static string EscapeURL(string s)
 		{
 			return System.Web.HttpUtility.UrlEncode(s, Encoding.UTF8);
-		}
-		public static string UnEscapeURL(string s)
-		{
-			return System.Web.HttpUtility.UrlDecode(s, Encoding.UTF8);
 		}
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: Object, GameObject, Component, Transform, Behaviour, MonoBehaviour, Camera, GUIText.
-// GameObjects are kept in a registry (Find, FindObjectsOfType); the player sends Awake/Start/Update through SendMessage.
+// GameObjects are kept in a registry (Find); the player sends Awake/Start/Update through SendMessage.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -15,8 +15,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return m_name; } set { m_name = value; } }
 
-		public int GetInstanceID() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
-
 		// A destroyed object compares equal to null, as in Unity.
 		public static bool operator ==(Object x, Object y)
 		{
@@ -26,7 +24,6 @@ namespace UnityEngine
 			return ReferenceEquals(x, y);
 		}
 		public static bool operator !=(Object x, Object y) { return !(x == y); }
-		public static implicit operator bool(Object o) { return o != null; }
 		public override bool Equals(object other) { return other is Object o ? this == o : (other == null && this == null); }
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
@@ -36,10 +33,7 @@ namespace UnityEngine
 			if ((object)obj == null) return;
 			obj.OnDestroyed();
 		}
-		public static void Destroy(Object obj, float t) { Destroy(obj); }
-		public static void DestroyImmediate(Object obj) { Destroy(obj); }
 		public static void DestroyObject(Object obj) { Destroy(obj); }
-		public static void DontDestroyOnLoad(Object target) { }
 
 		internal virtual void OnDestroyed() { m_destroyed = true; }
 
@@ -51,24 +45,6 @@ namespace UnityEngine
 			Object copy = (Object)original.MemberwiseClone();
 			copy.name = original.name + "(Clone)";
 			return copy;
-		}
-
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			T[] all = FindObjectsOfType<T>();
-			return all.Length > 0 ? all[0] : null;
-		}
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			List<T> list = new List<T>();
-			foreach (GameObject go in GameObject.s_registry.ToArray())
-			{
-				if (!go.activeInHierarchy) continue;
-				if (go is T g) list.Add(g);
-				foreach (Component c in go.m_components)
-					if (c is T t) list.Add(t);
-			}
-			return list.ToArray();
 		}
 	}
 
@@ -90,14 +66,11 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return (Transform)m_components[0]; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return m_active; } }
 		public bool activeInHierarchy
 		{
 			get { return m_active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
-		public void SetActive(bool value) { m_active = value; }
-		public string tag { get; set; } = "Untagged";
 
 		public static GameObject Find(string name)
 		{
@@ -133,12 +106,6 @@ namespace UnityEngine
 				if (type.IsInstanceOfType(c) && !c.m_destroyed) return c;
 			return null;
 		}
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_components)
-				if (c.GetType().Name == type && !c.m_destroyed) return c;
-			return null;
-		}
 		public T[] GetComponents<T>()
 		{
 			List<T> list = new List<T>();
@@ -163,7 +130,6 @@ namespace UnityEngine
 		// Calls the named method (any access level) on every MonoBehaviour of this object.
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			bool received = false;
@@ -233,13 +199,8 @@ namespace UnityEngine
 			get { return m_gameObject != null ? m_gameObject.name : base.name; }
 			set { if (m_gameObject != null) m_gameObject.name = value; else base.name = value; }
 		}
-		public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
 
 		public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
-		public T[] GetComponentsInChildren<T>() { return m_gameObject.GetComponentsInChildren<T>(); }
-		public void SendMessage(string methodName) { m_gameObject.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { m_gameObject.SendMessage(methodName, value); }
 
 		internal object MemberwiseCloneComponent() { return MemberwiseClone(); }
 
@@ -270,10 +231,6 @@ namespace UnityEngine
 				if (value != null) value.m_children.Add(this);
 			}
 		}
-		public void SetParent(Transform p) { parent = p; }
-		public int childCount { get { return m_children.Count; } }
-		public Transform GetChild(int index) { return m_children[index]; }
-		public Transform root { get { return m_parent == null ? this : m_parent.root; } }
 
 		public Matrix4x4 localToWorldMatrix
 		{
@@ -305,27 +262,15 @@ namespace UnityEngine
 	public class Behaviour : Component
 	{
 		public bool enabled = true;
-		public bool isActiveAndEnabled { get { return enabled && gameObject != null && gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Camera : Behaviour
 	{
 		public Matrix4x4 projectionMatrix = Matrix4x4.identity;
-		public bool orthographic;
-		public float orthographicSize = 5f;
-		public static Camera main
-		{
-			get
-			{
-				GameObject go = GameObject.Find("Main Camera");
-				return go != null ? go.GetComponent<Camera>() : FindObjectOfType<Camera>();
-			}
-		}
 	}
 
 	// Legacy text component: the scene's font holders.
@@ -333,7 +278,5 @@ namespace UnityEngine
 	{
 		public Font font;
 		public int fontSize;
-		public string text = "";
-		public Material material { get { return font != null ? font.material : null; } }
 	}
 }

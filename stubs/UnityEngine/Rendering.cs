@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: GL, Material, Texture, Texture2D, Font, Screen. Nothing is drawn;
 // what would be drawn is kept in Recorder (texture names per pass, texts laid out) for the player to read and clear.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,19 +9,18 @@ namespace UnityEngine
 		public static readonly List<string> Textures = new List<string>();	// one entry per drawn pass (Material.SetPass)
 		public static readonly List<string> Texts = new List<string>();	// strings laid out with a Font
 		public static readonly List<string> Logs = new List<string>();	// Debug.Log* lines
-		public static readonly List<string> Urls = new List<string>();	// Application.OpenURL
 		public static bool QuitCalled;	// Application.Quit
 
-		// Clears what was drawn in a frame; logs, urls and quit stay until ClearAll.
+		// Clears what was drawn in a frame; logs and quit stay until ClearAll.
 		public static void ClearFrame() { Textures.Clear(); Texts.Clear(); }
-		public static void ClearAll() { ClearFrame(); Logs.Clear(); Urls.Clear(); QuitCalled = false; }
+		public static void ClearAll() { ClearFrame(); Logs.Clear(); QuitCalled = false; }
 	}
 
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12 }
-	public enum TextureWrapMode { Repeat, Clamp }
-	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+	public enum TextureFormat { RGBA32 = 4, DXT5 = 12 }
+	public enum TextureWrapMode { Clamp }
+	public enum FilterMode { Bilinear }
+	public enum FontStyle { Normal }
 
 	public static class Screen
 	{
@@ -33,43 +31,27 @@ namespace UnityEngine
 	public static class GL
 	{
 		public const int TRIANGLES = 4;
-		public const int TRIANGLE_STRIP = 5;
-		public const int QUADS = 7;
-		public const int LINES = 1;
 
 		public static void PushMatrix() { }
 		public static void PopMatrix() { }
 		public static void LoadProjectionMatrix(Matrix4x4 mat) { }
-		public static void LoadOrtho() { }
-		public static void MultMatrix(Matrix4x4 mat) { }
 		public static void Begin(int mode) { }
 		public static void End() { }
 		public static void Clear(bool clearDepth, bool clearColor, Color backgroundColor) { }
 		public static void TexCoord2(float x, float y) { }
 		public static void Color(Color c) { }
 		public static void Vertex(Vector3 v) { }
-		public static void Vertex3(float x, float y, float z) { }
-	}
-
-	public class Shader : Object
-	{
-		public static Shader Find(string name) { return new Shader { name = name }; }
 	}
 
 	public class Material : Object
 	{
-		public Shader shader;
 		public Texture mainTexture;
-		public Color color = UnityEngine.Color.white;
 
 		public Material(Material source)
 		{
 			name = source.name;
-			shader = source.shader;
 			mainTexture = source.mainTexture;
-			color = source.color;
 		}
-		public Material(Shader shader) { this.shader = shader; }
 		internal Material(string name) { this.name = name; }
 
 		// Records the texture the pass would draw with.
@@ -94,14 +76,12 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		Color[] m_pixels;
-		public TextureFormat format;
 
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
 			m_width = width;
 			m_height = height;
-			this.format = format;
 		}
 
 		Color[] Pixels
@@ -124,7 +104,6 @@ namespace UnityEngine
 			Pixels[y * m_width + x] = color;
 		}
 		public Color[] GetPixels() { return (Color[])Pixels.Clone(); }
-		public void SetPixels(Color[] colors) { Array.Copy(colors, Pixels, Math.Min(colors.Length, Pixels.Length)); }
 		public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
 		{
 			for (int j = 0; j < blockHeight; j++)
@@ -132,7 +111,6 @@ namespace UnityEngine
 					SetPixel(x + i, y + j, colors[j * blockWidth + i]);
 		}
 		public void Apply() { }
-		public void Apply(bool updateMipmaps) { }
 
 		// Takes the size from a PNG or JPEG header; the pixels are not decoded.
 		public bool LoadImage(byte[] data)
@@ -149,7 +127,6 @@ namespace UnityEngine
 			m_width = w;
 			m_height = h;
 			m_pixels = null;
-			format = TextureFormat.RGBA32;
 			return true;
 		}
 
@@ -187,12 +164,9 @@ namespace UnityEngine
 	// Old-style glyph info: uv and vert rects, advance width.
 	public struct CharacterInfo
 	{
-		public int index;
 		public Rect uv;
 		public Rect vert;
 		public float width;
-		public int size;
-		public FontStyle style;
 		public bool flipped;
 	}
 
@@ -205,7 +179,6 @@ namespace UnityEngine
 		public FontTextureRebuildCallback textureRebuildCallback;
 		public int fontSize = 16;
 
-		public Font() : this("font") { }
 		public Font(string name)
 		{
 			this.name = name;
@@ -215,14 +188,12 @@ namespace UnityEngine
 		public bool HasCharacter(char c) { return !char.IsControl(c) && !char.IsSurrogate(c); }
 
 		// Records each string laid out.
-		public void RequestCharactersInTexture(string characters) { RequestCharactersInTexture(characters, 0, FontStyle.Normal); }
 		public void RequestCharactersInTexture(string characters, int size) { RequestCharactersInTexture(characters, size, FontStyle.Normal); }
 		public void RequestCharactersInTexture(string characters, int size, FontStyle style)
 		{
 			Recorder.Texts.Add(characters);
 		}
 
-		public bool GetCharacterInfo(char ch, out CharacterInfo info) { return GetCharacterInfo(ch, out info, 0, FontStyle.Normal); }
 		public bool GetCharacterInfo(char ch, out CharacterInfo info, int size) { return GetCharacterInfo(ch, out info, size, FontStyle.Normal); }
 		public bool GetCharacterInfo(char ch, out CharacterInfo info, int size, FontStyle style)
 		{
@@ -230,9 +201,6 @@ namespace UnityEngine
 			if (!HasCharacter(ch)) return false;
 			if (size <= 0) size = fontSize;
 			float advance = ch < 0x100 ? size * 0.5f : size;
-			info.index = ch;
-			info.size = size;
-			info.style = style;
 			info.width = advance;
 			// vert: top edge 0.8 size above the baseline, height negative (downward), as the old API gives.
 			info.vert = new Rect(0f, size * 0.8f, advance, -size);

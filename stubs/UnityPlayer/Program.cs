@@ -43,7 +43,6 @@ public class Player
 	readonly Dictionary<int, Vector2?> m_mouse = new Dictionary<int, Vector2?>();
 	string m_lastPicture;
 	public int Frame;
-	public readonly List<string> Output = new List<string>();
 
 	public Player(string server, string[] script)
 	{
@@ -102,7 +101,6 @@ public class Player
 		}
 	}
 
-	/// <summary>Awake and Start, then frames until quit or the frame count; paced at Time.deltaTime when realTime.</summary>
 	/// <summary>One script line, "FRAME command ...".</summary>
 	public void AddLine(string line)
 	{
@@ -123,6 +121,7 @@ public class Player
 		Send("Start");
 	}
 
+	/// <summary>Awake and Start, then frames until quit or the frame count; paced at Time.deltaTime when realTime.</summary>
 	public void Run(int frames, bool realTime)
 	{
 		Boot();
@@ -169,8 +168,7 @@ public class Player
 		Event.current = new Event { type = EventType.Repaint };
 		Send("OnGUI");
 		Print();
-		Time.time += Time.deltaTime;
-		Time.frameCount = ++Frame;
+		Frame++;
 		return !quit && !Recorder.QuitCalled;
 	}
 
@@ -254,7 +252,6 @@ public class Player
 		}
 		m_lastPicture = picture;
 		string line = "[" + Frame + "] " + picture.Replace("\n", "\n[" + Frame + "] ");
-		Output.Add(line);
 		Console.WriteLine(line);
 	}
 }

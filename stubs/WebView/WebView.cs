@@ -7,7 +7,6 @@ public static class WebViewMnagaer
 	static readonly Queue<string> s_messages = new Queue<string>();
 	static readonly object s_lock = new object();
 	public static readonly List<string> Urls = new List<string>();	// pages opened, in order
-	public static readonly List<string> Scripts = new List<string>();	// JavaScript called
 	public static ValteRioWebviewObject s_open;	// the view now open, null when none
 
 	public static void init()
@@ -59,12 +58,10 @@ public static class WebViewMnagaer
 public class ValteRioWebviewObject
 {
 	public bool m_isOpen;
-	public bool m_isHide;
 
 	public void open(string url, int x, int y, int w, int h, bool button)
 	{
 		m_isOpen = true;
-		m_isHide = false;
 		WebViewMnagaer.s_open = this;
 		WebViewMnagaer.Urls.Add(url);
 	}
@@ -80,11 +77,9 @@ public class ValteRioWebviewObject
 
 	public void setHide(bool hide)
 	{
-		m_isHide = hide;
 	}
 
 	public void callJavaScript(string script)
 	{
-		WebViewMnagaer.Scripts.Add(script);
 	}
 }

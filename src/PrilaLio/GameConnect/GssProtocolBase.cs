@@ -1,4 +1,4 @@
-// Base of every protocol message: its command id, the endpoint name, and the encoder/decoder hooks.
+// Base of every protocol message (each names its command id): the endpoint name and the encoder/decoder hooks.
 global using GameConnect = PrilaLio.GameConnect;
 
 namespace PrilaLio.GameConnect
@@ -8,16 +8,8 @@ namespace PrilaLio.GameConnect
 		/// 応答のステータス(0:正常 それ以外:サーバーのエラー番号)
 		public int _error;
 
-		private GAMECONNECT_CMDID m_cmdID;
-
 		public GssProtocolBase(GAMECONNECT_CMDID cmdID)
 		{
-			m_cmdID = cmdID;
-		}
-
-		public GAMECONNECT_CMDID getCmdID()
-		{
-			return m_cmdID;
 		}
 
 		/// 接続先(Base_URL に続く名前)

@@ -216,10 +216,19 @@ public partial class MenuScene : ValteRioSceneManager.ValteRioSceneInterface
 			scene.init();
 		}
 		m_initWait.Clear();
+		if (m_restartWait == top)
+		{
+			top.restart();
+		}
+		m_restartWait = null;
 		int code = top.GetHashCode();
 		// 自分のGGeneオブジェクトが上にある間、シーンには入力を渡さない
 		top.main(m_ggeneObjManager.isActive(code) ? input : new ValteRioInput());
-		m_ggeneObjManager.main(input, code);
+		// 通信中は GGeneオブジェクトを止める. 開始の通信を毎フレーム出し直さないように
+		if (!isConnecting())
+		{
+			m_ggeneObjManager.main(input, code);
+		}
 		if (on_menu)
 		{
 			gmenuMain(input, top);
@@ -379,7 +388,8 @@ public partial class MenuScene : ValteRioSceneManager.ValteRioSceneInterface
 			MenuSubScene top = getTopScene();
 			if (top != null)
 			{
-				top.restart();
+				m_ggeneObjManager.restoreMode(top.GetHashCode());
+				m_restartWait = top;
 				startSceneConnect(top.returnConnect());
 			}
 			return;
@@ -389,6 +399,7 @@ public partial class MenuScene : ValteRioSceneManager.ValteRioSceneInterface
 		{
 			while (m_sceneList.Count > 0)
 			{
+				m_sceneList[m_sceneList.Count - 1].popFunc();
 				removeScene(m_sceneList.Count - 1);
 			}
 			// 積み直したらグローバルメニューは消える. 出すシーンが init で on_menu を立てる
@@ -435,6 +446,8 @@ public partial class MenuScene : ValteRioSceneManager.ValteRioSceneInterface
 
 	bool m_sceneConnectWait = false;
 	List<MenuSubScene> m_initWait = new List<MenuSubScene>();
+	// 外れて一番上になったシーン. 復帰の通信が終わってから restart する
+	MenuSubScene m_restartWait;
 
 	bool isConnecting()
 	{

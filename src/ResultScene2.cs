@@ -29,6 +29,8 @@ public class ResultScene2 : MenuScene.MenuSubScene
 	protected int m_effect_mode = 0;
 	protected SpriteAnimeObject m_result_anim = new SpriteAnimeObject();
 	protected int m_frame = 0;
+	/// <summary>数え上げる経験値. 戦闘が draw_exp に入れた値（負けは 0）</summary>
+	int m_exp;
 
 	public ResultScene2(MenuScene manager)
 	{
@@ -170,6 +172,7 @@ public class ResultScene2 : MenuScene.MenuSubScene
 		m_skip_push.Height = 480;
 		m_skip_push.EnableTexture = false;
 		m_skip_push.Pos = new Vector3(360, 240, -10);
+		m_exp = m_param.draw_exp != -1 ? m_param.draw_exp : m_param.m_info.exp;
 		m_param.draw_exp = 0;
 		m_param.draw_capital = 0;
 		m_effect_mode = 0;
@@ -210,7 +213,7 @@ public class ResultScene2 : MenuScene.MenuSubScene
 				m_effect_mode = 2;
 			}
 			m_param.draw_capital = m_param.m_info.capital * m_frame / COUNT_FRAME;
-			m_param.draw_exp = m_param.m_info.exp * m_frame / COUNT_FRAME;
+			m_param.draw_exp = m_exp * m_frame / COUNT_FRAME;
 			return;
 		}
 		if (m_botton_3.isTouchUp(input))

@@ -21,11 +21,12 @@ public class ValteRio_Animetion : ValteRioUnityObjectBase
 
     /// <summary>
     /// Values of the int mode of the animation objects: 0 plays toward the last key, 1 back to the first.
+    /// QuestSelectObject plays FORWARD to slide out and BACKWARD to slide back in.
     /// </summary>
     public static class PlayMode
     {
-        public const int FORWARD = 0;
-        public const int BACKWARD = 1;
+        public const int FORWARD = 1;
+        public const int BACKWARD = 0;
     }
 
     public ValteRioUnityObjectBase target;

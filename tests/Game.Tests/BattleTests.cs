@@ -197,6 +197,8 @@ public class BattleTests
 				ValteRioUnityFontObject.createInstance(font, font.material.mainTexture, 32, null, font2, font2.material.mainTexture);
 			}
 			CautionObject.m_globalAnim.LoadFromFileResouce("FrameWork/Caution/use.bytes");
+			// カメラが用意する描画（戦闘の popFunc が戻す）
+			ValteRio2DManager.init();
 			ValteRioSceneManager.m_soundManager = new ValteRioSoundManager();
 			MenuScene manager = new MenuScene();
 			BattleScene scene = create(manager);
@@ -325,6 +327,29 @@ public class BattleTests
 		Assert.Equal(new[] { "ticket", "continue", "ticket", "quest_end" }, m_requests);
 		Assert.Equal(0, GlobalDatas.m_userdata.getContinueItemNum());
 		Assert.Equal(3, r.m_win);
+	}
+
+	[Fact]
+	public void QuestLeftForItsResultDropsTheHelperList()
+	{
+		// 詳細の get_friend_leader が残した助っ人。戦闘を抜けたら次の開始で取り直す
+		QuestDetailsObject.m_friendList = new List<FriendData_Quest>() { new FriendData_Quest() };
+		playQuest(HERO, ENEMY);
+		Assert.Null(QuestDetailsObject.m_friendList);
+	}
+
+	[Fact]
+	public void RaidBossLostCountsNoExpOnItsResult()
+	{
+		ResultScene2.NextParam r = playQuest(PLAYER, HERO, true);
+		// 結果の数え上げを最後まで
+		for (int i = 0; i < 200; i++)
+		{
+			MenuScene.m_instance.main(new ValteRioInput());
+		}
+		Assert.Equal(0, r.m_win);
+		Assert.Equal(r.m_info.capital, r.draw_capital);
+		Assert.Equal(0, r.draw_exp);
 	}
 
 	[Fact]

@@ -87,15 +87,19 @@ public class HomeTests : IDisposable
 	}
 
 	[Fact]
-	public void APageMessageOpensItsScene()
+	public void APageMessageOpensItsSceneAndItsReturnPageWithATicket()
 	{
 		Home();
 		int pages = WebViewMnagaer.Urls.Count;
 		Script(0, "tap 32 255");
 		Until(() => WebViewMnagaer.Urls.Count > pages);
 		Assert.Contains("/wv/info/", WebViewMnagaer.Urls[pages]);
-		Script(10, "web transScene,serialcode");
+		Script(10, "web transScene,serialcode,return_url,https://api.game-server.example/wv/shop/?x=1");
 		Until(() => Seen("輸入１６位數禮物ＩＤ。"));
+		Script(10, "back");
+		Until(() => WebViewMnagaer.Urls.Count > pages + 1);
+		Assert.StartsWith("https://api.game-server.example/wv/shop/?x=1&", WebViewMnagaer.Urls[pages + 1]);
+		Assert.Contains("ticket_id=", WebViewMnagaer.Urls[pages + 1]);
 	}
 
 	[Fact]

@@ -86,6 +86,24 @@ public class QuestTests : IDisposable
 	}
 
 	[Fact]
+	public void BackFromAStagesDetailsTheListOpensAStageAgain()
+	{
+		MenuScene m = MenuScene.m_instance;
+		m.clearAddScene(new QuestSelectScene(m));
+		Until(() => Texts("訓練任務"));
+		Steps(40);
+		Tap(480, 110);
+		Until(() => Top() is QuestDetailsScene);
+		Steps(40);
+		Frame(() => Input.PressKey(KeyCode.Escape));
+		Until(() => Top() is QuestSelectScene);
+		// the list slides back in, then its row takes the tap
+		Steps(40);
+		Tap(480, 110);
+		Until(() => Top() is QuestDetailsScene);
+	}
+
+	[Fact]
 	public void AStartWithTooLittleENOpensTheShortageWindowAndSendsNothing()
 	{
 		GlobalDatas.m_userdata.m_maxEN = 30;

@@ -102,7 +102,10 @@ public class SocialTests : IDisposable
 		}
 		Yes();
 		Until(() => Texts("已經登錄黑名單"));
-		Assert.True(Sent("get_player_information"));
+		lock (m_server.Requests)
+		{
+			Assert.Equal(1, m_server.Requests.FindAll(r => r == "get_player_information").Count);
+		}
 		Assert.True(Sent("blacklist_entry"));
 	}
 

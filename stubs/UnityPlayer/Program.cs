@@ -1,6 +1,7 @@
 // Stand-in for the Unity player: builds the scene Unity would load, runs the player loop and feeds input from a script.
 // Options: --server URL, --input FILE, --frames N. Script lines: "FRAME tap X Y", "FRAME drag X1 Y1 X2 Y2",
-// "FRAME text STRING", "FRAME back", "FRAME web MESSAGE", "FRAME quit"; coordinates in the 720x480 layout.
+// "FRAME text STRING", "FRAME back", "FRAME web MESSAGE", "FRAME pause", "FRAME resume" (OnApplicationPause(true/false), as
+// when the app goes to the background and comes back), "FRAME quit"; coordinates in the 720x480 layout.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -82,11 +83,11 @@ public class Player
 	}
 
 	// As Unity: an exception in a message is logged and the frame goes on.
-	void Send(GameObject go, string message)
+	void Send(GameObject go, string message, object value = null)
 	{
 		try
 		{
-			go.SendMessage(message, SendMessageOptions.DontRequireReceiver);
+			go.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
 		}
 		catch (System.Reflection.TargetInvocationException e)
 		{
@@ -94,11 +95,11 @@ public class Player
 		}
 	}
 
-	void Send(string message)
+	void Send(string message, object value = null)
 	{
 		foreach (GameObject go in m_objects.ToArray())
 		{
-			Send(go, message);
+			Send(go, message, value);
 		}
 	}
 
@@ -212,6 +213,10 @@ public class Player
 				{
 					Console.WriteLine("[" + Frame + "] web: no web view to take \"" + cmd[1] + "\"");
 				}
+				return false;
+			case "pause":
+			case "resume":
+				Send("OnApplicationPause", cmd[0] == "pause");
 				return false;
 			case "quit":
 				return true;

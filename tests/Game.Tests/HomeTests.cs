@@ -129,6 +129,15 @@ public class HomeTests : IDisposable
 		Until(() => Seen(shown));
 	}
 
+	[Fact]
+	public void AResumeAfterAPauseAsksTheAppVersionAndANewOneShowsTheNotice()
+	{
+		File.WriteAllLines(Path.Combine(m_replies, "app_version_check.txt"), new[] { "b 1", "s 1.3.0" });
+		Home();
+		Script(0, "pause", "resume");
+		Until(() => Seen("有新版本可進行更新。"));
+	}
+
 	// --- the way there --------------------------------------//
 
 	// The first check with an adult's birthday, the title, the notice, then the home screen with its

@@ -76,12 +76,16 @@ public class QuestTests : IDisposable
 	public void AStageChosenFromTheListStartsItsBattleWithTheServedStageAndForce()
 	{
 		StartStage();
+		// the served helpers, the first one chosen
+		Until(() => Texts("僚機甲"));
+		Steps(40);
+		Tap(330, 385);
 		Until(() => Top() is BattleScene);
 		BattleScene.NextParam p = (BattleScene.NextParam)typeof(BattleScene).GetField("m_paramTemp", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Top());
 		Assert.Equal("01001", p.m_stage.id);
-		// the served placements by camp: the player's ship, the sortie point, the enemy
-		Assert.Equal(3, p.m_battleInfo.Count);
-		Assert.Equal(30000001, p.m_battleInfo[2][0].unit_id);
+		// the served placements by camp: the player's ship, the force's place, the helper's place, the enemy
+		Assert.Equal(4, p.m_battleInfo.Count);
+		Assert.Equal(30000001, p.m_battleInfo[3][0].unit_id);
 		Assert.Contains("quest_start", Requests());
 	}
 

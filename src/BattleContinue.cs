@@ -92,10 +92,10 @@ public class BattleContinue{
             // default; values read before it stay applied.
             try
             {
-                obj.m_addTime = int.Parse(xml.getData("m_addTime"));
-                obj.USE_GP = int.Parse(xml.getData("m_useGP"));
-                obj.m_shipBrower = float.Parse(xml.getData("m_shipBrower"));
-                obj.m_shipBrowerRange = float.Parse(xml.getData("m_shipBrowerRange"));
+                obj.m_addTime = int.Parse(xml.getData("BattleContinue/m_addTime"));
+                obj.USE_GP = int.Parse(xml.getData("BattleContinue/m_useGP"));
+                obj.m_shipBrower = float.Parse(xml.getData("BattleContinue/m_shipBrower"));
+                obj.m_shipBrowerRange = float.Parse(xml.getData("BattleContinue/m_shipBrowerRange"));
             }
             catch (Exception e)
             {

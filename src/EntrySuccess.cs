@@ -192,7 +192,7 @@ class EntrySuccess : MenuScene.MenuSubScene
 			{
 				// The scene changes only after the touch animation ends; until then bvy stays 2
 				// and the warning keeps drawing.
-				m_manager.clearAddScene(new InformationScene(m_manager));
+				m_manager.clearAddScene(new UserInvitation(m_manager));
 			}
 
 		}

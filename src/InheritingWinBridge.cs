@@ -123,6 +123,7 @@ class InheritingPopUP : GGeneObjectInterface
             // destination is empty, so the mail app opens with no recipient filled in.
             UnityEngine.Application.OpenURL("mailto:" + destination + "?subject=" + subject + "&body=" + body);
         };
+        button.Add(b);
         
         //表示画像
         UnityEngine.Vector3[] SpritePos = {

@@ -796,7 +796,10 @@ public class PointWindow2 : MenuScene.MenuSubScene
 					if (btn.isTouchUp (input)) { touched = idx;}
 				});
 				
-				if (touched >= 0) {
+				// 關於消保法 lies over the last pack's button: a tap on it opens the page and buys nothing
+				if (m_link.isTouchUp (input)) {
+					m_owner.m_requestToGoAgreement = true;
+				} else if (touched >= 0) {
 					m_owner.m_selectedItem = touched;
 					m_isShowTouch = true;
 					m_touch.m_player.RestartSeq ();
@@ -826,6 +829,7 @@ public class PointWindow2 : MenuScene.MenuSubScene
 		{			
 			m_fixedObj.ForEach((v)=>{v.Draw();});
 			m_gpObj.draw ();
+			m_link.draw ();
 			
 			
 			for (int i=0; i<6; i++) {

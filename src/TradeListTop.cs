@@ -691,6 +691,7 @@ class TradeListTop : MenuScene.MenuSubScene
 				    || m_list [m_selecteffectNo].m_tradeData.m_state == 4
 				    || m_list [m_selecteffectNo].m_tradeData.m_state == 5
 				    || m_list [m_selecteffectNo].m_tradeData.m_state == 6) {
+					mode = 2;
 					return;
 				}
 				TradeConfirmation child = new TradeConfirmation (m_manager, m_list [m_selecteffectNo].m_tradeData.m_state, m_list [m_selecteffectNo].m_tradeData.m_controlIndex, "0", m_list [m_selecteffectNo].m_tradeData.m_friendInfo, true);

@@ -807,6 +807,7 @@ internal class UserInvitation : MenuScene.MenuSubScene
 				m_caution = CautionObject.createCheckBoxObject("通訊失敗。再度通信をしてください。", string.Empty, delegate
 				{
 					bvy = 0;
+					m_caution = null;
 				});
 			}
 		}), dummy);

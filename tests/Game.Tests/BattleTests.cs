@@ -141,6 +141,17 @@ public class BattleTests
 		Assert.Equal(5 + 20, m_scene.m_gauge);
 	}
 
+	[Fact]
+	public void TheContinuePromptReadsItsSettingsWithoutAnError()
+	{
+		setup();
+		user();
+		int logs = UnityEngine.Recorder.Logs.Count;
+		Assert.NotNull(m_scene.createContinue(delegate { }));
+		// database/BattleContinue の設定がすべて読める（XML の誤りも値の欠けも記録されない）
+		Assert.DoesNotContain(UnityEngine.Recorder.Logs.GetRange(logs, UnityEngine.Recorder.Logs.Count - logs), l => l.Contains("Xml") || l.Contains("BattleContinue"));
+	}
+
 	/// 1枚絵・1コマ（長さ duration）で止まるシーケンスを seqs 本持つアニメ（SpriteAnimetion の形式）
 	static byte[] placeholderAnim(int seqs, int duration)
 	{

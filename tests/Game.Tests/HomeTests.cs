@@ -114,6 +114,19 @@ public class HomeTests : IDisposable
 		Assert.Equal(1, LocalSaveData.mute);
 	}
 
+	[Fact]
+	public void TheInheritingMailButtonOpensAMailWithTheServedPassword()
+	{
+		File.WriteAllLines(Path.Combine(m_replies, "get_app_version_fot_android.txt"), new[] { "s pw-7Kq2", "s SEC-4821-77" });
+		Home();
+		Script(0, "tap 667 415", "tap 635 330");
+		Until(() => Seen("引繼"));
+		Script(40, "tap 230 385");
+		Until(() => Texts("pw-7Kq2"));
+		Script(60, "tap 540 390");
+		Assert.Contains(Recorder.Urls, u => u.StartsWith("mailto:") && u.Contains("pw-7Kq2") && u.Contains("SEC-4821-77"));
+	}
+
 	[Theory]
 	[InlineData(new[] { "b 1", "s 1", "b 1", "i 30000101", "h 1", "i 0", "i 0", "s", "s", "b 0", "s 序號兌換完成" }, "將送至禮物箱")]
 	[InlineData(new[] { "e 3301" }, "與伺服器通訊出現錯誤。")]

@@ -39,7 +39,7 @@ public class LoginTests : IDisposable
 	}
 
 	[Fact]
-	public void ANewAccountWithAWrongThenARightPasswordReachesEntrySuccess()
+	public void ANewAccountWithAWrongThenARightPasswordPassesTheInvitationAndIsSaved()
 	{
 		StartAtEntry();
 		Script(0, "text 新兵", "tap 356 148", "text abc12", "tap 356 221", "text abc13", "tap 356 293", "tap 420 392");
@@ -52,6 +52,27 @@ public class LoginTests : IDisposable
 		Assert.Equal(100001, LocalSaveData.user_id);
 		Assert.Equal("新兵", LocalSaveData.user_account);
 		Assert.Equal("abc12", LocalSaveData.password);
+		// EntrySuccess's next, then yes on its warning
+		Script(100, "tap 680 430");
+		Script(50, "tap 240 365");
+		Until(() => Texts("持有招待ID用戶，請進行輸入。"));
+		// a code the server refuses with 3300: the screen's own caution, its OK, then skip
+		string reply = Path.Combine(m_dir, "server", "invitation_code.txt");
+		File.WriteAllLines(reply, new[] { "e 3300" });
+		Script(20, "tap 300 220", "text 100002", "tap 300 340");
+		Until(() => Texts("通訊失敗。再度通信をしてください。"));
+		File.Copy(Path.Combine(ShippedReplies(), "invitation_code.txt"), reply, true);
+		Script(80, "tap 360 430");
+		Script(20, "tap 680 60");
+		Until(() => Texts("歡迎來到基地！"));
+		lock (m_server.Requests)
+		{
+			Assert.Equal(2, m_server.Requests.FindAll(r => r == "invitation_code").Count);
+		}
+		LocalSaveData.init();
+		LocalSaveData.load_file();
+		Assert.Equal(1, LocalSaveData.is_login);
+		Assert.Equal(100001, LocalSaveData.user_id);
 	}
 
 	[Theory]

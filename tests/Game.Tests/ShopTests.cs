@@ -115,6 +115,18 @@ public class ShopTests : IDisposable
 	}
 
 	[Fact]
+	public void TheConsumerLawLinkOpensTheAgreementPage()
+	{
+		MenuScene m = MenuScene.m_instance;
+		m.clearAddScene(new PointWindow2(m));
+		Steps(90);
+		int pages = WebViewMnagaer.Urls.Count;
+		Tap(615, 398);
+		Until(() => WebViewMnagaer.Urls.Count > pages);
+		Assert.EndsWith("/wv/regulation/?os_type=2&p=settlement", WebViewMnagaer.Urls[pages]);
+	}
+
+	[Fact]
 	public void AnENItemIsUsedAndFillsEN()
 	{
 		UserData u = GlobalDatas.m_userdata;

@@ -142,6 +142,24 @@ public class SocialTests : IDisposable
 	}
 
 	[Fact]
+	public void AFinishedTradeTappedLeavesTheListAnswering()
+	{
+		// the served trade, finished (state 3: 交換成立)
+		string[] list = File.ReadAllLines(Path.Combine(m_dir, "get_trade_state_list.txt"));
+		list[Array.IndexOf(list, "b 2")] = "b 3";
+		Reply("get_trade_state_list", list);
+		Open(new TradeListTop(MenuScene.m_instance));
+		Until(() => Texts("交換成立"));
+		Tap(100, 115);
+		Tap(100, 115);
+		Frames(30);
+		// the result tab still answers; the finished trade opens nothing
+		Tap(245, 22);
+		Until(() => Texts("這是結束後的交換一覽"));
+		Assert.False(Sent("get_trade_detail"));
+	}
+
+	[Fact]
 	public void AnOwnedMsIsOfferedToAFriend()
 	{
 		DataBaseUnit.m_unitInfoList = new List<DataBaseUnit.UnitInfo>();

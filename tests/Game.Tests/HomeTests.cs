@@ -128,7 +128,7 @@ public class HomeTests : IDisposable
 		Script(40, "tap 230 385");
 		Until(() => Texts("pw-7Kq2"));
 		Script(60, "tap 540 390");
-		Assert.Contains(Recorder.Urls, u => u.StartsWith("mailto:") && u.Contains("pw-7Kq2") && u.Contains("SEC-4821-77"));
+		Assert.Contains(Recorder.Logs, u => u.StartsWith("Application.OpenURL mailto:") && u.Contains("pw-7Kq2") && u.Contains("SEC-4821-77"));
 	}
 
 	[Theory]

@@ -58,10 +58,10 @@ public class LimitBreakObject
 	{
 		try
 		{
-			SkillAnimBG = new ValteRio_ReAnimeObject(new ValteRio.Math.Vector3(0f, 0f, 10f), new ValteRio.Math.Vector3(1f, 1f, 1f), 0f, "menu/data/anim/skill.bytes", new Color(1f, 1f, 1f, 1f), 0, 1f, false);
-			SkillAnimChara = new ValteRio_ReAnimeObject(new ValteRio.Math.Vector3(0f, 0f, 10f), new ValteRio.Math.Vector3(1f, 1f, 1f), 0f, "menu/data/anim/skill.bytes", new Color(1f, 1f, 1f, 1f), 1, 1f, false);
-			SkillAnimText = new ValteRio_AnimeObject(new ValteRio.Math.Vector3(0f, 0f, 0f), new ValteRio.Math.Vector3(1f, 1f, 1f), 0f, "menu/data/anim/skill.bytes", new Color(1f, 1f, 1f, 1f), 2, 1f, false);
-			SkillAnimEffect = new ValteRio_AnimeObject(new ValteRio.Math.Vector3(0f, 0f, 0f), new ValteRio.Math.Vector3(1f, 1f, 1f), 0f, "menu/data/anim/skill.bytes", new Color(1f, 1f, 1f, 1f), 4, 1f, false);
+			SkillAnimBG = new ValteRio_ReAnimeObject(new ValteRio.Math.Vector3(0f, 0f, 10f), new ValteRio.Math.Vector3(1f, 1f, 1f), 0f, "menu/data/anim/skill.bytes", new Color(1f, 1f, 1f, 1f), 0, 1f);
+			SkillAnimChara = new ValteRio_ReAnimeObject(new ValteRio.Math.Vector3(0f, 0f, 10f), new ValteRio.Math.Vector3(1f, 1f, 1f), 0f, "menu/data/anim/skill.bytes", new Color(1f, 1f, 1f, 1f), 1, 1f);
+			SkillAnimText = new ValteRio_AnimeObject(new ValteRio.Math.Vector3(0f, 0f, 0f), new ValteRio.Math.Vector3(1f, 1f, 1f), 0f, "menu/data/anim/skill.bytes", new Color(1f, 1f, 1f, 1f), 2, 1f);
+			SkillAnimEffect = new ValteRio_AnimeObject(new ValteRio.Math.Vector3(0f, 0f, 0f), new ValteRio.Math.Vector3(1f, 1f, 1f), 0f, "menu/data/anim/skill.bytes", new Color(1f, 1f, 1f, 1f), 4, 1f);
 			DepthTexture1.root = SKillCombiAnime;
 			DepthTexture2.root = DepthTexture1;
 			SkillAnimBG.root = SKillCombiAnime;
@@ -91,7 +91,7 @@ public class LimitBreakObject
 				// after 48 frames.
 				waitCount.Add(24 * i);
 				animIndexs.Add(0);
-				m_ber.Add(new ValteRio_AnimeObject(new ValteRio.Math.Vector3(0f, 0f, 0f), new ValteRio.Math.Vector3(1f, 1f, 1f), 0f, "menu/data/anim/skill.bytes", new Color(1f, 1f, 1f, 1f), 3, 1f, false));
+				m_ber.Add(new ValteRio_AnimeObject(new ValteRio.Math.Vector3(0f, 0f, 0f), new ValteRio.Math.Vector3(1f, 1f, 1f), 0f, "menu/data/anim/skill.bytes", new Color(1f, 1f, 1f, 1f), 3, 1f));
 				// Bars stack 21 units apart and start at x 720, which main() slides in.
 				m_ber[i].pos.set(720f, i * 21, 0f);
 				m_skillText.Add(new ValteRio_TextObject(new ValteRio.Math.Vector3(245f, 2f, 0f), new ValteRio.Math.Vector3(1f, 1f, 1f), 0f, skills[i], Color.white, new UnityEngine.Vector2(8f, 8f), TextAnchor.UpperRight));

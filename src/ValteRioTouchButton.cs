@@ -56,7 +56,8 @@ public class ValteRioTouchButton
 	private bool		m_isHit = false;					// 範囲内で押され、まだ離していない
 
 	/// <summary>
-	/// スプライトアニメを見た目にする。x,yは判定範囲の基準点（base_x,base_y：0ならPosが左上、アニメはPosに置く）
+	/// スプライトアニメを見た目にする。x,yは判定範囲の基準点（base_x,base_y：0ならPosが左上、アニメはPosに置く）。
+	/// 大きさ（Width,Height）がまだ無ければ、今のコマの絵がPosから届く右端・下端までを大きさにする
 	/// </summary>
 	public void setSpriteAnime(SpriteAnimeObject obj, float x = 0, float y = 0, bool enableTexture = false, bool enableText = true)
 	{
@@ -66,6 +67,19 @@ public class ValteRioTouchButton
 		base_y = y;
 		EnableTexture = enableTexture;
 		EnableText = enableText;
+		if (Width == 0 && Height == 0 && obj != null && obj.m_player != null)
+		{
+			foreach (SpriteAnimetion.OSpriteInfo sprt in obj.m_player.getSeqInfoNow())
+			{
+				if (sprt.m_rectIdx == -1)
+				{
+					continue;
+				}
+				SpriteAnimetion.ORectInfo rect = obj.m_player.m_anim.getRect(sprt.m_rectIdx);
+				Width = Mathf.Max(Width, sprt.m_posX + (rect.m_right - rect.m_left - sprt.m_orgX) * sprt.m_scaleX);
+				Height = Mathf.Max(Height, sprt.m_posY + (rect.m_bottom - rect.m_top - sprt.m_orgY) * sprt.m_scaleY);
+			}
+		}
 	}
 
 	private float left() { return Pos.x - Width * base_x; }

@@ -3,7 +3,7 @@ using UnityEngine;
 //デプスの向きを反対にしたアニメーションクラス
 public class ValteRio_ReAnimeObject : ValteRio_AnimeObject
 {
-	public ValteRio_ReAnimeObject(ValteRio.Math.Vector3 _pos,ValteRio.Math.Vector3 _scale,float _dir,string _path , Color _color, int index, float speed,bool type) 
+	public ValteRio_ReAnimeObject(ValteRio.Math.Vector3 _pos,ValteRio.Math.Vector3 _scale,float _dir,string _path , Color _color, int index, float speed = 1,bool type = true) 
         : base(_pos,_scale,_dir,_path,_color,index,speed,type)
     {
     }

@@ -62,7 +62,7 @@ for d in ('database', 'map'):
             path = os.path.join(root, n)
             files[os.path.relpath(path, base).replace(os.sep, '/')] = open(path, 'rb').read()
 
-def anim(seqs, duration, tex):              # SpriteAnimetion: 1枚絵・1コマで止まるシーケンスを seqs 本
+def anim(seqs, duration, tex, w=1, h=1):    # SpriteAnimetion: 1枚絵（w×h）・1コマで止まるシーケンスを seqs 本
     file, rect = 56, 120
     sprt, cell = rect + 12, rect + 44
     lst, frame = cell + 12, cell + 20
@@ -70,7 +70,7 @@ def anim(seqs, duration, tex):              # SpriteAnimetion: 1枚絵・1コマ
     frames = seq + 16 * seqs
     b = struct.pack('<14i', 1, 1, 1, 1, 1, seqs, 0, file, rect, sprt, cell, frame, seq, frames + 4)
     b += tex.encode('ascii').ljust(64, b'\0')
-    b += struct.pack('<i4h', 0, 0, 0, 1, 1) + struct.pack('<i6h3f4B', 0, 0, 0, 0, 0, 0, 0, 0, 1, 1, 255, 255, 255, 255)
+    b += struct.pack('<i4h', 0, 0, 0, w, h) + struct.pack('<i6h3f4B', 0, 0, 0, 0, 0, 0, 0, 0, 1, 1, 255, 255, 255, 255)
     b += struct.pack('<5i', 1, lst, lst + 4, 0, -1) + struct.pack('<2i13f', 0, duration, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 1)
     b += struct.pack('<iBBhii', duration, 1, 0, 1, 1, frames) * seqs + struct.pack('<i', 0)
     return b
@@ -79,9 +79,15 @@ def anim(seqs, duration, tex):              # SpriteAnimetion: 1枚絵・1コマ
 for name in ('menu/data/anim/battle.bytes', 'menu/data/anim/btnum2.bytes', 'unit/anim/30000000_a.bytes', 'menu/data/anim/ticket.bytes'):
     files[name] = anim(64, 10, os.path.basename(name).replace('.bytes', '.png'))
 
-# 商店の選択 (ShopWindow2: 0-4 番、押した演出 16 番)、対戦相手一覧のボタンと見出し (MatchUpList が写す: halo 2-7 番、page_title 0・43 番; 報酬画面の見出し page_title 52 番、競技場の結果のボタン halo 0-1・12-15 番)、GP購入ページ (PointWindow2, GPWriter: 0-22 番)、一括売却 (BlockSale: 0-4 番)、サムネイルのレベル (ThumbnailLevelObject: 0-10 番)
-for name, seqs in (('menu/data/anim/shopsele.bytes', 17), ('menu/data/anim/halo.bytes', 16), ('menu/data/anim/page_title.bytes', 53), ('menu/data/anim/shop2.bytes', 23), ('menu/data/anim/rare.bytes', 5), ('menu/data/anim/lv_num2.bytes', 11)):
+# 商店の選択 (ShopWindow2: 0-4 番、押した演出 16 番)、対戦相手一覧のボタンと見出し (MatchUpList が写す: halo 2-7 番、page_title 0・43 番; 報酬画面の見出し page_title 52 番、競技場の結果のボタン halo 0-1・12-15 番)、GP購入ページ (PointWindow2, GPWriter: 0-22 番)、一括売却 (BlockSale: 0-4 番)、サムネイルのレベル (ThumbnailLevelObject: 0-10 番)、
+# 結果画面の見出し (quest: 0-81 番)、結果・報酬・続行などのボタン (halo2: 2-59 番)、続行の見出し (battle_cont: 0 番)、成就清單 (PerformanceWindow: jisseki 0-10 番)、
+# 技能組合の演出 (LimitBreakObject が "Resource/" を付けて読む: 0-4 番、1 番のコマを焼き込む)
+for name, seqs in (('menu/data/anim/shopsele.bytes', 17), ('menu/data/anim/halo.bytes', 16), ('menu/data/anim/page_title.bytes', 53), ('menu/data/anim/shop2.bytes', 23), ('menu/data/anim/rare.bytes', 5), ('menu/data/anim/lv_num2.bytes', 11),
+        ('menu/data/anim/quest.bytes', 82), ('menu/data/anim/halo2.bytes', 60), ('menu/data/anim/battle_cont.bytes', 1), ('menu/data/anim/jisseki.bytes', 11), ('Resource/menu/data/anim/skill.bytes', 5)):
     files[name] = anim(seqs, 10, os.path.basename(name).replace('.bytes', '.png'))
+
+# 成就の一覧と達成の知らせ (PerformanceWindow2: jisseki2 0-15 番。タブ 7-10 番は Width/Height の無いボタンで絵の大きさが当たり判定になるので、タブの大きさ 100×45)
+files['menu/data/anim/jisseki2.bytes'] = anim(16, 10, 'jisseki2.png', 100, 45)
 
 out = os.path.join(os.path.dirname(os.path.abspath(__file__)), 'replies', 'files', '1', 'header_ggene_break.cpk')
 os.makedirs(os.path.dirname(out), exist_ok=True)

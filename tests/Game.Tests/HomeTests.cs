@@ -129,6 +129,40 @@ public class HomeTests : IDisposable
 		Until(() => Seen(shown));
 	}
 
+	// check_performance: 首次出擊 just cleared (+100 EXP, +1000 capital), no level-up
+	static readonly string[] CLEARED = { "b 1", "h 1", "s 首次出擊", "i 100", "i 1000", "b 0", "h 0" };
+
+	[Fact]
+	public void TheAchievementListShowsANewlyClearedOneAndIsLeftAfterItsPopup()
+	{
+		File.WriteAllLines(Path.Combine(m_replies, "check_performance.txt"), CLEARED);
+		Home();
+		Script(0, "tap 667 415", "tap 635 330");
+		Until(() => Texts("成就清單"));
+		Script(20, "tap 230 165");
+		Until(() => Texts("據點EXP +100"));
+		Script(20, "back");
+		Until(() => Texts("可以確認成就") && !Texts("據點EXP +100"));
+		Script(20, "tap 660 390");
+		Until(() => Texts("序號兌換"));
+	}
+
+	[Fact]
+	public void APagesAchievementsShowTheClearedRewardsAndATapInsideTheSecondTabSwitchesTabs()
+	{
+		File.WriteAllLines(Path.Combine(m_replies, "check_performance.txt"), CLEARED);
+		Home();
+		Script(0, "tap 32 255");
+		Until(() => WebViewMnagaer.s_open != null);
+		Script(10, "web transScene,performanceList");
+		Until(() => Texts("・據點EXP ＋ 100") && Texts("・CAPITAL ＋ 1000"));
+		// the popup's OK, then the second tab (115,5 100x45) away from its corner
+		Script(40, "tap 360 330");
+		Until(() => Texts("首次出擊") && !Texts("・CAPITAL"));
+		Script(20, "tap 150 20");
+		Until(() => Texts("現在沒有已達成的成就。"));
+	}
+
 	// --- the way there --------------------------------------//
 
 	// The first check with an adult's birthday, the title, the notice, then the home screen with its

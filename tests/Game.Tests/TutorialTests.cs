@@ -85,6 +85,32 @@ public class TutorialTests : IDisposable
 	}
 
 	[Fact]
+	public void TheSkillGaugeTappedWhenTheTutorialBattleAsksPlaysTheCutInAndTheBattleGoesOnToItsResult()
+	{
+		StarterSave();
+		// the starter MS always hit, so the two kills that bring the reinforcements come before the time runs out
+		foreach (int id in new[] { 30000102, 30016703, 30016602 }) DataBaseUnit.searchIDInfo(id).m_weaponHit = 200;
+		m_manager.clearAddScene(new LoadSaveDataScene(m_manager, null));
+		Follow(() => Top() == "TutorialBattleScene");
+		object battle = TopScene();
+		int skills = 0;
+		// besides the taps, played through before them: the leading MS dragged while the finger shows it (step 1), the field
+		// when asked to scroll (step 3); the gauge's finger then gets its tap
+		Follow(() =>
+		{
+			int step = (int)battle.GetType().GetField("m_tutorial", ANY).GetValue(battle);
+			skills = Math.Max(skills, (int)battle.GetType().GetField("m_skillNum", ANY).GetValue(battle));
+			if ((step == 1 || step == 3) && battle.GetType().GetField("m_navi", ANY).GetValue(battle) == null)
+			{
+				m_player.AddLine((m_player.Frame + 1) + (step == 1 ? " drag 240 180 240 40" : " drag 600 90 600 300"));
+				for (int f = 0; f < 12; f++) m_player.Step();
+			}
+			return Top() == "TutorialResultScene01";
+		});
+		Assert.Equal(1, skills);
+	}
+
+	[Fact]
 	public void WithoutTheStarterUnitsTheTutorialIsEndedAtOnceAndTheHomeScreenOpens()
 	{
 		m_manager.clearAddScene(new LoadSaveDataScene(m_manager, null));

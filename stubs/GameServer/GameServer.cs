@@ -17,6 +17,8 @@ public class GameServer
 
 	/// 受けた要求の名前(順に). 読む側は lock する
 	public readonly List<string> Requests = new List<string>();
+	/// 受けた要求の本体(Requests と同じ順)
+	public readonly List<byte[]> Bodies = new List<byte[]>();
 
 	public GameServer(int port, string dir)
 	{
@@ -72,8 +74,12 @@ public class GameServer
 		byte[] body = null;
 		if (ctx.Request.HttpMethod == "POST" && path.StartsWith("/proto/if/")) {
 			string name = path.Substring("/proto/if/".Length);
-			ctx.Request.InputStream.CopyTo(Stream.Null);
-			lock (Requests) Requests.Add(name);
+			MemoryStream req = new MemoryStream();
+			ctx.Request.InputStream.CopyTo(req);
+			lock (Requests) {
+				Requests.Add(name);
+				Bodies.Add(req.ToArray());
+			}
 			string file = Path.Combine(m_dir, name + ".txt");
 			body = File.Exists(file) ? encode(File.ReadAllLines(file)) : defaultReply();
 			Console.WriteLine("POST " + name + (File.Exists(file) ? " <- " + file : " (no file)"));

@@ -3,8 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using Xunit;
 using static PrilaLio.GameConnectProt;
@@ -179,10 +177,7 @@ public class BattleTests
 		{
 			File.WriteAllText(Path.Combine(dir, replies[i] + ".txt"), replies[i + 1]);
 		}
-		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-		free.Start();
-		int port = ((IPEndPoint)free.LocalEndpoint).Port;
-		free.Stop();
+		int port = Driver.FreePort();
 		GameServer server = new GameServer(port, dir);
 		server.start();
 		NetworkSetting net = new UnityEngine.GameObject("NetworkSetting").AddComponent<NetworkSetting>();

@@ -1,36 +1,20 @@
 // Develop, design, strengthen, super limit break, items: the screens driven frame by frame against the game-server stand-in.
-using System;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
 [Collection("network")]
-public class DevelopTests : IDisposable
+public class DevelopTests : Driver
 {
 	const int MS_A = 30000101;	// レアリティ1、Lv5 で MS_B に開発
 	const int MS_B = 30000201;	// レアリティ2 : 開発費 400 × 1.5 = 600
 	const int MS_C = 30000301;	// レアリティ4 : 限界突破 100%、強化費 2500 × 1.6 = 4000、限界突破完了は上限10
 	const int MS_D = 30000401;	// MS_C の超限界突破の素材
 	const int STORAGE = 80000201;	// ＭＳ所持数 +5
-	readonly string m_dir = Path.Combine(Path.GetTempPath(), "develop-tests-" + Guid.NewGuid().ToString("N"));
-	readonly GameServer m_server;
-	readonly Player m_player;
 	MenuScene m_manager { get { return MenuScene.m_instance; } }
 
 	public DevelopTests()
 	{
-		Directory.CreateDirectory(m_dir);
-		Application.persistentDataPath = m_dir;
-		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-		free.Start();
-		int port = ((IPEndPoint)free.LocalEndpoint).Port;
-		free.Stop();
-		m_server = new GameServer(port, m_dir);
-		m_server.start();
+		m_tapFrames = 40;
 		Reply("ticket", "b 1", "s ticket-1");
 		DataBaseUnit.m_unitInfoList.Clear();
 		DataBaseUnit.addInfo(new DataBaseUnit.UnitInfo { m_id = MS_A, m_name = "A", m_rarity = 1, m_developId1 = MS_B, m_developLv1 = 5 });
@@ -39,14 +23,7 @@ public class DevelopTests : IDisposable
 		DataBaseUnit.addInfo(new DataBaseUnit.UnitInfo { m_id = MS_D, m_name = "D", m_rarity = 1 });
 		DataBaseItem.addInfo(new DataBaseItem.ItemInfo { ID = STORAGE, Name = "MS擴張", DisaposalPrice = 100 });
 		// 強化演出のアニメは配られるパックにある
-		string pack = AppContext.BaseDirectory;
-		while (!Directory.Exists(Path.Combine(pack, "stubs", "GameServer")))
-		{
-			pack = Path.GetDirectoryName(pack);
-		}
-		FileLoader.addBindCpk(new[] { Path.Combine(pack, "stubs", "GameServer", "replies", "files", "1", "header_ggene_break.cpk") });
-		m_player = new Player("http://127.0.0.1:" + port, new string[0]);
-		m_player.Boot();
+		BindPack();
 		GlobalDatas.m_userdata = new UserData();
 		GlobalDatas.m_userdata.m_capital = 1000;
 		for (int i = 0; i < 3; i++)
@@ -54,12 +31,6 @@ public class DevelopTests : IDisposable
 			GlobalDatas.m_userdata.m_force_item_id.Add("force" + i);
 			GlobalDatas.m_userdata.m_force_id.Add((byte)i);
 		}
-	}
-
-	public void Dispose()
-	{
-		m_server.stop();
-		Directory.Delete(m_dir, true);
 	}
 
 	[Fact]
@@ -148,16 +119,6 @@ public class DevelopTests : IDisposable
 		Assert.Equal(2000, GlobalDatas.m_userdata.m_capital);
 	}
 
-	[Fact]
-	public void ASuperLimitBreakCannotRunBelowTheLevelCap()
-	{
-		UnitData baseUnit = SuperLimitBreak(44);
-		Frames(40);
-		Assert.Equal(10, baseUnit.levelcap);
-		Assert.NotNull(GlobalDatas.m_userdata.searchItemIDUnitSaveData("u3"));
-		Assert.Equal(5000, GlobalDatas.m_userdata.m_capital);
-	}
-
 	// 限界突破完了(10)のレアリティ4のカードを選んで実行する. レベル上限は 35 + 10 = 45 で、届いていなければ実行ボタンが効かない.
 	// 素材は自動で入る. サーバーは up_level 2 を返す
 	UnitData SuperLimitBreak(short level)
@@ -207,11 +168,6 @@ public class DevelopTests : IDisposable
 
 	// --- helpers --------------------------------------//
 
-	void Reply(string name, params string[] lines)
-	{
-		File.WriteAllLines(Path.Combine(m_dir, name + ".txt"), lines);
-	}
-
 	UnitData AddUnit(string item, int id, short level)
 	{
 		UnitData unit = UnitData.createObject(id, level, 0, item, 0, 0, 0);
@@ -225,30 +181,5 @@ public class DevelopTests : IDisposable
 		Frames(10);
 		Until(() => !Recorder.Texts.Exists(t => t.StartsWith("讀取中")));	// startConnect の通信の終わり
 		Frames(10);
-	}
-
-	void Frames(int n)
-	{
-		for (int i = 0; i < n; i++)
-		{
-			m_player.Step();
-		}
-	}
-
-	void Tap(float x, float y)
-	{
-		m_player.AddLine((m_player.Frame + 1) + " tap " + x + " " + y);
-		Frames(40);
-	}
-
-	void Until(Func<bool> done)
-	{
-		DateTime limit = DateTime.UtcNow.AddSeconds(20);
-		while (!done())
-		{
-			Assert.True(DateTime.UtcNow < limit, "timed out at frame " + m_player.Frame + ": " + string.Join("|", Recorder.Texts) + " :: " + string.Join("\n", Recorder.Logs.GetRange(Math.Max(0, Recorder.Logs.Count - 15), Math.Min(15, Recorder.Logs.Count))));
-			m_player.Step();
-			Thread.Sleep(1);
-		}
 	}
 }

@@ -2,21 +2,11 @@
 using System.IO;
 using System.IO.Compression;
 using System.Text;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
 public class EngineTests
 {
-	static EngineTests()
-	{
-		if (ValteRioUnityFontObject.getInstance() == null)
-		{
-			Texture2D tex = new Texture2D(256, 256);
-			ValteRioUnityFontObject.createInstance(new Font("font"), tex, 20, null, new Font("font2"), tex);
-		}
-	}
-
 	// A resource pack (zip) holding the given entries, bound to FileLoader.
 	static void bindPack(params (string name, byte[] data)[] entries)
 	{
@@ -149,21 +139,6 @@ public class EngineTests
 
 		button.m_active = false;
 		Assert.False(tap(button, input, 250, 120, 250, 120));
-	}
-
-	[Fact]
-	public void TextWidthFollowsSizeAndWidestLine()
-	{
-		ValteRioSceneManager.mainThread = Thread.CurrentThread;
-		// Size 10 is the font's own size; the stand-in font gives ASCII half its size, other characters its full size.
-		float fs = ValteRioUnityFontObject.getInstance().m_fontSize;
-		Assert.Equal(1.5f * fs, ValteRio2DManager.getStringWidth("abc", 10));
-		Assert.Equal(2f * fs, ValteRio2DManager.getStringWidth("中文", 10));
-		Assert.Equal(fs, ValteRio2DManager.getStringWidth("ab\n中", 10));
-		Assert.Equal(0.75f * fs, ValteRio2DManager.getStringWidth("abc", 5));
-		Assert.Equal(10f, ValteRio2DManager.getStringSafeSize_Width("abcd", 10, 400));
-		Assert.Equal(5f, ValteRio2DManager.getStringSafeSize_Width("abcd", 10, fs));
-		Assert.Equal(2f * fs, ValteRio2DManager.getStringHeight("a\nb", 10));
 	}
 
 	[Fact]

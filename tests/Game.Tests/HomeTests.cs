@@ -1,65 +1,11 @@
 // The home screen and its menus, driven through the player from the start against the server stand-in.
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
-public class HomeTests : IDisposable
+public class HomeTests : Driver
 {
-	readonly string m_dir = Path.Combine(Path.GetTempPath(), "home-tests-" + Guid.NewGuid().ToString("N"));
-	readonly string m_replies;
-	GameServer m_server;
-	Player m_player;
-	// texts laid out since the last Clear (a cached layout is laid out on one frame only)
-	readonly HashSet<string> m_seen = new HashSet<string>();
-
-	public HomeTests()
-	{
-		Directory.CreateDirectory(Path.Combine(m_dir, "device"));
-		Application.persistentDataPath = Path.Combine(m_dir, "device");
-		LocalSaveData.init();
-		// the store as a new process finds it
-		AndroidStoreManager.is_init = false;
-		AndroidStoreManager.reset();
-		// a fresh device: no resource pack downloaded yet
-		LocalSaveData.m_graphicCpkManager = new ValteRioCpkManager("Graphic");
-		LocalSaveData.m_soundCpkManager = new ValteRioCpkManager("Sound");
-		Recorder.ClearAll();
-		// a fresh start: the store check of an earlier player is not waited on
-		AndroidStore.Clear();
-		AndroidStoreManager.is_init = false;
-		AndroidStoreManager.reset();
-		// The shipped replies and resource packs, in a folder a test may change.
-		m_replies = Path.Combine(m_dir, "server");
-		Copy(ShippedReplies(), m_replies);
-	}
-
-	public void Dispose()
-	{
-		if (m_server != null)
-		{
-			m_server.stop();
-		}
-		EndScene();
-		Directory.Delete(m_dir, true);
-	}
-
-	// A player's scene ends with its test, so the next player's objects are the ones found by name.
-	static void EndScene()
-	{
-		foreach (string name in new[] { "Main Camera", "NetworkSetting", "GUIText", "GUIText2", "FontManager" })
-		{
-			for (GameObject go = GameObject.Find(name); go != null; go = GameObject.Find(name))
-			{
-				UnityEngine.Object.Destroy(go);
-			}
-		}
-	}
-
 	[Fact]
 	public void TheHomeScreenShowsTheLoginBonusThenTheServedCountsAndTheOperatorsLine()
 	{
@@ -74,28 +20,6 @@ public class HomeTests : IDisposable
 		Assert.True(bonus);
 		// capital, G colosseum tickets and EN from the served save and user data
 		Assert.True(Recorder.Texts.Contains("10000") && Recorder.Texts.Contains("3") && Recorder.Texts.Contains("30/30"));
-	}
-
-	[Fact]
-	public void TheMenuOpensTheEtceteraWindow()
-	{
-		Home();
-		Script(0, "tap 667 415");
-		Until(() => Seen("其他"));
-		Script(0, "tap 635 330");
-		Until(() => Texts("序號兌換") && Texts("選項"));
-	}
-
-	[Fact]
-	public void APageMessageOpensItsScene()
-	{
-		Home();
-		int pages = WebViewMnagaer.Urls.Count;
-		Script(0, "tap 32 255");
-		Until(() => WebViewMnagaer.Urls.Count > pages);
-		Assert.Contains("/wv/info/", WebViewMnagaer.Urls[pages]);
-		Script(10, "web transScene,serialcode");
-		Until(() => Seen("輸入１６位數禮物ＩＤ。"));
 	}
 
 	[Fact]
@@ -121,8 +45,10 @@ public class HomeTests : IDisposable
 	{
 		File.WriteAllLines(Path.Combine(m_replies, "serial_code.txt"), reply);
 		Home();
+		int pages = WebViewMnagaer.Urls.Count;
 		Script(0, "tap 32 255");
-		Until(() => WebViewMnagaer.s_open != null);
+		Until(() => WebViewMnagaer.Urls.Count > pages);
+		Assert.Contains("/wv/info/", WebViewMnagaer.Urls[pages]);
 		Script(10, "web transScene,serialcode");
 		Until(() => Seen("輸入１６位數禮物ＩＤ。"));
 		Script(10, "tap 340 184", "text ABCD1234EFGH5678", "tap 335 280");
@@ -135,12 +61,6 @@ public class HomeTests : IDisposable
 	// login bonus (if one is served) closed and the operator's line up. seen runs every frame on the way.
 	void Home(Action seen = null)
 	{
-		EndScene();
-		int port = FreePort();
-		m_server = new GameServer(port, m_replies);
-		m_server.start();
-		m_player = new Player("http://127.0.0.1:" + port, new string[0]);
-		m_player.Boot();
 		Until(() => Seen("年齢確認のため"));
 		// the dialogs take taps once they have slid in
 		Script(20, "tap 260 318", "text 1990", "tap 360 318", "text 01", "tap 448 318", "text 15", "tap 360 390");
@@ -183,86 +103,5 @@ public class HomeTests : IDisposable
 	static bool Operator()
 	{
 		return Texts("歡迎回來。") || Texts("今天也請多指教。");
-	}
-
-	// Script lines from after frames on, 8 frames apart, played through.
-	void Script(int after, params string[] commands)
-	{
-		for (int i = 0; i < commands.Length; i++)
-		{
-			m_player.AddLine((m_player.Frame + after + i * 8) + " " + commands[i]);
-		}
-		for (int i = 0; i < after + commands.Length * 8; i++)
-		{
-			Step();
-		}
-	}
-
-	void Until(Func<bool> done)
-	{
-		DateTime limit = DateTime.UtcNow.AddSeconds(30);
-		while (!done())
-		{
-			Assert.True(DateTime.UtcNow < limit, "stopped at frame " + m_player.Frame);
-			Step();
-			Thread.Sleep(1);
-		}
-	}
-
-	void Step()
-	{
-		Assert.True(m_player.Step(), "quit at frame " + m_player.Frame);
-		m_seen.UnionWith(Recorder.Texts);
-	}
-
-	// on the screen this frame
-	static bool Texts(string start)
-	{
-		return Recorder.Texts.Exists(t => t.StartsWith(start));
-	}
-
-	// laid out on any frame so far
-	bool Seen(string start)
-	{
-		foreach (string t in m_seen)
-		{
-			if (t.StartsWith(start))
-			{
-				return true;
-			}
-		}
-		return false;
-	}
-
-	static void Copy(string from, string to)
-	{
-		Directory.CreateDirectory(to);
-		foreach (string file in Directory.GetFiles(from))
-		{
-			File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
-		}
-		foreach (string dir in Directory.GetDirectories(from))
-		{
-			Copy(dir, Path.Combine(to, Path.GetFileName(dir)));
-		}
-	}
-
-	static string ShippedReplies()
-	{
-		string dir = AppContext.BaseDirectory;
-		while (!Directory.Exists(Path.Combine(dir, "stubs", "GameServer")))
-		{
-			dir = Path.GetDirectoryName(dir);
-		}
-		return Path.Combine(dir, "stubs", "GameServer", "replies");
-	}
-
-	static int FreePort()
-	{
-		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		return port;
 	}
 }

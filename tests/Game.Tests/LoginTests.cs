@@ -1,43 +1,9 @@
 // Account and login from the title, the notice and the save-data load, driven through the player against the server stand-in.
-using System;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
-public class LoginTests : IDisposable
+public class LoginTests : Driver
 {
-	readonly string m_dir = Path.Combine(Path.GetTempPath(), "login-tests-" + Guid.NewGuid().ToString("N"));
-	GameServer m_server;
-	Player m_player;
-
-	public LoginTests()
-	{
-		Directory.CreateDirectory(Path.Combine(m_dir, "device"));
-		Application.persistentDataPath = Path.Combine(m_dir, "device");
-		LocalSaveData.init();
-		// the store as a new process finds it
-		AndroidStoreManager.is_init = false;
-		AndroidStoreManager.reset();
-		Recorder.ClearAll();
-		// a fresh start: the store check of an earlier player is not waited on
-		AndroidStore.Clear();
-		AndroidStoreManager.is_init = false;
-		AndroidStoreManager.reset();
-		TouchScreenKeyboard.typedText = null;
-	}
-
-	public void Dispose()
-	{
-		if (m_server != null)
-		{
-			m_server.stop();
-		}
-		Directory.Delete(m_dir, true);
-	}
-
 	[Fact]
 	public void ANewAccountWithAWrongThenARightPasswordReachesEntrySuccess()
 	{
@@ -104,22 +70,10 @@ public class LoginTests : IDisposable
 	// The shipped replies (the device known to the server unless asked otherwise), then the first check and the title's tap.
 	void Start(bool knownDevice = true)
 	{
-		string replies = ShippedReplies();
 		if (!knownDevice)
 		{
-			replies = Path.Combine(m_dir, "server");
-			Directory.CreateDirectory(replies);
-			foreach (string file in Directory.GetFiles(ShippedReplies(), "*.txt"))
-			{
-				File.Copy(file, Path.Combine(replies, Path.GetFileName(file)));
-			}
-			File.WriteAllLines(Path.Combine(replies, "term_id_check.txt"), new[] { "i 0" });
+			Reply("term_id_check", "i 0");
 		}
-		int port = FreePort();
-		m_server = new GameServer(port, replies);
-		m_server.start();
-		m_player = new Player("http://127.0.0.1:" + port, new string[0]);
-		m_player.Boot();
 		// The first-run check, an adult's birthday.
 		Until(() => Texts("年齢確認のため"));
 		Script(20, "tap 260 318", "text 1990", "tap 360 318", "text 01", "tap 448 318", "text 15", "tap 360 390");
@@ -152,53 +106,5 @@ public class LoginTests : IDisposable
 	{
 		Until(() => WebViewMnagaer.s_open != null);
 		Script(0, "web closeWebView");
-	}
-
-	// Script lines from after frames on, 8 frames apart, played through.
-	void Script(int after, params string[] commands)
-	{
-		for (int i = 0; i < commands.Length; i++)
-		{
-			m_player.AddLine((m_player.Frame + after + i * 8) + " " + commands[i]);
-		}
-		for (int i = 0; i < after + commands.Length * 8; i++)
-		{
-			Assert.True(m_player.Step());
-		}
-	}
-
-	void Until(Func<bool> done)
-	{
-		DateTime limit = DateTime.UtcNow.AddSeconds(20);
-		while (!done())
-		{
-			Assert.True(DateTime.UtcNow < limit, "stopped at frame " + m_player.Frame);
-			Assert.True(m_player.Step(), "quit at frame " + m_player.Frame);
-			Thread.Sleep(1);
-		}
-	}
-
-	static bool Texts(string start)
-	{
-		return Recorder.Texts.Exists(t => t.StartsWith(start));
-	}
-
-	static string ShippedReplies()
-	{
-		string dir = AppContext.BaseDirectory;
-		while (!Directory.Exists(Path.Combine(dir, "stubs", "GameServer")))
-		{
-			dir = Path.GetDirectoryName(dir);
-		}
-		return Path.Combine(dir, "stubs", "GameServer", "replies");
-	}
-
-	static int FreePort()
-	{
-		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		return port;
 	}
 }

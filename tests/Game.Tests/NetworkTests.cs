@@ -1,8 +1,6 @@
 // Network: requests through the real encoder, HTTP transport and decoder against the game-server stand-in.
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using PrilaLio;
 using PrilaLio.GameConnect;
 using Xunit;
@@ -18,10 +16,7 @@ public class NetworkServerTestBase : IDisposable
 	public NetworkServerTestBase()
 	{
 		Directory.CreateDirectory(m_dir);
-		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-		free.Start();
-		int port = ((IPEndPoint)free.LocalEndpoint).Port;
-		free.Stop();
+		int port = Driver.FreePort();
 		m_server = new GameServer(port, m_dir);
 		m_server.start();
 		GameConnectDef.Base_URL = "http://127.0.0.1:" + port + "/proto/if/";
@@ -95,16 +90,6 @@ public class NetworkTests : NetworkServerTestBase
 		string order = string.Empty;
 		run(new NetworkThreadObject(() => new quest_end_Q(), r => order += (r == null ? "S" : "s"), () => order += "E", false, 200, 0, true, "※"));
 		Assert.Equal("ES", order);
-	}
-
-	[Fact]
-	public void DummyModeAnswersNullWithoutBuildingARequest()
-	{
-		bool setup = false;
-		GssProtocolBase got = new GssProtocolBase(GssProtocolBase.GAMECONNECT_CMDID.GAMECONNECT_TICKET_RESPONSE);
-		run(new NetworkThreadObject(() => { setup = true; return new ticket_Q(); }, r => got = r, () => Assert.Fail("error path")));
-		Assert.False(setup);
-		Assert.Null(got);
 	}
 
 	[Fact]

@@ -1,55 +1,15 @@
 // Quests: a stage chosen to its battle start, the EN check, the raid boss details, a colosseum opponent to the match-up start.
-using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
-using System.Threading;
-using UnityEngine;
 using Xunit;
 using static PrilaLio.GameConnectProt;
 
 [Collection("network")]
-public class QuestTests : IDisposable
+public class QuestTests : Driver
 {
-	readonly string m_dir = Path.Combine(Path.GetTempPath(), "quest-tests-" + Guid.NewGuid().ToString("N"));
-	readonly GameServer m_server;
-	readonly GameObject m_camera;
-
 	public QuestTests()
 	{
-		Directory.CreateDirectory(m_dir);
-		string replies = AppContext.BaseDirectory;
-		while (!Directory.Exists(Path.Combine(replies, "stubs", "GameServer")))
-		{
-			replies = Path.GetDirectoryName(replies);
-		}
-		replies = Path.Combine(replies, "stubs", "GameServer", "replies");
-		foreach (string f in Directory.GetFiles(replies, "*.txt"))
-		{
-			File.Copy(f, Path.Combine(m_dir, Path.GetFileName(f)));
-		}
-		// the menu animations and tables of the resource pack, as after its download
-		FileLoader.addBindCpk(new[] { Path.Combine(replies, "files", "1", "header_ggene_break.cpk") });
-		if (ValteRioUnityFontObject.getInstance() == null)
-		{
-			Texture2D tex = new Texture2D(256, 256);
-			ValteRioUnityFontObject.createInstance(new Font("font"), tex, 20, null, new Font("font2"), tex);
-		}
-		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-		free.Start();
-		int port = ((IPEndPoint)free.LocalEndpoint).Port;
-		free.Stop();
-		m_server = new GameServer(port, m_dir);
-		m_server.start();
-		new NetworkSetting { serverURL = "http://127.0.0.1:" + port }.Awake();
-		Application.persistentDataPath = m_dir;
-		Recorder.ClearAll();
-		m_camera = new GameObject("Main Camera " + m_dir);
-		m_camera.AddComponent<Camera>();
-		m_camera.AddComponent<ValteRioSceneManager>();
-		m_camera.SendMessage("Awake");
+		BindPack();
 		LocalSaveData.user_id = 100001;
 		QuestDetailsObject.m_friendList = null;
 		// the served masters and the first force: the unit 200 and the ship 100
@@ -63,13 +23,6 @@ public class QuestTests : IDisposable
 		u.m_force[0][0].UnitNumber = "200";
 		u.m_force[0][6].UnitNumber = "100";
 		u.m_coliseum = 3;
-	}
-
-	public void Dispose()
-	{
-		UnityEngine.Object.Destroy(m_camera);
-		m_server.stop();
-		Directory.Delete(m_dir, true);
 	}
 
 	[Fact]
@@ -152,58 +105,9 @@ public class QuestTests : IDisposable
 		return scenes.Count > 0 ? scenes[scenes.Count - 1] : null;
 	}
 
-	List<string> Requests()
+	// laid out on any frame so far
+	new bool Texts(string start)
 	{
-		lock (m_server.Requests)
-		{
-			return new List<string>(m_server.Requests);
-		}
-	}
-
-	// laid out on any frame so far (a cached layout is laid out once)
-	static bool Texts(string start)
-	{
-		return Recorder.Texts.Exists(t => t.StartsWith(start));
-	}
-
-	// One frame of the player loop: the scene manager's Update, the frame sent
-	void Frame(Action feed = null)
-	{
-		Input.NextFrame();
-		if (feed != null)
-		{
-			feed();
-		}
-		m_camera.SendMessage("Update");
-		m_camera.SendMessage("OnPostRender");
-		Thread.Sleep(1);
-	}
-
-	void Tap(float x, float y)
-	{
-		Frame(() =>
-		{
-			Input.mousePosition = new Vector3(x / ValteRioSceneManager.x_par + ValteRioSceneManager.offset_touchx,
-				(ValteRioSceneManager.WINDOW_HEIGHT - y) / ValteRioSceneManager.y_par + ValteRioSceneManager.offset_touchy, 0);
-			Input.SetMouseButton(0, true);
-		});
-		Frame(() => Input.SetMouseButton(0, false));
-	}
-
-	void Steps(int n)
-	{
-		for (int i = 0; i < n; i++)
-		{
-			Frame();
-		}
-	}
-
-	void Until(Func<bool> done)
-	{
-		for (int i = 0; !done(); i++)
-		{
-			Assert.True(i < 3000, "last log: " + (Recorder.Logs.Count > 0 ? Recorder.Logs[Recorder.Logs.Count - 1] : "") + "; requests: " + string.Join(",", Requests()));
-			Frame();
-		}
+		return Seen(start);
 	}
 }

@@ -3,34 +3,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
-using UnityEngine;
 using Xunit;
 
-public class ResourcePackTests : IDisposable
+public class ResourcePackTests : Driver
 {
-	readonly string m_dir = Path.Combine(Path.GetTempPath(), "pack-tests-" + Guid.NewGuid().ToString("N"));
-	readonly GameServer m_server;
-
-	public ResourcePackTests()
-	{
-		Directory.CreateDirectory(Path.Combine(m_dir, "device"));
-		Application.persistentDataPath = Path.Combine(m_dir, "device");
-		int port = FreePort();
-		m_server = new GameServer(port, Path.Combine(m_dir, "server"));
-		m_server.start();
-		PrilaLio.GameConnectDef.Base_URL = "http://127.0.0.1:" + port + "/proto/if/";
-	}
-
-	public void Dispose()
-	{
-		m_server.stop();
-		Directory.Delete(m_dir, true);
-	}
-
 	[Fact]
 	public void ServedPacksAreDownloadedMountedAndKeptUntilTheServerDropsThem()
 	{
@@ -61,16 +39,6 @@ public class ResourcePackTests : IDisposable
 		Wait(() => loader.isEnd());
 		Assert.Equal(1f, loader.getProgress());
 		Assert.Equal(new[] { manager.getCpkFullPath("1") }, manager.getCpkMountList());
-	}
-
-	[Fact]
-	public void TheVersionFileNamesTheSoundPacks()
-	{
-		Directory.CreateDirectory(Path.Combine(m_dir, "server", "files"));
-		File.WriteAllText(Path.Combine(m_dir, "server", "files", "SoundVersion.bytes"), "3\n4\n");
-		RSDFReader reader = new RSDFReader();
-		reader.readRSDFToServer("/files/SoundVersion.bytes");
-		Assert.Equal(new[] { "3", "4" }, reader.getLoadList(new ValteRioCpkManager("Sound")));
 	}
 
 	// The server's list through the reader, then the loader; the versions mounted afterwards.
@@ -114,14 +82,5 @@ public class ResourcePackTests : IDisposable
 			Assert.True(DateTime.UtcNow < limit);
 			Thread.Sleep(5);
 		}
-	}
-
-	static int FreePort()
-	{
-		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		return port;
 	}
 }

@@ -1,71 +1,18 @@
 // Shop: buying GP behind the age check, the server's accounting flag and the store; EN recovery; sales; the presents box.
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 using static PrilaLio.GameConnectProt;
 
 [Collection("network")]
-public class ShopTests : IDisposable
+public class ShopTests : Driver
 {
-	readonly string m_dir = Path.Combine(Path.GetTempPath(), "shop-tests-" + Guid.NewGuid().ToString("N"));
-	readonly GameServer m_server;
-	readonly GameObject m_camera;
-
-	static ShopTests()
-	{
-		if (ValteRioUnityFontObject.getInstance() == null)
-		{
-			Texture2D tex = new Texture2D(256, 256);
-			ValteRioUnityFontObject.createInstance(new Font("font"), tex, 20, null, new Font("font2"), tex);
-		}
-	}
-
 	public ShopTests()
 	{
-		Directory.CreateDirectory(m_dir);
-		string replies = AppContext.BaseDirectory;
-		while (!Directory.Exists(Path.Combine(replies, "stubs", "GameServer")))
-		{
-			replies = Path.GetDirectoryName(replies);
-		}
-		replies = Path.Combine(replies, "stubs", "GameServer", "replies");
-		foreach (string f in Directory.GetFiles(replies, "*.txt"))
-		{
-			File.Copy(f, Path.Combine(m_dir, Path.GetFileName(f)));
-		}
-		// the menu animations of the resource pack, as after its download
-		FileLoader.addBindCpk(new[] { Path.Combine(replies, "files", "1", "header_ggene_break.cpk") });
-		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-		free.Start();
-		int port = ((IPEndPoint)free.LocalEndpoint).Port;
-		free.Stop();
-		m_server = new GameServer(port, m_dir);
-		m_server.start();
-		new NetworkSetting { serverURL = "http://127.0.0.1:" + port }.Awake();
-		Application.persistentDataPath = m_dir;
-		AndroidStore.Clear();
-		AndroidStoreManager.is_init = false;
-		AndroidStoreManager.reset();
-		Recorder.ClearAll();
-		// the scene Unity loads: the camera with the scene manager, which starts its MenuScene
-		m_camera = new GameObject("Main Camera " + m_dir);
-		m_camera.AddComponent<Camera>();
-		m_camera.AddComponent<ValteRioSceneManager>();
-		m_camera.SendMessage("Awake");
+		BindPack();
 		LocalSaveData.user_id = 100001;
 		GlobalDatas.m_userdata = new UserData();
-	}
-
-	public void Dispose()
-	{
-		UnityEngine.Object.Destroy(m_camera);
-		m_server.stop();
-		Directory.Delete(m_dir, true);
 	}
 
 	[Fact]
@@ -78,6 +25,8 @@ public class ShopTests : IDisposable
 		Tap(440, 390);
 		Steps(60);
 		Assert.DoesNotContain("is_accounting", Requests());
+		// the GP page again, with the parent dialog closed
+		Assert.Equal(new[] { "MENU", "NEW", "回去" }, Recorder.Texts);
 	}
 
 	[Fact]
@@ -101,6 +50,7 @@ public class ShopTests : IDisposable
 		Steps(60);
 		Assert.DoesNotContain("money", Requests());
 		Assert.Equal(0, GlobalDatas.m_userdata.m_money);
+		Assert.Equal(new[] { "MENU", "NEW", "回去" }, Recorder.Texts);
 	}
 
 	[Fact]
@@ -112,6 +62,14 @@ public class ShopTests : IDisposable
 		BuyFirstPack();
 		Until(() => Requests().Contains("money"));
 		Until(() => AndroidStore.OwnedCount == 0);
+		// the request as the game's encoder writes it: the pack's price, the store's receipt and signature
+		money_Q q = new money_Q { user_id = 100001, ticket_id = "ticket-0001", money = 30, device = 2, receipt = "{\"productId\":\"sdggf.g.gp00110\"}", key = "sig" };
+		byte[] body = new byte[256];
+		Array.Resize(ref body, q.makeRequest(body, 0, body.Length));
+		lock (m_server.Requests)
+		{
+			Assert.Equal(body, m_server.Bodies[m_server.Requests.IndexOf("money")]);
+		}
 	}
 
 	[Fact]
@@ -195,22 +153,10 @@ public class ShopTests : IDisposable
 
 	// --- helpers --------------------------------------//
 
-	void Reply(string name, params string[] lines)
+	// laid out on any frame so far
+	new bool Texts(string start)
 	{
-		File.WriteAllLines(Path.Combine(m_dir, name + ".txt"), lines);
-	}
-
-	List<string> Requests()
-	{
-		lock (m_server.Requests)
-		{
-			return new List<string>(m_server.Requests);
-		}
-	}
-
-	static bool Texts(string start)
-	{
-		return Recorder.Texts.Exists(t => t.StartsWith(start));
+		return Seen(start);
 	}
 
 	// The GP page, wait for its store check, then a tap on the first pack
@@ -220,47 +166,5 @@ public class ShopTests : IDisposable
 		m.clearAddScene(new PointWindow2(m));
 		Steps(90);
 		Tap(120, 150);
-	}
-
-	// One frame of the player loop: the store's answers, the scene manager's Update, the frame sent
-	void Frame(Action feed = null)
-	{
-		Input.NextFrame();
-		if (feed != null)
-		{
-			feed();
-		}
-		AndroidStore.SendMessages();
-		m_camera.SendMessage("Update");
-		m_camera.SendMessage("OnPostRender");
-		Thread.Sleep(1);
-	}
-
-	void Tap(float x, float y)
-	{
-		Frame(() =>
-		{
-			Input.mousePosition = new Vector3(x / ValteRioSceneManager.x_par + ValteRioSceneManager.offset_touchx,
-				(ValteRioSceneManager.WINDOW_HEIGHT - y) / ValteRioSceneManager.y_par + ValteRioSceneManager.offset_touchy, 0);
-			Input.SetMouseButton(0, true);
-		});
-		Frame(() => Input.SetMouseButton(0, false));
-	}
-
-	void Steps(int n)
-	{
-		for (int i = 0; i < n; i++)
-		{
-			Frame();
-		}
-	}
-
-	void Until(Func<bool> done)
-	{
-		for (int i = 0; !done(); i++)
-		{
-			Assert.True(i < 3000, "last log: " + (Recorder.Logs.Count > 0 ? Recorder.Logs[Recorder.Logs.Count - 1] : "") + "; requests: " + string.Join(",", Requests()));
-			Frame();
-		}
 	}
 }

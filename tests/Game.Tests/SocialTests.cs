@@ -1,46 +1,19 @@
 // Friends, trade, operator and home base: the screens against the game-server stand-in and its shipped replies.
-using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
 [Collection("network")]
-public class SocialTests : IDisposable
+public class SocialTests : Driver
 {
-	readonly string m_dir = Path.Combine(Path.GetTempPath(), "social-tests-" + Guid.NewGuid().ToString("N"));
-	readonly GameServer m_server;
-	readonly Player m_player;
-	readonly StringWriter m_log = new StringWriter();
-	TextWriter m_logSync;
-	readonly TextWriter m_out = Console.Out;
 	readonly List<DataBaseOperator.OperatorInfo> m_operators = DataBaseOperator.m_operatorInfo;
 	readonly List<DataBaseHomeBase.HomeBaseInfo> m_homebases = DataBaseHomeBase.m_homebaseInfo;
 	readonly List<DataBaseUnit.UnitInfo> m_unitMaster = DataBaseUnit.m_unitInfoList;
 
 	public SocialTests()
 	{
-		Directory.CreateDirectory(m_dir);
-		foreach (string f in Directory.GetFiles(RepliesDir(), "*.txt"))
-		{
-			File.Copy(f, Path.Combine(m_dir, Path.GetFileName(f)));
-		}
-		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-		free.Start();
-		int port = ((IPEndPoint)free.LocalEndpoint).Port;
-		free.Stop();
-		m_server = new GameServer(port, m_dir);
-		m_server.start();
-		// the server prints each request it answers
-		m_logSync = TextWriter.Synchronized(m_log);
-		Console.SetOut(m_logSync);
-		Application.persistentDataPath = m_dir;
-		Recorder.ClearAll();
-		m_player = new Player("http://127.0.0.1:" + port, new string[0]);
-		m_player.Boot();
-		m_player.Step();
+		m_tapFrames = 4;
+		Step();
 		// the screens are pushed as the menus would push them, for a known player
 		LocalSaveData.init();
 		LocalSaveData.user_id = 100001;
@@ -53,20 +26,15 @@ public class SocialTests : IDisposable
 		MenuScene manager = MenuScene.m_instance;
 		manager.connectStart(NetworkThread.createloadMasterUnitThread(manager, false), NetworkThread.createloadMasterShipThread(manager, false),
 			NetworkThread.createloadMasterCharacterThread(manager, false));
-		for (DateTime limit = DateTime.UtcNow.AddSeconds(20); DataBaseChara.InfoNum() == 0; System.Threading.Thread.Sleep(1))
-		{
-			Assert.True(DateTime.UtcNow < limit && m_player.Step(), "no masters");
-		}
+		Until(() => DataBaseChara.InfoNum() > 0);
 	}
 
-	public void Dispose()
+	public override void Dispose()
 	{
-		Console.SetOut(m_out);
 		DataBaseOperator.m_operatorInfo = m_operators;
 		DataBaseHomeBase.m_homebaseInfo = m_homebases;
 		DataBaseUnit.m_unitInfoList = m_unitMaster;
-		m_server.stop();
-		Directory.Delete(m_dir, true);
+		base.Dispose();
 	}
 
 	[Fact]
@@ -232,56 +200,13 @@ public class SocialTests : IDisposable
 		Tap(280, 315);
 	}
 
-	void Reply(string name, params string[] lines)
-	{
-		File.WriteAllLines(Path.Combine(m_dir, name + ".txt"), lines);
-	}
-
 	bool Sent(string name)
 	{
-		// the server's threads write the log; read it under the writer's own lock
-		lock (m_logSync)
-		{
-			return m_log.ToString().Contains("POST " + name + " ");
-		}
+		return Requests().Contains(name);
 	}
 
-	static bool Texts(string part)
+	new static bool Texts(string part)
 	{
 		return Recorder.Texts.Exists(t => t.Contains(part));
-	}
-
-	static string RepliesDir()
-	{
-		string dir = AppContext.BaseDirectory;
-		while (!Directory.Exists(Path.Combine(dir, "stubs", "GameServer")))
-		{
-			dir = Path.GetDirectoryName(dir);
-		}
-		return Path.Combine(dir, "stubs", "GameServer", "replies");
-	}
-
-	void Frames(int n)
-	{
-		for (int i = 0; i < n; i++)
-		{
-			Assert.True(m_player.Step());
-		}
-	}
-
-	void Tap(float x, float y)
-	{
-		m_player.AddLine(m_player.Frame + " tap " + x + " " + y);
-		Frames(4);
-	}
-
-	void Until(Func<bool> done)
-	{
-		for (int i = 0; !done(); i++)
-		{
-			Assert.True(i < 2000, "texts: " + string.Join(" | ", Recorder.Texts));
-			Assert.True(m_player.Step());
-			System.Threading.Thread.Sleep(1);
-		}
 	}
 }

@@ -2,8 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -31,7 +30,7 @@ public class StartTests : IDisposable
 	public void StartRunsTheCheckTheLogosAndTheTitleWhoseTapReachesTheServer()
 	{
 		File.WriteAllLines(Path.Combine(m_dir, "term_id_check.txt"), new[] { "e 3101" });
-		int port = FreePort();
+		int port = Driver.FreePort();
 		GameServer server = new GameServer(port, m_dir);
 		server.start();
 		try
@@ -99,6 +98,9 @@ public class StartTests : IDisposable
 		Frames(40, check.main);
 		Assert.False(check.end);
 		Assert.False(GGFCondition.isSaveFile());
+		// the entry's error dialog instead of the confirmation
+		object entry = typeof(GGFCondition.FristCheck).GetField("m_input", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(check);
+		Assert.IsType<ASysInputError>(entry.GetType().GetField("m_obj", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(entry));
 	}
 
 	[Fact]
@@ -141,15 +143,6 @@ public class StartTests : IDisposable
 	}
 
 	// --- helpers --------------------------------------//
-
-	static int FreePort()
-	{
-		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		return port;
-	}
 
 	static bool Texts(string start)
 	{

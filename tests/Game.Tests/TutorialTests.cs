@@ -3,51 +3,20 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
 [Collection("network")]
-public class TutorialTests : IDisposable
+public class TutorialTests : Driver
 {
-	readonly string m_dir = Path.Combine(Path.GetTempPath(), "tutorial-tests-" + Guid.NewGuid().ToString("N"));
-	readonly string m_replies;
-	readonly StringWriter m_out = new StringWriter();
-	readonly TextWriter m_sync;
-	readonly TextWriter m_console = Console.Out;
-	readonly GameServer m_server;
-	readonly Player m_player;
 	MenuScene m_manager { get { return MenuScene.m_instance; } }
 
 	public TutorialTests()
 	{
-		Directory.CreateDirectory(Path.Combine(m_dir, "device"));
-		Application.persistentDataPath = Path.Combine(m_dir, "device");
-		LocalSaveData.init();
-		Recorder.ClearAll();
-		m_replies = Path.Combine(m_dir, "server");
-		Directory.CreateDirectory(m_replies);
-		foreach (string file in Directory.GetFiles(Shipped(), "*.txt"))
-		{
-			File.Copy(file, Path.Combine(m_replies, Path.GetFileName(file)));
-		}
-		Directory.CreateSymbolicLink(Path.Combine(m_replies, "files"), Path.Combine(Shipped(), "files"));
 		Reply("get_tutorial_end", "b 1", "b 0");
 		Reply("resource_version_check", "b 0");		// パックは落とさない
-		m_sync = TextWriter.Synchronized(m_out);
-		Console.SetOut(m_sync);
-		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-		free.Start();
-		int port = ((IPEndPoint)free.LocalEndpoint).Port;
-		free.Stop();
-		m_server = new GameServer(port, m_replies);
-		m_server.start();
-		m_player = new Player("http://127.0.0.1:" + port, new string[0]);
-		m_player.Boot();
 		GlobalDatas.m_userdata = new UserData();
-		FileLoader.addBindCpk(new[] { Path.Combine(Shipped(), "files", "1", "header_ggene_break.cpk") });
+		BindPack();
 		foreach (int id in new[] { 30000102, 30009301, 30017001, 30016703, 30016602, 30016601, 30016603, 30016604, 30000301, 30000104, 30009304 })
 		{
 			DataBaseUnit.addInfo(new DataBaseUnit.UnitInfo { m_id = id, m_name = "MS" + id, m_rarity = 1, m_size = 1, m_hp = 1000, m_weaponPower = 500, m_defense = 100, m_weapon_range = 1, m_weapon_effect = 1,
@@ -58,13 +27,6 @@ public class TutorialTests : IDisposable
 		{
 			DataBaseChara.addInfo(new DataBaseChara.CharaInfo { ID = id, Name = "C" + id });
 		}
-	}
-
-	public void Dispose()
-	{
-		Console.SetOut(m_console);
-		m_server.stop();
-		Directory.Delete(m_dir, true);
 	}
 
 	[Fact]
@@ -213,42 +175,9 @@ public class TutorialTests : IDisposable
 		return l.ToArray();
 	}
 
-	void Reply(string name, params string[] lines)
-	{
-		File.WriteAllLines(Path.Combine(m_replies, name + ".txt"), lines);
-	}
-
-	// What the server stand-in was asked, one "POST name" a line.
+	// What the server stand-in was asked.
 	bool Posted(string name)
 	{
-		string log;
-		lock (m_sync) { log = m_out.ToString(); }
-		return log.Split('\n').Any(l => l.StartsWith("POST " + name + " ") || l.TrimEnd() == "POST " + name);
-	}
-
-	static bool Texts(string start)
-	{
-		return Recorder.Texts.Exists(t => t.StartsWith(start));
-	}
-
-	void Until(Func<bool> done)
-	{
-		DateTime limit = DateTime.UtcNow.AddSeconds(20);
-		while (!done())
-		{
-			Assert.True(DateTime.UtcNow < limit, "stopped at frame " + m_player.Frame + " in " + Top());
-			m_player.Step();
-			Thread.Sleep(1);
-		}
-	}
-
-	static string Shipped()
-	{
-		string dir = AppContext.BaseDirectory;
-		while (!Directory.Exists(Path.Combine(dir, "stubs", "GameServer")))
-		{
-			dir = Path.GetDirectoryName(dir);
-		}
-		return Path.Combine(dir, "stubs", "GameServer", "replies");
+		return Requests().Contains(name);
 	}
 }

@@ -38,6 +38,8 @@ public abstract class Driver : IDisposable
 		AndroidStoreManager.is_init = false;
 		AndroidStoreManager.reset();
 		TouchScreenKeyboard.typedText = null;
+		// no page of an earlier player left open
+		WebViewMnagaer.s_open = null;
 		Recorder.ClearAll();
 		// an earlier player's scene ends, so this player's objects are the ones found by name
 		foreach (string name in new[] { "Main Camera", "NetworkSetting", "GUIText", "GUIText2", "FontManager" })

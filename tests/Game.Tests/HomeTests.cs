@@ -56,7 +56,7 @@ public class HomeTests : Driver
 	[Fact]
 	public void TheInheritingMailButtonOpensAMailWithTheServedPassword()
 	{
-		File.WriteAllLines(Path.Combine(m_replies, "get_app_version_fot_android.txt"), new[] { "s pw-7Kq2", "s SEC-4821-77" });
+		Reply("get_app_version_fot_android", "s pw-7Kq2", "s SEC-4821-77");
 		Home();
 		Script(0, "tap 667 415", "tap 635 330");
 		Until(() => Seen("引繼"));
@@ -71,7 +71,7 @@ public class HomeTests : Driver
 	[InlineData(new[] { "e 3301" }, "與伺服器通訊出現錯誤。")]
 	public void ASerialCodeIsAcceptedOrRefused(string[] reply, string shown)
 	{
-		File.WriteAllLines(Path.Combine(m_replies, "serial_code.txt"), reply);
+		Reply("serial_code", reply);
 		Home();
 		int pages = WebViewMnagaer.Urls.Count;
 		Script(0, "tap 32 255");
@@ -86,7 +86,7 @@ public class HomeTests : Driver
 	[Fact]
 	public void AResumeAfterAPauseAsksTheAppVersionAndANewOneShowsTheNotice()
 	{
-		File.WriteAllLines(Path.Combine(m_replies, "app_version_check.txt"), new[] { "b 1", "s 1.3.0" });
+		Reply("app_version_check", "b 1", "s 1.3.0");
 		Home();
 		Script(0, "pause", "resume");
 		Until(() => Seen("有新版本可進行更新。"));
@@ -98,7 +98,7 @@ public class HomeTests : Driver
 	[Fact]
 	public void TheAchievementListShowsANewlyClearedOneAndIsLeftAfterItsPopup()
 	{
-		File.WriteAllLines(Path.Combine(m_replies, "check_performance.txt"), CLEARED);
+		Reply("check_performance", CLEARED);
 		Home();
 		Script(0, "tap 667 415", "tap 635 330");
 		Until(() => Texts("成就清單"));
@@ -113,7 +113,7 @@ public class HomeTests : Driver
 	[Fact]
 	public void APagesAchievementsShowTheClearedRewardsAndATapInsideTheSecondTabSwitchesTabs()
 	{
-		File.WriteAllLines(Path.Combine(m_replies, "check_performance.txt"), CLEARED);
+		Reply("check_performance", CLEARED);
 		Home();
 		Script(0, "tap 32 255");
 		Until(() => WebViewMnagaer.s_open != null);

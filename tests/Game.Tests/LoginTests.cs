@@ -24,11 +24,10 @@ public class LoginTests : Driver
 		Script(50, "tap 240 365");
 		Until(() => Texts("持有招待ID用戶，請進行輸入。"));
 		// a code the server refuses with 3300: the screen's own caution, its OK, then skip
-		string reply = Path.Combine(m_replies, "invitation_code.txt");
-		File.WriteAllLines(reply, new[] { "e 3300" });
+		Reply("invitation_code", "e 3300");
 		Script(20, "tap 300 220", "text 100002", "tap 300 340");
 		Until(() => Texts("通訊失敗。再度通信をしてください。"));
-		File.Copy(Path.Combine(ShippedReplies(), "invitation_code.txt"), reply, true);
+		File.Copy(Path.Combine(ShippedReplies(), "invitation_code.txt"), Path.Combine(m_replies, "invitation_code.txt"), true);
 		Script(80, "tap 360 430");
 		Script(20, "tap 680 60");
 		Until(() => Texts("歡迎來到基地！"));

@@ -51,8 +51,8 @@ public class SocialTests : Driver
 		Tap(560, 169);
 		Yes();
 		Until(() => Texts("已經申請好友"));
-		Assert.True(Sent("search_friend_name"));
-		Assert.True(Sent("friend_application"));
+		Assert.True(Requests().Contains("search_friend_name"));
+		Assert.True(Requests().Contains("friend_application"));
 	}
 
 	[Fact]
@@ -76,7 +76,7 @@ public class SocialTests : Driver
 		{
 			Assert.Equal(1, m_server.Requests.FindAll(r => r == "get_player_information").Count);
 		}
-		Assert.True(Sent("blacklist_entry"));
+		Assert.True(Requests().Contains("blacklist_entry"));
 	}
 
 	[Theory]
@@ -95,7 +95,7 @@ public class SocialTests : Driver
 		Tap(560, 128);
 		Yes();
 		Until(() => Texts(admitted ? "好友申請已經認可" : "好友登錄數已滿"));
-		Assert.Equal(admitted, Sent("friend_admission"));
+		Assert.Equal(admitted, Requests().Contains("friend_admission"));
 	}
 
 	[Fact]
@@ -111,7 +111,7 @@ public class SocialTests : Driver
 		Until(() => Texts("成立交換嗎"));
 		Frames(20);
 		Tap(284, 432);	// the caution's yes, once it has slid in
-		Until(() => Sent("trade_complete") && Texts("收到回答"));
+		Until(() => Requests().Contains("trade_complete") && Texts("收到回答"));
 	}
 
 	[Fact]
@@ -129,7 +129,7 @@ public class SocialTests : Driver
 		// the result tab still answers; the finished trade opens nothing
 		Tap(245, 22);
 		Until(() => Texts("這是結束後的交換一覽"));
-		Assert.False(Sent("get_trade_detail"));
+		Assert.False(Requests().Contains("get_trade_detail"));
 	}
 
 	[Fact]
@@ -150,7 +150,7 @@ public class SocialTests : Driver
 		Tap(630, 80);
 		Frames(20);
 		Tap(284, 432);
-		Until(() => Sent("trade"));
+		Until(() => Requests().Contains("trade"));
 	}
 
 	[Fact]
@@ -161,7 +161,7 @@ public class SocialTests : Driver
 		Tap(670, 120);
 		Until(() => Texts("超過１日交換申請數量上限"));
 		Frames(30);
-		Assert.False(Sent("get_friend_list"));
+		Assert.False(Requests().Contains("get_friend_list"));
 	}
 
 	[Fact]
@@ -181,7 +181,7 @@ public class SocialTests : Driver
 		Tap(595, 408);
 		Yes();
 		Until(() => Texts("通訊員已經變更"));
-		Assert.True(Sent("set_operator_id"));
+		Assert.True(Requests().Contains("set_operator_id"));
 		Assert.Equal(2, LocalSaveData.getOperator());
 	}
 
@@ -202,7 +202,7 @@ public class SocialTests : Driver
 		Tap(625, 408);
 		Yes();
 		Until(() => Texts("據點設定完成"));
-		Assert.True(Sent("set_background_id"));
+		Assert.True(Requests().Contains("set_background_id"));
 		Assert.Equal(2, LocalSaveData.getHomebase());
 	}
 
@@ -221,11 +221,6 @@ public class SocialTests : Driver
 	{
 		Frames(30);
 		Tap(280, 315);
-	}
-
-	bool Sent(string name)
-	{
-		return Requests().Contains(name);
 	}
 
 	new static bool Texts(string part)

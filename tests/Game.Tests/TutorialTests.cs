@@ -34,16 +34,16 @@ public class TutorialTests : Driver
 	{
 		StarterSave();
 		m_manager.clearAddScene(new LoadSaveDataScene(m_manager, null));
-		List<string> scenes = Follow(() => Posted("tutorial_end"));
+		List<string> scenes = Follow(() => Requests().Contains("tutorial_end"));
 		Assert.Equal(new[] { "LoadSaveDataScene", "TutorialTopWindow01", "TutorialGasha", "TutorialTopWindow02", "TutorialForceBrigade",
 			"TutorialTopWindow03", "TutorialStageSelect", "TutorialStageCheck", "TutorialBattleScene", "TutorialResultScene01",
 			"TutorialTopWindow04", "TutorialDevelopWindow01", "TutorialStrengthenListMS", "TutorialDevelopWindow02",
 			"TutorialDelelopDevelopListTop01", "TutorialDelelopDevelopList", "TutorialDelelopDevelopListTop02",
 			"TutorialDevelopWindow03", "TutorialTopWindowEnd" }, scenes);
-		Assert.True(Posted("save_force"));
+		Assert.True(Requests().Contains("save_force"));
 		Assert.True(FileLoader.isFile(GameResourcesRoot.TUTORIAL_SAVE_FILE_PATH));
 		Reply("get_tutorial_end", "b 1", "b 1");
-		Until(() => Posted("get_top_info") && Top() == "MainWindow");
+		Until(() => Requests().Contains("get_top_info") && Top() == "MainWindow");
 	}
 
 	[Fact]
@@ -76,9 +76,9 @@ public class TutorialTests : Driver
 	public void WithoutTheStarterUnitsTheTutorialIsEndedAtOnceAndTheHomeScreenOpens()
 	{
 		m_manager.clearAddScene(new LoadSaveDataScene(m_manager, null));
-		Until(() => Posted("tutorial_end"));
+		Until(() => Requests().Contains("tutorial_end"));
 		Reply("get_tutorial_end", "b 1", "b 1");
-		Until(() => Posted("get_top_info") && Top() == "MainWindow");
+		Until(() => Requests().Contains("get_top_info") && Top() == "MainWindow");
 	}
 
 	[Fact]
@@ -98,7 +98,7 @@ public class TutorialTests : Driver
 		m_player.AddLine((m_player.Frame + 10) + " back");
 		Until(() => Top() == "TutorialTopWindow01" || Texts("因為檢測到異常資料"));
 		Assert.Equal("TutorialTopWindow01", Top());
-		Assert.True(Posted("get_all_master_unit") && Posted("resource_version_check"));
+		Assert.True(Requests().Contains("get_all_master_unit") && Requests().Contains("resource_version_check"));
 	}
 
 	[Fact]
@@ -109,7 +109,7 @@ public class TutorialTests : Driver
 		List<string> scenes = Follow(() => Top() == "MainWindow");
 		Assert.Equal(new[] { "ColiseumMain", "TutorialCoMain", "TutorialMatchUpList", "TutorialMatchDetaile", "TutorialCoBattleScene",
 			"TutorialCoResult", "TutorialTopWindowCo" }, scenes);
-		Assert.True(Posted("tutorial_end_colosseum"));
+		Assert.True(Requests().Contains("tutorial_end_colosseum"));
 	}
 
 	// --- the player's taps --------------------------------------//
@@ -202,11 +202,5 @@ public class TutorialTests : Driver
 		if (develop) l.Add("b 0");
 		l.AddRange(new[] { "b 0", "h 0" });
 		return l.ToArray();
-	}
-
-	// What the server stand-in was asked.
-	bool Posted(string name)
-	{
-		return Requests().Contains(name);
 	}
 }

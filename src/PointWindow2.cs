@@ -799,7 +799,9 @@ public class PointWindow2 : MenuScene.MenuSubScene
 				// 關於消保法 lies over the last pack's button: a tap on it opens the page and buys nothing
 				if (m_link.isTouchUp (input)) {
 					m_owner.m_requestToGoAgreement = true;
-				} else if (touched >= 0) {
+					touched = -1;
+				}
+				if (touched >= 0) {
 					m_owner.m_selectedItem = touched;
 					m_isShowTouch = true;
 					m_touch.m_player.RestartSeq ();

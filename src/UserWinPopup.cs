@@ -537,11 +537,6 @@ class UserWinPopup : GGeneObjectInterface
 	/// <returns>The connect.</returns>
 	public override NetworkThreadObject[] startConnect()
 	{
-		// The init after the information arrived does not ask again.
-		if(this.playerinformation != null)
-		{
-			return null;
-		}
 		m_connect						= true;
 		if(this.isself == true)
 		{

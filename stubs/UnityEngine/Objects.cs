@@ -128,11 +128,8 @@ namespace UnityEngine
 		}
 
 		// Calls the named method (any access level) on every MonoBehaviour of this object.
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
-			bool received = false;
 			foreach (Component c in m_components.ToArray())
 			{
 				if (!(c is MonoBehaviour) || c.m_destroyed) continue;
@@ -141,12 +138,9 @@ namespace UnityEngine
 					MethodInfo m = FindMethod(t, methodName, value);
 					if (m == null) continue;
 					m.Invoke(c, m.GetParameters().Length == 0 ? null : new object[] { value });
-					received = true;
 					break;
 				}
 			}
-			if (!received && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 		static MethodInfo FindMethod(Type t, string name, object value)
 		{

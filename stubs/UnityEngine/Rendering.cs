@@ -20,7 +20,6 @@ namespace UnityEngine
 	public enum TextureFormat { RGBA32 = 4, DXT5 = 12 }
 	public enum TextureWrapMode { Clamp }
 	public enum FilterMode { Bilinear }
-	public enum FontStyle { Normal }
 
 	public static class Screen
 	{
@@ -188,14 +187,12 @@ namespace UnityEngine
 		public bool HasCharacter(char c) { return !char.IsControl(c) && !char.IsSurrogate(c); }
 
 		// Records each string laid out.
-		public void RequestCharactersInTexture(string characters, int size) { RequestCharactersInTexture(characters, size, FontStyle.Normal); }
-		public void RequestCharactersInTexture(string characters, int size, FontStyle style)
+		public void RequestCharactersInTexture(string characters, int size)
 		{
 			Recorder.Texts.Add(characters);
 		}
 
-		public bool GetCharacterInfo(char ch, out CharacterInfo info, int size) { return GetCharacterInfo(ch, out info, size, FontStyle.Normal); }
-		public bool GetCharacterInfo(char ch, out CharacterInfo info, int size, FontStyle style)
+		public bool GetCharacterInfo(char ch, out CharacterInfo info, int size)
 		{
 			info = new CharacterInfo();
 			if (!HasCharacter(ch)) return false;

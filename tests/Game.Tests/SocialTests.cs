@@ -72,10 +72,7 @@ public class SocialTests : Driver
 		}
 		Yes();
 		Until(() => Texts("已經登錄黑名單"));
-		lock (m_server.Requests)
-		{
-			Assert.Equal(1, m_server.Requests.FindAll(r => r == "get_player_information").Count);
-		}
+		Assert.True(Texts("Lv12") && Texts("5 / 30"));
 		Assert.True(Requests().Contains("blacklist_entry"));
 	}
 

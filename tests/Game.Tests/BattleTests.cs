@@ -306,23 +306,20 @@ public class BattleTests
 	[Fact]
 	public void QuestWonIsSentAsClearedAndTheServersCapitalIsPaid()
 	{
+		LevelExpDatabase.createDataBase();	// level_exp.bytes : Lv2 は 40、Lv3 は 120 EXP
+		// 詳細の get_friend_leader が残した助っ人。戦闘を抜けたら次の開始で取り直す
+		QuestDetailsObject.m_friendList = new List<FriendData_Quest>() { new FriendData_Quest() };
 		ResultScene2.NextParam r = playQuest(HERO, ENEMY);
 		Assert.Equal(500, m_capitalGain);
 		Assert.Equal(1, r.m_win);
 		Assert.Equal(1, r.m_request.clear);
 		Assert.Equal("01001", r.m_request.stage_id);
 		Assert.Equal(500, r.m_info.capital);
-	}
-
-	[Fact]
-	public void QuestWonRaisesTheLevelTheExpReachesAndSendsIt()
-	{
-		LevelExpDatabase.createDataBase();	// level_exp.bytes : Lv2 は 40、Lv3 は 120 EXP
-		ResultScene2.NextParam r = playQuest(HERO, ENEMY);
 		// 出撃した自分のカードは Lv1 の母艦だけ : MVP でステージの 50 EXP の 1.5 倍
 		Assert.Equal(75, r.m_request.update_ship_array[0].battle_ship_exp);
 		Assert.Equal(2, r.m_request.update_ship_array[0].battle_ship_level);
 		Assert.True(r.m_force[0].unit_lv_up);
+		Assert.Null(QuestDetailsObject.m_friendList);
 	}
 
 	[Fact]
@@ -344,15 +341,6 @@ public class BattleTests
 		Assert.Equal(new[] { "ticket", "continue", "ticket", "quest_end" }, m_requests);
 		Assert.Equal(0, GlobalDatas.m_userdata.getContinueItemNum());
 		Assert.Equal(3, r.m_win);
-	}
-
-	[Fact]
-	public void QuestLeftForItsResultDropsTheHelperList()
-	{
-		// 詳細の get_friend_leader が残した助っ人。戦闘を抜けたら次の開始で取り直す
-		QuestDetailsObject.m_friendList = new List<FriendData_Quest>() { new FriendData_Quest() };
-		playQuest(HERO, ENEMY);
-		Assert.Null(QuestDetailsObject.m_friendList);
 	}
 
 	[Fact]

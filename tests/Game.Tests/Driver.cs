@@ -180,11 +180,6 @@ public abstract class Driver : IDisposable
 		return Path.Combine(dir, "stubs", "GameServer", "replies");
 	}
 
-	protected static string Shipped()
-	{
-		return ShippedReplies();
-	}
-
 	public static int FreePort()
 	{
 		TcpListener l = new TcpListener(IPAddress.Loopback, 0);

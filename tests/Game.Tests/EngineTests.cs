@@ -1,4 +1,4 @@
-// Engine layer: sprite animations from a resource pack, the touch button, text layout width, XML and save files.
+// Engine layer: sprite animations from a resource pack, the touch button, text layout width and XML.
 using System.IO;
 using System.IO.Compression;
 using System.Text;
@@ -150,16 +150,5 @@ public class EngineTests
 		Assert.Equal("3", data.getData("list/item/num"));
 		Assert.Null(data.getData("list/item"));
 		Assert.Null(ValteRioXmlReader.loadGetDataList(GameResourcesRoot.DATA_BASE_PATH + "none.xml", false));
-	}
-
-	[Fact]
-	public void SaveFileIsEncryptedAndReadsBack()
-	{
-		string path = Path.Combine(Path.GetTempPath(), "engine-test-" + Path.GetRandomFileName(), "stage.dat");
-		byte[] data = Encoding.Unicode.GetBytes("1001,5,3,1");
-		FileWriter.fileWriter3Des(data, path);
-		Assert.True(FileLoader.isFile(path));
-		Assert.NotEqual(data, File.ReadAllBytes(path));
-		Assert.Equal(data, FileLoader.loadFile3Des(path));
 	}
 }

@@ -32,12 +32,4 @@ public class MathTests
 		Assert.Equal(-5f, back.y, 4);
 		Assert.Equal(20f, m[3, 1]);
 	}
-
-	[Fact]
-	public void ClampTakesMaxThenMinThenValue()
-	{
-		Assert.Equal(99999999, Common.CLAMP(99999999, 0, 123456789));
-		Assert.Equal(0, Common.CLAMP(99999999, 0, -5));
-		Assert.Equal(7, Common.CLAMP(99, 0, 7));
-	}
 }

@@ -30,7 +30,7 @@ public class QuestTests : Driver
 	{
 		StartStage();
 		// the served helpers, the first one chosen
-		Until(() => Texts("僚機甲"));
+		Until(() => Seen("僚機甲"));
 		Steps(40);
 		Tap(330, 385);
 		Until(() => Top() is BattleScene);
@@ -47,7 +47,7 @@ public class QuestTests : Driver
 	{
 		MenuScene m = MenuScene.m_instance;
 		m.clearAddScene(new QuestSelectScene(m));
-		Until(() => Texts("訓練任務"));
+		Until(() => Seen("訓練任務"));
 		Steps(40);
 		Tap(480, 110);
 		Until(() => Top() is QuestDetailsScene);
@@ -66,7 +66,7 @@ public class QuestTests : Driver
 		GlobalDatas.m_userdata.m_maxEN = 30;
 		GlobalDatas.m_userdata.LoaclPoint = 3;
 		StartStage();
-		Until(() => Texts("進行任務所需EN不足。"));
+		Until(() => Seen("進行任務所需EN不足。"));
 		Steps(30);
 		Assert.DoesNotContain("quest_start", Requests());
 	}
@@ -77,11 +77,11 @@ public class QuestTests : Driver
 		MenuScene m = MenuScene.m_instance;
 		// as the page's command "boss" opens them
 		m.clearAddScene(new RaidBossDetailsScene(m, "90001", "5"));
-		Until(() => Texts("EN消耗10") && Texts("討伐魔王"));
+		Until(() => Seen("EN消耗10") && Seen("討伐魔王"));
 		// the boss and the entrants, once the panels have slid in
 		Steps(40);
 		Tap(100, 420);
-		Until(() => Texts("訓練機"));
+		Until(() => Seen("訓練機"));
 		Assert.Contains("get_raid_boss_participation", Requests());
 	}
 
@@ -90,16 +90,16 @@ public class QuestTests : Driver
 	{
 		MenuScene m = MenuScene.m_instance;
 		m.clearAddScene(new ColiseumMain(m));
-		Until(() => Texts("還有3勝獲得"));
+		Until(() => Seen("還有3勝獲得"));
 		Tap(660, 110);
-		Until(() => Texts("對手一號"));
+		Until(() => Seen("對手一號"));
 		// the opponent's detail, its battle button, yes
 		Steps(20);
 		Tap(200, 110);
-		Until(() => Texts("練習艦"));
+		Until(() => Seen("練習艦"));
 		Steps(20);
 		Tap(660, 110);
-		Until(() => Texts("確定要使用Ｇ競技場券戰鬥嗎？"));
+		Until(() => Seen("確定要使用Ｇ競技場券戰鬥嗎？"));
 		Steps(20);
 		Tap(270, 420);
 		Until(() => Top() is BattleSceneType2);
@@ -113,10 +113,10 @@ public class QuestTests : Driver
 	{
 		MenuScene m = MenuScene.m_instance;
 		m.clearAddScene(new QuestSelectScene(m));
-		Until(() => Texts("訓練任務"));
+		Until(() => Seen("訓練任務"));
 		Steps(40);
 		Tap(480, 110);
-		Until(() => Texts("確認任務的內容後"));
+		Until(() => Seen("確認任務的內容後"));
 		Steps(40);
 		Tap(365, 205);
 	}
@@ -125,11 +125,5 @@ public class QuestTests : Driver
 	{
 		List<MenuScene.MenuSubScene> scenes = (List<MenuScene.MenuSubScene>)typeof(MenuScene).GetField("m_sceneList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MenuScene.m_instance);
 		return scenes.Count > 0 ? scenes[scenes.Count - 1] : null;
-	}
-
-	// laid out on any frame so far
-	new bool Texts(string start)
-	{
-		return Seen(start);
 	}
 }

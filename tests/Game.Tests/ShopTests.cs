@@ -35,7 +35,7 @@ public class ShopTests : Driver
 	{
 		Reply("get_birth_day", "s 19800101");
 		BuyFirstPack();
-		Until(() => Texts("現在無法購買GP。"));
+		Until(() => Seen("現在無法購買GP。"));
 		Steps(60);
 		Assert.DoesNotContain("user_login_check", Requests());
 		Assert.DoesNotContain("money", Requests());
@@ -164,7 +164,7 @@ public class ShopTests : Driver
 		Reply("get_present_list", "b 1", "h 1", "s p-1", "b 6", "i 90000101", "h 0", "i 0", "i 500", "s 2014/01/01 00:00:00", "s 登入獎勵", "b 0", "i 1");
 		MenuScene m = MenuScene.m_instance;
 		m.clearAddScene(new PresentsList(m));
-		Until(() => Texts("□ 500CAPITAL"));
+		Until(() => Seen("□ 500CAPITAL"));
 		Tap(620, 60);
 		Steps(20);
 		Tap(284, 432);
@@ -181,18 +181,18 @@ public class ShopTests : Driver
 		GlobalDatas.m_userdata.m_capital = 99999950;
 		MenuScene m = MenuScene.m_instance;
 		m.clearAddScene(new PresentsList(m));
-		Until(() => Texts("□ 訓練機"));
+		Until(() => Seen("□ 訓練機"));
 		// the card's row, 販賣, 決定, yes on the total capped at the limit
 		Tap(50, 80);
-		Until(() => Texts("■ 訓練機"));
+		Until(() => Seen("■ 訓練機"));
 		Tap(620, 200);
-		Until(() => Texts("共100CAPITAL"));
+		Until(() => Seen("共100CAPITAL"));
 		Steps(40);
 		Tap(290, 375);
-		Until(() => Texts("100CAPITAL確定進行販賣嗎？99999950CAPITAL >> 99999999CAPITAL"));
+		Until(() => Seen("100CAPITAL確定進行販賣嗎？99999950CAPITAL >> 99999999CAPITAL"));
 		Steps(20);
 		Tap(270, 420);
-		Until(() => Texts("已賣出。99999999CAPITAL"));
+		Until(() => Seen("已賣出。99999999CAPITAL"));
 		Steps(20);
 		Tap(350, 425);
 		Until(() => Requests().FindAll(r => r == "get_present_list").Count == 2);
@@ -202,12 +202,6 @@ public class ShopTests : Driver
 	}
 
 	// --- helpers --------------------------------------//
-
-	// laid out on any frame so far
-	new bool Texts(string start)
-	{
-		return Seen(start);
-	}
 
 	// The GP page, wait for its store check, then a tap on the first pack
 	void BuyFirstPack()

@@ -1,57 +1,28 @@
 // Start: the driver, the first-run check, logos and title; the scene stack; GGFCondition's decisions.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
-public class StartTests : IDisposable
+public class StartTests : Driver
 {
-	readonly string m_dir = Path.Combine(Path.GetTempPath(), "start-tests-" + Guid.NewGuid().ToString("N"));
 	readonly ValteRioInput m_input = new ValteRioInput();
-
-	public StartTests()
-	{
-		Directory.CreateDirectory(m_dir);
-		Application.persistentDataPath = m_dir;
-		LocalSaveData.user_id = 0;
-		ValteRioSceneManager.m_soundManager = new ValteRioSoundManager();
-		Recorder.ClearAll();
-	}
-
-	public void Dispose()
-	{
-		Directory.Delete(m_dir, true);
-	}
 
 	[Fact]
 	public void StartRunsTheCheckTheLogosAndTheTitleWhoseTapReachesTheServer()
 	{
-		File.WriteAllLines(Path.Combine(m_dir, "term_id_check.txt"), new[] { "e 3101" });
-		int port = Driver.FreePort();
-		GameServer server = new GameServer(port, m_dir);
-		server.start();
-		try
-		{
-			Player player = new Player("http://127.0.0.1:" + port, new string[0]);
-			player.Boot();
-			Until(player, () => Texts("年齢確認のため"));
-			Script(player, 20, "tap 260 318", "text 1990", "tap 360 318", "text 01", "tap 448 318", "text 15", "tap 360 390");
-			Until(player, () => Texts("入力した生年月日に間違いはありませんか"));
-			Script(player, 20, "tap 305 390");
-			Until(player, () => ValteRioTextureManager.isLoad("Logo/eldavia"));
-			Until(player, () => ValteRioTextureManager.isLoad("Logo/jalrivia_for_psv"));
-			Until(player, () => ValteRioSceneManager.m_soundManager.m_bgm == "Sound/bgm/BGM01_hca.hca");
-			Script(player, 40, "tap 360 240");
-			Until(player, () => Texts("與伺服器通訊出現錯誤。"));
-			Assert.True(GGFCondition.isSaveFile());
-		}
-		finally
-		{
-			server.stop();
-		}
+		Reply("term_id_check", "e 3101");
+		Until(() => Texts("年齢確認のため"));
+		Script(20, "tap 260 318", "text 1990", "tap 360 318", "text 01", "tap 448 318", "text 15", "tap 360 390");
+		Until(() => Texts("入力した生年月日に間違いはありませんか"));
+		Script(20, "tap 305 390");
+		Until(() => ValteRioTextureManager.isLoad("Logo/eldavia"));
+		Until(() => ValteRioTextureManager.isLoad("Logo/jalrivia_for_psv"));
+		Until(() => ValteRioSceneManager.m_soundManager.m_bgm == "Sound/bgm/BGM01_hca.hca");
+		Script(40, "tap 360 240");
+		Until(() => Texts("與伺服器通訊出現錯誤。"));
+		Assert.True(GGFCondition.isSaveFile());
 	}
 
 	[Fact]
@@ -143,30 +114,6 @@ public class StartTests : IDisposable
 	}
 
 	// --- helpers --------------------------------------//
-
-	static bool Texts(string start)
-	{
-		return Recorder.Texts.Exists(t => t.StartsWith(start));
-	}
-
-	static void Script(Player player, int after, params string[] commands)
-	{
-		for (int i = 0; i < commands.Length; i++)
-		{
-			player.AddLine((player.Frame + after + i * 8) + " " + commands[i]);
-		}
-	}
-
-	static void Until(Player player, Func<bool> done)
-	{
-		DateTime limit = DateTime.UtcNow.AddSeconds(20);
-		while (!done())
-		{
-			Assert.True(DateTime.UtcNow < limit, "stopped at frame " + player.Frame + "; last log: " + (Recorder.Logs.Count > 0 ? Recorder.Logs[Recorder.Logs.Count - 1] : ""));
-			Assert.True(player.Step(), "quit at frame " + player.Frame);
-			Thread.Sleep(1);
-		}
-	}
 
 	void Frame(Action<ValteRioInput> body, Action feed = null)
 	{

@@ -181,7 +181,7 @@ public class TutorialTests : Driver
 	// The shipped save with the starter units, ship and pilots in place of its units, ships, characters and option parts.
 	void StarterSave()
 	{
-		List<string> lines = File.ReadAllLines(Path.Combine(Shipped(), "load_save_data.txt")).ToList();
+		List<string> lines = File.ReadAllLines(Path.Combine(ShippedReplies(), "load_save_data.txt")).ToList();
 		int units = lines.FindIndex(l => l.StartsWith("# units:"));
 		lines.RemoveRange(units, lines.FindIndex(l => l.StartsWith("# items:")) - units);
 		List<string> lists = new List<string> { "h 3" };

@@ -164,6 +164,7 @@ public abstract class CardList2
 			if (m_sellList != null)
 			{
 				thumb.addSell();
+				thumb.setSell(m_sellList.Contains(m_ids[i]));
 			}
 			m_thumbnailObj.Add(thumb);
 		}
@@ -305,14 +306,14 @@ public abstract class CardList2
 	protected abstract void drawDetaile();
 
 	/// <summary>
-	/// 設計の素材・トレードでは、編成中、ロック中、交換・フリマ中のカードは選べない。
+	/// 設計の素材・トレード・販賣では、編成中、ロック中、交換・フリマ中のカードは選べない。
 	/// 編成では交換・フリマ中だけ選べない
 	/// </summary>
 	protected void setSelectable(ThumbnailObject thumb, string id, bool lockFlag, int statusType)
 	{
 		bool status = GameParameter.isItemStatus(statusType, id);
 		bool block = status;
-		if (m_calltype == (int)CALLTYPE.DESIGN || m_calltype == (int)CALLTYPE.SELECT)
+		if (m_calltype == (int)CALLTYPE.DESIGN || m_calltype == (int)CALLTYPE.SELECT || m_sellList != null)
 		{
 			block = block || lockFlag || GlobalDatas.m_userdata.forceCheck(id, -1);
 		}
@@ -320,7 +321,7 @@ public abstract class CardList2
 		{
 			thumb.addStatusIcon(GameParameter.getItemStatus(statusType, id));
 		}
-		if (block && m_calltype != (int)CALLTYPE.VIEW)
+		if (block && (m_calltype != (int)CALLTYPE.VIEW || m_sellList != null))
 		{
 			thumb.setDim(true);
 			thumb.m_button.m_active = false;

@@ -44,7 +44,7 @@ public abstract class CardListScene : MenuScene.MenuSubScene
 	}
 
 	/// <summary>
-	/// 部隊画面の一覧ボタン（START2_FADE）からは閲覧だけ、編成からは選ぶ
+	/// 部隊画面の一覧ボタン（START2_FADE）からは閲覧と販賣、編成からは選ぶ
 	/// </summary>
 	protected static int getCallType(START start)
 	{

@@ -105,25 +105,7 @@ public class ShopTests : Driver
 	}
 
 	[Fact]
-	public void ASaleIsCreditedUpToTheCapitalLimit()
-	{
-		DataBaseUnit.addInfo(DataBaseUnit.UnitInfo.createObject(new unit_base_param { appli_item_id = 30000101, name = "機", rarity = 1, disposal_price = 500 }));
-		UserData u = GlobalDatas.m_userdata;
-		u.m_units.Add(UnitData.createObject(30000101, 1, 0, "1", 0, 0, 0));
-		u.m_capital = 99999800;
-		MenuScene m = MenuScene.m_instance;
-		m.clearAddScene(new BlockSale(m, (int)DefineMenu.eMenuBlock.SALE_MS, new List<string> { "1" }));
-		Steps(20);
-		Tap(335, 390);
-		Steps(40);
-		Tap(284, 432);
-		Until(() => Requests().Contains("disposal_unit"));
-		Until(() => u.m_capital == 99999999);
-		Assert.Empty(u.m_units);
-	}
-
-	[Fact]
-	public void TwoMsPickedInTheForceWindowsMsListAreSoldAndTheListShowsTheOneLeft()
+	public void TwoMsPickedInTheForceWindowsMsListAreSoldUpToTheCapitalLimitAndTheSquadsOneIsLeft()
 	{
 		DataBaseUnit.addInfo(DataBaseUnit.UnitInfo.createObject(new unit_base_param { appli_item_id = 30000101, name = "機", rarity = 1, disposal_price = 500 }));
 		UserData u = GlobalDatas.m_userdata;
@@ -132,29 +114,31 @@ public class ShopTests : Driver
 			u.m_units.Add(UnitData.createObject(30000101, 1, 0, i.ToString(), 0, 0, 0));
 		}
 		u.m_unit_storage = 30;
-		u.m_capital = 10000;
+		u.m_capital = 99999800;
+		u.m_force[0][0].UnitNumber = "1";
 		MenuScene m = MenuScene.m_instance;
 		m.clearAddScene(new ForceWindow(m));
 		Steps(20);
-		// ＭＳ清單, 販賣 (the marks), two cards, 販賣, 決定, yes, OK
+		// ＭＳ清單, 販賣 (the marks), the squad's leader (not picked) and two cards, 販賣, 決定, yes, OK
 		Tap(470, 105);
 		Until(() => Texts("3／30"));
 		Tap(660, 210);
 		Tap(72, 152);
 		Tap(182, 152);
+		Tap(292, 152);
 		Tap(660, 210);
 		Until(() => Texts("共1000CAPITAL、以下2張ＭＳ"));
 		Steps(40);
 		Tap(335, 390);
-		Until(() => Texts("1000CAPITAL、以下2張ＭＳ確定進行販賣嗎？10000CAPITAL >> 11000CAPITAL"));
+		Until(() => Texts("1000CAPITAL、以下2張ＭＳ確定進行販賣嗎？99999800CAPITAL >> 99999999CAPITAL"));
 		Steps(20);
 		Tap(284, 432);
-		Until(() => Texts("已賣出。11000CAPITAL"));
+		Until(() => Texts("已賣出。99999999CAPITAL"));
 		Steps(20);
 		Tap(350, 425);
 		Until(() => Texts("1／30"));
 		Assert.Contains("disposal_unit", Requests());
-		Assert.Equal(11000, u.m_capital);
+		Assert.Equal(99999999, u.m_capital);
 		Assert.Single(u.m_units);
 	}
 

@@ -222,12 +222,14 @@ public partial class MenuScene : ValteRioSceneManager.ValteRioSceneInterface
 		}
 		m_restartWait = null;
 		int code = top.GetHashCode();
+		// グローバルメニューの一覧を開いている間、シーンと GGeneオブジェクトには入力を渡さない
+		ValteRioInput sceneInput = on_menu && g_menu.isMenuObject() ? new ValteRioInput() : input;
 		// 自分のGGeneオブジェクトが上にある間、シーンには入力を渡さない
-		top.main(m_ggeneObjManager.isActive(code) ? input : new ValteRioInput());
+		top.main(m_ggeneObjManager.isActive(code) ? sceneInput : new ValteRioInput());
 		// 通信中は GGeneオブジェクトを止める. 開始の通信を毎フレーム出し直さないように
 		if (!isConnecting())
 		{
-			m_ggeneObjManager.main(input, code);
+			m_ggeneObjManager.main(sceneInput, code);
 		}
 		if (on_menu)
 		{
@@ -404,6 +406,13 @@ public partial class MenuScene : ValteRioSceneManager.ValteRioSceneInterface
 			}
 			// 積み直したらグローバルメニューは消える. 出すシーンが init で on_menu を立てる
 			on_menu = false;
+		}
+		else if (getTopScene() != null)
+		{
+			// 覆われるシーンの GGeneオブジェクトは退場に入り(覆われている間は動かず、戻ると restoreMode)、終わって外してよいものは外す
+			int covered = getTopScene().GetHashCode();
+			m_ggeneObjManager.addoutMode(covered);
+			m_ggeneObjManager.removeCheck(true, covered);
 		}
 		foreach (MenuSubScene scene in scenes)
 		{

@@ -84,6 +84,9 @@ public class ShopTests : Driver
 		Tap(615, 398);
 		Until(() => WebViewMnagaer.Urls.Count > pages);
 		Assert.EndsWith("/wv/regulation/?os_type=2&p=settlement", WebViewMnagaer.Urls[pages]);
+		// the page closed, one back closes the GP page
+		Script(0, "web closeWebView", "back");
+		Until(() => !Recorder.Texts.Contains("關於消保法"));
 	}
 
 	[Fact]

@@ -58,6 +58,13 @@ public class QuestTests : Driver
 		Steps(40);
 		Tap(480, 110);
 		Until(() => Top() is QuestDetailsScene);
+		// the open global menu's 部隊編隊 lies over the start button: the tap reaches the menu alone
+		Steps(40);
+		Tap(667, 23);
+		Steps(40);
+		Tap(463, 198);
+		Until(() => Top() is ForceWindow);
+		Assert.False(Seen("僚機甲"));
 	}
 
 	[Fact]

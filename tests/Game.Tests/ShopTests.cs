@@ -86,7 +86,7 @@ public class ShopTests : Driver
 		Assert.EndsWith("/wv/regulation/?os_type=2&p=settlement", WebViewMnagaer.Urls[pages]);
 		// the page closed, one back closes the GP page
 		Script(0, "web closeWebView", "back");
-		Until(() => !Recorder.Texts.Contains("關於消保法"));
+		Until(() => !Texts("關於消保法"));
 	}
 
 	[Fact]

@@ -6,7 +6,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+	public enum SendMessageOptions { DontRequireReceiver = 1 }
 
 	public class Object
 	{

@@ -57,7 +57,7 @@ public class G_Menu
 	}
 
 	/// <summary>
-	/// 基地トップのメニューを(作り直して)出す. 今の一番上のシーンが基地トップになる
+	/// 基地トップのメニューを(作り直して)出す. m_scene のシーンが基地トップになる
 	/// </summary>
 	public void setup_mainwindow()
 	{
@@ -92,7 +92,7 @@ public class G_Menu
 	/// </summary>
 	public bool isFlick()
 	{
-		return isHome() && !isgm_mainMenu_ON && !m_mainWindow.isEndMode() && Input.GetKeyDown(KeyCode.Escape);
+		return isHome() && !isgm_mainMenu_ON && !isGGeneObject() && !m_mainWindow.isEndMode() && Input.GetKeyDown(KeyCode.Escape);
 	}
 
 	public virtual void main(ValteRioInput input)

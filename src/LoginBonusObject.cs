@@ -22,10 +22,15 @@ public class LoginBonusObject
 	int m_count;
 
 	/// <summary>
-	/// 基地トップを開くたびに作る. その回の問い合わせ(createConnects)の答えを待ち、ボーナスがあれば出す
+	/// 基地トップを開くたびに作る. その回の問い合わせ(createConnects)の答えを待ち、ボーナスがあれば出す.
+	/// 今日の答えがもうあり、出すボーナスがなければ null (基地トップはメニューを止めない)
 	/// </summary>
 	public static LoginBonusObject createObject()
 	{
+		if (s_result == null && s_checkDate == GlobalDatas.m_userdata.getTimeDate().Date)
+		{
+			return null;
+		}
 		return new LoginBonusObject();
 	}
 

@@ -23,7 +23,8 @@ public partial class MenuScene
 
 	partial void gmenuSetupMainWindow()
 	{
-		g_menu.m_scene = getTopScene();
+		// 呼んだ基地トップが G_Menu の基地トップ. 上に画面を積んだまま init されても(G_Menu.jump など)それを基地トップにしない
+		g_menu.m_scene = m_sceneList.FindLast(s => s is MainWindow);
 		g_menu.setup_mainwindow();
 	}
 }

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -38,8 +39,9 @@ public abstract class Driver : IDisposable
 		AndroidStoreManager.is_init = false;
 		AndroidStoreManager.reset();
 		TouchScreenKeyboard.typedText = null;
-		// no page of an earlier player left open
+		// no page of an earlier player left open, no login bonus of an earlier player waiting
 		WebViewMnagaer.s_open = null;
+		typeof(LoginBonusObject).GetField("s_result", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Recorder.ClearAll();
 		// an earlier player's scene ends, so this player's objects are the ones found by name
 		foreach (string name in new[] { "Main Camera", "NetworkSetting", "GUIText", "GUIText2", "FontManager" })

@@ -20,6 +20,11 @@ public class HomeTests : Driver
 		Assert.True(bonus);
 		// capital, G colosseum tickets and EN from the served save and user data
 		Assert.True(Recorder.Texts.Contains("10000") && Recorder.Texts.Contains("3") && Recorder.Texts.Contains("30/30"));
+		// back asks whether to leave for the title; back again while it asks adds no second dialog
+		Script(0, "back");
+		Until(() => Texts("確定回到首頁嗎？"));
+		Script(20, "back");
+		Assert.Single(Recorder.Texts, t => t == "確定回到首頁嗎？");
 	}
 
 	[Fact]

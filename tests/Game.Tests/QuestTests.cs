@@ -58,13 +58,24 @@ public class QuestTests : Driver
 		Steps(40);
 		Tap(480, 110);
 		Until(() => Top() is QuestDetailsScene);
-		// the open global menu's 部隊編隊 lies over the start button: the tap reaches the menu alone
+		// the open global menu's 部隊編隊 lies over the start button: the tap reaches the menu alone;
+		// the home stacked beneath finds its packs in and today's login bonus given
+		LocalSaveData.m_graphicCpkManager.addCpk_Version("Graphic_1.cpk", 0, "1");
+		LocalSaveData.m_soundCpkManager.addCpk_Version("Sound_1.cpk", 0, "1");
+		Reply("login_bonus", "b 0", "h 0", "i 0", "i 0", "i 0", "i 0", "i 0");
 		Steps(40);
 		Tap(667, 23);
 		Steps(40);
 		Tap(463, 198);
 		Until(() => Top() is ForceWindow);
 		Assert.False(Seen("僚機甲"));
+		// the force window is not taken for the home: the home's 任務 spot is no button here, and its own MENU shows
+		Until(() => Texts("MENU"));
+		Steps(40);
+		Tap(642, 352);
+		Steps(60);
+		Assert.IsType<ForceWindow>(Top());
+		Assert.True(Texts("EN "));
 	}
 
 	[Fact]

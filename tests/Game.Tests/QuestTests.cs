@@ -58,11 +58,11 @@ public class QuestTests : Driver
 		Steps(40);
 		Tap(480, 110);
 		Until(() => Top() is QuestDetailsScene);
-		// the open global menu's 部隊編隊 lies over the start button: the tap reaches the menu alone;
-		// the home stacked beneath finds its packs in and today's login bonus given
+		// the home that the menu's jump stacks beneath finds its packs in and today's login bonus given
 		LocalSaveData.m_graphicCpkManager.addCpk_Version("Graphic_1.cpk", 0, "1");
 		LocalSaveData.m_soundCpkManager.addCpk_Version("Sound_1.cpk", 0, "1");
 		Reply("login_bonus", "b 0", "h 0", "i 0", "i 0", "i 0", "i 0", "i 0");
+		// the open global menu's 部隊編隊 lies over the start button: the tap reaches the menu alone
 		Steps(40);
 		Tap(667, 23);
 		Steps(40);

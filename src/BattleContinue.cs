@@ -178,8 +178,8 @@ public class BattleContinue{
         no.ChangeSeq(33);
         m_noButton.m_object = new SpriteAnimeObject();
         m_noButton.setSpriteAnime(no, 0, 0, false);
-        // Sequence 31 is the GP button's, while the sprite itself is loaded as 33.
-        m_noButton.onTouchIndex = m_noButton.noTouchIndex = 31;
+        // Touched and untouched both use sequence 33, the same one the sprite is loaded with.
+        m_noButton.onTouchIndex = m_noButton.noTouchIndex = 33;
 
 
     }

@@ -640,10 +640,10 @@ public class BattleMath
                 4);
         }
 
-        // Both start at 0 and change only with an advantage flag. With neither flag, the hit table
-        // is read with (0, 0), unlike damage, which uses the real ranges.
-        byte wb = 0;
-        byte db = 0;
+        // Both start from the real weapon ranges, as in the damage calculation, and change only
+        // with an advantage flag.
+        byte wb = (byte)type;
+        byte db = GameParameter.WeaponRangeSetting.getBaseAttribute(defence.m_machine.m_unit.getWeaponType());
         // attack
         if (attack.m_advantage)
         {

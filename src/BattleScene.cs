@@ -352,7 +352,7 @@ public class BattleScene : MenuScene.MenuSubScene {
 		
 		m_clearFlag = false;
 		
-		FriendSelect.m_useFriendID = param.m_friend.m_friend_id;
+		FriendSelect.m_useFriendID = param.m_friend != null ? param.m_friend.m_friend_id : 0;
 		
 		m_timeWindow.LoadFromFile(GameResourcesRoot.MENU_PATH + "data/anim/battle.bytes");
 		
@@ -2745,7 +2745,7 @@ public class BattleScene : MenuScene.MenuSubScene {
 			temp.m_request.user_id = LocalSaveData.getUserID();
 			temp.m_request.clear = (byte)(m_pageIndex==2 ? 1 : 0);
 			temp.m_request.stage_id = m_paramTemp.m_stage.id;
-			temp.m_request.friend_id = m_paramTemp.m_friend.m_friend_id;
+			if(m_paramTemp.m_friend != null) temp.m_request.friend_id = m_paramTemp.m_friend.m_friend_id;
 			
 			
 			temp.m_request.update_unit_num = (byte)units.Count;
@@ -3088,7 +3088,7 @@ public class BattleScene : MenuScene.MenuSubScene {
 			temp.m_requestRaidBoss.capital = cap;
 			temp.m_requestRaidBoss.clear = (byte)(m_pageIndex==2 ? 1 : 0);
 			temp.m_requestRaidBoss.stage_id = m_paramTemp.m_stage.id;
-			temp.m_requestRaidBoss.friend_id = m_paramTemp.m_friend.m_friend_id;
+			if(m_paramTemp.m_friend != null) temp.m_requestRaidBoss.friend_id = m_paramTemp.m_friend.m_friend_id;
 			
 			
 			temp.m_requestRaidBoss.update_unit_num = (byte)units.Count;

@@ -104,7 +104,7 @@ public class BattleUnit2 : BattleUnit {
     ///</summary>
     protected override bool attackFunc(BattleUnit target, ObjectManager manager) {
 	    //次の武器を取得
-	    if (m_weapon.nextWeapon()&& !m_noWay && !m_noMove) {
+	    if (m_weapon != null && m_weapon.nextWeapon()&& !m_noWay && !m_noMove) {
             m_weapon.nextReset(m_holders[0].getNextWeapon() != m_weapon);
 		    m_weapon = m_holders[0].getNextWeapon();
 	    }

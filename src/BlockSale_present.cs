@@ -671,14 +671,16 @@ public class BlockSale_present : MenuScene.MenuSubScene
 			return result;
 		}, this.m_manager.createSuccessCall(delegate(PrilaLio.GameConnect.GssProtocolBase r)
 		{
-			// A null reply or success other than 1 leaves subseq at 99 and keeps the ticket.
+			// A null reply or success other than 1 sends subseq back to 0 and keeps the ticket.
 			if (r == null)
 			{
+				this.subseq = 0;
 				return;
 			}
 			PrilaLio.GameConnectProt.disposal_present_R disposal_present_R = (PrilaLio.GameConnectProt.disposal_present_R)r;
 			if (disposal_present_R.success != 1)
 			{
+				this.subseq = 0;
 				return;
 			}
 			ValteRioDebugLogSystem.debugLog("-------------------------------------");

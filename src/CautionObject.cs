@@ -1020,6 +1020,14 @@ public class MaintenanceCautionObject : CautionObject
 		// white one, at the bottom-right corner.
 		ValteRio2DManager.drawText(m_str, 719, 479, 0, UnityEngine.Color.black, 10, 10, UnityEngine.TextAnchor.LowerRight);
 		ValteRio2DManager.drawText(m_str, 718, 478, 0, UnityEngine.Color.white, 10, 10, UnityEngine.TextAnchor.LowerRight);
+		if (m_yes != null)
+		{
+			m_yes.draw();
+		}
+		if (m_no != null)
+		{
+			m_no.draw();
+		}
 		// Restores the offset read at the start of draw.
 		ValteRio2DManager.m_drawOffset = pos;
 	}

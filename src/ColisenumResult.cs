@@ -671,7 +671,7 @@ public class ColisenumResult : MenuScene.MenuSubScene {
 				m_caution = null;
 				
 				m_manager.connectStart(LocalSaveData.createGetTicketThread(m_manager,NetworkSetting.IS_DUMMY_CONNECT_COLISENUM,error_call),
-					!resultConnect ? null : createResultThread(NetworkSetting.IS_DUMMY_CONNECT_COLISENUM),
+					resultConnect ? null : createResultThread(NetworkSetting.IS_DUMMY_CONNECT_COLISENUM),
 					createColiseumInfoThread(NetworkSetting.IS_DUMMY_CONNECT_COLISENUM)
 					);
 			},

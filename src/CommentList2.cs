@@ -492,6 +492,7 @@ internal class CommentList2 : MenuScene.MenuSubScene
             delegate () {
                 // OK returns to idle through state 23.
                 m_main_state = 23;
+                m_caution = null;
             }, 
             string.Empty );
     }
@@ -621,6 +622,9 @@ internal class CommentList2 : MenuScene.MenuSubScene
 					}
 					var result = r as PelderixProt.blacklist_entry_R;
 					if (result.success == 0) {
+						LocalSaveData.deleteTicketID();
+						m_connect = false;
+						m_main_state = 4;
 						return;
 					}
 					// チケットを開放
@@ -685,6 +689,9 @@ internal class CommentList2 : MenuScene.MenuSubScene
 					}
 					var result = r as PelderixProt.friend_delete_R;
 					if (result.success == 0) {
+						LocalSaveData.deleteTicketID();
+						m_connect = false;
+						m_main_state = 4;
 						return;
 					}
 					// チケットを開放
@@ -752,6 +759,9 @@ internal class CommentList2 : MenuScene.MenuSubScene
 					}
                     var result = r as PelderixProt.gj_trans_R;
                     if (result.success == 0) {
+						LocalSaveData.deleteTicketID();
+						m_connect = false;
+						m_main_state = 4;
 						return;
 					}
 					// チケットを開放
@@ -876,6 +886,8 @@ internal class CommentList2 : MenuScene.MenuSubScene
                     }
                     // チケットを開放
                     LocalSaveData.deleteTicketID();
+                    m_connect = false;
+                    m_main_state = 2;
                 }
             ),
             m_manager.createErrorCall(
@@ -908,6 +920,9 @@ internal class CommentList2 : MenuScene.MenuSubScene
 					}
                     var result = r as PelderixProt.get_friend_list_R;
                     if (result.success == 0) {
+						LocalSaveData.deleteTicketID();
+						m_connect = false;
+						m_main_state = 4;
 						return;
 					}
                     // Reads result.num entries of friend_array; a num larger than the array length

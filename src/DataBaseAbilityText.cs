@@ -17,9 +17,9 @@ public class DataBaseAbilityText {
 				Sentence = "錯誤";
 				return;
 			}
-			// A slice that reaches or passes the buffer end is skipped, so Sentence stays null; a
+			// A slice that passes the buffer end is skipped, so Sentence stays null; a
 			// null buffer instead gets a fixed placeholder text.
-			if(buffer.Length <= (offset + size)) {
+			if(buffer.Length < (offset + size)) {
 				return;
 			}
 

@@ -187,7 +187,7 @@ internal class DataBaseDesign {
 	public static void addInfo(DesignInfo info) {
 		if(m_designInfoList != null) {
 			//登録済みならば上書きする
-			int index = m_designInfoList.FindIndex(i => i.m_unit_id_1 == info.m_unit_id_1);
+			int index = m_designInfoList.FindIndex(i => i.m_id == info.m_id);
 			if(index == -1) {
 				//登録
 				m_designInfoList.Add(info);

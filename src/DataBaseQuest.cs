@@ -32,10 +32,10 @@ public class DataBaseQuest
 	// データベースの削除
 	public static void clear()
 	{
-		// Unlike the other tables, this sets both lists to null. Until setStageList and
-		// setSaveList run again, the getters return null and the other methods throw.
-		m_params = null;
-		m_saves = null;
+		// This replaces both lists with new empty ones, so the getters return empty lists
+		// and setDataBase and setSaveData can reload them.
+		m_params = new List<PrilaLio.GameConnectProt.stage_info_base_param>();
+		m_saves = new List<PrilaLio.GameConnectProt.stage_save_data>();
 	}
 
 	public static byte[] getDataBase ()

@@ -595,6 +595,7 @@ public class DesignList : MenuScene.MenuSubScene
 
                                     }
                                     m_cardObj[0] = MSObject.createObject(id);
+                                    createDesignMS();
                                 }
                                 else
                                 {
@@ -704,6 +705,8 @@ public class DesignList : MenuScene.MenuSubScene
                 //カードチョイス
                 if (m_choicebutton.isTouchUp(m_input))
                 {
+                    if (m_nowloading != null) return;
+
                     // No suggestions exist, or the worker thread found none: show the message
                     // instead of cycling.
                     if (m_coiceList.Count == 0)
@@ -941,7 +944,7 @@ public class DesignList : MenuScene.MenuSubScene
 
                 // The result dialog waits until the animation is done and global processing has
                 // finished.
-                if (m_design_animObj.isEnd())
+                if (m_design_animObj == null || m_design_animObj.isEnd())
                 {
                     m_design_animObj = null;
 
@@ -1864,12 +1867,16 @@ public class DesignList : MenuScene.MenuSubScene
                     {
                         if (obj == null)
                         {
+                            LocalSaveData.deleteTicketID();
+                            bvy = 2;
                             return;
                         }
                         design_unit_R ret = (design_unit_R)obj;
-                        // A response without success leaves bvy unchanged.
+                        // A response without success returns to selection.
                         if (ret.success != 1)
                         {
+                            LocalSaveData.deleteTicketID();
+                            bvy = 2;
                             return;
                         }
 

@@ -677,16 +677,17 @@ public class DetaileObject4
                 if (item_data != null)
                 {
                     // When the right button shows sequence 33, used for RECEIVE, the count shown
-                    // is forced to 1. This writes into the item data from the save lookup, not
-                    // into a copy.
+                    // is forced to 1. Only the displayed count changes; the item data from the
+                    // save lookup is left as is.
+                    var num = item_data.m_num;
                     if (m_button3.m_object.GetSeqIndex() == 33)
                     {
-                        item_data.m_num = 1;
+                        num = 1;
                     }
 
-                    float fsizex = ValteRio2DManager.getStringSafeSize_Width(DataBaseItem.searchIDInfo(m_id).name + " × " + item_data.m_num.ToString(), 10, 540 - 200);
-                    ValteRio2DManager.drawText(DataBaseItem.searchIDInfo(m_id).name + " × " + item_data.m_num.ToString(), m_pos.x + m_basePos.m_pos.x + 252, m_pos.y + m_basePos.m_pos.y + 177, 0, new Color(0, 0, 0), fsizex, 10, TextAnchor.UpperLeft);
-                    ValteRio2DManager.drawText(DataBaseItem.searchIDInfo(m_id).name + " × " + item_data.m_num.ToString(), m_pos.x + m_basePos.m_pos.x + 250, m_pos.y + m_basePos.m_pos.y + 175, 0, new Color(1, 1, 1), fsizex, 10, TextAnchor.UpperLeft);
+                    float fsizex = ValteRio2DManager.getStringSafeSize_Width(DataBaseItem.searchIDInfo(m_id).name + " × " + num.ToString(), 10, 540 - 200);
+                    ValteRio2DManager.drawText(DataBaseItem.searchIDInfo(m_id).name + " × " + num.ToString(), m_pos.x + m_basePos.m_pos.x + 252, m_pos.y + m_basePos.m_pos.y + 177, 0, new Color(0, 0, 0), fsizex, 10, TextAnchor.UpperLeft);
+                    ValteRio2DManager.drawText(DataBaseItem.searchIDInfo(m_id).name + " × " + num.ToString(), m_pos.x + m_basePos.m_pos.x + 250, m_pos.y + m_basePos.m_pos.y + 175, 0, new Color(1, 1, 1), fsizex, 10, TextAnchor.UpperLeft);
                     fsizex = ValteRio2DManager.getStringSafeSize_Width(DataBaseItem.searchIDInfo(m_id).description, 9, 540 - 200);
                     ValteRio2DManager.drawText(DataBaseItem.searchIDInfo(m_id).description, m_pos.x + m_basePos.m_pos.x + 251, m_pos.y + m_basePos.m_pos.y + 211, 0, new Color(0, 0, 0), fsizex, 9, TextAnchor.UpperLeft);
                     ValteRio2DManager.drawText(DataBaseItem.searchIDInfo(m_id).description, m_pos.x + m_basePos.m_pos.x + 250, m_pos.y + m_basePos.m_pos.y + 210, 0, new Color(1, 1, 1), fsizex, 9, TextAnchor.UpperLeft);

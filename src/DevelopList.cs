@@ -1257,15 +1257,16 @@ public class DevelopList : MenuScene.MenuSubScene {
 					{
                             if (recvbuf == null)
 							{
+                                mode = (int)MODE.DEVELOP_LIST_MAIN;
                                 return;
 							}
 
                         PrilaLio.GameConnectProt.develop_unit_R recvdata = (PrilaLio.GameConnectProt.develop_unit_R)recvbuf;
                         // Only `success == 1` moves on to applying the develop. A null reply or
-                        // another value returns without touching `mode`.
+                        // another value returns to the main mode.
                         if (recvdata.success != 1)
                         {
-
+                            mode = (int)MODE.DEVELOP_LIST_MAIN;
                             return;
                         }
 
@@ -1389,15 +1390,16 @@ public class DevelopList : MenuScene.MenuSubScene {
 					{
                             if (recvbuf == null)
 							{
+                                mode = (int)MODE.DEVELOP_LIST_MAIN;
                                 return;
 							}
 
                         PrilaLio.GameConnectProt.develop_ship_R recvdata=(PrilaLio.GameConnectProt.develop_ship_R)recvbuf;
                         // Only `success == 1` moves on to applying the develop. A null reply or
-                        // another value returns without touching `mode`.
+                        // another value returns to the main mode.
                         if (recvdata.success != 1)
                         {
-
+                            mode = (int)MODE.DEVELOP_LIST_MAIN;
                             return;
                         }
 

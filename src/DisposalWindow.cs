@@ -896,6 +896,8 @@ internal class DisposalWindow : MenuScene.MenuSubScene
             {
                 if (null == r)
                 {
+                    LocalSaveData.deleteTicketID();
+                    m_mainStepCount = 99;
                     return;
                 }
 
@@ -903,6 +905,8 @@ internal class DisposalWindow : MenuScene.MenuSubScene
 
                 if (1 != result.success)
                 {
+                    LocalSaveData.deleteTicketID();
+                    m_mainStepCount = 99;
                     return;
                 }
 
@@ -1104,6 +1108,8 @@ internal class DisposalWindow : MenuScene.MenuSubScene
             {
                 if (null == r)
                 {
+                    LocalSaveData.deleteTicketID();
+                    m_mainStepCount = 99;
                     return;
                 }
 
@@ -1111,6 +1117,8 @@ internal class DisposalWindow : MenuScene.MenuSubScene
 
                 if (1 != result.success)
                 {
+                    LocalSaveData.deleteTicketID();
+                    m_mainStepCount = 99;
                     return;
                 }
 

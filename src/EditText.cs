@@ -64,7 +64,6 @@ class EditText{
             jo.Call("setEditTextSeting", id , f );
         }
         catch (System.Exception ex) { }
-        count--;
     }
 
     /// <summary>

@@ -169,6 +169,8 @@ internal class FeatherWeaponObject : AttackObjectBase {
 				m_unit.m_drawOffset.copy( 0f ,0f );
 				m_unit.noHitCheck = false;
 				m_damageObj.m_end = true;
+				m_unit.draw_obj = backup;
+				m_end = true;
 			}
 			else{
 				m_unit.noHitCheck = true;

@@ -1003,7 +1003,7 @@ public class FirendListWindows : GGeneObjectInterface
 
                 for (int i = 0; i < resData.num; i++)
                 {
-                    if (m_list[i].m_friendData.user_id == resData.friend_info_array[i].user_id)
+                    if (friendID == resData.friend_info_array[i].user_id)
                     {
                         if (button == 0) MenuScene.m_instance.addConnectObject(new NetworkThreadObject[] { createLoadFriendInfo2(friendID, dummy), });
                         else MenuScene.m_instance.addConnectObject(new NetworkThreadObject[] { createDenialFriendListThread(friendID, dummy) });

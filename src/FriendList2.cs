@@ -2253,7 +2253,7 @@ internal class FriendList2 : MenuScene.MenuSubScene
 				}
 			}
 			LocalSaveData.deleteTicketID();
-			this.setCautionSingle2("沒有發現好友。", 2);
+			this.setCautionSingle2("沒有發現好友。", 3);
 			this.m_connect = false;
 			this.m_step = 30;
 		}), this.m_manager.createErrorCall(delegate

@@ -1094,13 +1094,13 @@ public class GameParameter
     }
 
     /// <summary>
-    /// Nothing is done when a texture is already loaded under this name. Otherwise the card texture
+    /// Nothing is done when the card texture for this name is already loaded. Otherwise the card texture
     /// is registered under name + "_card". Creating it requires the main thread, so a call from any
     /// other thread queues the work on ValteRioSceneManager.m_callBack instead.
     /// </summary>
     public static void createThumbnailToCard(string name)
     {
-        if (!ValteRioTextureManager.isLoad(name))
+        if (!ValteRioTextureManager.isLoad(createItemAndOpCardPath(name)))
         {
             if (Thread.CurrentThread == ValteRioSceneManager.mainThread)
             {

@@ -249,8 +249,10 @@ public class HomebaseList : MenuScene.MenuSubScene
 			this.sequence = 20;
 			break;
 		}
+		case 10:
 		case 22:
 		{
+			m_caution = null;
 			this.sequence = 2;
 			break;
 		}

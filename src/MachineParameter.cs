@@ -291,6 +291,7 @@ public class MachineParameter
         machineParameter.m_part = OpObject.createObjectNoSave(op_id, 10);
         // -1 means no formation. unSetOptionPart will then leave the save untouched.
         machineParameter.m_forceOffset = -1;
+        machineParameter.m_forceIndex = -1;
         machineParameter.m_ability1 = OpObject.createObjectNoSave(machineParameter.m_unit.getAbility(0), 0);
         machineParameter.m_ability2 = OpObject.createObjectNoSave(machineParameter.m_unit.getAbility(1), 0);
         machineParameter.m_ability3 = OpObject.createObjectNoSave(machineParameter.m_unit.getAbility(2), 0);
@@ -332,6 +333,7 @@ public class MachineParameter
                        m_isShip = false, 
                        m_unit = obj, 
                        m_forceOffset = -1, 
+                       m_forceIndex = -1, 
                        m_chara = CharaObject.createObjectNoSave(0, 0, 0), 
                        m_chara_sub1 = CharaObject.createObjectNoSave(0, 0, 0), 
                        m_chara_sub2 = CharaObject.createObjectNoSave(0, 0, 0), 

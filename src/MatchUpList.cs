@@ -294,7 +294,7 @@ class MatchUpList : MenuScene.MenuSubScene
 
         ValteRio2DManager.drawText("券:" + GlobalDatas.m_userdata.m_coliseum, 345, 10, 0, Color.white, 11, 11, TextAnchor.UpperLeft);
         // Each part is clamped to 0 to 99, so once the countdown goes negative it shows 0:00:00.
-        ValteRio2DManager.drawText("剩餘時間 " + ValteRio.Math.Common.CLAMP(99, 0, m_time.Hours) + ":" + string.Format("{0:00}", ValteRio.Math.Common.CLAMP(99, 0, m_time.Minutes)) + ":" + string.Format("{0:00}", ValteRio.Math.Common.CLAMP(99, 0, m_time.Seconds)), 710, 10, 0, Color.white, 11, 11, TextAnchor.UpperRight);
+        ValteRio2DManager.drawText("剩餘時間 " + ValteRio.Math.Common.CLAMP(99, 0, (int)m_time.TotalHours) + ":" + string.Format("{0:00}", ValteRio.Math.Common.CLAMP(99, 0, m_time.Minutes)) + ":" + string.Format("{0:00}", ValteRio.Math.Common.CLAMP(99, 0, m_time.Seconds)), 710, 10, 0, Color.white, 11, 11, TextAnchor.UpperRight);
 
         for (int i = 0; i < m_list.Count; i++)
         {
@@ -327,7 +327,7 @@ class MatchUpList : MenuScene.MenuSubScene
             return;
         }
 
-        if (ForceBrigade.ErrorChecker.isCostError(m_forceOffset))
+        if (ForceBrigade.ErrorChecker.isCostError(LocalSaveData.m_selectForceOffset))
         {
             m_caution = CautionObject.createCheckBoxObject("搭載COST已經超過。", string.Empty, () => { m_caution = null; }, string.Empty);
             return;

@@ -646,7 +646,7 @@ public class OperatorList : MenuScene.MenuSubScene
 			new NetworkThreadObject[]
 			{
 				LocalSaveData.createGetTicketThread( m_manager , NetworkSetting.IS_DUMMY_CONNECT_CHARALIST , new LocalSaveData.Callback( ()=>{
-					m_step = 10;
+					m_step = 22;
 				} ) ),
 				createLockThread( NetworkSetting.IS_DUMMY_CONNECT_CHARALIST )
 			}
@@ -683,6 +683,7 @@ public class OperatorList : MenuScene.MenuSubScene
 
 			if( r == null )
 			{
+				m_step = 22;
 				return;
 			}
 
@@ -693,14 +694,18 @@ public class OperatorList : MenuScene.MenuSubScene
 			{
 
 				// Only on success is the ticket discarded and the flow continued to the operator
-				// setting in step 50. Any other result leaves the step at 99.
+				// setting in step 50. Any other result returns to the list through step 22.
 				LocalSaveData.deleteTicketID();
 
 				m_step = 50;
 			}
+			else
+			{
+				m_step = 22;
+			}
 		}) , m_manager.createErrorCall( ()=>
 		   {
-			m_step = 10;
+			m_step = 22;
 		}) , dummy );
 	}
 
@@ -714,7 +719,7 @@ public class OperatorList : MenuScene.MenuSubScene
 			new NetworkThreadObject[]
 			{
 				LocalSaveData.createGetTicketThread( m_manager , NetworkSetting.IS_DUMMY_CONNECT_CHARALIST , new LocalSaveData.Callback( ()=>{
-					m_step = 10;
+					m_step = 22;
 				} ) ),
 				createLoadOperatorDataThread( NetworkSetting.IS_DUMMY_CONNECT_CHARALIST )
 			}
@@ -745,6 +750,7 @@ public class OperatorList : MenuScene.MenuSubScene
 		{
 			if( r == null )
 			{
+				m_step = 22;
 				return;
 			}
 
@@ -759,7 +765,7 @@ public class OperatorList : MenuScene.MenuSubScene
 			m_step = 21;
 
 		}) , m_manager.createErrorCall( ()=> {
-			m_step = 10;
+			m_step = 22;
 		} ) , dummy );
 	}
 

@@ -189,8 +189,8 @@ public class PerformanceWindow2 : MenuScene.MenuSubScene
             m_wndClear.m_pos.set(144f, 130f, 0);
 
 
-            // m_aftrInfo is only set by the second base-state call. That call is skipped unless
-            // m_items is non-null, and the popup is only created in that case.
+            // m_aftrInfo holds the before state until the second base-state call answers, so
+            // without that answer no level-up is shown.
             if (m_data.m_befrInfo.base_level != m_data.m_aftrInfo.base_level) {
                 m_baseLevelUp = new SpriteAnimeObject();
                 m_baseLevelUp.LoadFromFile(GameResourcesRoot.MENU_PATH + "data/anim/kyoten_lvup.bytes");
@@ -874,7 +874,7 @@ public class PerformanceWindow2 : MenuScene.MenuSubScene
         /// Returns a copy of the list, filled by the list call.
         /// </summary>
         private PerformanceItem[] getItems(TAB type) {
-            return m_owner.m_pList[(int)type].ToArray();
+            return m_owner.m_pList[(int)type] == null ? new PerformanceItem[0] : m_owner.m_pList[(int)type].ToArray();
         }
 
         /// <summary>
@@ -967,8 +967,9 @@ public class PerformanceWindow2 : MenuScene.MenuSubScene
     }
 
     /// <summary>
-    /// Makes no call. It copies the current user data as the "before" state while startConnect
-    /// builds the array, and the null entry takes no slot as a thread.
+    /// Makes no call. It copies the current user data as the "before" state, which also stands as
+    /// the "after" state until the second base-state call answers, while startConnect builds the
+    /// array, and the null entry takes no slot as a thread.
     /// </summary>
     private NetworkThreadObject createBaseInfoThread(bool dummy = true) {
         CodeAssist.unused(dummy);
@@ -983,6 +984,7 @@ public class PerformanceWindow2 : MenuScene.MenuSubScene
         r.en_max = (short)GlobalDatas.m_userdata.m_maxEN;
 
         m_clearedData.m_befrInfo = r;
+        m_clearedData.m_aftrInfo = r;
 
         return null;
     }
@@ -992,7 +994,7 @@ public class PerformanceWindow2 : MenuScene.MenuSubScene
 
         return new NetworkThreadObject(
             () => {
-                // Skipped when nothing was cleared, so m_aftrInfo then stays unset.
+                // Skipped when nothing was cleared.
                 if (!m_levelUp) {
                     return null;
                 }

@@ -142,8 +142,7 @@ public class QuestInfoObject {
             this.m_base.m_pos = new UnityEngine.Vector3(this.m_pos.x, this.m_pos.y, 0f);
             if (m_thumbnail.getisShip()) {
                 m_base.ChangeSeq(26);
-            }
-            if (this.m_thumbnail2 != null) {
+            } else if (this.m_thumbnail2 != null) {
                 this.m_base.ChangeSeq(25);
             } else {
                 this.m_base.ChangeSeq(24);

@@ -58,7 +58,7 @@ public class QuestSelectObject
 
 			// Ids that name no stage, such as unlock targets with no matching stage, are dropped
 			// here.
-			if(q == null)
+			if(q == null || int.Parse(q.id) >= 99000 || (q.type == 3 && (Guerrilla.Connect.isGuerrilla == false || Guerrilla.Connect.getObject(q.id, 0, 0) == null)))
 				continue;
 
 			// The series key is the id divided by 1000, so stage 3012 belongs to series 3.

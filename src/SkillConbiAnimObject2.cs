@@ -188,7 +188,7 @@ public class SkillConbiAnimObject2
 		// リスト初期化
 		m_animList.Clear();
         // m_count must be set before the start position is computed, so this call has to run
-        // first. When the count returns early, m_count is not assigned and keeps its initial 0.
+        // first. When the count returns early, m_count holds the count reached at that point.
         skillobjdammycreate(skill);
         ValteRioDebugLogSystem.debugLog("m_count :" + m_count);
         ValteRioDebugLogSystem.debugLog("m_lapel :" + m_lapel);
@@ -521,6 +521,7 @@ public class SkillConbiAnimObject2
             {
                 m_lapel = number;
                 m_lapel_head = 1;
+                m_count = number;
                 return;
             }
         }
@@ -533,6 +534,7 @@ public class SkillConbiAnimObject2
             {
                 m_lapel = number - 1;
                 m_lapel_head = 2;
+                m_count = number;
                 return;
             }
         }
@@ -543,6 +545,7 @@ public class SkillConbiAnimObject2
             if (number > 14)
             {
                 m_lapel = number;
+                m_count = number;
                 m_lapel_head = 2;
                 return;
             }
@@ -553,6 +556,7 @@ public class SkillConbiAnimObject2
             if (number > 14)
             {
                 m_lapel = number;
+                m_count = number;
                 m_lapel_head = 2;
                 return;
             }

@@ -160,7 +160,7 @@ public class SpriteAnimePlayer
     public bool isLoopAnime()
     {
         OSeqInfo seq = m_anim.getSeq(m_seqIdx);
-        return seq.m_loopType == SpriteAnimetion.O_SEQ_LOOPTYPE_STOP;
+        return seq.m_loopType == SpriteAnimetion.O_SEQ_LOOPTYPE_LOOP;
     }
 
     /**
@@ -570,7 +570,7 @@ public class SpriteAnimePlayer
 
         // m_active is only set here. A sequence that fails this test is never advanced by Tick and
         // only shows its first frame.
-        if (seq.m_totalFrame > 2)  // 全アニメ化の都合上 frame 1 の場合動けない
+        if (seq.m_totalFrame > 1)  // 全アニメ化の都合上 frame 1 の場合動けない
         {
             m_active = true;
         }

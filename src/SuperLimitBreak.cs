@@ -411,29 +411,30 @@ public class SuperLimitBreak : MenuScene.MenuSubScene
 		{
 			this.m_materialCardId[i].Clear();
 		}
+		int materialSlot = 0;
 		if (limitBreakInfo.m_id_list[0] != 0)
 		{
-			this.m_materialCardId[0] = DataBaseLimitBreak.getMaterialList(this.m_data_type, this.m_mainCardId, limitBreakInfo.m_id_list[0], (int)limitBreakInfo.m_lv_list[0], (int)limitBreakInfo.m_num_list[0]);
+			this.m_materialCardId[materialSlot++] = DataBaseLimitBreak.getMaterialList(this.m_data_type, this.m_mainCardId, limitBreakInfo.m_id_list[0], (int)limitBreakInfo.m_lv_list[0], (int)limitBreakInfo.m_num_list[0]);
 		}
 		if (limitBreakInfo.m_id_list[1] != 0)
 		{
-			this.m_materialCardId[1] = DataBaseLimitBreak.getMaterialList(this.m_data_type, this.m_mainCardId, limitBreakInfo.m_id_list[1], (int)limitBreakInfo.m_lv_list[1], (int)limitBreakInfo.m_num_list[1]);
+			this.m_materialCardId[materialSlot++] = DataBaseLimitBreak.getMaterialList(this.m_data_type, this.m_mainCardId, limitBreakInfo.m_id_list[1], (int)limitBreakInfo.m_lv_list[1], (int)limitBreakInfo.m_num_list[1]);
 		}
 		if (limitBreakInfo.m_id_list[2] != 0)
 		{
-			this.m_materialCardId[2] = DataBaseLimitBreak.getMaterialList(this.m_data_type, this.m_mainCardId, limitBreakInfo.m_id_list[2], (int)limitBreakInfo.m_lv_list[2], (int)limitBreakInfo.m_num_list[2]);
+			this.m_materialCardId[materialSlot++] = DataBaseLimitBreak.getMaterialList(this.m_data_type, this.m_mainCardId, limitBreakInfo.m_id_list[2], (int)limitBreakInfo.m_lv_list[2], (int)limitBreakInfo.m_num_list[2]);
 		}
 		if (limitBreakInfo.m_id_list[3] != 0)
 		{
-			this.m_materialCardId[3] = DataBaseLimitBreak.getMaterialList(this.m_data_type, this.m_mainCardId, limitBreakInfo.m_id_list[3], (int)limitBreakInfo.m_lv_list[3], (int)limitBreakInfo.m_num_list[3]);
+			this.m_materialCardId[materialSlot++] = DataBaseLimitBreak.getMaterialList(this.m_data_type, this.m_mainCardId, limitBreakInfo.m_id_list[3], (int)limitBreakInfo.m_lv_list[3], (int)limitBreakInfo.m_num_list[3]);
 		}
 		if (limitBreakInfo.m_id_list[4] != 0)
 		{
-			this.m_materialCardId[4] = DataBaseLimitBreak.getMaterialList(this.m_data_type, this.m_mainCardId, limitBreakInfo.m_id_list[4], (int)limitBreakInfo.m_lv_list[4], (int)limitBreakInfo.m_num_list[4]);
+			this.m_materialCardId[materialSlot++] = DataBaseLimitBreak.getMaterialList(this.m_data_type, this.m_mainCardId, limitBreakInfo.m_id_list[4], (int)limitBreakInfo.m_lv_list[4], (int)limitBreakInfo.m_num_list[4]);
 		}
 		if (limitBreakInfo.m_id_list[5] != 0)
 		{
-			this.m_materialCardId[5] = DataBaseLimitBreak.getMaterialList(this.m_data_type, this.m_mainCardId, limitBreakInfo.m_id_list[5], (int)limitBreakInfo.m_lv_list[5], (int)limitBreakInfo.m_num_list[5]);
+			this.m_materialCardId[materialSlot++] = DataBaseLimitBreak.getMaterialList(this.m_data_type, this.m_mainCardId, limitBreakInfo.m_id_list[5], (int)limitBreakInfo.m_lv_list[5], (int)limitBreakInfo.m_num_list[5]);
 		}
 		// The shown count per widget is the number of non-"-1" entries in its selection list.
 		for (int j = 0; j < this.m_materialListObj.Count; j++)
@@ -714,13 +715,13 @@ public class SuperLimitBreak : MenuScene.MenuSubScene
 						{
 							list2[i].Sort(delegate(string x, string y)
 							{
-								MSObject mSObject = MSObject.createObject(x);
-								MSObject mSObject2 = MSObject.createObject(y);
-								if (mSObject.getLevel() > mSObject2.getLevel())
+								int levelX = this.getMaterialLevel(x);
+								int levelY = this.getMaterialLevel(y);
+								if (levelX > levelY)
 								{
 									return -1;
 								}
-								if (mSObject.getLevel() < mSObject2.getLevel())
+								if (levelX < levelY)
 								{
 									return 1;
 								}
@@ -817,8 +818,8 @@ public class SuperLimitBreak : MenuScene.MenuSubScene
 					this.m_W_baseCardObjBefore = WSObject.createObject(this.m_W_baseCardObj.getSeverItemID());
 					this.m_W_baseCardObjBefore.noLink();
 				}
-				// 99 matches no case, so the state machine idles until the network result sets 50,
-				// or an error sets 1. In dummy mode endSave sets 50 at once.
+				// 99 matches no case, so the state machine idles until a successful result sets 50,
+				// or an error or a refused result sets 1. In dummy mode endSave sets 50 at once.
 				this.bvy = 99;
 				this.endSave();
                 break;
@@ -1269,6 +1270,23 @@ public class SuperLimitBreak : MenuScene.MenuSubScene
 		return result;
 	}
 
+	private int getMaterialLevel(string id)
+	{
+		if (id == "-1")
+		{
+			return -1;
+		}
+		if (this.m_data_type == 1)
+		{
+			return CharaObject.createObject(id).getLevel();
+		}
+		if (this.m_data_type == 2)
+		{
+			return WSObject.createObject(id).getLevel();
+		}
+		return MSObject.createObject(id).getLevel();
+	}
+
 	/// <summary>
 	/// Rolls the level-cap gain for dummy mode: 2 on a great success, otherwise 1. The base rate is
 	/// 10 percent, and the four boost items add 30, 60, 80 or 100.
@@ -1589,6 +1607,10 @@ public class SuperLimitBreak : MenuScene.MenuSubScene
 					ValteRioDebugLogSystem.debugLog("-------------------------------------------");
 					this.bvy = 50;
 				}
+			}
+			if (this.bvy == 99)
+			{
+				this.bvy = 1;
 			}
 		}), this.m_manager.createErrorCall(delegate
 		{

@@ -25,6 +25,7 @@ internal class TradeList : MenuScene.MenuSubScene
     private int m_listStartNumPrev = 0;
     private int m_listSelectNoNow = 0;
     private bool m_connect = false;
+    private bool m_pageResetOnLoad = true;
 
     private delegate void CallMain();
     private CallMain m_main = null;
@@ -1090,6 +1091,7 @@ internal class TradeList : MenuScene.MenuSubScene
             return ;
         }
 		m_connect = true;
+		m_pageResetOnLoad = update;
 
 		m_manager.connectStart( new NetworkThreadObject[]
 		{
@@ -1168,6 +1170,7 @@ internal class TradeList : MenuScene.MenuSubScene
                     FriendInfo info = FriendInfo.createObject(data.friend_array[i]);
                     m_friendInfoList.Add( info );
 		        }
+                pageReset(m_pageResetOnLoad);
                 m_manager.addConnectObject(createLoadTradeNumThread(dummy));
             }
             ),

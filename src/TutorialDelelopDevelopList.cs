@@ -216,7 +216,7 @@ class TutorialDelelopDevelopList : DevelopList
 					{
 					  m_develop_animObj.main(input);
 					}
-					if(!m_develop_animObj.isEnd())
+					if(m_develop_animObj != null && !m_develop_animObj.isEnd())
 					{
 						break;
 					}

@@ -167,7 +167,7 @@ class TutorialNaviObject
 
         }
 
-        if (m_push.isTouchUp(input))
+        else if (m_push.isTouchUp(input))
         {
             m_text_no++;
             m_draw_count = 0;

@@ -22,10 +22,14 @@ namespace ValteRio.Math {
 			float crose1 = Vector2.crossProduct(ab1, ab2);
 			float crose2 = Vector2.crossProduct(ab1, ab3);
 			
-			// When the segments are parallel (crose == 0), both positions become 0 and the
-			// crossing is reported at a1.
+			// When the segments lie on one line (crose, crose1 and crose2 all 0), both positions
+			// become 0 and the crossing is reported at a1. Parallel segments on separate lines, or a
+			// zero-length a1-a2 off b's line, never cross.
 			float cp = (crose2 == 0 || crose == 0)? 0: (float)(crose2 / crose);
 			float cp2 = (crose1 == 0 || crose == 0)? 0: (float)(crose1 / crose);
+			if(crose == 0 && (crose1 != 0 || crose2 != 0)){
+				return retval;
+			}
 			
 			// The 0.00001 margin lets a crossing exactly at an endpoint count as a hit, despite
 			// float error.
@@ -62,6 +66,9 @@ namespace ValteRio.Math {
 				return retval;
 			}
 			if(cp2 + 0.00001f < 0 || cp2 - 0.00001f > 1){
+				return retval;
+			}
+			if(crose == 0 && (crose1 != 0 || crose2 != 0)){
 				return retval;
 			}
 			retval.hit = true;
@@ -120,12 +127,12 @@ namespace ValteRio.Math {
 			
 			float cross = Vector2.crossProduct(vv1, vv2);
 			float len = Vector2.lenght(vv1);
-			if(cross == 0 || len == 0){
+			if(len == 0){
 				return false;
 			}
 			// This is the signed distance from pos to the infinite line through v1 and v2.
 			float a = cross / len;
-			if(a > r){
+			if(Common.ABS(a) > r){
 				return false;
 			}
 			

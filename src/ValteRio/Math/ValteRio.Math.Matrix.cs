@@ -88,8 +88,18 @@ namespace ValteRio.Math {
 			newmat = identity();
 
 			for (i = 0; i < n; i++){
-				// This is Gauss-Jordan elimination without row swaps. A zero on the diagonal
-				// leaves that row unscaled, and the result is then not a true inverse.
+				// This is Gauss-Jordan elimination with partial pivoting. A column with no usable
+				// pivot leaves that row unscaled, and the result is then not a true inverse.
+				k = i;
+				for (j = i + 1; j < n; j++){
+					if (Mathf.Abs(mat2[j, i]) > Mathf.Abs(mat2[k, i])) k = j;
+				}
+				if (k != i){
+					for (j = 0; j < n; j++){
+						float t = mat2[i, j]; mat2[i, j] = mat2[k, j]; mat2[k, j] = t;
+						t = newmat[i, j]; newmat[i, j] = newmat[k, j]; newmat[k, j] = t;
+					}
+				}
 				pivot = (mat2[i, i] == 0)? 0: 1 / mat2[i, i];
 				
 				for (j = 0; j < n; j++){

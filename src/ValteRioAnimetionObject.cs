@@ -275,11 +275,11 @@ public class ValteRioAnimetionObject
         {
             if (Spped < 0)
             {
-                // With negative speed, a step that would reach 0 jumps toward the end; because
-                // Time is clamped, the value is pulled back into 0 to m_timeMax.
+                // With negative speed, a step that would reach 0 restarts from m_timeMax, as the
+                // forward branch below restarts from 0.
                 if ((Time + Spped) <= 0)
                 {
-                    Time = (Time + Spped) - m_timeMax ;
+                    Time = m_timeMax ;
                 }
             }
             else

@@ -23,10 +23,11 @@ public class ValteRioDepthClear : ValteRioUnityObjects.ValteRioUnityObjectBase
     /// </summary>
     string init_code()
     {
+        IFormatProvider inv = System.Globalization.CultureInfo.InvariantCulture;
         return
-            "new ValteRio.Math.Vector3(" +    transform.localPosition.x + "," + transform.localPosition.y + "," + transform.localPosition.z + ")," +
-            "new ValteRio.Math.Vector3(" +    transform.localScale.x + "," + transform.localScale.y + "," + transform.localScale.z + ")," +
-            transform.localRotation.eulerAngles.z;
+            "new ValteRio.Math.Vector3(" +    transform.localPosition.x.ToString(inv) + "f," + transform.localPosition.y.ToString(inv) + "f," + transform.localPosition.z.ToString(inv) + "f)," +
+            "new ValteRio.Math.Vector3(" +    transform.localScale.x.ToString(inv) + "f," + transform.localScale.y.ToString(inv) + "f," + transform.localScale.z.ToString(inv) + "f)," +
+            transform.localRotation.eulerAngles.z.ToString(inv) + "f";
     }
 
     /// <summary>
@@ -38,7 +39,7 @@ public class ValteRioDepthClear : ValteRioUnityObjects.ValteRioUnityObjectBase
         string data = string.Empty;
         data += "// デプスクリア描画 " + this.gameObject.name + " の変数定義\n";
 
-        data += "public ValteRio_AddSprite " + this.gameObject.name + " = new ValteRio_AddSprite( " +
+        data += "public ValteRio_DepthClear " + this.gameObject.name + " = new ValteRio_DepthClear( " +
             init_code() +
             ");\n\n";
 
@@ -50,7 +51,7 @@ public class ValteRioDepthClear : ValteRioUnityObjects.ValteRioUnityObjectBase
         string data = string.Empty;
         data += "// Sprite描画 " + this.gameObject.name + " の初期化\n";
 
-        data += this.gameObject.name + " = new ValteRio_Sprite(" +
+        data += this.gameObject.name + " = new ValteRio_DepthClear(" +
             init_code() + ");\n\n";
 
         return data;

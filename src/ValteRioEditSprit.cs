@@ -85,14 +85,14 @@ public class ValteRioEditSprit :  ValteRioUnityObjectBase
 
 		
 		// The argument order must match the ValteRio_Sprite constructor: position, scale, Z angle,
-		// path, width, height, color, point, uv1, uv2 and resource flag. Numbers are written with
-		// default formatting, so the current culture's decimal separator ends up in the generated
-		// source.
-		code = "new ValteRio.Math.Vector3(" + transform.localPosition.x + "," + transform.localPosition.y + "," + transform.localPosition.z +
-			"),new ValteRio.Math.Vector3(" + transform.localScale.x + "," + transform.localScale.y + "," + transform.localScale.z +
-			")," + transform.localRotation.eulerAngles.z + ",\"" + path + "\"," + rect.x + "," + rect.y + ",new UnityEngine.Color(" +
-			color.r + "," + color.g + "," + color.b + "," + color.a + "),new UnityEngine.Vector2(" + point.x + "," + point.y + "),new UnityEngine.Vector2(" +
-			uv1.x + "," + uv1.y + "),new UnityEngine.Vector2(" + uv2.x + "," + uv2.y + ")," + ((load_type == LoadType.UnityResources)?"true":"false");
+		// path, width, height, color, point, uv1, uv2 and resource flag. Numbers are written as
+		// invariant-culture float literals.
+		System.IFormatProvider inv = System.Globalization.CultureInfo.InvariantCulture;
+		code = "new ValteRio.Math.Vector3(" + transform.localPosition.x.ToString(inv) + "f," + transform.localPosition.y.ToString(inv) + "f," + transform.localPosition.z.ToString(inv) +
+			"f),new ValteRio.Math.Vector3(" + transform.localScale.x.ToString(inv) + "f," + transform.localScale.y.ToString(inv) + "f," + transform.localScale.z.ToString(inv) +
+			"f)," + transform.localRotation.eulerAngles.z.ToString(inv) + "f,\"" + path + "\"," + rect.x.ToString(inv) + "f," + rect.y.ToString(inv) + "f,new UnityEngine.Color(" +
+			color.r.ToString(inv) + "f," + color.g.ToString(inv) + "f," + color.b.ToString(inv) + "f," + color.a.ToString(inv) + "f),new UnityEngine.Vector2(" + point.x.ToString(inv) + "f," + point.y.ToString(inv) + "f),new UnityEngine.Vector2(" +
+			uv1.x.ToString(inv) + "f," + uv1.y.ToString(inv) + "f),new UnityEngine.Vector2(" + uv2.x.ToString(inv) + "f," + uv2.y.ToString(inv) + "f)," + ((load_type == LoadType.UnityResources)?"true":"false");
 		
 		return code;
 	}
@@ -190,9 +190,9 @@ public class ValteRioEditSprit :  ValteRioUnityObjectBase
 			{
 				code += "// 加算合成Sprite描画 " + gameObject.name + " の初期化\n";
 				
-				// ColorAdd is constructed here as ValteRio_MultiSprite, while the define code declares
-				// the field as ValteRio_AddSprite.
-				code += gameObject.name + " = new ValteRio_MultiSprite(" + init_code() + ");\n\n";
+				// ColorAdd is constructed here as ValteRio_AddSprite, the same type the define code
+				// declares for the field.
+				code += gameObject.name + " = new ValteRio_AddSprite(" + init_code() + ");\n\n";
 			}
 			return code;
 		}

@@ -40,11 +40,13 @@ class ValteRioObjectManager
         //ソートの基準が変わったか判定
         for (int i = 0; i < m_list.Count; ++i)
         {
-            // A null entry ends the whole pass, so objects after it are neither checked nor
-            // updated on this call.
+            // A null (destroyed) entry is removed from the list so objects after it are still
+            // checked and updated.
             if (m_list[i] == null)
             {
-                return;
+                m_list.RemoveAt(i);
+                --i;
+                continue;
             }
 
             //有効判定
@@ -97,7 +99,7 @@ class ValteRioObjectManager
         {
             if (m_list[i] == null)
             {
-                return;
+                continue;
             }
 
             //有効判定

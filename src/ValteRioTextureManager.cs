@@ -449,6 +449,10 @@ public class ValteRioTextureManager
         new_tex.filterMode = FilterMode.Bilinear;
         new_tex.wrapMode = TextureWrapMode.Clamp;
         new_tex.Apply();
+        if (isLoad(name))
+        {
+            deleteTexture(name);
+        }
         addTextureMap(name, new_tex);
     }
 }

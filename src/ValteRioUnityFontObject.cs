@@ -181,7 +181,7 @@ public class ValteRioUnityFontObject
 		m_font.RequestCharactersInTexture(text.Replace('\0'.ToString(),string.Empty),(int)size);
 		List<FontSplite> result = new List<FontSplite>();
 		float _x = x;
-		float w = 0.0f;
+		float w = _x;
 		float h = 0.0f;
 		int num = 0;
 
@@ -431,7 +431,7 @@ public class ValteRioUnityFontObject
 		List<FontSplite> result = new List<FontSplite>();
 		float _x = x;
 		float h = y;
-		float maxW = 0.0f;
+		float maxW = _x;
 		float maxH = 0.0f;
 		int num = 0;
 		List<float> widths = new List<float>();
@@ -667,7 +667,7 @@ public class ValteRioUnityFontObject
 		List<FontSplite> result = new List<FontSplite>();
 		float _x = x;
 		float h = y;
-		float maxW = 0.0f;
+		float maxW = _x;
 		float maxH = 0.0f;
 		int _num = 0;
 		List<float> widths = new List<float>();
@@ -882,7 +882,7 @@ public class ValteRioUnityFontObject
 		m_font.RequestCharactersInTexture(text.Replace('\0'.ToString(),string.Empty),(int)size);
 		List<FontSplite> result = new List<FontSplite>();
 		float _x = x;
-		float w = 0.0f;
+		float w = _x;
 		float h = 0.0f;
 		char[] cs = text.ToCharArray();
 		
@@ -985,7 +985,7 @@ public class ValteRioUnityFontObject
 		List<FontSplite> result = new List<FontSplite>();
 		float _x = x;
 		float _y = y;
-		float w = 0.0f;
+		float w = _x;
 		float _h = 0.0f;
 
 		int num = 0;
@@ -1139,7 +1139,7 @@ public class ValteRioUnityFontObject
 			m_font.RequestCharactersInTexture(text.Replace('\0'.ToString(),string.Empty),(int)size);
 		}
 		float _x = x;
-		float w = 0.0f;
+		float w = _x;
 		float h = size*sy;
 		char[] cs = text.ToCharArray();
 		
@@ -1253,7 +1253,7 @@ public class ValteRioUnityFontObject
 		m_font.RequestCharactersInTexture(tempText,(int)size);
 		float _x = x;
 		float _y = y;
-		float w = 0.0f;
+		float w = _x;
 		float h = 0.0f;
 		float _size = 0.0f;
 

@@ -15,9 +15,10 @@ class ValteRioUnityNode :  ValteRioUnityObjectBase
 		
 		// Only local position, scale and Z angle are written, matching the ValteRio_Object constructor
 		// arguments.
-		code = "new ValteRio.Math.Vector3(" + transform.localPosition.x + "," + transform.localPosition.y + "," + transform.localPosition.z +
-			"),new ValteRio.Math.Vector3(" + transform.localScale.x + "," + transform.localScale.y + "," + transform.localScale.z +
-				")," + transform.localRotation.eulerAngles.z;
+		System.IFormatProvider inv = System.Globalization.CultureInfo.InvariantCulture;
+		code = "new ValteRio.Math.Vector3(" + transform.localPosition.x.ToString(inv) + "f," + transform.localPosition.y.ToString(inv) + "f," + transform.localPosition.z.ToString(inv) +
+			"f),new ValteRio.Math.Vector3(" + transform.localScale.x.ToString(inv) + "f," + transform.localScale.y.ToString(inv) + "f," + transform.localScale.z.ToString(inv) +
+				"f)," + transform.localRotation.eulerAngles.z.ToString(inv) + "f";
 		
 		return code;
 	}

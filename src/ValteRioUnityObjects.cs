@@ -382,7 +382,11 @@ public class ValteRioUnityObjects : ValteRioObjectBase {
 	    	
 	    	// Both lookups read the same parent. If it has both components, the
 	    	// ValteRioUnityObjectBase name wins because it is assigned last. With no parent,
-	    	// GetComponent is called on null and throws.
+	    	// null is returned.
+	    	if(getRootObject () == null)
+	    	{
+	    		return null;
+	    	}
 	    	ValteRioUnityObjects root_force = getIsValteRioUnityObjects(getRootObject ());
 	    	ValteRioUnityObjectBase root_Base = getIsValteRioUnityObjectBase(getRootObject ());
 	    	

@@ -5,6 +5,7 @@
 //====================================================================================================
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 using ValteRio;
 using ValteRio.Math;
 using Vector2 = UnityEngine.Vector2;
@@ -147,22 +148,22 @@ namespace ValteRioUnityObjects
 			// scale, Z angle, center, SE, then each vertex as a params entry.
 			string ret =
 				"new ValteRio.Math.Vector3(" +
-				transform.localPosition.x + "," +
-				transform.localPosition.y + "," +
-				transform.localPosition.z + ")," +
+				transform.localPosition.x.ToString(CultureInfo.InvariantCulture) + "f," +
+				transform.localPosition.y.ToString(CultureInfo.InvariantCulture) + "f," +
+				transform.localPosition.z.ToString(CultureInfo.InvariantCulture) + "f)," +
 				"new ValteRio.Math.Vector3(" +
-				transform.localScale.x + "," +
-				transform.localScale.y + "," +
-				transform.localScale.z + ")," +
-				transform.localRotation.eulerAngles.z + "," + 
+				transform.localScale.x.ToString(CultureInfo.InvariantCulture) + "f," +
+				transform.localScale.y.ToString(CultureInfo.InvariantCulture) + "f," +
+				transform.localScale.z.ToString(CultureInfo.InvariantCulture) + "f)," +
+				transform.localRotation.eulerAngles.z.ToString(CultureInfo.InvariantCulture) + "f," + 
 				"new UnityEngine.Vector2(" +
-				this.center.x + "," +
-				this.center.y + "),"+
+				this.center.x.ToString(CultureInfo.InvariantCulture) + "f," +
+				this.center.y.ToString(CultureInfo.InvariantCulture) + "f),"+
 				this.seNumber	;
 
 			for ( int i = 0; i < vertex.Count; i++ )
 			{
-				ret += ",new UnityEngine.Vector2(" + vertex[i].x + "," + vertex[i].y + ")";
+				ret += ",new UnityEngine.Vector2(" + vertex[i].x.ToString(CultureInfo.InvariantCulture) + "f," + vertex[i].y.ToString(CultureInfo.InvariantCulture) + "f)";
 			}
 
 			return ret;
@@ -205,13 +206,13 @@ namespace ValteRioUnityObjects
 			// name would write the same tag.
 			w.WriteStartElement(this.GetType().Name + "_Setting_" + this.name);
 			addBaseXml(w);
-			w.WriteElementString("center", center.x + "," + center.y);
+			w.WriteElementString("center", center.x.ToString(CultureInfo.InvariantCulture) + "," + center.y.ToString(CultureInfo.InvariantCulture));
 			w.WriteElementString("se", seNumber.ToString());
 
 			w.WriteElementString("count", vertex.Count.ToString());
 			for (int i = 0; i < vertex.Count; i++)
 			{
-				w.WriteElementString("vertex" + i, vertex[i].x + "," + vertex[i].y);
+				w.WriteElementString("vertex" + i, vertex[i].x.ToString(CultureInfo.InvariantCulture) + "," + vertex[i].y.ToString(CultureInfo.InvariantCulture));
 			}
 			w.WriteEndElement();
 		}
@@ -220,10 +221,10 @@ namespace ValteRioUnityObjects
 		{
 			base.loadXml(data, offset);
 
-			// Center and vertices are stored as "x,y"; parsing uses the current culture, as
+			// Center and vertices are stored as "x,y"; parsing uses the invariant culture, as
 			// writing did.
 			string[] pos = data.getData(offset + "center").Split(',');
-			this.center = new Vector2(float.Parse(pos[0]), float.Parse(pos[1]));
+			this.center = new Vector2(float.Parse(pos[0], CultureInfo.InvariantCulture), float.Parse(pos[1], CultureInfo.InvariantCulture));
 
 			this.seNumber = int.Parse(data.getData(offset + "se"));
 
@@ -235,7 +236,7 @@ namespace ValteRioUnityObjects
 			for (int i = 0; i < num; i++)
 			{
 				pos = data.getData(offset + "vertex" + i).Split(',');
-				vertex.Add(new Vector2(float.Parse(pos[0]), float.Parse(pos[1])));
+				vertex.Add(new Vector2(float.Parse(pos[0], CultureInfo.InvariantCulture), float.Parse(pos[1], CultureInfo.InvariantCulture)));
 			}
 		}
 

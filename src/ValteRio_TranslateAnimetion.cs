@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 
 public class ValteRio_TranslateAnimetion : ValteRio_Animetion
 {
@@ -159,23 +160,23 @@ public class ValteRio_TranslateAnimetion : ValteRio_Animetion
 		//配列
 		string l = string.Empty;
 		// Frames are written comma separated and points slash separated with comma separated
-		// components. Values use the current culture's number format, which the parse in loadXml
-		// must match.
-		l = l + frame[0].ToString();
+		// components. Values use the invariant culture's number format, as the parse in loadXml
+		// does.
+		l = l + frame[0].ToString(CultureInfo.InvariantCulture);
 		for(int i = 1;i < frame.Count;i++)
 		{
-			l = l + "," + frame[i].ToString();
+			l = l + "," + frame[i].ToString(CultureInfo.InvariantCulture);
 		}
 		w.WriteElementString("frames",l);
 		//配列
 
 		l = string.Empty;
-		l = l + list[0].x.ToString() + "," + list[0].y.ToString() + "," + list[0].z.ToString();
+		l = l + list[0].x.ToString(CultureInfo.InvariantCulture) + "," + list[0].y.ToString(CultureInfo.InvariantCulture) + "," + list[0].z.ToString(CultureInfo.InvariantCulture);
 		// The data loop runs over the frame count, so list must have at least as many entries as
 		// frame.
 		for(int i = 1;i < frame.Count;i++)
 		{
-			l = l + "/" + list[i].x.ToString() + "," + list[i].y.ToString() + "," + list[i].z.ToString();
+			l = l + "/" + list[i].x.ToString(CultureInfo.InvariantCulture) + "," + list[i].y.ToString(CultureInfo.InvariantCulture) + "," + list[i].z.ToString(CultureInfo.InvariantCulture);
 		}
 
 		w.WriteElementString("data",l);
@@ -199,7 +200,7 @@ public class ValteRio_TranslateAnimetion : ValteRio_Animetion
 		string[] w = l.Split(new char[]{','});
 		for( int i = 0;i < w.Length;i++ )
 		{
-			frame.Add( float.Parse(w[i]) );
+			frame.Add( float.Parse(w[i], CultureInfo.InvariantCulture) );
 		}
 
 		l = data.getData(offset+"data");
@@ -209,9 +210,9 @@ public class ValteRio_TranslateAnimetion : ValteRio_Animetion
 			string[] t = w[i].Split(new char[]{','});
 
 			list.Add( new Vector3( 
-			                      float.Parse(t[0]),
-			                      float.Parse(t[1]),
-			                      float.Parse(t[2])
+			                      float.Parse(t[0], CultureInfo.InvariantCulture),
+			                      float.Parse(t[1], CultureInfo.InvariantCulture),
+			                      float.Parse(t[2], CultureInfo.InvariantCulture)
 								  ));
 		}
 	}
@@ -229,12 +230,12 @@ public class ValteRio_TranslateAnimetion : ValteRio_Animetion
 		// runtime constructor expects; the target's name must be a valid identifier in the
 		// generated code.
 		code += name + " = new ValteRio_TransAnimeObject(ValteRio_Animetion.PlayType." + type.ToString() +
-						"," + speed + "," + target.name + "," + play_mode + ",new float[]{";
+						"," + speed.ToString(CultureInfo.InvariantCulture) + "f," + target.name + "," + play_mode + ",new float[]{";
 		
 		//配列の数だけ初期化
 		for( int i = 0;i < frame.Count;i++ )
 		{
-			code += frame[i].ToString();
+			code += frame[i].ToString(CultureInfo.InvariantCulture) + "f";
 			
 			if( frame.Count-1 != i )
 				code += ",";
@@ -246,7 +247,7 @@ public class ValteRio_TranslateAnimetion : ValteRio_Animetion
 		//配列の数だけ初期化
 		for( int i = 0;i < list.Count;i++ )
 		{
-			code += "new UnityEngine.Vector3(" + list[i].x + "," + list[i].y + "," + list[i].z + ")";
+			code += "new UnityEngine.Vector3(" + list[i].x.ToString(CultureInfo.InvariantCulture) + "f," + list[i].y.ToString(CultureInfo.InvariantCulture) + "f," + list[i].z.ToString(CultureInfo.InvariantCulture) + "f)";
 			
 			if( list.Count-1 != i )
 				code += ",";

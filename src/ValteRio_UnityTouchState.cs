@@ -228,8 +228,13 @@ public class ValteRio_UnityTouchState : ValteRio_Object
 		{
 			if ( input.m_state != ValteRioInput.InputTouchState.INPUT_STATE_MOVE )
 			{
+				bool held = this.long_touch && this.long_touch_time > time;
 				this.long_touch = false;
 				this.long_touch_time = 0f;
+				if ( held && input.m_state == ValteRioInput.InputTouchState.INPUT_STATE_UP )
+				{
+					return isTouchUp( input );
+				}
 			}
 		}
 
@@ -275,6 +280,7 @@ public class ValteRio_UnityTouchState : ValteRio_Object
 			{
 				this.flickMode = true;
 				this.touchPos = input.getTouchPos();
+				touchTime = 0;
 			}
 		}
 		else if ( input.m_state == ValteRioInput.InputTouchState.INPUT_STATE_MOVE )
@@ -286,8 +292,7 @@ public class ValteRio_UnityTouchState : ValteRio_Object
 			{
 				flickMode = false;
 
-				// touchTime is zeroed before it is compared, so the time limit always passes here.
-				touchTime = 0;
+				// touchTime holds the number of calls since the press began.
 	
 				if ( this.normal.x == 0f && this.normal.y == 0f )
 				{

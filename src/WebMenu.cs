@@ -290,6 +290,8 @@ class WebMenu : MenuScene.MenuSubScene
 	                            m_resultTemp = r;
 	                            m_manager.connectStart(m_resultTemp.m_connectObjects.ToArray());
 	                            m_state = eState.BACK;
+	                            if (m_closeCallback != null)
+	                                m_closeCallback();
 	                            return;
 	                        }
 	                        LocalSaveData.deleteTicketID();

@@ -249,8 +249,9 @@ class PerformanceWindow : MenuScene.MenuSubScene
     /// </summary>
     static List<PerformanceListObject> m_list = null;
     /// <summary>
-    /// Runs at once while startConnect builds its array and returns no thread. It only records the
-    /// base state from before the connection.
+    /// Runs at once while startConnect builds its array and returns no thread. It records the base
+    /// state from before the connection, which also stands as the state after it until the second
+    /// base-info call answers.
     /// </summary>
     private NetworkThreadObject createBaseInfoThread(bool dummy = true)
     {
@@ -263,6 +264,7 @@ class PerformanceWindow : MenuScene.MenuSubScene
 			m_baseInfo1.friend_max=GlobalDatas.m_userdata.m_friend_max;
 			// en_max is a short in the protocol, so the stored maximum EN is narrowed.
 			m_baseInfo1.en_max=(short)GlobalDatas.m_userdata.m_maxEN;
+			m_baseInfo2=m_baseInfo1;
 		 return null;
     }
     /// <summary>

@@ -134,7 +134,7 @@ class MatchUpUserDetaile : MenuScene.MenuSubScene
 		ValteRio2DManager.drawText(ColosseumParam.getClassName(m_info.m_class), 300, 10, 0, Color.yellow, 12, 12, TextAnchor.UpperLeft);
 		if (m_drawTime)
 		{
-			ValteRio2DManager.drawText("剩餘時間 " + ValteRio.Math.Common.CLAMP(99, 0, m_time.Hours) + ":" + string.Format("{0:00}", ValteRio.Math.Common.CLAMP(99, 0, m_time.Minutes)) + ":" + string.Format("{0:00}", ValteRio.Math.Common.CLAMP(99, 0, m_time.Seconds)), 710, 10, 0, Color.white, 11, 11, TextAnchor.UpperRight);
+			ValteRio2DManager.drawText("剩餘時間 " + ValteRio.Math.Common.CLAMP(99, 0, (int)m_time.TotalHours) + ":" + string.Format("{0:00}", ValteRio.Math.Common.CLAMP(99, 0, m_time.Minutes)) + ":" + string.Format("{0:00}", ValteRio.Math.Common.CLAMP(99, 0, m_time.Seconds)), 710, 10, 0, Color.white, 11, 11, TextAnchor.UpperRight);
 		}
 		if (m_detail != null)
 		{

@@ -602,6 +602,7 @@ public class BlockSale : MenuScene.MenuSubScene {
 		}
 			, m_manager.createSuccessCall(
 				delegate(GssProtocolBase r) {
+				m_seq = DefineMenu.BLOCK_MAIN;
 				if(r == null){
 					return;
 				}
@@ -662,6 +663,7 @@ public class BlockSale : MenuScene.MenuSubScene {
 		}
 			, m_manager.createSuccessCall(
 				delegate(GssProtocolBase r) {
+				m_seq = DefineMenu.BLOCK_MAIN;
 				if(r == null){
 					return;
 				}
@@ -722,6 +724,7 @@ public class BlockSale : MenuScene.MenuSubScene {
 		}
 			, m_manager.createSuccessCall(
 				delegate(GssProtocolBase r) {
+				m_seq = DefineMenu.BLOCK_MAIN;
 				if(r == null){
 					return;
 				}
@@ -782,6 +785,7 @@ public class BlockSale : MenuScene.MenuSubScene {
 		}
 			, m_manager.createSuccessCall(
 				delegate(GssProtocolBase r) {
+				m_seq = DefineMenu.BLOCK_MAIN;
 				if(r == null){
 					return;
 				}

@@ -510,6 +510,7 @@ public class StrengthenListMS : MenuScene.MenuSubScene
 			},
 			m_manager.createSuccessCall(delegate(PrilaLio.GameConnect.GssProtocolBase r)
 			{
+				bvy = 1;
 				if (r == null)
 				{
 					return;

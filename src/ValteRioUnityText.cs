@@ -59,11 +59,12 @@ public class ValteRioUnityText : ValteRioUnityObjects.ValteRioUnityObjectBase
     /// </summary>
     private string init_code()
     {
-        return "new ValteRio.Math.Vector3(" + transform.localPosition.x + "," + transform.localPosition.y + "," + transform.localPosition.z + ")," + 
-                      "new ValteRio.Math.Vector3(" + transform.localScale.x + "," + transform.localScale.y + "," + transform.localScale.z + ")," + 
-                      transform.localRotation.eulerAngles.z + ",\""+text+"\"," +
-                      "new UnityEngine.Color(" + color.r + "," + color.g + "," + color.b + "," + color.a + ")," +  
-                      "new UnityEngine.Vector2(" + size.x + "," + size.y + "),UnityEngine.TextAnchor." +anchor.ToString();
+        System.IFormatProvider inv = System.Globalization.CultureInfo.InvariantCulture;
+        return "new ValteRio.Math.Vector3(" + transform.localPosition.x.ToString(inv) + "f," + transform.localPosition.y.ToString(inv) + "f," + transform.localPosition.z.ToString(inv) + "f)," + 
+                      "new ValteRio.Math.Vector3(" + transform.localScale.x.ToString(inv) + "f," + transform.localScale.y.ToString(inv) + "f," + transform.localScale.z.ToString(inv) + "f)," + 
+                      transform.localRotation.eulerAngles.z.ToString(inv) + "f,\""+text+"\"," +
+                      "new UnityEngine.Color(" + color.r.ToString(inv) + "f," + color.g.ToString(inv) + "f," + color.b.ToString(inv) + "f," + color.a.ToString(inv) + "f)," +  
+                      "new UnityEngine.Vector2(" + size.x.ToString(inv) + "f," + size.y.ToString(inv) + "f),UnityEngine.TextAnchor." +anchor.ToString();
     }
 
     public override void getSaveString(System.Xml.XmlTextWriter w)

@@ -34,14 +34,15 @@ public class ValteRioUnityTouch : ValteRioUnityObjects.ValteRioUnityObjectBase
     /// </summary>
     private string init_code()
     {
-        return "new ValteRio.Math.Vector3(" + transform.localPosition.x + "," + transform.localPosition.y + "," + transform.localPosition.z + ")," + 
-                      "new ValteRio.Math.Vector3(" + transform.localScale.x + "," + transform.localScale.y + "," + transform.localScale.z + ")," + 
-                      transform.localRotation.eulerAngles.z + "," +
-                      "new UnityEngine.Vector2(" + size.x + "," + size.y + ")," + 
-                      "new UnityEngine.Vector2(" + point.x + "," + point.y + ")," + 
+        System.IFormatProvider inv = System.Globalization.CultureInfo.InvariantCulture;
+        return "new ValteRio.Math.Vector3(" + transform.localPosition.x.ToString(inv) + "f," + transform.localPosition.y.ToString(inv) + "f," + transform.localPosition.z.ToString(inv) + "f)," + 
+                      "new ValteRio.Math.Vector3(" + transform.localScale.x.ToString(inv) + "f," + transform.localScale.y.ToString(inv) + "f," + transform.localScale.z.ToString(inv) + "f)," + 
+                      transform.localRotation.eulerAngles.z.ToString(inv) + "f," +
+                      "new UnityEngine.Vector2(" + size.x.ToString(inv) + "f," + size.y.ToString(inv) + "f)," + 
+                      "new UnityEngine.Vector2(" + point.x.ToString(inv) + "f," + point.y.ToString(inv) + "f)," + 
                       seNumber + ",\""+anime_path+"\"," + 
                       noTouchIndex + "," + onTouchIndex + "," + (enableTexture?"true":"false") + "," +
-                      "new UnityEngine.Color(" + drawColor.r + "," + drawColor.g + "," + drawColor.b + "," + drawColor.a + "),\""+texture+"\"";
+                      "new UnityEngine.Color(" + drawColor.r.ToString(inv) + "f," + drawColor.g.ToString(inv) + "f," + drawColor.b.ToString(inv) + "f," + drawColor.a.ToString(inv) + "f),\""+texture+"\"";
     }
 
     /// <summary>

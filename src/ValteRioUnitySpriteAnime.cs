@@ -131,11 +131,12 @@ public class ValteRioUnitySpriteAnime : ValteRioUnityObjects.ValteRioUnityObject
     /// </summary>
     private string init_code()
     {
-        return "new ValteRio.Math.Vector3(" + transform.localPosition.x + "," + transform.localPosition.y + "," + transform.localPosition.z + ")," +
-               "new ValteRio.Math.Vector3(" + transform.localScale.x + "," + transform.localScale.y + "," + transform.localScale.z + ")," +
-               transform.localRotation.eulerAngles.z + ",\"" + path + "\"," +
-               "new UnityEngine.Color(" + color.r + "," + color.g + "," + color.b + "," + color.a + ")," +
-               index + "," + speed + "," + (load_type == default(LoadType)?"true":"false");
+        System.IFormatProvider inv = System.Globalization.CultureInfo.InvariantCulture;
+        return "new ValteRio.Math.Vector3(" + transform.localPosition.x.ToString(inv) + "f," + transform.localPosition.y.ToString(inv) + "f," + transform.localPosition.z.ToString(inv) + "f)," +
+               "new ValteRio.Math.Vector3(" + transform.localScale.x.ToString(inv) + "f," + transform.localScale.y.ToString(inv) + "f," + transform.localScale.z.ToString(inv) + "f)," +
+               transform.localRotation.eulerAngles.z.ToString(inv) + "f,\"" + path + "\"," +
+               "new UnityEngine.Color(" + color.r.ToString(inv) + "f," + color.g.ToString(inv) + "f," + color.b.ToString(inv) + "f," + color.a.ToString(inv) + "f)," +
+               index + "," + speed.ToString(inv) + "f," + (load_type == default(LoadType)?"true":"false");
     }
 
     /// <summary>

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Xml;
 using System.Collections.Generic;
+using System.Globalization;
 
 using ValteRio;
 using ValteRio.Math;
@@ -156,16 +157,16 @@ public class ValteRio_ColorAnimetion : ValteRio_Animetion
 
         // Frames are saved comma-separated, and colours as "r,g,b,a" groups split by '/'.
         string data = string.Empty;
-        data += frame[0].ToString();
-        for (int i = 1; i < frame.Count; i++) data += "," + frame[i].ToString();
+        data += frame[0].ToString(CultureInfo.InvariantCulture);
+        for (int i = 1; i < frame.Count; i++) data += "," + frame[i].ToString(CultureInfo.InvariantCulture);
         w.WriteElementString("frames", data);
 
         data = string.Empty;
-        data += list[0].r.ToString() + "," + list[0].g.ToString() + "," + list[0].b.ToString() + "," + list[0].a.ToString() + string.Empty;
+        data += list[0].r.ToString(CultureInfo.InvariantCulture) + "," + list[0].g.ToString(CultureInfo.InvariantCulture) + "," + list[0].b.ToString(CultureInfo.InvariantCulture) + "," + list[0].a.ToString(CultureInfo.InvariantCulture) + string.Empty;
         for (int i = 1; i < frame.Count; i++)
         {
             data += "/";
-            data += list[i].r.ToString() + "," + list[i].g.ToString() + "," + list[i].b.ToString() + "," + list[i].a.ToString() + string.Empty;
+            data += list[i].r.ToString(CultureInfo.InvariantCulture) + "," + list[i].g.ToString(CultureInfo.InvariantCulture) + "," + list[i].b.ToString(CultureInfo.InvariantCulture) + "," + list[i].a.ToString(CultureInfo.InvariantCulture) + string.Empty;
         }
         w.WriteElementString("data", data);
 
@@ -186,8 +187,8 @@ public class ValteRio_ColorAnimetion : ValteRio_Animetion
 
         string[] message = text.Split(new char[] { ',' });
 
-        // ToString and Parse both use the current culture, so reading and writing must share it.
-        for (int i = 0; i < message.Length; i++) frame.Add(float.Parse(message[i]));
+        // ToString and Parse both use the invariant culture.
+        for (int i = 0; i < message.Length; i++) frame.Add(float.Parse(message[i], CultureInfo.InvariantCulture));
 
         text = data.getData(offset + "data");
         message = text.Split(new char[] { '/' });
@@ -195,7 +196,7 @@ public class ValteRio_ColorAnimetion : ValteRio_Animetion
         {
             string[] temp = message[i].Split(new char[] { ',' });
             // Each group needs four parts, or this throws.
-            this.list.Add(new Color(float.Parse(temp[0]), float.Parse(temp[1]), float.Parse(temp[2]), float.Parse(temp[3])));
+            this.list.Add(new Color(float.Parse(temp[0], CultureInfo.InvariantCulture), float.Parse(temp[1], CultureInfo.InvariantCulture), float.Parse(temp[2], CultureInfo.InvariantCulture), float.Parse(temp[3], CultureInfo.InvariantCulture)));
         }
     }
 }

@@ -1,6 +1,8 @@
 // Develop, design, strengthen, super limit break, items: the screens driven frame by frame against the game-server stand-in.
+using System;
 using UnityEngine;
 using Xunit;
+using static PrilaLio.GameConnectProt;
 
 [Collection("network")]
 public class DevelopTests : Driver
@@ -67,6 +69,105 @@ public class DevelopTests : Driver
 		Assert.Null(GlobalDatas.m_userdata.searchItemIDUnitSaveData("u1"));
 		Assert.Null(GlobalDatas.m_userdata.searchItemIDUnitSaveData("u4"));
 		Assert.Equal(1, GlobalDatas.m_userdata.m_design_num);
+	}
+
+	[Fact]
+	public void AFirstMaterialPickedAgainIsDesignedWithItsOwnRecipe()
+	{
+		AddUnit("u1", MS_A, 10);
+		AddUnit("u2", MS_B, 10);
+		AddUnit("u4", MS_D, 1);
+		GlobalDatas.m_userdata.m_design_num = 2;
+		Reply("get_all_master_design", "b 1", "i 2", "i 5", "i " + MS_A, "i " + MS_D, "i " + MS_C, "b 1", "b 1", "b 1",
+			"i 6", "i " + MS_B, "i " + MS_D, "i " + MS_A, "b 1", "b 1", "b 1");
+		DataBaseDesign.clear();
+		DataBaseDesign.addInfo(new DataBaseDesign.DesignInfo { m_id = 5, m_unit_id_1 = MS_A, m_unit_id_2 = MS_D, m_design_unit_id = MS_C });
+		DataBaseDesign.addInfo(new DataBaseDesign.DesignInfo { m_id = 6, m_unit_id_1 = MS_B, m_unit_id_2 = MS_D, m_design_unit_id = MS_A });
+		Open(new DesignList(m_manager, DesignList.START.FADE));
+		Frames(30);
+		Tap(630, 280);		// 候補 u1 + u4 (レシピ 5)、素材1 を u2 に選び直して決定、実行、確認のはい
+		Tap(100, 262);
+		Tap(72, 152);
+		Tap(566, 352);
+		Tap(670, 120);
+		Tap(284, 432);
+		Until(() => Requests().Contains("design_unit"));
+		// 送るのは u2 + u4 のレシピ 6 とその完成機
+		design_unit_Q q = new design_unit_Q { ticket_id = "ticket-1", design_num = 1, material_list = new[] { "u2", "u4" }, completion_id = MS_A, design_id = 6 };
+		byte[] body = new byte[256];
+		Array.Resize(ref body, q.makeRequest(body, 0, body.Length));
+		lock (m_server.Requests)
+		{
+			Assert.Equal(body, m_server.Bodies[m_server.Requests.IndexOf("design_unit")]);
+		}
+	}
+
+	// サーバーが success 0 で断った後も画面は止まらず、もう一度実行すると確認が出る
+	[Theory]
+	[InlineData("develop_unit", "進行開發嗎")]
+	[InlineData("design_unit", "進行設計的素材積體將會消失")]
+	[InlineData("strengthening_unit", "進行強化嗎")]
+	[InlineData("super_limit_break", "進行超限界突破嗎")]
+	public void ARunTheServerRefusesCanBeRunAgain(string request, string question)
+	{
+		Action run;
+		if (request == "develop_unit")
+		{
+			AddUnit("u1", MS_A, 10);
+			Reply(request, "b 0", "s u9", "i " + MS_B, "h 1", "b 9", "i 0", "b 0", "b 1", "b 0", "b 0", "h 0");
+			Open(new DevelopList(m_manager, DevelopList.START.FADE, 0, MSObject.createObject("u1"), null));
+			run = () => Tap(670, 120);
+		}
+		else if (request == "design_unit")
+		{
+			AddUnit("u1", MS_A, 10);
+			AddUnit("u4", MS_D, 1);
+			GlobalDatas.m_userdata.m_design_num = 2;
+			Reply("get_all_master_design", "b 1", "i 1", "i 5", "i " + MS_A, "i " + MS_D, "i " + MS_C, "b 1", "b 1", "b 1");
+			DataBaseDesign.clear();
+			DataBaseDesign.addInfo(new DataBaseDesign.DesignInfo { m_id = 5, m_unit_id_1 = MS_A, m_unit_id_2 = MS_D, m_design_unit_id = MS_C });
+			Reply(request, "b 0", "s u9", "i " + MS_C, "h 1", "b 9", "i 0", "b 0", "b 1", "b 0", "b 0", "h 0");
+			Open(new DesignList(m_manager, DesignList.START.FADE));
+			Frames(30);
+			Tap(630, 280);
+			run = () => Tap(670, 120);
+		}
+		else if (request == "strengthening_unit")
+		{
+			LevelExpDatabase.createDataBase();
+			AddUnit("u1", MS_C, 35);
+			AddUnit("u2", MS_C, 1);
+			GlobalDatas.m_userdata.m_capital = 5000;
+			Reply(request, "b 0");
+			Open(new StrengthenListMS(m_manager));
+			Tap(83, 223);
+			Tap(70, 130);
+			Tap(565, 350);
+			Tap(670, 320);
+			run = () => Tap(362, 415);
+		}
+		else
+		{
+			AddUnit("u1", MS_C, 45).levelcap = 10;
+			AddUnit("u3", MS_D, 1);
+			GlobalDatas.m_userdata.m_capital = 5000;
+			Reply("get_all_master_super_limit_break", "b 1", "i 1", "i 7", "i " + MS_C, "i 3000", "h 0", "b 6",
+				"i " + MS_D, "i 0", "i 0", "i 0", "i 0", "i 0", "b 1", "b 0", "b 0", "b 0", "b 0", "b 0", "b 1", "b 0", "b 0", "b 0", "b 0", "b 0");
+			Reply(request, "b 0", "b 0");
+			Open(new SuperLimitBreak(m_manager));
+			Tap(531, 198);
+			Tap(70, 120);
+			Tap(565, 350);
+			run = () => { Tap(634, 80); Tap(200, 380); };
+		}
+		int capital = GlobalDatas.m_userdata.m_capital;
+		run();
+		Tap(284, 432);
+		Until(() => Requests().Contains(request));
+		Frames(60);
+		run();
+		Assert.Contains(Recorder.Texts, t => t.Replace("\n", "").Contains(question));
+		Assert.Equal(capital, GlobalDatas.m_userdata.m_capital);
 	}
 
 	[Theory]
@@ -154,6 +255,24 @@ public class DevelopTests : Driver
 		Tap(284, 432);
 		Until(() => GlobalDatas.m_userdata.m_capital == 1100);
 		Assert.Equal(2, item.m_num);
+	}
+
+	[Fact]
+	public void AnItemSaleTheServerRefusesClosesTheWindowAndKeepsTheItem()
+	{
+		ItemData item = ItemData.createObject(STORAGE, 3);
+		GlobalDatas.m_userdata.m_items.Add(item);
+		Reply("disposal_item", "b 0");
+		Open(new ItemList(m_manager, ItemList.START.START_FADE));
+		m_manager.addSubScene(new DisposalWindow(m_manager, DisposalWindow.TYPE.ITEM, item, 0));
+		Frames(20);
+		Tap(284, 432);
+		Until(() => Requests().Contains("disposal_item"));
+		Frames(60);
+		// 道具清單に戻る
+		Assert.Contains("3／999", Recorder.Texts);
+		Assert.Equal(3, item.m_num);
+		Assert.Equal(1000, GlobalDatas.m_userdata.m_capital);
 	}
 
 	[Fact]

@@ -131,6 +131,25 @@ public class HomeTests : Driver
 		Until(() => Texts("現在沒有已達成的成就。"));
 	}
 
+	[Theory]
+	[InlineData("get_base_state")]
+	[InlineData("get_performance_list")]
+	public void APagesAchievementsPopupClosesAfterALaterRequestFails(string failing)
+	{
+		Reply("check_performance", CLEARED);
+		Home();
+		// the home has had its answers; the achievements' own request fails
+		Reply(failing, "e 5");
+		Script(0, "tap 32 255");
+		Until(() => WebViewMnagaer.s_open != null);
+		Script(10, "web transScene,performanceList");
+		Until(() => Texts("與伺服器通訊出現錯誤。"));
+		Script(20, "tap 350 425");
+		Until(() => Texts("・CAPITAL ＋ 1000"));
+		Script(40, "tap 360 330");
+		Until(() => !Texts("・CAPITAL") && Texts("可以確認未達成的成就與已經達成的成就"));
+	}
+
 	// --- the way there --------------------------------------//
 
 	// The first check with an adult's birthday, the title, the notice, then the home screen with its

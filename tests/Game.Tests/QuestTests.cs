@@ -1,4 +1,4 @@
-// Quests: a stage chosen to its battle start, the EN check, the raid boss details, a colosseum opponent to the match-up start.
+// Quests: a stage chosen to its battle start, the list's stages, the EN check, the raid boss details, a colosseum opponent to the match-up start, the match-up list's cost check, the colosseum result's retry.
 using System.Collections.Generic;
 using System.Reflection;
 using Xunit;
@@ -79,6 +79,25 @@ public class QuestTests : Driver
 	}
 
 	[Fact]
+	public void AGuerrillaStageThatAClearedStageUnlocksIsNotListedWhileNoGuerrillaIsOn()
+	{
+		// 訓練任務, cleared, unlocks the guerrilla stage 01002; get_guerrilla_state names none
+		Reply("get_all_master_stage_info", "b 1", "i 2",
+			"s 01001", "s 訓練任務", "s 01002", "s", "h 5", "b 1", "i 50", "i 100", "b 0", "h 1", "b 0",
+			"s 01002", "s 遊擊任務", "s", "s", "h 5", "b 1", "i 50", "i 100", "b 3", "h 1", "b 0");
+		Reply("load_all_stage_state", "b 1", "h 1", "s 01001", "b 3");
+		MenuScene m = MenuScene.m_instance;
+		m.clearAddScene(new QuestSelectScene(m));
+		Until(() => Seen("訓練任務"));
+		// the second row's spot opens no details
+		Steps(40);
+		Tap(470, 182);
+		Steps(60);
+		Assert.IsType<QuestSelectScene>(Top());
+		Assert.False(Seen("遊擊任務"));
+	}
+
+	[Fact]
 	public void AStartWithTooLittleENOpensTheShortageWindowAndSendsNothing()
 	{
 		GlobalDatas.m_userdata.m_maxEN = 30;
@@ -122,6 +141,39 @@ public class QuestTests : Driver
 		Tap(270, 420);
 		Until(() => Top() is BattleSceneType2);
 		Assert.Equal(new List<string> { "get_matchup_force", "ticket", "matchup_start" }, Requests().GetRange(Requests().IndexOf("get_matchup_force"), 3));
+	}
+
+	[Fact]
+	public void TheMatchUpListsBattleButtonRefusesTheChosenForceWithNoShip()
+	{
+		// the second force, chosen in the force window, has no ship; the first is fit
+		LocalSaveData.m_selectForceOffset = 1;
+		MenuScene m = MenuScene.m_instance;
+		m.clearAddScene(new ColiseumMain(m));
+		Until(() => Seen("還有3勝獲得"));
+		Tap(660, 110);
+		Until(() => Seen("對手一號"));
+		Steps(20);
+		Tap(665, 115);
+		Until(() => Texts("搭載COST已經超過。") || Texts("確定要使用Ｇ競技場券戰鬥嗎？"));
+		Assert.True(Texts("搭載COST已經超過。"));
+	}
+
+	[Fact]
+	public void AColosseumResultSentIsNotSentAgainByTheRetryAfterAFailedInfo()
+	{
+		Reply("get_colosseum_info", "e 3101");
+		MenuScene m = MenuScene.m_instance;
+		// as the match's end opens it
+		m.clearAddScene(new ColisenumResult(m, new ColisenumResult.NextParam { m_info = new ColiseumObject.UserInfo { m_id = 200002, m_name = "對手一號" } }));
+		Until(() => Texts("與伺服器通訊出現錯誤。"));
+		Steps(20);
+		Tap(362, 432);
+		Until(() => Texts("再次嘗試連線嗎？"));
+		Steps(20);
+		Tap(272, 422);
+		Until(() => Requests().FindAll(r => r == "get_colosseum_info").Count == 2);
+		Assert.Equal(new List<string> { "ticket", "matchup_result", "ticket", "check_base_levelup", "get_colosseum_info", "ticket", "get_colosseum_info" }, Requests().GetRange(Requests().IndexOf("matchup_result") - 1, 7));
 	}
 
 	// --- helpers --------------------------------------//

@@ -146,6 +146,38 @@ public class ShopTests : Driver
 	}
 
 	[Fact]
+	public void AnMsSaleTheServerRefusesCanBeDecidedAgain()
+	{
+		DataBaseUnit.addInfo(DataBaseUnit.UnitInfo.createObject(new unit_base_param { appli_item_id = 30000101, name = "機", rarity = 1, disposal_price = 500 }));
+		UserData u = GlobalDatas.m_userdata;
+		u.m_units.Add(UnitData.createObject(30000101, 1, 0, "1", 0, 0, 0));
+		u.m_unit_storage = 30;
+		u.m_capital = 1000;
+		Reply("disposal_unit", "b 0");
+		MenuScene m = MenuScene.m_instance;
+		m.clearAddScene(new ForceWindow(m));
+		Steps(20);
+		// ＭＳ清單, 販賣, the card, 販賣, 決定, yes: refused; 決定 again asks again
+		Tap(470, 105);
+		Until(() => Texts("1／30"));
+		Tap(660, 210);
+		Tap(72, 152);
+		Tap(660, 210);
+		Until(() => Texts("共500CAPITAL"));
+		Steps(40);
+		Tap(335, 390);
+		Until(() => Texts("500CAPITAL、以下1張ＭＳ確定進行販賣嗎？"));
+		Steps(20);
+		Tap(284, 432);
+		Until(() => Requests().Contains("disposal_unit"));
+		Steps(60);
+		Tap(335, 390);
+		Until(() => Texts("500CAPITAL、以下1張ＭＳ確定進行販賣嗎？"));
+		Assert.Single(u.m_units);
+		Assert.Equal(1000, u.m_capital);
+	}
+
+	[Fact]
 	public void APresentIsReceivedAndTheBoxFetchedAgain()
 	{
 		Reply("get_present_list", "b 1", "h 1", "s p-1", "b 6", "i 90000101", "h 0", "i 0", "i 500", "s 2014/01/01 00:00:00", "s 登入獎勵", "b 0", "i 1");
@@ -186,6 +218,33 @@ public class ShopTests : Driver
 		Steps(60);
 		Assert.Equal(2, Requests().FindAll(r => r == "get_present_list").Count);
 		Assert.Equal(99999999, GlobalDatas.m_userdata.m_capital);
+	}
+
+	[Fact]
+	public void APresentSaleTheServerRefusesCanBeDecidedAgain()
+	{
+		DataBaseUnit.addInfo(DataBaseUnit.UnitInfo.createObject(new unit_base_param { appli_item_id = 30000001, name = "訓練機", rarity = 1, disposal_price = 100 }));
+		Reply("get_present_list", "b 1", "h 1", "s p-2", "b 1", "i 30000001", "h 1", "i 0", "i 1", "s 2025/01/01 12:00:00", "s 任務報酬", "b 0", "i 1");
+		Reply("disposal_present", "b 0", "i 0");
+		GlobalDatas.m_userdata.m_capital = 1000;
+		MenuScene m = MenuScene.m_instance;
+		m.clearAddScene(new PresentsList(m));
+		Until(() => Seen("□ 訓練機"));
+		// the card's row, 販賣, 決定, yes: refused; 決定 again asks again
+		Tap(50, 80);
+		Until(() => Seen("■ 訓練機"));
+		Tap(620, 200);
+		Until(() => Seen("共100CAPITAL"));
+		Steps(40);
+		Tap(290, 375);
+		Until(() => Texts("100CAPITAL確定進行販賣嗎？"));
+		Steps(20);
+		Tap(270, 420);
+		Until(() => Requests().Contains("disposal_present"));
+		Steps(60);
+		Tap(290, 375);
+		Until(() => Texts("100CAPITAL確定進行販賣嗎？"));
+		Assert.Equal(1000, GlobalDatas.m_userdata.m_capital);
 	}
 
 	// --- helpers --------------------------------------//

@@ -96,6 +96,23 @@ public class SocialTests : Driver
 	}
 
 	[Fact]
+	public void ARequestIsAdmittedAfterAnotherHasComeInAheadOfIt()
+	{
+		Open(new FriendNewList());
+		Tap(265, 22);
+		Until(() => Texts("申請者"));
+		// while the list is shown, a second request (100005) comes in ahead of the shown one (100004)
+		Reply("get_friend_info_list", "b 1", "h 2",
+			"i 100005", "s 後來者", "h 3", "i 1", "b 1", "b 30", "i 30000101", "s", "b 0", "s", "b 0",
+			"i 100004", "s 申請者", "h 8", "i 1", "b 3", "b 30", "i 30000101", "s", "b 0", "s", "b 0",
+			"s 260101130000", "s 260101120000");
+		Tap(560, 128);
+		Yes();
+		Until(() => Texts("好友申請已經認可"));
+		Assert.True(Requests().Contains("friend_admission"));
+	}
+
+	[Fact]
 	public void AnAnsweredTradeIsConfirmed()
 	{
 		// the served trade: the friend answered the player's request (state 2 seen from the asking side)

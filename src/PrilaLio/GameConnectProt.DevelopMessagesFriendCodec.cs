@@ -1,4 +1,4 @@
-// Protocol messages and codecs whose code is lost from the other GameConnectProt parts (written from their callers and codecs).
+// Protocol messages develop_unit to login_bonus, and the friend and present codecs.
 namespace PrilaLio
 {
 	public partial class GameConnectProt : UnityEngine.MonoBehaviour

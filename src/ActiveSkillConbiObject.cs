@@ -142,8 +142,9 @@ public class ActiveSkillConbiObject
         {
             if(m_inAnim)
             {
-                // While paused it moves left 33.5 per frame, from 720 to 385 in about ten frames;
-                // otherwise it drifts back toward 682 by 5 per frame.
+                // Still paused after the rows were shown (m_inAnim2 cleared), it moves right 33.5 per
+                // frame from 385 back to 682 in about nine frames; otherwise it drifts back toward 682
+                // by 5 per frame.
                 if (m_pause && m_anim_offset < 682)
                 {
                     m_anim_offset = ValteRio.Math.Common.CLAMP(682, 385, m_anim_offset + SPEED * 3.35f);

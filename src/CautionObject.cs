@@ -135,7 +135,7 @@ public class CautionObject
                         {
                             if (m_drawType == 0)
                             {
-                                m_anim2.ChangeSeq((int)7);
+                                m_anim2.ChangeSeq(7);
                             }
                             else
                             {
@@ -156,7 +156,7 @@ public class CautionObject
 					{
                         if (m_drawType == 0)
                         {
-                            m_anim2.ChangeSeq((int)7);
+                            m_anim2.ChangeSeq(7);
                         }
                         else
                         {
@@ -216,7 +216,7 @@ public class CautionObject
                         {
                             if (m_drawType == 0)
                             {
-                                m_anim2.ChangeSeq((int)7);
+                                m_anim2.ChangeSeq(7);
                             }
                             else
                             {
@@ -235,7 +235,7 @@ public class CautionObject
 					{
                         if (m_drawType == 0)
                         {
-                            m_anim2.ChangeSeq((int)7);
+                            m_anim2.ChangeSeq(7);
                         }
                         else
                         {

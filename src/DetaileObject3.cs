@@ -450,7 +450,7 @@ public class DetaileObject3
 			drawLine("稀有度", m_unit.getRarity().ToString(), x, y += 24);
 			drawLine("COST", m_unit.getCost().ToString(), x, y += 24);
 			int hp = m_machine != null ? m_machine.getHP() : m_unit.getHp();
-			int power = m_machine != null ? m_machine.getPower((BattleUnit)null) : m_unit.getWeaponPower();
+			int power = m_machine != null ? m_machine.getPower(null) : m_unit.getWeaponPower();
 			int defence = m_machine != null ? m_machine.getDefence(null) : m_unit.getDefence();
 			drawLine("HP", hp + diff(m_unit.getHp(), m_beforeUnit == null ? m_unit.getHp() : m_beforeUnit.getHp()), x, y += 24);
 			drawLine("攻撃", power + diff(m_unit.getWeaponPower(), m_beforeUnit == null ? m_unit.getWeaponPower() : m_beforeUnit.getWeaponPower()), x, y += 24);

@@ -173,9 +173,9 @@ internal class FlickObject
                 // Type 1 (squads 0 and 1 usable) shows two banners by swapping sequences, not by
                 // rotating the list. The parity of count picks the row: row 0 gives sequences
                 // 5,4,5 (squad 0 centred), and row 1 gives 4,5,4 (squad 1 centred).
-                this.m_bannerAnimObj[0].ChangeSeq((short)(4 + this.testList[count % (long)2, 0]));
-                this.m_bannerAnimObj[1].ChangeSeq((short)(4 + this.testList[count % (long)2, 1]));
-                this.m_bannerAnimObj[2].ChangeSeq((short)(4 + this.testList[count % (long)2, 2]));
+                this.m_bannerAnimObj[0].ChangeSeq((short)(4 + this.testList[count % 2, 0]));
+                this.m_bannerAnimObj[1].ChangeSeq((short)(4 + this.testList[count % 2, 1]));
+                this.m_bannerAnimObj[2].ChangeSeq((short)(4 + this.testList[count % 2, 2]));
             }
             else if (this.type == 2)
             {
@@ -189,9 +189,9 @@ internal class FlickObject
                 }
                 // Type 2 (squads 0 and 2 usable) works the same way with testList2: row 0 gives
                 // 6,4,6 (squad 0 centred), and row 1 gives 4,6,4 (squad 2 centred).
-                this.m_bannerAnimObj[0].ChangeSeq((short)(4 + this.testList2[count % (long)2, 0]));
-                this.m_bannerAnimObj[1].ChangeSeq((short)(4 + this.testList2[count % (long)2, 1]));
-                this.m_bannerAnimObj[2].ChangeSeq((short)(4 + this.testList2[count % (long)2, 2]));
+                this.m_bannerAnimObj[0].ChangeSeq((short)(4 + this.testList2[count % 2, 0]));
+                this.m_bannerAnimObj[1].ChangeSeq((short)(4 + this.testList2[count % 2, 1]));
+                this.m_bannerAnimObj[2].ChangeSeq((short)(4 + this.testList2[count % 2, 2]));
             }
             this.m_bannerAnimObj_temp[0].m_pos = new Vector3(this.m_pos.x - this.m_sizeX - this.m_sizeX / 2 + orgX, this.m_pos.y - this.m_sizeY / 2 + orgY, 0);
             this.m_bannerAnimObj_temp[1].m_pos = new Vector3(this.m_pos.x - this.m_sizeX / 2 + orgX, this.m_pos.y - this.m_sizeY / 2 + orgY, 0);
@@ -296,9 +296,9 @@ internal class FlickObject
                         {
                             this.bannerIndex = 1;
                         }
-                        this.m_bannerAnimObj[0].ChangeSeq((short)(4 + this.testList[count % (long)2, 0]));
-                        this.m_bannerAnimObj[1].ChangeSeq((short)(4 + this.testList[count % (long)2, 1]));
-                        this.m_bannerAnimObj[2].ChangeSeq((short)(4 + this.testList[count % (long)2, 2]));
+                        this.m_bannerAnimObj[0].ChangeSeq((short)(4 + this.testList[count % 2, 0]));
+                        this.m_bannerAnimObj[1].ChangeSeq((short)(4 + this.testList[count % 2, 1]));
+                        this.m_bannerAnimObj[2].ChangeSeq((short)(4 + this.testList[count % 2, 2]));
                         LocalSaveData.m_selectForceOffset = this.m_bannerAnimObj_temp[1].GetSeqIndex() - 4;
                     }
                     else if (this.type == 2)
@@ -307,9 +307,9 @@ internal class FlickObject
                         {
                             this.bannerIndex = 1;
                         }
-                        this.m_bannerAnimObj[0].ChangeSeq((short)(4 + this.testList2[count % (long)2, 0]));
-                        this.m_bannerAnimObj[1].ChangeSeq((short)(4 + this.testList2[count % (long)2, 1]));
-                        this.m_bannerAnimObj[2].ChangeSeq((short)(4 + this.testList2[count % (long)2, 2]));
+                        this.m_bannerAnimObj[0].ChangeSeq((short)(4 + this.testList2[count % 2, 0]));
+                        this.m_bannerAnimObj[1].ChangeSeq((short)(4 + this.testList2[count % 2, 1]));
+                        this.m_bannerAnimObj[2].ChangeSeq((short)(4 + this.testList2[count % 2, 2]));
                         LocalSaveData.m_selectForceOffset = this.m_bannerAnimObj_temp[1].GetSeqIndex() - 4;
                     }
                     this.m_bannerAnimObj_temp[0].m_pos = new Vector3(this.m_pos.x - this.m_sizeX - this.m_sizeX/2 + orgX, this.m_pos.y - this.m_sizeY / 2 + orgY, 0);
@@ -364,9 +364,9 @@ internal class FlickObject
                         {
                             this.bannerIndex = 0;
                         }
-                        this.m_bannerAnimObj[0].ChangeSeq((short)(4 + this.testList[count % (long)2, 0]));
-                        this.m_bannerAnimObj[1].ChangeSeq((short)(4 + this.testList[count % (long)2, 1]));
-                        this.m_bannerAnimObj[2].ChangeSeq((short)(4 + this.testList[count % (long)2, 2]));
+                        this.m_bannerAnimObj[0].ChangeSeq((short)(4 + this.testList[count % 2, 0]));
+                        this.m_bannerAnimObj[1].ChangeSeq((short)(4 + this.testList[count % 2, 1]));
+                        this.m_bannerAnimObj[2].ChangeSeq((short)(4 + this.testList[count % 2, 2]));
                         LocalSaveData.m_selectForceOffset = this.m_bannerAnimObj_temp[1].GetSeqIndex() - 4;
                     }
                     else if (this.type == 2)
@@ -375,9 +375,9 @@ internal class FlickObject
                         {
                             this.bannerIndex = 0;
                         }
-                        this.m_bannerAnimObj[0].ChangeSeq((short)(4 + this.testList2[count % (long)2, 0]));
-                        this.m_bannerAnimObj[1].ChangeSeq((short)(4 + this.testList2[count % (long)2, 1]));
-                        this.m_bannerAnimObj[2].ChangeSeq((short)(4 + this.testList2[count % (long)2, 2]));
+                        this.m_bannerAnimObj[0].ChangeSeq((short)(4 + this.testList2[count % 2, 0]));
+                        this.m_bannerAnimObj[1].ChangeSeq((short)(4 + this.testList2[count % 2, 1]));
+                        this.m_bannerAnimObj[2].ChangeSeq((short)(4 + this.testList2[count % 2, 2]));
                         LocalSaveData.m_selectForceOffset = this.m_bannerAnimObj_temp[1].GetSeqIndex() - 4;
                     }
                     this.m_bannerAnimObj_temp[0].m_pos = new Vector3(this.m_pos.x - this.m_sizeX - this.m_sizeX / 2 + orgX, this.m_pos.y - this.m_sizeY / 2 + orgY, 0);

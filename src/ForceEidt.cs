@@ -201,7 +201,7 @@ public class ForceEidt : GGeneObjectInterface
 		m_shipCost = ship.getShipCost();
 		if (ship.isUnit())
 		{
-			m_attack += ship.getPower((BattleUnit)null);
+			m_attack += ship.getPower(null);
 			m_defence += ship.getDefence(null);
 		}
 		over_flag = m_cost > m_shipCost;

@@ -409,41 +409,25 @@ internal class FriendList2 : MenuScene.MenuSubScene
 		{
 			this.m_button[0].m_object.ChangeSeq(9);
 			this.m_button[0].m_object.Update();
-			ValteRioTouchButton selectedButton = this.m_button[0];
-			int num = 9;
-			short num2 = (short)num;
-			this.m_button[0].onTouchIndex = (short)num;
-			selectedButton.noTouchIndex = num2;
+			this.m_button[0].noTouchIndex = (this.m_button[0].onTouchIndex = 9);
 		}
 		if (this.m_tag == 1)
 		{
 			this.m_button[1].m_object.ChangeSeq(10);
 			this.m_button[1].m_object.Update();
-			ValteRioTouchButton selectedButton = this.m_button[1];
-			int num = 10;
-			short num2 = (short)num;
-			this.m_button[1].onTouchIndex = (short)num;
-			selectedButton.noTouchIndex = num2;
+			this.m_button[1].noTouchIndex = (this.m_button[1].onTouchIndex = 10);
 		}
 		if (this.m_tag == 2)
 		{
 			this.m_button[2].m_object.ChangeSeq(11);
 			this.m_button[2].m_object.Update();
-			ValteRioTouchButton selectedButton = this.m_button[2];
-			int num = 11;
-			short num2 = (short)num;
-			this.m_button[2].onTouchIndex = (short)num;
-			selectedButton.noTouchIndex = num2;
+			this.m_button[2].noTouchIndex = (this.m_button[2].onTouchIndex = 11);
 		}
 		if (this.m_tag == 3)
 		{
 			this.m_button[3].m_object.ChangeSeq(12);
 			this.m_button[3].m_object.Update();
-			ValteRioTouchButton selectedButton = this.m_button[3];
-			int num = 12;
-			short num2 = (short)num;
-			this.m_button[3].onTouchIndex = (short)num;
-			selectedButton.noTouchIndex = num2;
+			this.m_button[3].noTouchIndex = (this.m_button[3].onTouchIndex = 12);
 		}
 	}
 

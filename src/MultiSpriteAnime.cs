@@ -82,7 +82,7 @@ public class MultiSpriteAnime : SpriteAnimeObject {
 			}
 		}
 		
-		if( multi_anime[index] == (SpriteAnimeObject)this )
+		if( multi_anime[index] == this )
 		{
 			base.Update();
 		} else {
@@ -97,7 +97,7 @@ public class MultiSpriteAnime : SpriteAnimeObject {
 		// 終了
 		if( index >= multi_anime.Count ) return;
 		
-		if( multi_anime[index] == (SpriteAnimeObject)this )
+		if( multi_anime[index] == this )
 		{
 			base.Draw();
 		} else {
@@ -112,7 +112,7 @@ public class MultiSpriteAnime : SpriteAnimeObject {
 		// 終了
 		if( index >= multi_anime.Count ) return;
 		
-		if( multi_anime[index] == (SpriteAnimeObject)this )
+		if( multi_anime[index] == this )
 		{
 			base.Draw(mat);
 		} else {
@@ -127,7 +127,7 @@ public class MultiSpriteAnime : SpriteAnimeObject {
 		// 終了
 		if( index >= multi_anime.Count ) return;
 		
-		if( multi_anime[index] == (SpriteAnimeObject)this )
+		if( multi_anime[index] == this )
 		{
 			base.Draw(mat);
 		} else {

@@ -131,7 +131,7 @@ public class SerialCodeWindow : MenuScene.MenuSubScene
 		if(m_frame != null)
 		{
 			//背景の描画
-			ValteRio2DManager.drawSprite(GameResourcesRoot.TEXTURE_PATH +(string)"bg/bg_etc.png",
+			ValteRio2DManager.drawSprite(GameResourcesRoot.TEXTURE_PATH +"bg/bg_etc.png",
 				0,
 				0,
 				720.0f,

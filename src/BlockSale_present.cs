@@ -101,12 +101,11 @@ public class BlockSale_present : MenuScene.MenuSubScene
 	{
 		this.m_rarecheck = 0;
 		this.m_captal = 0;
-		// num is the current group's type (99 for all special types), num2 the group's top y, num3
-		// the index inside the group, and array the item count per group.
-		int num = 0;
-		int num2 = 0;
-		int num3 = 0;
-		int[] array = new int[6];
+		// groupType is 99 for all special types.
+		int groupType = 0;
+		int groupTop = 0;
+		int indexInGroup = 0;
+		int[] groupCounts = new int[6];
 		if (this.m_item_list != null)
 		{
 			for (int i = 0; i < this.m_item_list.Count; i++)
@@ -119,142 +118,142 @@ public class BlockSale_present : MenuScene.MenuSubScene
 				switch (this.m_item_list[i].m_type)
 				{
 				case 1:
-					if (num == 0)
+					if (groupType == 0)
 					{
-						num = this.m_item_list[i].m_type;
-						array[0] = 0;
-						num3 = 0;
+						groupType = this.m_item_list[i].m_type;
+						groupCounts[0] = 0;
+						indexInGroup = 0;
 						// 95 leaves space above the first row of the first group.
-						num2 = 95;
+						groupTop = 95;
 					}
 					ThumbnailObject unitThumbnail = ThumbnailObject.createObject(GameParameter.createUnitThumbnailPath(this.m_item_list[i].m_card_id, false), false, 0);
 					unitThumbnail.addLvIcon(this.m_item_list[i].m_level);
 					unitThumbnail.setImageSize(100f, 100f);
-					unitThumbnail.m_pos = new Vector2((float)(10 + 110 * (i % 4)), (float)(10 + 110 * (i / 4) + num2));
+					unitThumbnail.m_pos = new Vector2((float)(10 + 110 * (i % 4)), (float)(10 + 110 * (i / 4) + groupTop));
 					unitThumbnail.m_button.m_active = false;
-					array[0]++;
-					num3++;
+					groupCounts[0]++;
+					indexInGroup++;
 					this.m_thumbnailObj.Add(unitThumbnail);
 					break;
 				case 2:
-					if (num == 0)
+					if (groupType == 0)
 					{
-						num = this.m_item_list[i].m_type;
-						array[1] = 0;
-						num3 = 0;
-						num2 = 95;
+						groupType = this.m_item_list[i].m_type;
+						groupCounts[1] = 0;
+						indexInGroup = 0;
+						groupTop = 95;
 					}
-					if (num != this.m_item_list[i].m_type)
+					if (groupType != this.m_item_list[i].m_type)
 					{
-						num = this.m_item_list[i].m_type;
+						groupType = this.m_item_list[i].m_type;
 						// Moves down past the previous group's rows plus a gap. For example, 5
 						// items at 4 per row give (5-1)/4 = 1, so 10+110+110 = 230. An empty group
 						// still costs 120.
-						num2 += ((num3 - 1 < 0) ? 120 : (10 + 110 * ((num3 - 1) / 4) + 110));
-						array[1] = 0;
-						num3 = 0;
+						groupTop += ((indexInGroup - 1 < 0) ? 120 : (10 + 110 * ((indexInGroup - 1) / 4) + 110));
+						groupCounts[1] = 0;
+						indexInGroup = 0;
 					}
 					ThumbnailObject shipThumbnail = ThumbnailObject.createObject(GameParameter.createShipThumbnailPath(this.m_item_list[i].m_card_id, false), false, 0);
 					shipThumbnail.addLvIcon(this.m_item_list[i].m_level);
 					shipThumbnail.setImageSize(200f, 100f);
 					// Ships are 200 wide and sit 2 per row. The other kinds are 100 wide and sit 4
 					// per row.
-					shipThumbnail.m_pos = new Vector2((float)(10 + 210 * (num3 % 2)), (float)(10 + 110 * (num3 / 2) + num2));
+					shipThumbnail.m_pos = new Vector2((float)(10 + 210 * (indexInGroup % 2)), (float)(10 + 110 * (indexInGroup / 2) + groupTop));
 					shipThumbnail.m_button.m_active = false;
-					array[1]++;
-					num3++;
+					groupCounts[1]++;
+					indexInGroup++;
 					this.m_thumbnailObj.Add(shipThumbnail);
 					break;
 				case 3:
-					if (num == 0)
+					if (groupType == 0)
 					{
-						num = this.m_item_list[i].m_type;
-						array[2] = 0;
-						num3 = 0;
-						num2 = 95;
+						groupType = this.m_item_list[i].m_type;
+						groupCounts[2] = 0;
+						indexInGroup = 0;
+						groupTop = 95;
 					}
-					if (num != this.m_item_list[i].m_type)
+					if (groupType != this.m_item_list[i].m_type)
 					{
 						// The previous group was ships, so its rows hold 2 items, not 4.
-						if (num == 2)
+						if (groupType == 2)
 						{
-							num2 += ((num3 - 1 < 0) ? 120 : (10 + 110 * ((num3 - 1) / 2) + 110));
+							groupTop += ((indexInGroup - 1 < 0) ? 120 : (10 + 110 * ((indexInGroup - 1) / 2) + 110));
 						}
 						else
 						{
-							num2 += ((num3 - 1 < 0) ? 120 : (10 + 110 * ((num3 - 1) / 4) + 110));
+							groupTop += ((indexInGroup - 1 < 0) ? 120 : (10 + 110 * ((indexInGroup - 1) / 4) + 110));
 						}
-						num = this.m_item_list[i].m_type;
-						array[2] = 0;
-						num3 = 0;
+						groupType = this.m_item_list[i].m_type;
+						groupCounts[2] = 0;
+						indexInGroup = 0;
 					}
 					ThumbnailObject charaThumbnail = ThumbnailObject.createObject(GameParameter.createCharaThumbnailPath(this.m_item_list[i].m_card_id, false, false), false, 0);
 					charaThumbnail.addLvIcon(this.m_item_list[i].m_level);
 					charaThumbnail.setImageSize(100f, 100f);
-					charaThumbnail.m_pos = new Vector2((float)(10 + 110 * (num3 % 4)), (float)(10 + 110 * (num3 / 4) + num2));
+					charaThumbnail.m_pos = new Vector2((float)(10 + 110 * (indexInGroup % 4)), (float)(10 + 110 * (indexInGroup / 4) + groupTop));
 					charaThumbnail.m_button.m_active = false;
-					array[2]++;
-					num3++;
+					groupCounts[2]++;
+					indexInGroup++;
 					this.m_thumbnailObj.Add(charaThumbnail);
 					break;
 				case 4:
-					if (num == 0)
+					if (groupType == 0)
 					{
-						num = this.m_item_list[i].m_type;
-						array[3] = 0;
-						num3 = 0;
-						num2 = 95;
+						groupType = this.m_item_list[i].m_type;
+						groupCounts[3] = 0;
+						indexInGroup = 0;
+						groupTop = 95;
 					}
-					if (num != this.m_item_list[i].m_type)
+					if (groupType != this.m_item_list[i].m_type)
 					{
-						if (num == 2)
+						if (groupType == 2)
 						{
-							num2 += ((num3 - 1 < 0) ? 120 : (10 + 110 * ((num3 - 1) / 2) + 110));
+							groupTop += ((indexInGroup - 1 < 0) ? 120 : (10 + 110 * ((indexInGroup - 1) / 2) + 110));
 						}
 						else
 						{
-							num2 += ((num3 - 1 < 0) ? 120 : (10 + 110 * ((num3 - 1) / 4) + 110));
+							groupTop += ((indexInGroup - 1 < 0) ? 120 : (10 + 110 * ((indexInGroup - 1) / 4) + 110));
 						}
-						num = this.m_item_list[i].m_type;
-						array[3] = 0;
-						num3 = 0;
+						groupType = this.m_item_list[i].m_type;
+						groupCounts[3] = 0;
+						indexInGroup = 0;
 					}
 					ThumbnailObject optionThumbnail = ThumbnailObject.createObject(GameParameter.createOptionPartThumbnailPath(this.m_item_list[i].m_card_id, false), false, 0);
 					optionThumbnail.setImageSize(100f, 100f);
-					optionThumbnail.m_pos = new Vector2((float)(10 + 110 * (num3 % 4)), (float)(10 + 110 * (num3 / 4) + num2));
+					optionThumbnail.m_pos = new Vector2((float)(10 + 110 * (indexInGroup % 4)), (float)(10 + 110 * (indexInGroup / 4) + groupTop));
 					optionThumbnail.m_button.m_active = false;
-					array[3]++;
-					num3++;
+					groupCounts[3]++;
+					indexInGroup++;
 					this.m_thumbnailObj.Add(optionThumbnail);
 					break;
 				case 5:
-					if (num == 0)
+					if (groupType == 0)
 					{
-						num = this.m_item_list[i].m_type;
-						array[4] = 0;
-						num3 = 0;
-						num2 = 95;
+						groupType = this.m_item_list[i].m_type;
+						groupCounts[4] = 0;
+						indexInGroup = 0;
+						groupTop = 95;
 					}
-					if (num != this.m_item_list[i].m_type)
+					if (groupType != this.m_item_list[i].m_type)
 					{
-						if (num == 2)
+						if (groupType == 2)
 						{
-							num2 += ((num3 - 1 < 0) ? 120 : (10 + 110 * ((num3 - 1) / 2) + 110));
+							groupTop += ((indexInGroup - 1 < 0) ? 120 : (10 + 110 * ((indexInGroup - 1) / 2) + 110));
 						}
 						else
 						{
-							num2 += ((num3 - 1 < 0) ? 120 : (10 + 110 * ((num3 - 1) / 4) + 110));
+							groupTop += ((indexInGroup - 1 < 0) ? 120 : (10 + 110 * ((indexInGroup - 1) / 4) + 110));
 						}
-						num = this.m_item_list[i].m_type;
-						array[4] = 0;
-						num3 = 0;
+						groupType = this.m_item_list[i].m_type;
+						groupCounts[4] = 0;
+						indexInGroup = 0;
 					}
 					ThumbnailObject itemThumbnail = ThumbnailObject.createObject(GameParameter.createItemThumbnailPath(this.m_item_list[i].m_card_id), false, 0);
 					itemThumbnail.setImageSize(100f, 100f);
-					itemThumbnail.m_pos = new Vector2((float)(10 + 110 * (num3 % 4)), (float)(10 + 110 * (num3 / 4) + num2));
+					itemThumbnail.m_pos = new Vector2((float)(10 + 110 * (indexInGroup % 4)), (float)(10 + 110 * (indexInGroup / 4) + groupTop));
 					itemThumbnail.m_button.m_active = false;
-					array[4]++;
-					num3++;
+					groupCounts[4]++;
+					indexInGroup++;
 					this.m_thumbnailObj.Add(itemThumbnail);
 					break;
 				case 6:
@@ -267,33 +266,33 @@ public class BlockSale_present : MenuScene.MenuSubScene
 				case 14:
 				case 15:
 				case 16:
-					if (num == 0)
+					if (groupType == 0)
 					{
-						num = 99;
-						array[5] = 0;
-						num3 = 0;
-						num2 = 95;
+						groupType = 99;
+						groupCounts[5] = 0;
+						indexInGroup = 0;
+						groupTop = 95;
 					}
-					if (num != 99)
+					if (groupType != 99)
 					{
-						if (num == 2)
+						if (groupType == 2)
 						{
-							num2 += ((num3 - 1 < 0) ? 120 : (10 + 110 * ((num3 - 1) / 2) + 110));
+							groupTop += ((indexInGroup - 1 < 0) ? 120 : (10 + 110 * ((indexInGroup - 1) / 2) + 110));
 						}
 						else
 						{
-							num2 += ((num3 - 1 < 0) ? 120 : (10 + 110 * ((num3 - 1) / 4) + 110));
+							groupTop += ((indexInGroup - 1 < 0) ? 120 : (10 + 110 * ((indexInGroup - 1) / 4) + 110));
 						}
-						num = 99;
-						array[5] = 0;
-						num3 = 0;
+						groupType = 99;
+						groupCounts[5] = 0;
+						indexInGroup = 0;
 					}
 					ThumbnailObject specialThumbnail = ThumbnailObject.createObject(GameParameter.createSpecialThumbnailPath(this.m_item_list[i].m_card_id), false, 0);
 					specialThumbnail.setImageSize(100f, 100f);
-					specialThumbnail.m_pos = new Vector2((float)(10 + 110 * (num3 % 4)), (float)(10 + 110 * (num3 / 4) + num2));
+					specialThumbnail.m_pos = new Vector2((float)(10 + 110 * (indexInGroup % 4)), (float)(10 + 110 * (indexInGroup / 4) + groupTop));
 					specialThumbnail.m_button.m_active = false;
-					array[5]++;
-					num3++;
+					groupCounts[5]++;
+					indexInGroup++;
 					this.m_thumbnailObj.Add(specialThumbnail);
 					break;
 				}
@@ -318,28 +317,28 @@ public class BlockSale_present : MenuScene.MenuSubScene
 		// ships make 3 rows and 5 units make 2 rows.
 		int num4 = 0;
 		int num5 = 0;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < groupCounts.Length; i++)
 		{
-			if (array[i] > 0)
+			if (groupCounts[i] > 0)
 			{
 				if (i != 1)
 				{
-					if (Mathf.CeilToInt((float)array[i] / 4f) == 0)
+					if (Mathf.CeilToInt((float)groupCounts[i] / 4f) == 0)
 					{
 						num4++;
 					}
 					else
 					{
-						num4 += Mathf.CeilToInt((float)array[i] / 4f);
+						num4 += Mathf.CeilToInt((float)groupCounts[i] / 4f);
 					}
 				}
-				else if (Mathf.CeilToInt((float)array[i] / 2f) == 0)
+				else if (Mathf.CeilToInt((float)groupCounts[i] / 2f) == 0)
 				{
 					num4++;
 				}
 				else
 				{
-					num4 += Mathf.CeilToInt((float)array[i] / 2f);
+					num4 += Mathf.CeilToInt((float)groupCounts[i] / 2f);
 				}
 				num5++;
 			}

@@ -553,23 +553,23 @@ public class RaidBossResult : MenuScene.MenuSubScene
 			}
 			if (m_param.m_levelup != null)
 			{
-				foreach (ResultObject.ResultObjectBase item2 in m_param.m_levelup)
+				foreach (ResultObject.ResultObjectBase item in m_param.m_levelup)
 				{
-					addLvUp_Object(item2);
+					addLvUp_Object(item);
 				}
 			}
 			if (m_param.m_friend != null)
 			{
-				foreach (ResultObject.ResultObjectBase item3 in m_param.m_friend)
+				foreach (ResultObject.ResultObjectBase item in m_param.m_friend)
 				{
-					addFriend_Object(item3);
+					addFriend_Object(item);
 				}
 			}
 			if (m_param.m_lost != null)
 			{
-				foreach (ResultObject.ResultObjectBase item4 in m_param.m_lost)
+				foreach (ResultObject.ResultObjectBase item in m_param.m_lost)
 				{
-					addLost_Object(item4);
+					addLost_Object(item);
 				}
 			}
 		}
@@ -577,30 +577,30 @@ public class RaidBossResult : MenuScene.MenuSubScene
 		{
 			if (m_param.m_mvp != null)
 			{
-				foreach (ResultObject.ResultObjectBase item5 in m_param.m_mvp)
+				foreach (ResultObject.ResultObjectBase item in m_param.m_mvp)
 				{
-					addMvp_Object(item5);
+					addMvp_Object(item);
 				}
 			}
 			if (m_param.m_levelup != null)
 			{
-				foreach (ResultObject.ResultObjectBase item6 in m_param.m_levelup)
+				foreach (ResultObject.ResultObjectBase item in m_param.m_levelup)
 				{
-					addLvUp_Object(item6);
+					addLvUp_Object(item);
 				}
 			}
 			if (m_param.m_friend != null)
 			{
-				foreach (ResultObject.ResultObjectBase item7 in m_param.m_friend)
+				foreach (ResultObject.ResultObjectBase item in m_param.m_friend)
 				{
-					addFriend_Object(item7);
+					addFriend_Object(item);
 				}
 			}
 			if (m_param.m_lost != null)
 			{
-				foreach (ResultObject.ResultObjectBase item8 in m_param.m_lost)
+				foreach (ResultObject.ResultObjectBase item in m_param.m_lost)
 				{
-					addLost_Object(item8);
+					addLost_Object(item);
 				}
 			}
 		}

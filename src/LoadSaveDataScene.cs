@@ -245,6 +245,8 @@ class LoadSaveDataScene : MenuScene.MenuSubScene
                 catch (Exception)
                 {
                     //エラーが出てきたな
+                    isError = true;
+                    nowLoading_flag = false;
                 }
             }
               ),

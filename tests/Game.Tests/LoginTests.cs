@@ -86,6 +86,22 @@ public class LoginTests : Driver
 		Assert.Equal("月面基地", DataBaseHomeBase.getInfo(2).Name);
 	}
 
+	[Fact]
+	public void AnEmptySaveShowsTheRetryMessageAndATapLoadsTheSaveAgain()
+	{
+		// no reply file: success, then zero bytes
+		File.Delete(Path.Combine(m_replies, "load_save_data.txt"));
+		Start();
+		Until(() => Texts("歡迎來到基地！"));
+		Script(10, "back");
+		Until(() => Texts("跟伺服器通訊發生錯誤。"));
+		File.Copy(Path.Combine(ShippedReplies(), "load_save_data.txt"), Path.Combine(m_replies, "load_save_data.txt"));
+		Script(10, "tap 360 240");
+		Until(() => Texts("MENU"));
+		Assert.Equal(2, Requests().FindAll(r => r == "load_save_data").Count);
+		Assert.Equal("新兵", GlobalDatas.m_userdata.m_userName);
+	}
+
 	// --- the way there --------------------------------------//
 
 	// The shipped replies (the device known to the server unless asked otherwise), then the first check and the title's tap.

@@ -705,10 +705,9 @@ public class BlockSale2_present : GGeneObjectInterface
 				// はい
 				delegate(){
 					extraText = string.Empty;
-					// On Yes the sale request is queued and issell is set straight away, before
-					// the server answers. endFunc later reports that value to the caller.
+					// On Yes the sale request is queued. issell is set only when the server
+					// reports the sale done, and endFunc later reports that value to the caller.
 					Disposel();
-					issell = true;
 				},
 				// いいえ
 				delegate(){
@@ -891,8 +890,8 @@ public class BlockSale2_present : GGeneObjectInterface
 
 	public override void endFunc()
 	{
-		// The caller gets true only when Yes was chosen. A cancel, or the OK after a finished
-		// sale, reaches this point with whatever issell holds.
+		// The caller gets true only after the server confirmed the sale, that is on the OK of
+		// the sold dialog. A cancel, also after a refused or failed sale, reports false.
 		endcall(issell);
 		base.endFunc();
 	}
@@ -968,6 +967,7 @@ public class BlockSale2_present : GGeneObjectInterface
 
 				// The ticket is only deleted on this success path.
 				LocalSaveData.deleteTicketID();
+				issell = true;
 				
 				//購入エフェクト出すよー
 				setCautionSingleCapital();

@@ -247,6 +247,29 @@ public class ShopTests : Driver
 		Assert.Equal(1000, GlobalDatas.m_userdata.m_capital);
 	}
 
+	[Fact]
+	public void APresentSaleTheServerRefusesIsNotReportedSoldOnCancel()
+	{
+		Reply("disposal_present", "b 0", "i 0");
+		bool? sold = null;
+		MenuScene m = MenuScene.m_instance;
+		m.clearAddScene(new ShopWindow(m));
+		Steps(10);
+		List<BlockSale2_present.BlockSale_present_data> list = new List<BlockSale2_present.BlockSale_present_data> { BlockSale2_present.BlockSale_present_data.create("p-2", 30000001, 1, 1, 100, 1) };
+		m.addGGeneObject(new BlockSale2_present(list, r => sold = r));
+		Steps(60);
+		// 確定, yes: refused; then 取消
+		Tap(475, 390);
+		Until(() => Seen("100CAPITAL確定進行販賣嗎？"));
+		Steps(20);
+		Tap(290, 323);
+		Until(() => Requests().Contains("disposal_present"));
+		Steps(60);
+		Tap(578, 390);
+		Until(() => sold != null);
+		Assert.False(sold);
+	}
+
 	// --- helpers --------------------------------------//
 
 	// The GP page, wait for its store check, then a tap on the first pack

@@ -153,7 +153,7 @@ public class ValteRio_ColorAnimetion : ValteRio_Animetion
 
         base.saveXml(w);
         w.WriteElementString("count", frame.Count.ToString());
-        w.WriteElementString("mode", mode.ToString());
+        w.WriteElementString("mode", play_mode.ToString());
 
         // Frames are saved comma-separated, and colours as "r,g,b,a" groups split by '/'.
         string data = string.Empty;
@@ -180,9 +180,9 @@ public class ValteRio_ColorAnimetion : ValteRio_Animetion
         this.list = new List<Color>();
         this.frame = new List<float>();
 
-        // count and mode are read, but the lists are sized from the text itself.
+        // count is read, but the lists are sized from the text itself.
         int count = int.Parse(data.getData(offset + "count"));
-        int mode = int.Parse(data.getData(offset + "mode"));
+        play_mode = int.Parse(data.getData(offset + "mode"));
         string text = data.getData(offset + "frames");
 
         string[] message = text.Split(new char[] { ',' });

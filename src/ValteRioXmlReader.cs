@@ -108,7 +108,8 @@ public class ValteRioXmlReader
         List<string> name_list = new List<string>();
         while (reader.Read())
         {
-          if (reader.NodeType == XmlNodeType.Element)
+          // A self-closing element raises no EndElement and holds no text, so it is not pushed.
+          if (reader.NodeType == XmlNodeType.Element && !reader.IsEmptyElement)
           {
             name_list.Add(reader.LocalName);
           }
@@ -127,8 +128,6 @@ public class ValteRioXmlReader
           }
           else if (reader.NodeType == XmlNodeType.EndElement)
           {
-            // Self-closing elements raise no EndElement, so they leave a stale name on the stack
-            // and lengthen every later key.
             if (name_list.Count > 0)
               name_list.RemoveAt(name_list.Count - 1);
           }
@@ -148,7 +147,7 @@ public class ValteRioXmlReader
             List<string> name_list = new List<string>();
             while (reader.Read())
             {
-                if (reader.NodeType == XmlNodeType.Element)
+                if (reader.NodeType == XmlNodeType.Element && !reader.IsEmptyElement)
                 {
                     name_list.Add(reader.LocalName);
                 }

@@ -133,6 +133,8 @@ public class ValteRioUnityTouch : ValteRioUnityObjects.ValteRioUnityObjectBase
         w.WriteElementString ("onTouchIndex",onTouchIndex.ToString());
         // bool.ToString writes "True" or "False", which bool.Parse in loadXml accepts.
         w.WriteElementString ("enableTexture",enableTexture.ToString());
+        // The anchor is stored as its integer enum value, as ValteRioUnityText stores its own.
+        w.WriteElementString ("anchor",((int)anchor).ToString());
 
         w.WriteEndElement();
     }
@@ -154,5 +156,8 @@ public class ValteRioUnityTouch : ValteRioUnityObjects.ValteRioUnityObjectBase
         noTouchIndex = int.Parse(data.getData(offset + "noTouchIndex"));
         onTouchIndex = int.Parse(data.getData(offset + "onTouchIndex"));
         enableTexture = bool.Parse(data.getData(offset + "enableTexture"));
+        // Files saved before the anchor was written have none and keep the upper-left default.
+        if (data.getData(offset + "anchor") != null)
+            anchor = (TextAnchor)int.Parse(data.getData(offset + "anchor"));
     }
 }

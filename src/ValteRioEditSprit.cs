@@ -66,6 +66,21 @@ public class ValteRioEditSprit :  ValteRioUnityObjectBase
 			
 			ValteRio2DManager.setDepthEnable( ret );
 		}
+		else if( mode == DrawMode.ColorAdd )
+		{
+			// Additive blending is on only for this sprite and is put back to its earlier state
+			// afterward.
+			bool ret = ValteRio2DManager.getAddEnable();
+			ValteRio2DManager.setAddEnable(true);
+
+			ValteRio2DManager.drawSprite( getPath() + path,-point.x ,-point.y,
+						rect.x-point.x,rect.y-point.y,0,
+						mat,
+						color,
+						uv1.x,uv1.y,uv2.x,uv2.y,false,false );
+			
+			ValteRio2DManager.setAddEnable( ret );
+		}
 
 		// The base draw runs after this sprite, so anything drawn there goes on top of it.
 		base.draw();

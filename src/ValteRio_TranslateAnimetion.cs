@@ -217,9 +217,18 @@ public class ValteRio_TranslateAnimetion : ValteRio_Animetion
 		}
 	}
 	
+	/// <summary>
+	/// The runtime object the generated code builds: the rotation and scale animations inherit these
+	/// generators and build their own.
+	/// </summary>
+	string animeObjectName()
+	{
+		return (this is ValteRio_RotationAnimetion) ? "ValteRio_RotationAnimeObject" : (this is ValteRio_ScaleAnimetion) ? "ValteRio_ScaleAnimeObject" : "ValteRio_TransAnimeObject";
+	}
+
 	public override	string getProgramCode_define()
 	{
-		return "// 平行移動アニメーションデータ " + name + "変数定義\n" + "public ValteRio_TransAnimeObject " + name + ";\n";
+		return "// 平行移動アニメーションデータ " + name + "変数定義\n" + "public " + animeObjectName() + " " + name + ";\n";
 	}
 	
 	public override string getProgramCode_init()
@@ -229,7 +238,7 @@ public class ValteRio_TranslateAnimetion : ValteRio_Animetion
 		// The emitted constructor passes type, speed, target name and play mode in the order the
 		// runtime constructor expects; the target's name must be a valid identifier in the
 		// generated code.
-		code += name + " = new ValteRio_TransAnimeObject(ValteRio_Animetion.PlayType." + type.ToString() +
+		code += name + " = new " + animeObjectName() + "(ValteRio_Animetion.PlayType." + type.ToString() +
 						"," + speed.ToString(CultureInfo.InvariantCulture) + "f," + target.name + "," + play_mode + ",new float[]{";
 		
 		//配列の数だけ初期化

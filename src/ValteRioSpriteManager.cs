@@ -458,8 +458,9 @@ class ValteRioSpriteManager
             {
                 continue;
             }
-            GL.Begin(GL.TRIANGLES);
+            // The pass is set before GL.Begin, as Unity requires for immediate-mode drawing.
             m_drawBuffer.m_materials[ii].SetPass(0);
+            GL.Begin(GL.TRIANGLES);
             int index_count = 0;
             foreach (int index in m_drawBuffer.m_indexs[ii])
             {

@@ -90,10 +90,10 @@ public class ValteRio_AddSprite : ValteRio_Sprite
 	
 	public override void draw()
 	{
-		// The add setting is switched off during the draw and the previous value is put back
+		// Additive blending is switched on during the draw and the previous value is put back
 		// afterward.
 		bool ret = ValteRio2DManager.getAddEnable();
-		ValteRio2DManager.setAddEnable(false);
+		ValteRio2DManager.setAddEnable(true);
 		base.draw();
 		ValteRio2DManager.setAddEnable(ret);
 	}

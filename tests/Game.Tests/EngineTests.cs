@@ -151,4 +151,71 @@ public class EngineTests
 		Assert.Null(data.getData("list/item"));
 		Assert.Null(ValteRioXmlReader.loadGetDataList(GameResourcesRoot.DATA_BASE_PATH + "none.xml", false));
 	}
+
+	[Fact]
+	public void XmlSelfClosingElementLeavesLaterPathsWhole()
+	{
+		byte[] xml = Encoding.UTF8.GetBytes("<list><item><note/><name>A</name></item><count>1</count></list>");
+		bindPack(("database/note.xml", xml));
+		Assert.Equal("A", ValteRioXmlReader.loadGetDataList(GameResourcesRoot.DATA_BASE_PATH + "note.xml", false).getData("list/item/name"));
+		Assert.Equal("1", ValteRioXmlReader.loadGetDataList(xml).getData("list/count"));
+	}
+
+	// What an editor object writes, read back as the layout loader reads it.
+	static ValteRioXmlReader.ReadData saved(System.Action<System.Xml.XmlTextWriter> save)
+	{
+		MemoryStream ms = new MemoryStream();
+		System.Xml.XmlTextWriter w = new System.Xml.XmlTextWriter(ms, Encoding.UTF8);
+		save(w);
+		w.Flush();
+		return ValteRioXmlReader.loadGetDataList(ms.ToArray());
+	}
+
+	[Fact]
+	public void EditorObjectsKeepTheirSettingsThroughSaveAndLoad()
+	{
+		ValteRioUnityTouch touch = new GameObject("btn").AddComponent<ValteRioUnityTouch>();
+		touch.anchor = TextAnchor.MiddleCenter;
+		ValteRioUnityTouch loadedTouch = new GameObject("btn").AddComponent<ValteRioUnityTouch>();
+		loadedTouch.loadXml(saved(touch.getSaveString), "ValteRioUnityTouch_Setting_btn/");
+		Assert.Equal(TextAnchor.MiddleCenter, loadedTouch.anchor);
+
+		ValteRio_ColorAnimetion fade = new GameObject("fade").AddComponent<ValteRio_ColorAnimetion>();
+		fade.target = touch;
+		fade.frame.Add(0); fade.frame.Add(10);
+		fade.list.Add(Color.white); fade.list.Add(Color.black);
+		fade.play_mode = 1;
+		ValteRio_ColorAnimetion loadedFade = new GameObject("fade").AddComponent<ValteRio_ColorAnimetion>();
+		loadedFade.loadXml(saved(fade.saveXml), "ValteRio_ColorAnimetion_Setting_fade/");
+		Assert.Equal(1, loadedFade.play_mode);
+	}
+
+	[Fact]
+	public void EditorSpriteInColorAddModeIsDrawn()
+	{
+		ValteRio2DManager.init();
+		ValteRioEditSprit sprite = new GameObject("add").AddComponent<ValteRioEditSprit>();
+		sprite.mode = ValteRioUnityObjects.ValteRioUnityObjectBase.DrawMode.ColorAdd;
+		sprite.path = "menu/data/add-" + Path.GetRandomFileName() + ".png";
+		sprite.draw();
+		// the draw asks for the sprite's texture
+		Assert.True(ValteRioTextureManager.isLoad(sprite.getPath() + sprite.path));
+	}
+
+	[Fact]
+	public void RotationAndScaleAnimationsGenerateTheirOwnObjects()
+	{
+		ValteRioUnityTouch target = new GameObject("btn").AddComponent<ValteRioUnityTouch>();
+		ValteRio_TranslateAnimetion turn = new GameObject("turn").AddComponent<ValteRio_RotationAnimetion>();
+		ValteRio_TranslateAnimetion grow = new GameObject("grow").AddComponent<ValteRio_ScaleAnimetion>();
+		foreach (ValteRio_TranslateAnimetion anim in new[] { turn, grow })
+		{
+			anim.target = target;
+			anim.frame.Add(0);
+			anim.list.Add(Vector3.zero);
+		}
+		Assert.Contains("public ValteRio_RotationAnimeObject turn;", turn.getProgramCode_define());
+		Assert.Contains("turn = new ValteRio_RotationAnimeObject(", turn.getProgramCode_init());
+		Assert.Contains("grow = new ValteRio_ScaleAnimeObject(", grow.getProgramCode_init());
+	}
 }

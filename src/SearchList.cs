@@ -304,9 +304,9 @@ internal class SearchList : MenuScene.MenuSubScene
             this.m_nextpageFlag = true;
             this.m_pageDrawFlag = true;
         }
-        // The selection returns to index 0 whenever the page is rebuilt. Callers that need to keep
-        // the selection save it before calling this.
-        this.m_listSelectNoNow = 0;
+        // The selection returns to the page's first row whenever the page is rebuilt. Callers that
+        // need to keep the selection save it before calling this.
+        this.m_listSelectNoNow = this.m_listStartNum;
     }
     public override void main(ValteRioInput input)
     {
@@ -575,7 +575,7 @@ internal class SearchList : MenuScene.MenuSubScene
                     break;
                 }
                 // The row index is taken before pageReset, because pageReset resets the selection
-                // to 0.
+                // to the page's first row.
                 int listSelectNoNow = this.m_listSelectNoNow % 20;
                 this.m_friendInfoList.RemoveAt(this.m_listSelectNoNow);
                 this.pageReset(false);
@@ -583,11 +583,11 @@ internal class SearchList : MenuScene.MenuSubScene
                 // last row.
                 if (listSelectNoNow > this.m_list.Count - 1)
                 {
-                    this.m_listSelectNoNow = this.m_list.Count - 1;
+                    this.m_listSelectNoNow = this.m_listStartNum + this.m_list.Count - 1;
                 }
                 else
                 {
-                    this.m_listSelectNoNow = listSelectNoNow;
+                    this.m_listSelectNoNow = this.m_listStartNum + listSelectNoNow;
                 }
                 // The page became empty. If it was the last page, its removal lowered m_pageNumMax
                 // by one, so m_pageNumNow now equals m_pageNumMax + 1. In that case step back one
@@ -600,7 +600,7 @@ internal class SearchList : MenuScene.MenuSubScene
                         this.m_listStartNum -= 20;
                         this.pageReset(false);
                     }
-                    this.m_listSelectNoNow = 0;
+                    this.m_listSelectNoNow = this.m_listStartNum;
                 }
                 this.m_state = 2;
                 break;
@@ -1279,11 +1279,13 @@ internal class SearchList : MenuScene.MenuSubScene
     }
     private NetworkThreadObject createLoadSearchfriendRequestThread(bool dummy = true)
     {
+        // The row is read now: it slides out and is removed while the ticket is fetched.
+        int friendId = this.m_list[this.m_listSelectNoNow % 20].m_friendData.user_id;
         return new NetworkThreadObject(() => new friend_application_Q
         {
             user_id = (int)GlobalDatas.m_userdata.m_userID,
             ticket_id = LocalSaveData.getTicketID(),
-            friend_id = this.m_list[this.m_listSelectNoNow % 20].m_friendData.user_id
+            friend_id = friendId
         }, this.m_manager.createSuccessCall(delegate (GssProtocolBase r)
         {
             if (r == null)

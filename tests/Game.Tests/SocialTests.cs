@@ -113,6 +113,63 @@ public class SocialTests : Driver
 	}
 
 	[Fact]
+	public void RequestsOnTheSecondSearchPageTakeTheirOwnRowsOff()
+	{
+		// 23 found by level, 候補01 to 候補23 (200001 to 200023): page 2 holds 候補21 to 候補23
+		Found(23);
+		Open(new SearchList(MenuScene.m_instance));
+		Tap(630, 180);
+		Until(() => Texts("23件"));
+		Frames(30);
+		Tap(294, 395);	// the caution's OK
+		Frames(30);
+		Tap(600, 300);
+		Until(() => Texts("候補21"));
+		// page 2's last row 候補23 chosen and requested (the caution's yes)
+		Frames(30);
+		Tap(300, 390);
+		Frames(40);
+		Tap(630, 100);
+		Frames(30);
+		Tap(218, 395);
+		Until(() => !Texts("候補23"));
+		// the request button again as soon as the row is gone: the row above it, 候補22, is the one chosen now
+		Tap(630, 100);
+		Frames(30);
+		Tap(218, 395);
+		Until(() => Requests().FindAll(r => r == "friend_application").Count == 2);
+		Frames(60);
+		Assert.Equal(new[] { Application(200023), Application(200022) }, Bodies("friend_application"));
+		Assert.True(Texts("候補21") && !Texts("候補22"));
+		// page 1 keeps its rows
+		Tap(20, 300);
+		Frames(60);
+		Assert.True(Texts("候補01") && Texts("候補02"));
+	}
+
+	[Fact]
+	public void ARequestGoesToTheChosenRowWhileItsTicketIsSlow()
+	{
+		Found(3);
+		Open(new SearchList(MenuScene.m_instance));
+		Tap(630, 180);
+		Until(() => Texts("3件"));
+		Frames(30);
+		Tap(294, 395);	// the caution's OK
+		Frames(30);
+		Tap(630, 100);
+		Frames(30);
+		// the caution's yes; the server holds the ticket until the chosen row 候補01 has slid out and been taken off
+		lock (m_server.Requests)
+		{
+			Tap(218, 395);
+			Frames(60);
+		}
+		Until(() => Requests().Contains("friend_application"));
+		Assert.Equal(Application(200001), Bodies("friend_application")[0]);
+	}
+
+	[Fact]
 	public void AnAnsweredTradeIsConfirmed()
 	{
 		// the served trade: the friend answered the player's request (state 2 seen from the asking side)
@@ -228,6 +285,42 @@ public class SocialTests : Driver
 		Frames(5);
 		Until(() => !Texts("讀取中"));
 		Frames(30);
+	}
+
+	// search_friend_level finds 候補01 … (200001 …)
+	void Found(int n)
+	{
+		List<string> lines = new List<string> { "b 1", "h " + n };
+		for (int i = 1; i <= n; i++)
+		{
+			lines.AddRange(new[] { "i " + (200000 + i), "s 候補" + i.ToString("00"), "h 10", "i 1", "b 2", "b 30", "i 30000101", "s", "b 0", "s", "b 0" });
+		}
+		Reply("search_friend_level", lines.ToArray());
+	}
+
+	// the friend request to id as the game's encoder writes it
+	static byte[] Application(int id)
+	{
+		PrilaLio.GameConnectProt.friend_application_Q q = new PrilaLio.GameConnectProt.friend_application_Q { user_id = 100001, ticket_id = "ticket-0001", friend_id = id };
+		byte[] body = new byte[256];
+		Array.Resize(ref body, q.makeRequest(body, 0, body.Length));
+		return body;
+	}
+
+	List<byte[]> Bodies(string name)
+	{
+		List<byte[]> bodies = new List<byte[]>();
+		lock (m_server.Requests)
+		{
+			for (int i = 0; i < m_server.Requests.Count; i++)
+			{
+				if (m_server.Requests[i] == name)
+				{
+					bodies.Add(m_server.Bodies[i]);
+				}
+			}
+		}
+		return bodies;
 	}
 
 	// the yes of the popup dialog, once it has slid in

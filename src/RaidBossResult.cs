@@ -1938,7 +1938,10 @@ public class RaidBossResult : MenuScene.MenuSubScene
 		}
 		else
 		{
-			m_manager.connectStart(LocalSaveData.createGetTicketThread(m_manager, NetworkSetting.IS_DUMMY_CONNECT_RAIDBASS, null, false, string.Empty), createFriendThread(NetworkSetting.IS_DUMMY_CONNECT_RAIDBASS), NetworkThread.createDummeyThread(m_manager, null));
+			m_manager.connectStart(LocalSaveData.createGetTicketThread(m_manager, NetworkSetting.IS_DUMMY_CONNECT_RAIDBASS, delegate
+			{
+				m_connect_end = 1;
+			}, false, string.Empty), createFriendThread(NetworkSetting.IS_DUMMY_CONNECT_RAIDBASS), NetworkThread.createDummeyThread(m_manager, null));
 		}
 	}
 
@@ -1951,11 +1954,15 @@ public class RaidBossResult : MenuScene.MenuSubScene
 		{
 			if (r == null)
 			{
+				LocalSaveData.deleteTicketID();
+				m_connect_end = 1;
 				return;
 			}
 			PrilaLio.GameConnectProt.get_friend_list_R get_friend_list_R = (PrilaLio.GameConnectProt.get_friend_list_R)r;
 			if (get_friend_list_R.success == 0)
 			{
+				LocalSaveData.deleteTicketID();
+				m_connect_end = 1;
 				return;
 			}
 			// The relief request is sent only when the player has at least one friend. Otherwise a
@@ -2002,6 +2009,8 @@ public class RaidBossResult : MenuScene.MenuSubScene
 			{
 				if (r == null)
 				{
+					LocalSaveData.deleteTicketID();
+					m_connect_end = 1;
 					return;
 				}
 				PrilaLio.GameConnectProt.relief_request_R relief_request_R = (PrilaLio.GameConnectProt.relief_request_R)r;
@@ -2018,6 +2027,8 @@ public class RaidBossResult : MenuScene.MenuSubScene
 			}
 			catch (Exception)
 			{
+				LocalSaveData.deleteTicketID();
+				m_connect_end = 1;
 			}
 		}), m_manager.createErrorCall(delegate
 		{

@@ -1,4 +1,4 @@
-// Quests: a stage chosen to its battle start, the list's stages, the EN check, the raid boss details, a colosseum opponent to the match-up start, the match-up list's cost check, the colosseum result's retry.
+// Quests: a stage chosen to its battle start, the list's stages, the EN check, the raid boss details, the raid result's relief after a failed reply, a colosseum opponent to the match-up start, the match-up list's cost check, the colosseum result's retry.
 using System.Collections.Generic;
 using System.Reflection;
 using Xunit;
@@ -120,6 +120,42 @@ public class QuestTests : Driver
 		Tap(100, 420);
 		Until(() => Seen("訓練機"));
 		Assert.Contains("get_raid_boss_participation", Requests());
+	}
+
+	[Fact]
+	public void ARaidReliefWhoseTicketFriendListOrReliefReplyFailsLeavesTheResultAnsweringTaps()
+	{
+		// the boss lives (no raid_boss_end reply: state 0) with an hour left
+		Reply("get_raid_boss_detail", "b 1", "s 010000", "b 1", "b 1", "i 30000001", "i 0", "i 0", "i 1000", "i 800", "h 5", "h 0");
+		MenuScene m = MenuScene.m_instance;
+		m.clearAddScene(new RaidBossResult(m, new ResultScene.NextParam { m_info = new stage_info_base_param { id = "90001", name = "討伐魔王" } }));
+		// a lost raid's count-up waits for next, which ends it; then the relief button, whose ticket fails
+		Until(() => Requests().Contains("get_friend_info"));
+		Steps(40);
+		Tap(665, 415);
+		Until(() => Seen("逃走為止"));
+		Reply("ticket", "e 3101");
+		Tap(665, 325);
+		Until(() => Texts("與伺服器通訊出現錯誤。"));
+		Steps(20);
+		Tap(362, 432);
+		// the friend list answers failure
+		Reply("ticket", "b 1", "s ticket-0001");
+		Reply("get_friend_list", "b 0", "h 0");
+		Steps(30);
+		Tap(665, 325);
+		Until(() => Requests().Contains("get_friend_list"));
+		// one friend, then a relief reply cut short after its count
+		Reply("get_friend_list", "b 1", "h 1", "i 100002", "b 0");
+		Reply("relief_request", "b 1", "b 1");
+		Steps(30);
+		Tap(665, 325);
+		Until(() => Requests().Contains("relief_request"));
+		// after each failure the relief button answers again
+		Steps(30);
+		Tap(665, 325);
+		Until(() => Requests().FindAll(r => r == "get_friend_list").Count == 3);
+		Assert.IsType<RaidBossResult>(Top());
 	}
 
 	[Fact]

@@ -25,7 +25,6 @@ internal class FunnelObject : AttackObjectBase {
 		retval.m_object.m_scale.Set( 1f ,1f ,1f );
 		retval.m_object.setUserDataCallback( new SpriteAnimePlayer.userFuncCallback( retval.animCallback ) );
 
-		retval.m_object.Update();
 		retval.m_unit = unit;
 		retval.m_target = target;
 
@@ -38,6 +37,7 @@ internal class FunnelObject : AttackObjectBase {
 		retval.m_dir = GameParameter.getRandum( 360 );
 		retval.par = par;
 		retval.wait_time = wait;
+		retval.m_object.Update();
 
 		
 		retval.m_object.m_dir.z = ValteRio.Math.Common.GET_RADIAN( retval.m_dir );

@@ -164,14 +164,14 @@ internal class AreaCloseWeaponObject : AttackObjectBase
         {
             hits.Add(this.m_target);
         }
-        // Every hit here uses a damage rate of 1, not the data's m_damagePar.
+        // Every hit uses the data's damage share m_damagePar, as the object built in createObject.
         for (int i = 0; i < hits.Count; i++)
         {
 
             DamageObject d = new DamageObject(
                 m_unit,
                 hits[i],
-                1,
+                m_data.m_damagePar,
                 m_add,
                 true);
             if (BattleMath.isHit(m_unit, hits[i], 1, m_add.lenType, m_add.element))

@@ -116,9 +116,9 @@ public class RaidBossCloseObject : AttackObjectBase
 		}
 		for (int j = 0; j < list.Count; j++)
 		{
-			// Each swept unit gets its own damage object at factor 1 with the shared extra
-			// parameters.
-			DamageObject damageObject = new DamageObject(m_unit, list[j], 1f, m_damageObj.m_addParam);
+			// Each swept unit gets its own damage object with the data's share of the damage and
+			// the shared extra parameters.
+			DamageObject damageObject = new DamageObject(m_unit, list[j], m_data.m_damagePar, m_damageObj.m_addParam);
 			if (BattleMath.isHit(m_unit, list[j], 1f, m_damageObj.m_addParam.lenType, m_damageObj.m_addParam.element))
 			{
 				damageObject.attackHitAction(list[j]);

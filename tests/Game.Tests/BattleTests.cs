@@ -14,6 +14,7 @@ public class BattleTests
 	const int ENEMY = 30000002;	// 防御 1000、HP 1000
 	const int HERO = 30000003;	// 威力 2000、命中 200（必ず当たる）、HP 5000
 	const int SHIP = 20000001;	// 母艦、HP 3000
+	const int ATTACK_EVENT_ANIM = 9001;	// effect/attack の弾のアニメ
 
 	static BattleTests()
 	{
@@ -35,11 +36,12 @@ public class BattleTests
 				}
 			}
 			// 戦闘の画面と機体の絵（コピーして使うので無いと動かない）の代わり
-			foreach (string name in new[] { "menu/data/anim/battle.bytes", "menu/data/anim/btnum2.bytes", "unit/anim/30000000_a.bytes" })
+			foreach (string name in new[] { "menu/data/anim/battle.bytes", "menu/data/anim/btnum2.bytes", "unit/anim/30000000_a.bytes", "effect/attack/" + ATTACK_EVENT_ANIM + "_a.bytes" })
 			{
 				using (Stream st = zip.CreateEntry(name).Open())
 				{
-					byte[] b = placeholderAnim(64, 10);
+					// 攻撃の弾のアニメは最初のコマで "attack" を出す
+					byte[] b = placeholderAnim(64, 10, name.StartsWith("effect/") ? "attack" : null);
 					st.Write(b, 0, b.Length);
 				}
 			}
@@ -88,6 +90,56 @@ public class BattleTests
 		Assert.Equal((int)Math.Ceiling(180 / speed), calls);
 		Assert.Equal(3, re);
 		Assert.Equal(1, objs.getObjectNum());
+	}
+
+	/// 攻撃時間 frames（攻撃位置はすべて 1）で、弾が最初のコマで "attack" を出す種別 type の武器を味方に持たせる
+	BattleAnimetionData weapon(byte type, params int[] frames)
+	{
+		BattleAnimetionData data = new BattleAnimetionData();
+		data.param.type = type;
+		data.param.hit_num = 1;
+		data.param.bullet_effect = ATTACK_EVENT_ANIM;
+		foreach (int f in frames)
+		{
+			data.param.frame.Add(f);
+			data.param.attack_pos.Add(1);
+		}
+		data.load();
+		m_player.m_target = m_enemy;
+		m_enemy.m_pressure = true;	// 必ず当たる
+		return data;
+	}
+
+	/// 武器の攻撃時間が来るまで attack を呼び、出た攻撃オブジェクトを frames フレーム動かす
+	void fire(WeaponInterface w, int frames)
+	{
+		ObjectManager objs = new ObjectManager();
+		for (int i = 0; i < 10000 && objs.getObjectNum() == 0; i++)
+		{
+			w.attack(objs);
+		}
+		for (int i = 0; i < frames; i++)
+		{
+			objs.update();
+		}
+	}
+
+	[Fact]
+	public void FunnelWhoseBulletOpensOnAnAttackEventStrikesTheTarget()
+	{
+		setup();
+		fire(FunnelWeapon.createObject(weapon(6, 180), m_player, null, false), 1);
+		// 最初のコマのイベントで当たり、ヒット演出がダメージを与える
+		Assert.Contains(1000 - m_enemy.m_nowHP, new[] { 30, 39 });
+	}
+
+	[Fact]
+	public void AreaAttackSharesItsDamageAmongItsAttackTimes()
+	{
+		setup();
+		fire(AreaCloseWeapon.createObject(weapon(26, 90, 180), m_player, null), 2);
+		// 攻撃時間が 2 つなので一撃は 30（会心 39）の半分
+		Assert.Contains(1000 - m_enemy.m_nowHP, new[] { 15, 19 });
 	}
 
 	[Fact]
@@ -150,13 +202,14 @@ public class BattleTests
 		Assert.DoesNotContain(UnityEngine.Recorder.Logs.GetRange(logs, UnityEngine.Recorder.Logs.Count - logs), l => l.Contains("Xml") || l.Contains("BattleContinue"));
 	}
 
-	/// 1枚絵・1コマ（長さ duration）で止まるシーケンスを seqs 本持つアニメ（SpriteAnimetion の形式）
-	static byte[] placeholderAnim(int seqs, int duration)
+	/// 1枚絵・1コマ（長さ duration）で止まるシーケンスを seqs 本持つアニメ（SpriteAnimetion の形式）。
+	/// user があればシーケンス 0 の 0 コマ目にそのユーザーデータを持つ
+	static byte[] placeholderAnim(int seqs, int duration, string user = null)
 	{
 		MemoryStream ms = new MemoryStream();
 		BinaryWriter w = new BinaryWriter(ms);
 		int file = 56, rect = file + 64, sprt = rect + 12, cell = sprt + 32, list = cell + 12, frame = list + 8, seq = frame + 60, frames = seq + 16 * seqs;
-		foreach (int n in new[] { 1, 1, 1, 1, 1, seqs, 0, file, rect, sprt, cell, frame, seq, frames + 4 }) w.Write(n);
+		foreach (int n in new[] { 1, 1, 1, 1, 1, seqs, user == null ? 0 : 1, file, rect, sprt, cell, frame, seq, frames + 4 }) w.Write(n);
 		w.Write(new byte[64]);
 		w.Write(0); w.Write(0L);
 		w.Write(0); w.Write(new byte[12]); w.Write(0f); w.Write(1f); w.Write(1f); w.Write(-1);
@@ -168,6 +221,13 @@ public class BattleTests
 			w.Write(duration); w.Write((byte)1); w.Write((byte)0); w.Write((short)1); w.Write(1); w.Write(frames);
 		}
 		w.Write(0);
+		if (user != null)
+		{
+			w.Write(0); w.Write(0);
+			byte[] str = new byte[64];
+			System.Text.Encoding.ASCII.GetBytes(user).CopyTo(str, 0);
+			w.Write(str);
+		}
 		return ms.ToArray();
 	}
 

@@ -116,13 +116,7 @@ public class SocialTests : Driver
 	public void RequestsOnTheSecondSearchPageTakeTheirOwnRowsOff()
 	{
 		// 23 found by level, 候補01 to 候補23 (200001 to 200023): page 2 holds 候補21 to 候補23
-		Found(23);
-		Open(new SearchList(MenuScene.m_instance));
-		Tap(630, 180);
-		Until(() => Texts("23件"));
-		Frames(30);
-		Tap(294, 395);	// the caution's OK
-		Frames(30);
+		Search(23);
 		Tap(600, 300);
 		Until(() => Texts("候補21"));
 		// page 2's last row 候補23 chosen and requested (the caution's yes)
@@ -150,13 +144,7 @@ public class SocialTests : Driver
 	[Fact]
 	public void ARequestGoesToTheChosenRowWhileItsTicketIsSlow()
 	{
-		Found(3);
-		Open(new SearchList(MenuScene.m_instance));
-		Tap(630, 180);
-		Until(() => Texts("3件"));
-		Frames(30);
-		Tap(294, 395);	// the caution's OK
-		Frames(30);
+		Search(3);
 		Tap(630, 100);
 		Frames(30);
 		// the caution's yes; the server holds the ticket until the chosen row 候補01 has slid out and been taken off
@@ -284,6 +272,18 @@ public class SocialTests : Driver
 		MenuScene.m_instance.clearAddScene(scene);
 		Frames(5);
 		Until(() => !Texts("讀取中"));
+		Frames(30);
+	}
+
+	// the friend search by level, which finds n, with its caution closed
+	void Search(int n)
+	{
+		Found(n);
+		Open(new SearchList(MenuScene.m_instance));
+		Tap(630, 180);
+		Until(() => Texts(n + "件"));
+		Frames(30);
+		Tap(294, 395);	// the caution's OK
 		Frames(30);
 	}
 
